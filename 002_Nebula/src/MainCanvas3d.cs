@@ -1,0 +1,119 @@
+using UnityEngine;
+using Game.Space;
+
+/// <summary>
+/// Static helpers that map world points into canvas space centered on the screen, via a lazily
+/// created GUI camera.
+/// </summary>
+public class MainCanvas3d : MonoBehaviour {
+
+	static GameObject mThisObj		= null;
+    static Vector2 mLastSize        = Vector2.zero;
+    static Camera mCamera;
+    static Canvas mCanvas;
+    static RectTransform mCanvasRect;
+
+
+    public static float GetScaleFactor() {
+        return mCanvas.scaleFactor;
+    }
+
+    public static Vector2 GetSize() {
+        return mLastSize;
+    }
+
+    /// <summary>
+    /// Moves the origin from the bottom-left to the center. Example: on an 800x600 canvas (400,
+    /// 300) becomes (0, 0).
+    /// </summary>
+    public static Vector3 RecalcToHalfScreenSize(Vector3 pos) {
+        float height = mLastSize.y;
+        float width = mLastSize.x;
+        float scrWidthP2 = width / 2.0f;
+        float scrHeightP2 = height / 2.0f;
+        pos.x -= scrWidthP2;
+        pos.y -= scrHeightP2;
+        pos.z = 0;
+        return pos;
+    }
+
+    public static Vector3 GetPointFromWorldToScreen(Vector3 pos) {
+        
+        if (mThisObj == null) {
+            Get();
+        }
+        // Dividing by scaleFactor turns screen pixels into canvas units; at scale 2 a 1000-pixel x
+        // becomes 500.
+        float scale = 1.0f / mCanvas.scaleFactor;
+        Vector3 sp = Camera.main.WorldToScreenPoint(pos) * scale;
+        sp = RecalcToHalfScreenSize(sp);
+        return sp;
+    }
+
+    /// <summary>
+    /// Flags are true per axis when the point was inside the margins. The clamped point is a local
+    /// copy, so the caller only gets the flags.
+    /// </summary>
+    public static bool[] SetToScreenRect(float width, float height, Vector3 orthoP) {
+        float scale = 1.0f / mCanvas.scaleFactor;
+        float screenH = Screen.height * scale;
+        float screenW = Screen.width  * scale;
+
+        float screenWidthP2 = screenW / 2.0f;
+        float screenHeightP2 = screenH / 2.0f;
+
+        bool[] res = new bool[2];
+        //left border
+        if(orthoP.x < -screenWidthP2 + width) {
+            orthoP.x = -screenWidthP2 + width;
+        } else 
+//right border
+        if(orthoP.x >= screenWidthP2 - width) {
+            orthoP.x = screenWidthP2 - width;
+        } else {
+            res[0] = true;
+        }
+
+        if(orthoP.y < -screenHeightP2 + height) {
+            orthoP.y = -screenHeightP2 + height;
+        } else 
+        if(orthoP.y >= screenHeightP2 - height) {
+            orthoP.y = screenHeightP2 - height;
+        } else {
+            res[1] = true;
+        }
+        return res;
+    }
+
+    public static void RecalcSize() {
+        // Repositions only when the canvas rect has changed size, keeping the cached size current.
+        if (mLastSize.x != mCanvasRect.rect.width || mLastSize.y != mCanvasRect.rect.height) {
+            mThisObj.transform.position = mCanvas.transform.position;
+            mThisObj.transform.localPosition = mCanvas.transform.localPosition;
+            mLastSize.x = mCanvasRect.rect.width;
+            mLastSize.y = mCanvasRect.rect.height;
+        }
+    }
+
+    void FixedUpdate() {
+        Get();
+    }
+
+    static public GameObject Get() {
+		// Returns null until MainCanvas exists; afterwards the camera and canvas references are
+		// created once and reused.
+		if (mThisObj == null) {
+			if (MainCanvas.Get == null) {
+				return null;
+			}
+            GameObject obj = Instantiate(NRes.Get.prefabs.Get("Prefabs/UI/3DGuiCamera"), Vector3.zero, Quaternion.identity) as GameObject;
+			mThisObj = obj;
+            mCamera = obj.GetComponent<Camera>();
+            mCanvas = MainCanvas.Get.GetComponent<Canvas>();
+            mCanvasRect = mCanvas.GetComponent<RectTransform>();
+		}
+        RecalcSize();
+        return mThisObj;
+	}
+
+}

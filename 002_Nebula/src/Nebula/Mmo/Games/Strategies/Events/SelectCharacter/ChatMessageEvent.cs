@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using Nebula.Client;
+using NRaceChatLinkedObject = Nebula.ChatLinkedObject;
+using NAllianceChat = Nebula.AllianceChat;
+using NAlliance = Nebula.Alliance;
+using NAllianceRelation = Nebula.AllianceRelation;
+using NRaceObject = Nebula.RaceObject<Nebula.Race>;
+using NRpcErrorCodes = Nebula.RpcErrorCodes;
+using NPlayerCharacter = Nebula.PlayerCharacter;
+using NRaceChat = Nebula.RaceChat;
+using NGameStrategy = Nebula.GameStrategy;
+using Nebula;
+using Nebula.Mmo.Games.States;
+using Nebula.Client.Games.PlayerStates;
+using Nebula.Mmo.Games.Strategies.Events;
+using Common;
+using UnityEngine;
+using Game.Space;
+
+namespace Nebula.Mmo.Games.Strategies.Events.SelectCharacter
+{
+    /// <summary>
+    /// Handles a pushed chat message. It builds a ChatMessage from the event parameters and adds it
+    /// to the local chat.
+    /// </summary>
+    public class ChatMessageEvent : BaseEventHandler
+    {
+        public ChatMessageEvent()
+        {
+        }
+        
+        public override void Handle(BaseGame game, EventData eventData)
+        {
+            // These parameters must be present with these types, because the direct casts throw
+            // otherwise.
+            var MessageId = (String)eventData.Parameters[(byte)ParameterKey.ChatMessageId];
+            var SourceLogin = (String)eventData.Parameters[(byte)ParameterKey.ChatMessageSourceLogin];
+            var SourceCharId = (String)eventData.Parameters[(byte)ParameterKey.CharacterId];
+            var TargetLogin = (String)eventData.Parameters[(byte)ParameterKey.ChatMessageTargetLogin];
+            var TargetCharId = (String)eventData.Parameters[(byte)ParameterKey.ChatMessageTargetCharacterId];
+            // The group arrives as a boxed int and is converted to ChatGroup.
+            var chatgrp = (Common.ChatGroup)(Int32)eventData.Parameters[(byte)ParameterKey.ChatMessageGroup];
+            var Message = (String)eventData.Parameters[(byte)ParameterKey.ChatMessageMessage];
+            var ChatLinkObjects = (object[])eventData.Parameters[(byte)ParameterKey.ChatMessageLinks];
+            // The sender name is optional. A null or non-string value becomes an empty name.
+            var SourceName = eventData.Parameters[(byte)ParameterKey.CharacterName] as string;
+            if (SourceName == null) SourceName = string.Empty;
+
+            var CppChatLinkObjects = new List<ChatLinkedObject>();
+            // With no links the message still gets a list, empty rather than null.
+            if (ChatLinkObjects != null)
+            {
+                foreach(var hash in ChatLinkObjects)
+                {
+                    var cppLinkObj = new ChatLinkedObject();
+                    // Each element is expected to be a Hashtable. Any other element reaches
+                    // ParseInfo as null.
+                    cppLinkObj.ParseInfo(hash as Hashtable);
+                    CppChatLinkObjects.Add(cppLinkObj);
+                }
+            }
+            ChatMessage msg = new ChatMessage
+            {
+                chatGroup = chatgrp,
+                links = CppChatLinkObjects,
+                message = Message,
+                messageID = MessageId,
+                sourceCharacterID = SourceCharId,
+                sourceLogin = SourceLogin,
+                targetCharacterID = TargetCharId,
+                targetLogin = TargetLogin,
+                sourceCharacterName = SourceName
+            };
+            // A message that arrives before GameData or its chat exists is dropped.
+            if(game.Engine.GameData != null&&game.Engine.GameData.Chat !=null)
+                game.Engine.GameData.Chat.AddMessage(msg);
+        }
+    }
+}

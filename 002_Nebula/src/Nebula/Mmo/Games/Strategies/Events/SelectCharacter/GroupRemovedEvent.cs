@@ -1,0 +1,44 @@
+using GameMath;
+using ExitGames.Client.Photon;
+using Nebula.Client;
+using NRaceChatLinkedObject = Nebula.ChatLinkedObject;
+using NAllianceChat = Nebula.AllianceChat;
+using NAlliance = Nebula.Alliance;
+using NAllianceRelation = Nebula.AllianceRelation;
+using NRaceObject = Nebula.RaceObject<Nebula.Race>;
+using NRpcErrorCodes = Nebula.RpcErrorCodes;
+using NPlayerCharacter = Nebula.PlayerCharacter;
+using NRaceChat = Nebula.RaceChat;
+using NGameStrategy = Nebula.GameStrategy;
+using Nebula;
+using Nebula.Mmo.Games.States;
+using Nebula.Client.Games.PlayerStates;
+using Nebula.Mmo.Games.Strategies.Events;
+
+namespace Nebula.Mmo.Games.Strategies.Events.SelectCharacter
+{
+	/// <summary>
+	/// Clears the local group when the server removes it.
+	/// </summary>
+	public class GroupRemovedEvent : BaseEventHandler
+    {
+        public GroupRemovedEvent()
+        {
+        }
+
+        public override void Handle(BaseGame game, EventData eventData)
+        {
+            var idToRemove = (string)eventData.Parameters[(byte)Common.ParameterKey.GroupID];
+            // Removals for another group, or when there is no local group, are ignored and raise
+            // no event.
+            if(game.Engine.GameData.group != null && game.Engine.GameData.group.groupID == idToRemove)
+            {
+                UnityEngine.Debug.Log("Group removed event -> clear");
+                // The group is cleared before the event, so listeners already see it empty.
+                game.Engine.GameData.group.Clear();
+                Nebula.Events.EvtGroupRemoved();
+            }
+        }
+
+    }
+}

@@ -1,0 +1,25 @@
+using ExitGames.Client.Photon;
+using Common;
+using ServerClientCommon;
+using UnityEngine;
+
+namespace Nebula.Mmo.Games.Strategies.Operations.Login
+{
+	public class UserRecoverOperation : BaseOperationHandler
+	{
+		public UserRecoverOperation()
+		{
+			
+		}
+
+		public override void Handle(BaseGame game, ExitGames.Client.Photon.OperationResponse response)
+		{
+		    // Only successful replies raise the event, carrying the login code from parameter 148.
+		    if (CheckSuccess(game, response))
+		    {
+                var code = (LoginReturnCode)(int)response.Parameters[(byte)148];
+                UnityEvents.EvtUserRecoverResponse(code);
+		    }
+		}
+	}
+}

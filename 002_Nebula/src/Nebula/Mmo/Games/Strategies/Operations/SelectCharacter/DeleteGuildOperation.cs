@@ -1,0 +1,30 @@
+using ExitGames.Client.Photon;
+using Common;
+using Nebula.Mmo.Items;
+using Nebula.Science;
+using UnityEngine;
+
+namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
+{
+	public class DeleteGuildOperation : BaseOperationHandler
+	{
+		public DeleteGuildOperation()
+		{
+		}
+
+		public override void Handle(BaseGame game, OperationResponse response)
+		{
+			if (!CheckSuccess(game, response))
+			{
+				Debug.Log("DeleteGuildOperation: error occured");
+				return;
+			}
+
+			// The status is only logged; the guild update event fires whether it is true or false.
+			var state = (bool)response.Parameters[(byte)146];
+			Debug.Log("guild deleted with status: " + state);
+			Events.EvtGuildUpdate();
+		}
+	}
+
+}

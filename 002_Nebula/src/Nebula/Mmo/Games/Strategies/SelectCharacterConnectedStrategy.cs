@@ -1,0 +1,67 @@
+using Nebula.Mmo.Games.Strategies.Events.SelectCharacter;
+using Nebula.Mmo.Games.Strategies.Operations.SelectCharacter;
+using UnityEngine;
+
+namespace Nebula.Mmo.Games.Strategies
+{
+    /// <summary>
+    /// Strategy used on the character screen while connected. It maps server event codes and
+    /// operation response codes, cast to byte, to their handlers.
+    /// </summary>
+    public class SelectCharacterConnectedStrategy:DefaultStrategy
+    {
+        public SelectCharacterConnectedStrategy()
+        {
+            // One handler instance per code is created here and reused for every event with that
+            // code.
+            AddEventHandler((byte)GameEventCodes.UpdateNotifications, new UpdateNotificationsEvent());
+            AddEventHandler((byte)GameEventCodes.UpdateCharacter, new UpdateCharacterEvent());
+            AddEventHandler((byte)GameEventCodes.GuildUpdate, new GuildUpdateEvent());
+            AddEventHandler((byte)GameEventCodes.ChatMessage, new ChatMessageEvent());
+            AddEventHandler((byte)GameEventCodes.GroupUpdate,new GroupUpdateEvent());
+            AddEventHandler((byte)GameEventCodes.GroupRemoved,new GroupRemovedEvent());
+            AddEventHandler((byte)GameEventCodes.UpdatePlayerStore,new PlayerStoreUpdateEvent());
+            AddEventHandler((byte)GameEventCodes.MailUpdated, new MailUpdatedEvent());
+            AddEventHandler((byte)GameEventCodes.Generic, new GenericEvent());
+            // Operation handlers process the server's responses to these requests: characters,
+            // mail, notifications, guilds, market, bank and PvP purchases.
+            AddOperationHandler((byte)OpCodes.GetCharacters, new GetCharactersOperation());
+            AddOperationHandler((byte)OpCodes.CreateCharacter, new CreateCharacterOperation());
+            AddOperationHandler((byte)OpCodes.DeleteCharacter, new DeleteCharacterOperation());
+            AddOperationHandler((byte)OpCodes.SelectCharacter, new SelectCharacterOperation());
+            AddOperationHandler((byte)OpCodes.GetMails, new GetMailsOperation());
+            AddOperationHandler((byte)OpCodes.CreateMailMessage, new WriteMailMessageOperation());
+            AddOperationHandler((byte)OpCodes.DeleteMailMessage, new DeleteMailMessageOperation());
+            AddOperationHandler((byte)OpCodes.MoveAttachmentToStation, new MoveAttachmentToStationOperation());
+            AddOperationHandler((byte)OpCodes.InvokeMethodOperation, new InvokeMethodOperation());
+            AddOperationHandler((byte)OpCodes.GetNotifications, new GetNotificationsOperation());
+            AddOperationHandler((byte)OpCodes.HandleNotification, new HandleNotificationOperation());
+            AddOperationHandler((byte) OpCodes.GetGuild, new GetGuildOperation());
+            AddOperationHandler((byte) OpCodes.CreateGuild, new CreateGuildOperation());
+            AddOperationHandler((byte) OpCodes.InviteGuild, new InviteGuildOperation());
+            AddOperationHandler((byte) OpCodes.ExitGuild, new ExitGuildOperation());
+            AddOperationHandler((byte) OpCodes.SetGuildDescription, new SetGuildDescriptionOperation());
+            AddOperationHandler((byte) OpCodes.ChangeGuildMemberStatus, new ChangeGuildMemberStatusOperation());
+            AddOperationHandler((byte) OpCodes.DeleteGuild, new DeleteGuildOperation());
+            AddOperationHandler((byte)OpCodes.GetPlayerStore,new GetPlayerStoreOperation());
+            // Market products are handled as auction items, so the product codes map to the
+            // auction operations.
+            AddOperationHandler((byte)OpCodes.BuyProduct,new BuyAuctionItemOperation());
+            AddOperationHandler((byte)OpCodes.RemoveProduct,new RemoveAuctionItemOperation());
+            AddOperationHandler((byte)OpCodes.SetNewPrice,new SetNewPriceOperation());
+            AddOperationHandler((byte)OpCodes.MoveStationToBank,new MoveFromStationToBankOperation());
+            AddOperationHandler((byte)OpCodes.MoveBankToStation, new MoveFromBankToStationOperation());
+            AddOperationHandler((byte)OpCodes.BuyPVPItem, new BuyPvpItemOperation());
+        }
+        
+        /// <summary>
+        /// Tells the game which state this handler set belongs to.
+        /// </summary>
+        public override GameState State
+        {
+            get { return GameState.SelectCharacterConnected; }
+        }
+        
+        
+    }
+}

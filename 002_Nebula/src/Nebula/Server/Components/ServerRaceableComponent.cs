@@ -1,0 +1,32 @@
+using UnityEngine;
+
+using Common = API.Common;
+using System.Xml.Linq;
+
+namespace Nebula.Server.Components
+{
+    [DisallowMultipleComponent]
+    [AddComponentMenu("Server/Objects/Components/Race")]
+    public class ServerRaceableComponent : ServerComponent
+    {
+        /// <summary>
+        /// Exported by enum name, so renaming Race members changes the XML.
+        /// </summary>
+        public Common.Race race;
+
+        public override Common.ComponentID componentID
+        {
+            get
+            {
+                return Common.ComponentID.RACE;
+            }
+        }
+
+        public override XElement ToXElement()
+        {
+            var xml = base.ToXElement();
+            xml.SetAttributeValue("race", race.ToString());
+            return xml;
+        }
+    }
+}

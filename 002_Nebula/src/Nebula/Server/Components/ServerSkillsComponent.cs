@@ -1,0 +1,19 @@
+using UnityEngine;
+
+using Common = API.Common;
+
+namespace Nebula.Server.Components
+{
+    /// <summary>
+    /// Skills marker without fields. Only the base attributes are exported.
+    /// </summary>
+    [DisallowMultipleComponent]
+    [AddComponentMenu("Server/Objects/Components/Skills")]
+    public class ServerSkillsComponent : ServerComponent
+    {
+        public override Common.ComponentID componentID
+        {
+            get { return Common.ComponentID.SKILLS; }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+using Common = API.Common;
+using Nebula.Server.Components;
+
+namespace Nebula.Server.Components
+{
+    /// <summary>
+    /// Target marker without settings. Only the base attributes are exported.
+    /// </summary>
+    [DisallowMultipleComponent]
+    [AddComponentMenu("Server/Objects/Components/Target")]
+    public class ServerTargetComponent:ServerComponent
+    {
+        public override Common.ComponentID componentID
+        {
+            get
+            {
+                return Common.ComponentID.TARGET;
+            }
+        }
+
+    }
+}
