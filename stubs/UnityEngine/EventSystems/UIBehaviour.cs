@@ -1,0 +1,5 @@
+// Engine stand-in: the base of the UI components.
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour { }
+}
