@@ -10,7 +10,7 @@ namespace UnityEngine
         public float range = 10f;
     }
 
-    public class Material : Object
+    public partial class Material : Object
     {
         private Dictionary<string, object> properties = new Dictionary<string, object>();
 
@@ -25,7 +25,7 @@ namespace UnityEngine
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
     }
 
-    public class Renderer : Component
+    public partial class Renderer : Component
     {
         public bool enabled = true;
         public Material sharedMaterial;
@@ -55,7 +55,7 @@ namespace UnityEngine
         public Vector3 GetPosition(int index) => positions[index];
     }
 
-    public sealed class Camera : Behaviour
+    public sealed partial class Camera : Behaviour
     {
         public static Camera main => FindObjectOfType<Camera>();
     }
@@ -87,5 +87,7 @@ namespace UnityEngine
     {
         public static Color color { get; set; } = Color.white;
         public static void DrawSphere(Vector3 center, float radius) { }
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+        public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 }

@@ -2,6 +2,7 @@
 // scripts. Only example/ and tests/ call it.
 using System;
 using System.Collections.Generic;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
@@ -44,6 +45,30 @@ namespace UnityEngine
 
         public static void MoveMouse(Vector3 position) => Input.mousePosition = position;
 
+        /// <summary>Clicks an active object with the left button, as the engine's input module does: the press selects
+        /// (or clears the selection), pointer-down and -up go to their handlers, then the click goes to the
+        /// IPointerClickHandler components of the object or of its nearest parent that has one (a Button that is active
+        /// and interactable runs onClick, a Toggle flips isOn, an InputField takes focus). Returns whether a click handler got it.</summary>
+        public static bool Click(GameObject target)
+        {
+            if (target == null || !target.activeInHierarchy) return false;
+            EventSystem es = EventSystem.current;
+            var data = new PointerEventData(es)
+            {
+                button = PointerEventData.InputButton.Left, clickCount = 1, clickTime = Time.time, eligibleForClick = true,
+                position = target.transform.position, pressPosition = target.transform.position,
+                pointerCurrentRaycast = new RaycastResult { gameObject = target, screenPosition = target.transform.position },
+            };
+            if (ExecuteEvents.GetEventHandler<ISelectHandler>(target) != es.currentSelectedGameObject) es.SetSelectedGameObject(null, data);
+            GameObject clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
+            GameObject pressed = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(target, h => h.OnPointerDown(data)) ?? clickHandler;
+            data.pointerPress = pressed;
+            ExecuteEvents.Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
+            if (pressed == null || pressed != clickHandler) return false;
+            ExecuteEvents.Execute<IPointerClickHandler>(pressed, h => h.OnPointerClick(data));
+            return true;
+        }
+
         public static bool QuitRequested => Application.quitRequested;
         public static IReadOnlyList<string> OpenedUrls => Application.openedUrls;
         public static NetworkReachability Reachability { get => Application.internetReachability; set => Application.internetReachability = value; }
@@ -52,6 +77,7 @@ namespace UnityEngine
         public static void Reset()
         {
             Runtime.Reset();
+            EventSystem.ResetAll();
             Time.Reset();
             Input.Reset();
             Application.quitRequested = false;

@@ -274,6 +274,8 @@ namespace UnityEngine
         }
 
         public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
+        public void SetLookRotation(Vector3 view) => this = LookRotation(view);
+        public void SetLookRotation(Vector3 view, Vector3 up) => this = LookRotation(view, up);
 
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {

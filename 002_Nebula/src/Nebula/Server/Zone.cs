@@ -1,10 +1,5 @@
 using UnityEngine;
-using NAPI = API.Universe;
-using Common = API.Common;
 using Nebula.Server.Components;
-using Test = NebulaServer;
-using NEnum = Common.Enumerations;
-using Nebula.Server.AI;
 
 namespace Nebula.Server
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Common;
 using Game;
-using ServerClientCommon;
 using Unity = Nebula.Unity;
 
 namespace Nebula.UI

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Nebula.Server.Components;
-using Common = API.Common;
 using Nebula.Server;
 
 namespace Nebula.Server.Components

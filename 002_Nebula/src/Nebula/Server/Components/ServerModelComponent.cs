@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common = API.Common;
 using System.Xml.Linq;
 
 namespace Nebula.Server.Components

@@ -1,8 +1,7 @@
 using UnityEngine;
 using Nebula.Server.Components;
 
-using Common = API.Common;
-using xsdNebula = API.Common;
+using xsdNebula = Common;
 using System.Xml.Linq;
 
 namespace Nebula.Server.Components

@@ -1,7 +1,6 @@
 using UnityEngine;
 
-using Common = API.Common;
-using xsdNebula = API.Common;
+using xsdNebula = Common;
 using Nebula.Server.Components;
 
 namespace Nebula.Server.Components

@@ -1,6 +1,4 @@
-using API.Common;
 using UnityEngine;
-using Common = API.Common;
 using Nebula.Server.Components;
 
 namespace Nebula.Server.Components

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Common = API.Common;
 using System.Xml.Linq;
 using Nebula.Server.Components;
 

@@ -1,8 +1,5 @@
 using UnityEngine;
-using Nebula.Server.AI;
 
-using Common = API.Common;
-using NAPI = API.Universe;
 using System.Xml.Linq;
 using Nebula.Server.Components;
 

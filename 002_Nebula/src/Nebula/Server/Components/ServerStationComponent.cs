@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Common = API.Common;
 using Nebula.Server.Components;
 
 namespace Nebula.Server.Components

@@ -1,10 +1,7 @@
 using UnityEngine;
 
-using Common = API.Common;
 using System.Xml.Linq;
-using NAPI = API.Universe;
 using Nebula.Server.Components;
-using Nebula.Server.AI;
 
 namespace Nebula.Server.Components
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Xml.Linq;
 
-using Common = API.Common;
 using System.Globalization;
 
 namespace Nebula.Server.Components

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Common = API.Common;
 
 namespace Nebula.Server.Components
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using xsdNebula = API.Common;
+using xsdNebula = Common;
 namespace Nebula.Server.Components
 {
     /// <summary>

@@ -1,0 +1,11 @@
+// Stand-in for the Photon client library: the callbacks a PhotonPeer delivers from Service().
+namespace ExitGames.Client.Photon
+{
+    public interface IPhotonPeerListener
+    {
+        void DebugReturn(DebugLevel level, string message);
+        void OnOperationResponse(OperationResponse operationResponse);
+        void OnStatusChanged(StatusCode statusCode);
+        void OnEvent(EventData eventData);
+    }
+}

@@ -1,0 +1,37 @@
+// Engine stand-in: ToggleGroup keeps the active toggles whose group it is, and keeps at most one of them on.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class ToggleGroup : UIBehaviour
+    {
+        public bool allowSwitchOff;
+        [NonSerialized] private readonly List<Toggle> toggles = new List<Toggle>();
+
+        internal void RegisterToggle(Toggle toggle) { if (!toggles.Contains(toggle)) toggles.Add(toggle); }
+        internal void UnregisterToggle(Toggle toggle) => toggles.Remove(toggle);
+
+        /// <summary>Turns off every other toggle of the group (each raises its onValueChanged).</summary>
+        public void NotifyToggleOn(Toggle toggle)
+        {
+            foreach (var t in toggles.ToArray())
+            {
+                if (t != toggle) t.isOn = false;
+            }
+        }
+
+        public bool AnyTogglesOn() => toggles.Any(t => t.isOn);
+        public IEnumerable<Toggle> ActiveToggles() => toggles.Where(t => t.isOn).ToArray();
+
+        public void SetAllTogglesOff()
+        {
+            bool old = allowSwitchOff;
+            allowSwitchOff = true;
+            foreach (var t in toggles.ToArray()) t.isOn = false;
+            allowSwitchOff = old;
+        }
+    }
+}
