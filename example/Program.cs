@@ -18,6 +18,7 @@ namespace Nebula.Example
             int at = Array.IndexOf(args, "--frames");
             if (at >= 0 && at + 1 < args.Length) frames = int.Parse(args[at + 1]);
 
+            Servers.Start();
             Scenes.Register();
             Host.LoadScene(Scenes.Launcher);
 

@@ -17,7 +17,11 @@ namespace Nebula.Tests
             PlayerPrefs.DeleteAll();
         }
 
-        public void Dispose() => Host.Reset();
+        public void Dispose()
+        {
+            Host.Reset();
+            ExitGames.Client.Photon.StandIn.ServerStandIn.StopAll();
+        }
 
         protected static void Frames(int count)
         {

@@ -1,7 +1,5 @@
 using Nebula;
 using UnityEngine;
-using Nebula.Mmo.Games.States;
-using Nebula.Mmo.Games.Strategies.Events.LoginConnected;
 using Nebula.Client;
 using Nebula.Mmo.Games.Strategies.Operations.Login;
 

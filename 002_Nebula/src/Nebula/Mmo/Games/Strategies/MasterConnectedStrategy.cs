@@ -1,11 +1,7 @@
 using Nebula;
 using Nebula.Client;
 using UnityEngine;
-using Nebula.Mmo.Games.States;
-using Nebula.Mmo.Games.Rpc;
-using Nebula.Mmo.Games.Strategies.Events.MasterConnected;
 using Nebula.Mmo.Games.Strategies.Operations.Master;
-using Nebula.Mmo.Games.Strategies.Operations.NebulaGame;
 using Common;
 using ExitGames.Client.Photon;
 using Nebula.Client.Games.PlayerStates;

@@ -1,9 +1,5 @@
 using Nebula;
 using UnityEngine;
-using Nebula.Mmo.Games.States;
-using Nebula.Mmo.Games.Strategies.Events.NebulaGameConnected;
-using Nebula.Mmo.Games.Strategies.Events.NebulaGameDisconnected;
-using Nebula.Mmo.Games.Strategies.Operations.NebulaGame;
 using ExitGames.Client.Photon;
 using Nebula.Mmo.Games.Strategies.Operations.SelectCharacter;
 

@@ -1,17 +1,7 @@
 using GameMath;
 using Nebula.Client;
 using ExitGames.Client.Photon;
-using NRaceChatLinkedObject = Nebula.ChatLinkedObject;
-using NAllianceChat = Nebula.AllianceChat;
-using NAlliance = Nebula.Alliance;
-using NAllianceRelation = Nebula.AllianceRelation;
-using NRaceObject = Nebula.RaceObject<Nebula.Race>;
-using NRpcErrorCodes = Nebula.RpcErrorCodes;
-using NPlayerCharacter = Nebula.PlayerCharacter;
-using NRaceChat = Nebula.RaceChat;
-using NGameStrategy = Nebula.GameStrategy;
 using Nebula;
-using Nebula.Mmo.Games.States;
 using Nebula.Client.Games.PlayerStates;
 using Nebula.Mmo.Games.Strategies.Events;
 using Common;

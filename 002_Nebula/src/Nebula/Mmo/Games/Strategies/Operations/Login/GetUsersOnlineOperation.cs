@@ -26,7 +26,7 @@ namespace Nebula.Mmo.Games.Strategies.Operations.Login
 
             // The count must be a boxed int under key 127.
             var usersOnline = (int)response.Parameters[(byte)127];
-		    Events.EvtUsersOnlineReceived(usersOnline);
+		    Nebula.Events.EvtUsersOnlineReceived(usersOnline);
 		}
 	}
 

@@ -3,7 +3,6 @@ using ExitGames.Client.Photon;
 using Common;
 using Nebula.Client;
 using Nebula.Client.Servers;
-using UnityEngine.iOS;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 namespace Nebula.Mmo.Games.Strategies.Operations.Master

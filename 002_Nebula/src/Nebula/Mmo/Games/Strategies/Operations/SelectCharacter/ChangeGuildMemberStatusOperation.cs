@@ -1,7 +1,6 @@
 using ExitGames.Client.Photon;
 using Common;
 using Nebula.Mmo.Items;
-using Nebula.Science;
 using UnityEngine;
 
 namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
@@ -21,7 +20,7 @@ namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
 			}
 		    Debug.Log("member status changed");
 			// Fires only on success and carries no detail of the change.
-			Events.EvtGuildUpdate();
+			Nebula.Events.EvtGuildUpdate();
 		}
 	}
 

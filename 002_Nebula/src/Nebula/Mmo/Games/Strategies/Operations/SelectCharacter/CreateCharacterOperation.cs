@@ -28,7 +28,7 @@ namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
 				}
 
 				// Failure uses the same event as success, told apart by the return code.
-				Events.EvtCharacterCreate((ReturnCode)response.ReturnCode, response.DebugMessage);
+				Nebula.Events.EvtCharacterCreate((ReturnCode)response.ReturnCode, response.DebugMessage);
 
 		        return;
 		    }
@@ -43,7 +43,7 @@ namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
 			UnityEngine.Debug.Log( string.Format( "Character created = {0}", characterName ).Color( "green" ) );
 
 			//update view
-			Events.EvtCharacterCreate( ( ReturnCode )response.ReturnCode , response.DebugMessage );
+			Nebula.Events.EvtCharacterCreate( ( ReturnCode )response.ReturnCode , response.DebugMessage );
 
 		}
 	}

@@ -1,7 +1,6 @@
 using ExitGames.Client.Photon;
 using Common;
 using Nebula.Mmo.Items;
-using Nebula.Science;
 using UnityEngine;
 
 namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
@@ -23,7 +22,7 @@ namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
 			// The status is only logged; the guild update event fires whether it is true or false.
 			var state = (bool)response.Parameters[(byte)146];
 			Debug.Log("guild deleted with status: " + state);
-			Events.EvtGuildUpdate();
+			Nebula.Events.EvtGuildUpdate();
 		}
 	}
 

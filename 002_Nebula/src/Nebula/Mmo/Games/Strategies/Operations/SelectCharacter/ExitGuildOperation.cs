@@ -1,7 +1,6 @@
 using ExitGames.Client.Photon;
 using Common;
 using Nebula.Mmo.Items;
-using Nebula.Science;
 using UnityEngine;
 
 namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
@@ -26,7 +25,7 @@ namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
 			var state = (bool)response.Parameters[(byte)146];
 
 			Debug.LogFormat("guild exiting operation with status = {0}", state);
-			Events.EvtGuildUpdate();
+			Nebula.Events.EvtGuildUpdate();
 		}
 	}
 

@@ -3,7 +3,6 @@ using System.Collections;
 using ExitGames.Client.Photon;
 using Common;
 using Nebula.Mmo.Items;
-using Nebula.Science;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
@@ -41,7 +40,7 @@ namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
 			UnityEngine.Debug.Log(hash.ToHashString());
 			game.Engine.GameData.guild.ParseInfo(hash);
 			// Raised only after parsing, so listeners read the new data.
-			Events.EvtGuildUpdate();
+			Nebula.Events.EvtGuildUpdate();
 		}
 
 

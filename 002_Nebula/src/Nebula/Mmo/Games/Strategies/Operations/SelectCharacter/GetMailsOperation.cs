@@ -3,8 +3,6 @@ using ExitGames.Client.Photon;
 using Common;
 using Nebula.Client;
 using Nebula.Mmo.Items;
-using Nebula.Mmo.Science;
-using Nebula.Science;
 using UnityEngine;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
@@ -41,7 +39,7 @@ namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
 
 			game.Engine.GameData.mailBox.ParseInfo(hash);
 			// Raised after parsing, so listeners read the new messages.
-			Events.EvtMailBoxUpdated();
+			Nebula.Events.EvtMailBoxUpdated();
 			
 		}
 	}

@@ -1,10 +1,7 @@
 using System.Collections;
 using ExitGames.Client.Photon;
 using Common;
-using Nebula.Mmo.Game;
 using Nebula.Mmo.Items;
-using Nebula.Mmo.Science;
-using Nebula.Science;
 using UnityEngine;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
@@ -34,7 +31,7 @@ namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
 
 			game.Engine.GameData.notifications.ParseInfo(hash);
 			// Raised only after the notifications from parameter 10 are parsed.
-			Events.EvtNotificationsUpdated();
+			Nebula.Events.EvtNotificationsUpdated();
 		}
 	}
 

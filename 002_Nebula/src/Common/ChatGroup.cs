@@ -1,0 +1,11 @@
+namespace Common
+{
+    /// <summary>
+    /// Chat channels.
+    /// </summary>
+    public enum ChatGroup
+    {
+        Item,
+        PrivateUserToUser
+    }
+}
