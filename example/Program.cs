@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Nebula.Example
 {
@@ -19,6 +21,7 @@ namespace Nebula.Example
             if (at >= 0 && at + 1 < args.Length) frames = int.Parse(args[at + 1]);
 
             Servers.Start();
+            Web.Start();
             Scenes.Register();
             Host.LoadScene(Scenes.Launcher);
 
@@ -28,11 +31,22 @@ namespace Nebula.Example
             {
                 ReadKeys();
                 Host.Frame(step);
+                ShowScreen();
                 if (Host.QuitRequested) break;
                 int wait = (int)((frame + 1) * step * 1000 - clock.ElapsedMilliseconds);
                 if (wait > 0) Thread.Sleep(wait);
             }
             return 0;
+        }
+
+        private static string shown = "";
+
+        private static void ShowScreen()
+        {
+            string screen = string.Join(" | ", UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.isActiveAndEnabled && t.text.Length > 0).Select(t => t.text));
+            if (screen == shown) return;
+            shown = screen;
+            Console.WriteLine("[screen] " + screen);
         }
 
         private static void ReadKeys()

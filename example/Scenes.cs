@@ -17,9 +17,15 @@ namespace Nebula.Example
             Host.RegisterScene(Map, BuildMap);
         }
 
+        /// <summary>The launcher scene holds the resource hub and the launcher with its loading circle and layout selector.</summary>
         private static void BuildLauncher()
         {
-            // The launcher's objects join when Launcher.cs builds.
+            new GameObject("NRes").AddComponent<NRes>();
+            var launcher = new GameObject("Launcher").AddComponent<Launcher>();
+            launcher.loadingCircle = new GameObject("LoadingCircle");
+            launcher.loadingCircle.transform.SetParent(launcher.transform, false);
+            launcher.loadingCircle.SetActive(false);
+            launcher.selectUIModePrefab = UnityEngine.Resources.Load<GameObject>("Prefabs/UI/SelectUIMode");
         }
 
         /// <summary>The MAP scene holds the engine, pointed at the master server stand-in.</summary>

@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 /// <summary>
@@ -30,6 +32,52 @@ public static class SpaceExtensions
         {
             obj.SetActive(false);
         }
+    }
+
+    public static void ActivateSelf(this Component component)
+    {
+        component.gameObject.ActivateSelf();
+    }
+
+    public static void DeactivateSelf(this Component component)
+    {
+        component.gameObject.DeactivateSelf();
+    }
+
+    /// <summary>
+    /// The first object of that name below the given one, searched depth first through active and
+    /// inactive children; null when there is none.
+    /// </summary>
+    public static GameObject GetChildrenWithName(this GameObject obj, string name)
+    {
+        foreach (Transform child in obj.transform)
+        {
+            if (child.name == name)
+            {
+                return child.gameObject;
+            }
+            GameObject found = child.gameObject.GetChildrenWithName(name);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Makes the action the button's only listener added from code.
+    /// </summary>
+    public static void SetSingleListener(this Button button, UnityAction action)
+    {
+        button.onClick.RemoveAllListeners();
+        button.onClick.AddListener(action);
+    }
+
+    public static void SetSingleListener(this Toggle toggle, UnityAction<bool> action)
+    {
+        toggle.onValueChanged.RemoveAllListeners();
+        toggle.onValueChanged.AddListener(action);
     }
 
     /// <summary>

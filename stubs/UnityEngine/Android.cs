@@ -1,22 +1,35 @@
 // Engine stand-in: Java calls on Android. The stand-in runs as a desktop player, where no Java is there:
-// objects are made without effect and every call answers with the default value of its type.
+// objects are made without effect and every call answers with the default value of its type, except that a
+// call answering a Java object gives an empty one (so chained calls go on), and android.util.DisplayMetrics
+// reads the desktop's screen: the window's size in pixels at 96 dpi.
 using System;
 
 namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        public AndroidJavaObject(string className, params object[] args) { }
+        private const float DesktopDpi = 96f;
+        private readonly string className;
+
+        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 
         public void Call(string methodName, params object[] args) { }
-        public ReturnType Call<ReturnType>(string methodName, params object[] args) => default(ReturnType);
+        public ReturnType Call<ReturnType>(string methodName, params object[] args) => Answer<ReturnType>();
         public void CallStatic(string methodName, params object[] args) { }
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) => default(ReturnType);
-        public FieldType Get<FieldType>(string fieldName) => default(FieldType);
+        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) => Answer<ReturnType>();
+        public FieldType Get<FieldType>(string fieldName) => className == "android.util.DisplayMetrics" ? Metric<FieldType>(fieldName) : default(FieldType);
         public void Set<FieldType>(string fieldName, FieldType val) { }
-        public FieldType GetStatic<FieldType>(string fieldName) => default(FieldType);
+        public FieldType GetStatic<FieldType>(string fieldName) => Answer<FieldType>();
         public void SetStatic<FieldType>(string fieldName, FieldType val) { }
         public void Dispose() { }
+
+        private static T Answer<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("java.lang.Object") : default(T);
+
+        private static T Metric<T>(string fieldName)
+        {
+            float value = fieldName == "widthPixels" ? Screen.width : fieldName == "heightPixels" ? Screen.height : fieldName.EndsWith("dpi", StringComparison.OrdinalIgnoreCase) ? DesktopDpi : 0f;
+            return (T)Convert.ChangeType(value, typeof(T));
+        }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

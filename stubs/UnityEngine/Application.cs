@@ -11,6 +11,7 @@ namespace UnityEngine
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum RuntimePlatform { WindowsPlayer = 2, LinuxPlayer = 13, Android = 11, IPhonePlayer = 8, WebGLPlayer = 17 }
     public enum SystemLanguage { English = 10, Russian = 30, Unknown = 42 }
+    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
 
     public static class Application
     {
@@ -43,6 +44,8 @@ namespace UnityEngine
     {
         public static int width { get; internal set; } = 1280;
         public static int height { get; internal set; } = 720;
+        /// <summary>Kept as set; a desktop window does not turn, so the size stays.</summary>
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
     }
 
     /// <summary>Values live for the process; Save writes them to PlayerPrefs.xml beside the program, read back at the next start.</summary>

@@ -85,6 +85,7 @@ namespace UnityEngine
             Application.loadedLevelName = "";
             Application.loadedLevel = -1;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            Screen.orientation = ScreenOrientation.LandscapeLeft;
         }
     }
 }

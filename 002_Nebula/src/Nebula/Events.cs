@@ -1,6 +1,7 @@
 using System;
 using Common;
 using Nebula.Mmo.Games;
+using Nebula.Client.News;
 
 namespace Nebula
 {
@@ -23,6 +24,7 @@ namespace Nebula
         public static event Action<string, float> SettingChanged;
         public static event Action<string, bool> BoolSettingChanged;
         public static event Action<string, string> StringSettingChanged;
+        public static event Action<News> NewsReceived;
 
         public static void EvtGameStateChanged(GameState oldState, GameState newState)
         {
@@ -92,6 +94,11 @@ namespace Nebula
         public static void EvtStringSettingChanged(string key, string value)
         {
             if (StringSettingChanged != null) StringSettingChanged(key, value);
+        }
+
+        public static void EvtNewsReceived(News news)
+        {
+            if (NewsReceived != null) NewsReceived(news);
         }
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Nebula.Client.Output;
 using Nebula.Resources;
 using Nebula.Unity;
 

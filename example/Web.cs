@@ -1,0 +1,21 @@
+using WebBackend;
+
+namespace Nebula.Example
+{
+    /// <summary>
+    /// The host's web backend stand-in on loopback, with the game's fixed web hosts pointed at it.
+    /// </summary>
+    public static class Web
+    {
+        public static WebBackendStandIn Backend { get; private set; }
+
+        /// <summary>Starts the backend once per process; each call maps the hosts to it again and forgets its requests.</summary>
+        public static WebBackendStandIn Start()
+        {
+            if (Backend == null) Backend = WebBackendStandIn.Start();
+            WebBackendStandIn.MapGameHosts(Backend.BaseAddress);
+            Backend.ClearRequests();
+            return Backend;
+        }
+    }
+}
