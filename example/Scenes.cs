@@ -1,4 +1,7 @@
+using Game.GameLoad;
+using Nebula.UI;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Nebula.Example
 {
@@ -10,14 +13,18 @@ namespace Nebula.Example
         /// <summary>The launcher is the first scene; its name is the host's, the code never loads it by name.</summary>
         public const string Launcher = "Launcher";
         public const string Map = "MAP";
+        public const string Loading = "LoadScene";
+        public const string SelectCharacter = "select_character";
 
         public static void Register()
         {
             Host.RegisterScene(Launcher, BuildLauncher);
             Host.RegisterScene(Map, BuildMap);
+            Host.RegisterScene(Loading, () => { });
+            Host.RegisterScene(SelectCharacter, () => new GameObject("SelectCharacterLevelLogic").AddComponent<SelectCharacterLevelLogic>());
         }
 
-        /// <summary>The launcher scene holds the resource hub and the launcher with its loading circle and layout selector.</summary>
+        /// <summary>The launcher scene holds the resource hub, the launcher with its loading circle and layout selector, and the exit window.</summary>
         private static void BuildLauncher()
         {
             new GameObject("NRes").AddComponent<NRes>();
@@ -26,13 +33,58 @@ namespace Nebula.Example
             launcher.loadingCircle.transform.SetParent(launcher.transform, false);
             launcher.loadingCircle.SetActive(false);
             launcher.selectUIModePrefab = UnityEngine.Resources.Load<GameObject>("Prefabs/UI/SelectUIMode");
+            new GameObject("ExitWindow").AddComponent<ExitWindow>().mWindow = UnityEngine.Resources.Load<GameObject>("Prefabs/UI/ExitWindowPopup");
         }
 
-        /// <summary>The MAP scene holds the engine, pointed at the master server stand-in.</summary>
+        /// <summary>
+        /// The MAP scene holds the engine (pointed at the master server stand-in, with the scene
+        /// loader), the audio controller and the main canvas. Each object's fields are set before
+        /// it wakes, as a scene file sets them.
+        /// </summary>
         private static void BuildMap()
         {
-            var engine = new GameObject("MmoEngine").AddComponent<MmoEngine>();
-            engine.masterServerAddress = Servers.MasterAddress;
+            var engineObject = Inactive("MmoEngine", null);
+            engineObject.AddComponent<MmoEngine>().masterServerAddress = Servers.MasterAddress;
+            engineObject.AddComponent<LoadScenesAlternate>();
+            engineObject.SetActive(true);
+
+            var audioObject = Inactive("Audio", null);
+            var audio = audioObject.AddComponent<AudioControloller>();
+            audio.musicSource = Inactive("Music", audioObject).AddComponent<AudioSource>();
+            audio.menuMusicSource = Inactive("MenuMusic", audioObject).AddComponent<AudioSource>();
+            audio.uiSource = Inactive("UI", audioObject).AddComponent<AudioSource>();
+            Activate(audioObject);
+
+            var canvasObject = Inactive("MainCanvas", null);
+            canvasObject.AddComponent<Canvas>();
+            var canvas = canvasObject.AddComponent<MainCanvas>();
+            Inactive("ObjectScreenPanel", canvasObject);
+            canvas.mAdditionalCanvasView = Inactive("AdditionalCanvas", canvasObject);
+            canvas.actionProgressLayout = Inactive("ActionProgressLayout", canvasObject);
+            canvas.actionProgressLayout.AddComponent<ActionProgressLayout>();
+            canvas.versionText = Inactive("Version", canvasObject).AddComponent<Text>();
+            canvas.rttViewer = Inactive("RttViewer", canvasObject).AddComponent<RttViewer>();
+            Activate(canvasObject);
+        }
+
+        private static GameObject Inactive(string name, GameObject parent)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            if (parent != null)
+            {
+                go.transform.SetParent(parent.transform, false);
+            }
+            return go;
+        }
+
+        private static void Activate(GameObject root)
+        {
+            foreach (Transform child in root.transform)
+            {
+                child.gameObject.SetActive(true);
+            }
+            root.SetActive(true);
         }
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+namespace Nebula.UI.Portrait;
 
 /// <summary>
 /// Portrait chat panel that keeps itself drawn above sibling panels and hides its open button in

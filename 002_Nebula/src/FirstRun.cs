@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Nebula.Unity;
 using Game.Space;
+using Nebula.UI;
 
 public class FirstRun : MonoBehaviour {
 	private static string verificationURL = "https://www.server.example/checkFirstRun.php";

@@ -10,7 +10,6 @@ using ExitGames.Client.Photon;
 using System.Collections.Generic;
 
 using Common;
-using Hashtable = System.Collections.Hashtable;
 using StatusCode = ExitGames.Client.Photon.StatusCode;
 
 

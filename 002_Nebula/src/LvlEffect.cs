@@ -3,7 +3,6 @@ using Nebula.Client;
 using System;
 using System.Collections;
 using UnityEngine;
-using MyTools;
 
 /// <summary>
 /// Glow overlay added as an extra material on each ship module renderer. It fades in, scrolls,
@@ -111,7 +110,7 @@ public class LvlEffect : MonoBehaviour {
       
           
         mSpaceObject.RemoveSkillFromList(gameObject.name);
-        MyTools.MyTools.RecalcMaterialIndexes(mMatIndex, mSpaceObject, this);
+        MyTools.RecalcMaterialIndexes(mMatIndex, mSpaceObject, this);
    
         for (int i = 0; i < mRenders.Count; i++)
         {

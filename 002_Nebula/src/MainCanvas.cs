@@ -3,17 +3,16 @@ using System.Collections.Generic;
 using Nebula.Mmo.Items;
 using Nebula.Mmo.Games;
 using Nebula.UI;
-using Nebula.Client.Market;
 using Nebula;
 using Game.Space;
 using Debug = UnityEngine.Debug;
 using Nebula.Keyboard;
 using Game.GameLoad;
 using UnityEngine.UI;
-using Nebula.Manager;
 using Nebula.Unity;
 using Nebula.Client.Inventory;
 using Nebula.Test;
+namespace Nebula.UI;
 
 /// <summary>
 /// Persistent root UI canvas; panel show, hide and lookup calls are passed to CanvasUIManager.

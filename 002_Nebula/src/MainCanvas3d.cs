@@ -1,5 +1,6 @@
 using UnityEngine;
 using Game.Space;
+using Nebula.UI;
 
 /// <summary>
 /// Static helpers that map world points into canvas space centered on the screen, via a lazily

@@ -2,6 +2,8 @@ using Game.Space;
 using Nebula;
 using Nebula.Client;
 using Nebula.Client.Servers;
+using Nebula.Login;
+using Nebula.Mmo.Games.Strategies;
 using Nebula.Mmo.Games;
 using Nebula.Unity;
 using ServerClientCommon;
@@ -21,6 +23,7 @@ public class MmoEngine : Singleton<MmoEngine>
 
     public MasterGame MasterGame { get; private set; }
     public LoginGame LoginGame { get; private set; }
+    public SelectCharacterGame SelectCharacterGame { get; private set; }
     public NetworkGame NebulaGame { get; private set; }
 
     /// <summary>The connection the player is using now.</summary>
@@ -48,8 +51,19 @@ public class MmoEngine : Singleton<MmoEngine>
         userSettings.Load();
         MasterGame = new MasterGame(this);
         LoginGame = new LoginGame(this);
+        SelectCharacterGame = new SelectCharacterGame(this);
         NebulaGame = new NetworkGame(this);
         ActiveGame = GameType.Login;
+    }
+
+    void OnEnable()
+    {
+        UnityEvents.LoginResponse += UnityEvents_LoginResponse;
+    }
+
+    void OnDisable()
+    {
+        UnityEvents.LoginResponse -= UnityEvents_LoginResponse;
     }
 
     void Start()
@@ -61,8 +75,16 @@ public class MmoEngine : Singleton<MmoEngine>
     {
         MasterGame.Service();
         LoginGame.Service();
+        SelectCharacterGame.Service();
         NebulaGame.Service();
+        NebulaGame.UpdateItems();
     }
+
+    /// <summary>Where the player's ship was when its view went away (e.g. docking at a station).</summary>
+    public Vector3 savedPositin { get; set; }
+
+    /// <summary>True while the player is at a station rather than in open space.</summary>
+    public bool startAtStation { get; set; }
 
     /// <summary>Keeps the list and connects the login game to the login server it names.</summary>
     public void OnServersReceived(ClientServerCollection collection)
@@ -80,15 +102,43 @@ public class MmoEngine : Singleton<MmoEngine>
         }
     }
 
+    /// <summary>
+    /// A successful login keeps the user, connects the select-character server of the list and
+    /// moves on to the select_character scene.
+    /// </summary>
+    void UnityEvents_LoginResponse(LoggedUser user, LoginReturnCode code)
+    {
+        if (code != LoginReturnCode.OK)
+        {
+            return;
+        }
+        LoginGame.loggedUser = user;
+        ServerInfo server = servers != null ? servers.Get(ServerType.SelectCharacter) : null;
+        if (server == null)
+        {
+            Debug.LogError("server list has no select-character server");
+            return;
+        }
+        ActiveGame = GameType.SelectCharacter;
+        SelectCharacterGame.Connect(server.Address, server.application);
+        LoadScenesAlternate.Load("select_character");
+    }
+
+    /// <summary>Leaves the world for the character screen: the game server connection closes.</summary>
+    public void ExitMenu()
+    {
+        NebulaGame.Disconnect();
+        ActiveGame = GameType.SelectCharacter;
+        LoadScenesAlternate.Load("select_character");
+    }
+
     public void OnServerVersionReceived(AppVersion version)
     {
         compatibleServerVersion = version;
     }
 
-    public ClientPlayerCharactersContainer playerCharacters { get; private set; }
-
     public void OnPlayerCharactersReceived(ClientPlayerCharactersContainer characters)
     {
-        playerCharacters = characters;
+        SelectCharacterGame.PlayerCharacters = characters;
     }
 }

@@ -176,6 +176,8 @@ public class MyTools
 
 	public class MyEffectTime : MonoBehaviour
 	{
+		protected float timer;
+
 		protected bool mAlways;
 
 		protected float abi = 2f;

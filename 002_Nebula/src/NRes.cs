@@ -9,6 +9,12 @@ public class NRes : Singleton<NRes>
 {
     private readonly StringCache mStrings = new StringCache();
     private readonly PrefabCache mPrefabs = new PrefabCache();
+    private readonly PrefabCache mPrefabsEffects = new PrefabCache();
+    private readonly SpriteCache mSprites = new SpriteCache();
+    private readonly WebLinks mLinks = new WebLinks();
+    private readonly UIPrefabCache mUI = new UIPrefabCache();
+    private readonly AudioClipCache mAudio = new AudioClipCache();
+    private readonly Nebula.Client.Res.RawResources mRaw = new Nebula.Client.Res.RawResources();
 
     void Awake()
     {
@@ -28,5 +34,45 @@ public class NRes : Singleton<NRes>
     public PrefabCache prefabs
     {
         get { return mPrefabs; }
+    }
+
+    public PrefabCache prefabsEffects
+    {
+        get { return mPrefabsEffects; }
+    }
+
+    public WebLinks links
+    {
+        get { return mLinks; }
+    }
+
+    public SpriteCache sprites
+    {
+        get { return mSprites; }
+    }
+
+    public UIPrefabCache ui
+    {
+        get { return mUI; }
+    }
+
+    public AudioClipCache audioc
+    {
+        get { return mAudio; }
+    }
+
+    /// <summary>The game data tables.</summary>
+    public Nebula.Client.Res.RawResources raw
+    {
+        get { return mRaw; }
+    }
+
+    /// <summary>Drops the cached strings and assets, so the next scene loads them anew.</summary>
+    public void Clear()
+    {
+        mStrings.Clear();
+        mPrefabs.Clear();
+        mPrefabsEffects.Clear();
+        mUI.ClearMisc();
     }
 }

@@ -4,8 +4,6 @@ using Nebula.Mmo.Items;
 using Game.Space;
 using Common;
 using Nebula.Mmo;
-using Nebula.Utils;
-using Nebula.Mmo.Maps;
 using Nebula.Mmo.Actions;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using Nebula.Client;
 using UnityEngine;
-using MyTools;
+using static MyTools;
 
 /// <summary>
 /// Replaces the mesh's materials with one or two copies of a resource material that scroll in

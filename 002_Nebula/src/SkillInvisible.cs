@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-using MyTools;
 
 /// <summary>
 /// Adds a fresnel material to each module renderer and fades it in. At full alpha the overlay moves
@@ -133,7 +132,7 @@ public class SkillInvisible : MonoBehaviour {
                 
                 render.materials = array;
 
-                MyTools.MyTools.RecalcMaterialIndexes(mMatIndex, mSpaceObject, this);
+                MyTools.RecalcMaterialIndexes(mMatIndex, mSpaceObject, this);
 
             }
             else
@@ -219,7 +218,7 @@ public class SkillInvisible : MonoBehaviour {
                         }
 
 
-                        MyTools.MyTools.RecalcMaterialIndexes(mMatIndex, mSpaceObject, this);
+                        MyTools.RecalcMaterialIndexes(mMatIndex, mSpaceObject, this);
 
                         // From here on, the overlay sits at index 0 in every renderer.
                         mMatIndex = 0;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using MyTools;
+using static MyTools;
 public class SkillSpeedD : MyEffectTime
 {
 	float mTiles = 0;

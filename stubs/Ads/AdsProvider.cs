@@ -20,5 +20,10 @@ namespace Ads
             lock (calls) calls.Add("Initialize");
             isInitialized = true;
         }
+
+        public static void ShowBanner(bool visible)
+        {
+            lock (calls) calls.Add("ShowBanner:" + visible);
+        }
     }
 }

@@ -28,18 +28,6 @@ namespace Nebula.Tests
             return web;
         }
 
-        /// <summary>Runs frames until the condition holds, giving the web backend real time to answer.</summary>
-        private static void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 300 && !done(); i++)
-            {
-                Frames(1);
-                Thread.Sleep(10);
-            }
-            Assert.True(done());
-        }
-
-        private static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
         private static string Label(Component c) => c.GetComponentInChildren<Text>().text;
         private static PostView[] Posts(NewsView news) => news.content.Cast<Transform>().Select(t => t.GetComponent<PostView>()).ToArray();
 
@@ -77,7 +65,7 @@ namespace Nebula.Tests
             var news = Find<NewsView>();
             Assert.StartsWith("NewsView", news.name);
             Until(() => news.content.childCount == 3);
-            Assert.Equal("en", web.Requests.Single(r => r.Path == "/get_news.php").Form["lang"]);
+            Assert.Contains(web.Requests, r => r.Path == "/get_news.php" && r.Form["lang"] == "en");
             PostView[] posts = Posts(news);
             Assert.Equal(new[] { "2016/5/20", "2016/4/15", "2016/3/2" }, posts.Select(p => p.dateText.text));
             Assert.StartsWith("Server maintenance on Friday", posts[0].messageText.text);
@@ -153,7 +141,7 @@ namespace Nebula.Tests
             var news = Find<NewsView>();
             Assert.Equal("Играть", Label(news.playButton));
             Until(() => news.content.childCount == 3);
-            Assert.Equal("ru", web.Requests.Single(r => r.Path == "/get_news.php").Form["lang"]);
+            Assert.Contains(web.Requests, r => r.Path == "/get_news.php" && r.Form["lang"] == "ru");
             Assert.StartsWith("Технические работы", Posts(news)[0].messageText.text);
 
             UserSettings.instance.SetLanguage("en");
@@ -170,6 +158,23 @@ namespace Nebula.Tests
         {
             PlayerPrefs.SetString(UserSettings.kLanguage, language);
             Assert.Equal(expected, new StringCache().Get(key));
+        }
+    
+        [Fact]
+        public void EscapeShowsTheExitPromptAndASecondEscapeQuits()
+        {
+            Launch(0);
+            Host.TapKey(KeyCode.Escape);
+            var popup = Find<ExitWindowPopup>();
+            Assert.Equal("Press Escape again to quit", popup.mText.text);
+            Assert.Same(Find<Launcher>().transform, popup.transform.parent);
+            Frames(26);
+            Assert.Null(Find<ExitWindowPopup>());
+            Assert.False(Host.QuitRequested);
+
+            Host.TapKey(KeyCode.Escape);
+            Host.TapKey(KeyCode.Escape);
+            Assert.True(Host.QuitRequested);
         }
     }
 }

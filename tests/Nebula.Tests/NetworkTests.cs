@@ -16,10 +16,7 @@ namespace Nebula.Tests
     {
         private static MmoEngine StartMap()
         {
-            Servers.Start();
-            Scenes.Register();
-            Host.LoadScene(Scenes.Map);
-            Frames(4);
+            Play();
             return MmoEngine.Get;
         }
 
@@ -67,6 +64,9 @@ namespace Nebula.Tests
             {
                 UnityEvents.LoginResponse -= listener;
             }
+            // The accepted login moves on to the character scene; the loader finishes first.
+            Until(() => Application.loadedLevelName == Scenes.SelectCharacter);
+            Frames(20);
 
             var (user, code) = Assert.Single(users);
             Assert.Equal(LoginReturnCode.OK, code);

@@ -22,6 +22,13 @@ namespace Common
         NPC_BOSS,
         XG_MOB,
         XG_BOSS,
-        XG_OUTPOST
+        XG_OUTPOST,
+        Material,
+        Outpost,
+        Stronghold,
+        CoalitionBuilding,
+        Planet,
+        MiningStation,
+        PvpStoreStation
     }
 }

@@ -33,6 +33,9 @@ namespace Common
         SUB_ZONE,
         TARGET,
         TELEPORT,
-        TURRET
+        TURRET,
+        Planet,
+        MiningStation,
+        BOT
     }
 }

@@ -1,17 +1,60 @@
 namespace Common
 {
     /// <summary>
-    /// Keys of the parameters of requests, replies and events.
+    /// Keys of the parameters of requests, replies and events; the replies' keys are those the
+    /// handlers read (e.g. 144 login, 149 game reference).
     /// </summary>
     public enum ParameterCode : byte
     {
-        Login = 1,
-        Password = 2,
-        Email = 3,
-        GameRef = 4,
-        CharacterId = 5,
-        Page = 6,
-        Language = 7,
-        Data = 99
+        FacebookId = 19,
+        PersistentEntityId = 95,
+        ItemType = 96,
+        VkontakteId = 20,
+        Data = 99,
+        LoginMethod = 135,
+        Login = 144,
+        Password = 145,
+        Email = 147,
+        LoginReturnCode = 148,
+        GameRef = 149,
+        Language = 151,
+        CharacterId = 152,
+        Page = 153,
+        Race = 154,
+        Workshop = 155,
+        Name = 156,
+        Icon = 157,
+        Id = 158,
+        ItemId = 159,
+        TargetId = 160,
+        Title = 161,
+        Body = 162,
+        InventoryType = 163,
+        Items = 164,
+        Accept = 165,
+        Description = 166,
+        Status = 167,
+        Count = 168,
+        Price = 169,
+        ServerId = 170,
+        Filters = 171,
+        SubCode = 200,
+        Result = 201,
+        ErrorCode = 202,
+        ReturnCode = 203,
+        Content = 204,
+        ContentId = 205,
+        Info = 206,
+        ZoneId = 207,
+        JobPriority = 208,
+        ExpCount = 209,
+        Activate = 210,
+        JumpId = 211,
+        Position = 212,
+        HasTarget = 213,
+        LastRace = 214,
+        Action = 215,
+        Parameters = 216,
+        StrategyType = 217
     }
 }

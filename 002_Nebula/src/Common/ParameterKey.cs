@@ -20,6 +20,15 @@ namespace Common
         Guilds,
         Mails,
         Notifications,
-        Race
+        Race,
+        ErrorCode,
+        PlayerPvpPoints,
+        PlayerCredits,
+        RaceCommader,
+        MessageCountNew,
+        DirectPurchaseRunning,
+        BodyType,
+        Title,
+        Body
     }
 }

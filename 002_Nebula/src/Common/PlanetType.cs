@@ -7,6 +7,9 @@ namespace Common
     {
         Asteroid,
         Nebula,
-        RocketPlanet
+        RocketPlanet,
+        ASTEROIDS,
+        NEBULA,
+        PLANET
     }
 }

@@ -7,6 +7,8 @@ namespace Common
     {
         Ok = 0,
         Fatal = 1,
-        CopycatAlreadyUse = 2
+        CopycatAlreadyUse = 2,
+        DuplicateName = 3,
+        RPCInvalidProtocol
     }
 }

@@ -1,7 +1,8 @@
 namespace Common
 {
     /// <summary>
-    /// Ship workshops (design bureaus) of the three races.
+    /// Ship workshops (design bureaus) of the three races; the names after Max are the older
+    /// workshop names the string tables still know.
     /// </summary>
     public enum Workshop : byte
     {
@@ -16,6 +17,18 @@ namespace Common
         C_ShadowLaser,
         C_GravityLaser,
         C_LaserEmpire,
-        Max
+        Max,
+        darthtribe,
+        redeye,
+        equilibrium,
+        bigbang,
+        rakhgals,
+        phelpars,
+        zoards,
+        lerjees,
+        yshuar,
+        krolro,
+        arlen,
+        dyneira
     }
 }

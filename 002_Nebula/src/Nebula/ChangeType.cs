@@ -1,7 +1,8 @@
 namespace Nebula
 {
     /// <summary>
-    /// What a list refresh does with one item; ADD is the default.
+    /// What happened to an object a list view shows. ADD is the default, so a change made
+    /// without a type adds its object.
     /// </summary>
     public enum ChangeType
     {

@@ -1,7 +1,7 @@
 namespace Nebula
 {
     /// <summary>
-    /// A view that shows one data item of a list.
+    /// A view that shows one data object; list views find a view by its data.
     /// </summary>
     public interface IDataView<T>
     {

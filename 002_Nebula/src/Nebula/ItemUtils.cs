@@ -1,6 +1,7 @@
 using System;
 using Nebula.Client;
 using Nebula.Mmo.Items;
+using Nebula.UI;
 using UnityEngine;
 
 namespace Nebula

@@ -1,7 +1,7 @@
 namespace Nebula
 {
     /// <summary>
-    /// One pending change of a list view: the item and what to do with its view.
+    /// One change a list view applies: the object and whether it is added, updated or removed.
     /// </summary>
     public class ObjectChange<T>
     {

@@ -4,7 +4,8 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 namespace Nebula.Client
 {
     /// <summary>
-    /// One character of the player's account.
+    /// One character of the player's account; the table holds characterId, name, race, workshop,
+    /// exp, icon and level.
     /// </summary>
     public class ClientPlayerCharacter
     {
@@ -16,6 +17,7 @@ namespace Nebula.Client
             HomeWorkshop = info.GetEnum<Workshop>("workshop");
             Exp = info.GetValue<int>("exp", 0);
             icon = info.GetValue<int>("icon", 0);
+            Level = info.GetValue<int>("level", 0);
         }
 
         public string CharacterId { get; private set; }
@@ -24,5 +26,6 @@ namespace Nebula.Client
         public Workshop HomeWorkshop { get; private set; }
         public int Exp { get; private set; }
         public int icon { get; private set; }
+        public int Level { get; private set; }
     }
 }

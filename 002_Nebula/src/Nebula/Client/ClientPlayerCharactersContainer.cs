@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 namespace Nebula.Client
@@ -16,9 +17,43 @@ namespace Nebula.Client
             ParseInfo(info);
         }
 
+        /// <summary>The same fields as JSON, as the web backend sends them.</summary>
+        public ClientPlayerCharactersContainer(string json)
+        {
+            ParseInfo((Hashtable)ToTable(JsonDocument.Parse(string.IsNullOrWhiteSpace(json) ? "{}" : json).RootElement));
+        }
+
+        private static object ToTable(JsonElement e)
+        {
+            switch (e.ValueKind)
+            {
+                case JsonValueKind.Object:
+                    var table = new Hashtable();
+                    foreach (var p in e.EnumerateObject())
+                    {
+                        table[p.Name] = ToTable(p.Value);
+                    }
+                    return table;
+                case JsonValueKind.Array:
+                    return e.EnumerateArray().Select(ToTable).ToArray();
+                case JsonValueKind.Number:
+                    return e.GetInt32();
+                case JsonValueKind.String:
+                    return e.GetString();
+                default:
+                    return null;
+            }
+        }
+
         public List<ClientPlayerCharacter> Characters { get; } = new List<ClientPlayerCharacter>();
 
         public string SelectedCharacterId { get; private set; }
+
+        /// <summary>The selected character, or null when none is selected.</summary>
+        public ClientPlayerCharacter SelectedCharacter()
+        {
+            return Characters.FirstOrDefault(c => c.CharacterId == SelectedCharacterId);
+        }
 
         public void ParseInfo(Hashtable info)
         {

@@ -1,5 +1,4 @@
 using ExitGames.Client.Photon;
-using Nebula.Client.Utils;
 namespace Nebula.Client
 {
     public class ClientWorkhouseStation

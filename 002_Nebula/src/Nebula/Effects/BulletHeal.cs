@@ -1,10 +1,7 @@
 using UnityEngine;
 using Nebula;
-using Nebula.Game;
-using Nebula.Game.Components;
 using System.Collections;
 using Nebula.Client;
-using Nebula.Client.Battle;
 
 namespace Nebula.Effects
 {

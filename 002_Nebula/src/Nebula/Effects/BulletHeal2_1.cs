@@ -1,9 +1,6 @@
 using UnityEngine;
 using Nebula;
-using Nebula.Game;
-using Nebula.Game.Components;
 using Nebula.Client;
-using Nebula.Client.Battle;
 
 namespace Nebula.Effects
 {

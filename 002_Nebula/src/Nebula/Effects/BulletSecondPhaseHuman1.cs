@@ -1,5 +1,4 @@
 using UnityEngine;
-using Nebula.Game.Components;
 
 namespace Nebula.Effects
 {

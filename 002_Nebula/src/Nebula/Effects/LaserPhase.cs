@@ -1,7 +1,7 @@
 using Nebula.Client;
 using UnityEngine;
 using Nebula.Effects;
-using MyTools;
+using static MyTools;
 
 namespace Nebula.Effects
 {
@@ -329,14 +329,14 @@ namespace Nebula.Effects
 
                 BaseSpaceObject targ = mTarget.GetComponent<BaseSpaceObject>();
                 if (mShowDmgMessage) targ.AddDamageMassage(mDamage, !mIsMiss, false, mIsCrit);
-                MyTools.MyTools.ExplosionCall(mShowDmgMessage, mFire, mTarget, 1, mBulletType, null, v);
+                MyTools.ExplosionCall(mShowDmgMessage, mFire, mTarget, 1, mBulletType, null, v, false);
                 if (mSplash != null && !mIsMiss)
                 {
                     for (int i = 0; i < mSplash.GetTimes(); i++)
                     {
                         // Started on the target so the splash keeps running after this object is
                         // destroyed.
-                        targ.StartCoroutine(MyTools.MyTools.ExplosionCallByTimer(i, mShowDmgMessage, mFire, mTarget, 6, mBulletType, mSplash, v));
+                        targ.StartCoroutine(MyTools.ExplosionCallByTimer(i, mShowDmgMessage, mFire, mTarget, 6, mBulletType, mSplash, v, false));
                     }
 
                 }

@@ -5,27 +5,37 @@ using System.Xml.Linq;
 namespace Nebula.Resources
 {
     /// <summary>
-    /// An element of an sXDocument: its child elements and its attributes as strings.
+    /// One element of an sXDocument: its attributes as strings and its child elements. A wrapped
+    /// null element (a missing element) has no attributes and no children.
     /// </summary>
     public class sXElement
     {
-        XElement xElement;
+        private readonly XElement mElement;
+
         public sXElement(XElement element)
         {
-            xElement = element;
-        }
-
-        public List<sXElement> GetElements(string name)
-        {
-            return xElement.Elements(name).Select(e => new sXElement(e)).ToList();
+            mElement = element;
         }
 
         /// <summary>
-        /// The attribute's value; null when the element has no such attribute.
+        /// The child elements of the name, in document order.
+        /// </summary>
+        public List<sXElement> GetElements(string name)
+        {
+            if (mElement == null)
+            {
+                return new List<sXElement>();
+            }
+            return mElement.Elements(name).Select(e => new sXElement(e)).ToList();
+        }
+
+        /// <summary>
+        /// The attribute's value; empty when the attribute is missing.
         /// </summary>
         public string GetString(string name)
         {
-            return (string)xElement.Attribute(name);
+            var attribute = mElement == null ? null : mElement.Attribute(name);
+            return attribute == null ? string.Empty : attribute.Value;
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Nebula.Test
 		{
 			// Assigning GUI.skin here changes the skin for every OnGUI call in the scene, not only
 			// this component; the style is that skin's button style.
-			ui.style = (GUI.skin = Resources.Load("UI/Skins/game") as GUISkin).button;
+			ui.style = (GUI.skin = UnityEngine.Resources.Load("UI/Skins/game") as GUISkin).button;
 		}
 
 		private void OnGUI()

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Nebula.UI;
 
 namespace Nebula.Test
 {

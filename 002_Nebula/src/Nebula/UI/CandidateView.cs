@@ -1,5 +1,4 @@
 using Nebula.Mmo.Games;
-using Nebula.Client.Singletons;
 using UnityEngine;
 using UnityEngine.UI;
 using Game.Space;

@@ -265,7 +265,7 @@ namespace Nebula.UI
                 obj.GetComponentInChildren<BaseView>().SetWillDestroyHandler(willDestroyAction);
             }
 
-            mCanvas.actionProgressParent.GetComponent<ActionProgressLayout>().Add(obj.GetComponentInChildren<Nebula.UI.Base.ActionProgressView>());
+            mCanvas.actionProgressParent.GetComponent<ActionProgressLayout>().Add(obj.GetComponentInChildren<Nebula.UI.ActionProgressView>());
             // Moving the progress container to the last sibling draws it above the other panels.
             mCanvas.actionProgressParent.transform.SetAsLastSibling();
         }

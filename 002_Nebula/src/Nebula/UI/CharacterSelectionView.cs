@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Common;
 using Nebula.Client;
-using Nebula.Client.Singletons;
 using UnityEngine;
 using UnityEngine.UI;
 using Game.Space;

@@ -1,9 +1,7 @@
 using Common;
-using Common.Character;
 using UnityEngine;
 using UnityEngine.UI;
 using Nebula.Client;
-using Nebula.Client.Singletons;
 using Game.Space;
 
 namespace Nebula.UI {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Nebula.Client;
 using Nebula.Mmo.Games;
-using Nebula.Client.Singletons;
 using Game.Space;
 using Nebula.Client.Guilds;
 using Nebula.Resources;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Nebula.Units;
 using Game.Space;
 using Nebula.UI.Base;
 

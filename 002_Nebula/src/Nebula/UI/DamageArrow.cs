@@ -1,7 +1,5 @@
 using UnityEngine;
 using Nebula;
-using Nebula.Units;
-using Nebula.Wrappers;
 using Game.Space;
 
 namespace Nebula.UI {

@@ -1,11 +1,7 @@
-using Nebula.Client.Tasks;
-using Nebula.Connections;
-using Nebula.Connections.Ouroboros;
 using Nebula.Resources;
 using Nebula.UI;
 using Nebula.UI.Base;
 using UnityEngine.UI;
-using Nebula.Units.Items;
 using UnityEngine;
 using Nebula.Client;
 

@@ -10,7 +10,6 @@ namespace Nebula.UI
     using Nebula.Mmo.Games;
     using Nebula.Mmo.Items;
     using Nebula.Mmo.Items.Components;
-    using Nebula.Mmo.Designs;
 
     /// <summary>
     /// One row of the party panel: shows a member's ship type, level, health bar and leader mark,

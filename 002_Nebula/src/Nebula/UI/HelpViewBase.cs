@@ -1,4 +1,3 @@
-using Game.Game.Space;
 using Nebula.Client.Help;
 using Nebula.Keyboard;
 using System.Collections.Generic;

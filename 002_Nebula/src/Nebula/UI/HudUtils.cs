@@ -1,14 +1,10 @@
 using System.Collections.Generic;
 using Nebula;
-using Nebula.Client.Item;
-using Nebula.Client.Machine;
 using Nebula.Mmo.Games;
 using UnityEngine;
 using UnityEngine.UI;
 using Common;
-using Nebula.Mmo.Stations;
 using System;
-using Nebula.Res;
 
 namespace Nebula.UI
 {

@@ -1,7 +1,6 @@
 using Common;
 using Nebula.Client.Inventory;
 using Nebula.Client.Inventory.Objects;
-using Nebula.Enums;
 using Nebula.Mmo;
 using Nebula.Mmo.Games;
 using Nebula.Mmo.Items;

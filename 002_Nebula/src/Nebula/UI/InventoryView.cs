@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using Common;
 using UnityEngine;
-using Nebula.Boost;
 using Nebula.Client.Inventory;
 using Nebula.UI.Base;
 using UnityEngine.UI;
-using ItemColor = Common.ItemColor;
 
 namespace Nebula.UI
 {

@@ -31,7 +31,7 @@ namespace Nebula.UI
         /// </summary>
         public override void Setup()
         {
-            Debug.Log(Extensions.Color("portrait canvas manager setup", "red"));
+            Debug.Log(SpaceExtensions.Color("portrait canvas manager setup", "red"));
             // add components paths
             AddPath(CanvasPanelType.PanelHub, "Prefabs/UI/PanelHub");
             AddPath(CanvasPanelType.LoginView, "Prefabs/UI/LoginView");

@@ -1,6 +1,5 @@
 namespace Nebula.UI
 {
-    using Client.Mail;
     using Client.Inventory;
     using Game.Space;
     using UI.Base;

@@ -1,6 +1,5 @@
 namespace Nebula.UI
 {
-    using Client.Mail;
     using UI.Base;
 
     public class MailBoxView : ReadMailViewBase

@@ -1,17 +1,12 @@
 using System;
 using Common;
 using Game.Space;
-using Nebula.Client.Filters;
-using Nebula.Client.Pool;
 using Nebula.Client.Res;
 using Nebula.Client.Worlds;
 using Nebula.Keyboard;
 using Nebula.Resources;
-using Nebula.Types;
-using Nebula.Mmo.Input;
 using UnityEngine;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 using Nebula.Mmo.Items;
 using Nebula.Mmo.Items.Components;
 using Nebula.Mmo.Objects;

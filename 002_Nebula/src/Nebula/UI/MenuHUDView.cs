@@ -1,5 +1,4 @@
 using Game.Space;
-using Nebula.Client.Pool;
 using Nebula.Keyboard;
 using UnityEngine;
 

@@ -1,4 +1,5 @@
 using Nebula.Client;
+using Nebula.Client.Auction;
 using Nebula.Client.Inventory;
 using Nebula.UI.Base;
 

@@ -2,16 +2,10 @@ using System;
 using System.Collections;
 using Game.Space;
 using Nebula;
-using Nebula.Client.Output;
-using Nebula.Colony;
-using Nebula.Common;
 using Nebula.Mmo;
-using Nebula.Mmo.Attribute;
 using Nebula.Mmo.Items;
-using Nebula.QuestSystem;
 using Nebula.Resources;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 
 namespace Nebula.UI
@@ -153,7 +147,7 @@ namespace Nebula.UI
         private bool ThisItemNotPlayer()
         {
             if (mThisItem == null) return true;
-            if (mThisItem.Type != ItemType.Player) return true;
+            if ((Common.ItemType)mThisItem.Type != Common.ItemType.Player) return true;
             return false;
         }
 
@@ -422,7 +416,7 @@ namespace Nebula.UI
             if (targetSelectionView == null)
             {
                 // local canvas only
-                MainCanvas3d canvas = MainCanvas3d.Get();
+                var canvas = MainCanvas3d.Get();
                 targetSelectionView = Instantiate(Singleton<MainCanvas>.Get.GetMiscPrefab("TargetView")) as GameObject;
                 // Parented to the 3D canvas with world position kept; Update sets its local
                 // position each frame.

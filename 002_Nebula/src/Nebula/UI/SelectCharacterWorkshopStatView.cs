@@ -1,7 +1,7 @@
+using Common;
 using Game.Space;
 using Nebula;
 using Nebula.Client.Res;
-using Nebula.Common;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Nebula.Mmo.Attribute;
 using Game.Space;
 using Nebula;
 using Nebula.Resources;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Game.Space;
-using Nebula.Client.UI;
 using Nebula.Keyboard;
 using Nebula.Mmo.Games;
 

@@ -227,7 +227,7 @@ namespace Nebula.UI
 
         private bool IsPlayerOfMyRace(Item item)
         {
-            if (item.Type == (int)Nebula.Common.ItemType.PLAYER && item.Race == NetworkGame.playerRace)
+            if (item.Type == (int)Common.ItemType.PLAYER && item.Race == NetworkGame.playerRace)
                 return true;
 
             return false;

@@ -1,9 +1,8 @@
 using UnityEngine;
 using Nebula.Client;
-using Nebula.Utilities;
 using Nebula.Mmo.Items;
+using Nebula.UI;
 using Game.Space;
-using Nebula.Assert;
 
 namespace Nebula.Unity
 {

@@ -3,7 +3,6 @@ using Nebula;
 using Nebula.Mmo.Items;
 using UnityEngine;
 using Nebula.Mmo.Games;
-using Nebula.Utilities;
 using Game.Space;
 using Nebula.Client;
 

@@ -30,7 +30,7 @@ namespace Nebula.Unity {
 		}
 
 		private void SetLodFromSettings() {
-			var s = Nebula.UserSettings.instance;
+			var s = Nebula.Unity.UserSettings.instance;
 			if (s != null && mLodGroup) {			
 				var lods = mLodGroup.GetLODs();
 				if (lods != null && lods.Length > 0) {

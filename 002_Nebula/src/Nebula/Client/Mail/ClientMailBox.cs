@@ -9,7 +9,7 @@ namespace Nebula.Client.Mail
     /// </summary>
     public class ClientMailBox
     {
-        public List<ClientMailMessage> messages { get; } = new List<ClientMailMessage>();
+        public Dictionary<string, MailMessage> messages { get; } = new Dictionary<string, MailMessage>();
 
         public void ParseInfo(Hashtable info)
         {
@@ -19,7 +19,7 @@ namespace Nebula.Client.Mail
                 var message = entry.Value as Hashtable;
                 if (message != null)
                 {
-                    messages.Add(new ClientMailMessage(entry.Key.ToString(), message));
+                    messages[entry.Key.ToString()] = new MailMessage(entry.Key.ToString(), message);
                 }
             }
         }

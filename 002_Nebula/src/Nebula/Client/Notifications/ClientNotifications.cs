@@ -11,7 +11,7 @@ namespace Nebula.Client.Notifications
     public class ClientNotifications
     {
         public Dictionary<string, Notification> notifications { get; } = new Dictionary<string, Notification>();
-        public List<Notification> newNotifications { get; } = new List<Notification>();
+        public Dictionary<string, Notification> newNotifications { get; } = new Dictionary<string, Notification>();
 
         public int notHandledCount
         {
@@ -33,7 +33,7 @@ namespace Nebula.Client.Notifications
                 received[notification.id] = notification;
                 if (!notifications.ContainsKey(notification.id))
                 {
-                    newNotifications.Add(notification);
+                    newNotifications.Add(notification.id, notification);
                 }
             }
             notifications.Clear();

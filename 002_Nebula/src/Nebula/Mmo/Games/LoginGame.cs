@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Common;
 using Nebula.Login;
 using Nebula.Mmo.Games.Strategies;
 
@@ -45,6 +47,32 @@ namespace Nebula.Mmo.Games
         public string GameRefId
         {
             get { return loggedUser != null ? loggedUser.gameRef : string.Empty; }
+        }
+
+        /// <summary>The requests of the login server.</summary>
+        public static class Operations
+        {
+            public static void Login(string login, string password)
+            {
+                Send(LoginOperationCode.Login, new Dictionary<byte, object> { { (byte)ParameterCode.Login, login }, { (byte)ParameterCode.Password, password } });
+            }
+
+            public static void RegisterUser(string login, string password, string email, string facebookId, string vkontakteId)
+            {
+                Send(LoginOperationCode.RegisterUser, new Dictionary<byte, object> {
+                    { (byte)ParameterCode.Login, login }, { (byte)ParameterCode.Password, password }, { (byte)ParameterCode.Email, email },
+                    { (byte)ParameterCode.FacebookId, facebookId }, { (byte)ParameterCode.VkontakteId, vkontakteId } });
+            }
+
+            public static void RecoverUser(string email, string language)
+            {
+                Send(LoginOperationCode.RecoverUser, new Dictionary<byte, object> { { (byte)ParameterCode.Email, email }, { (byte)ParameterCode.Language, language } });
+            }
+
+            private static void Send(LoginOperationCode code, Dictionary<byte, object> parameters)
+            {
+                Instance().SendOperation((byte)code, parameters);
+            }
         }
     }
 }

@@ -4,15 +4,48 @@ using UnityEngine;
 namespace Nebula.Mmo.Objects
 {
     /// <summary>
-    /// The view of the player's own ship.
+    /// The view of the player's own ship: its control state, the direction the player steers it
+    /// to, and the jumps and position corrections the server sends.
     /// </summary>
-    public class MyPlayerSpaceObject : MonoBehaviour
+    public class MyPlayerSpaceObject : BaseSpaceObject
     {
         public PlayerState controlState { get; private set; }
 
         public void GotoControlState(PlayerState state)
         {
             controlState = state;
+        }
+
+        /// <summary>Turns the ship to the direction and asks the server to fly that way.</summary>
+        public void SetDirection(Vector3 direction)
+        {
+            if (direction == Vector3.zero)
+            {
+                return;
+            }
+            transform.forward = direction.normalized;
+            if (ThisItem != null)
+            {
+                ThisItem.Game.ExecAction("SetDirection", new float[] { direction.x, direction.y, direction.z });
+            }
+        }
+
+        /// <summary>The server moved the ship to the jump target.</summary>
+        public void SetJumpTargetPosition(Vector3 position)
+        {
+            transform.position = position;
+        }
+
+        /// <summary>The server corrected the ship's position.</summary>
+        public void OnSetPosition(Vector3 position)
+        {
+            transform.position = position;
+        }
+
+        /// <summary>Moves the ship ahead along its heading, e.g. before a jump to another system.</summary>
+        public void JumpForward(float distance)
+        {
+            transform.position += transform.forward * distance;
         }
     }
 }

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using Game.Space;
+using Space = Game.Space;
 using Nebula.Client;
 using Nebula.Client.Inventory;
 using Nebula.Client.Inventory.Objects;

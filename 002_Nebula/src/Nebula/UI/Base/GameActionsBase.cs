@@ -1,24 +1,16 @@
 using UnityEngine.EventSystems;
 using UnityEngine;
 using UnityEngine.UI;
-using TouchScript.Gestures;
-using Photon;
 using Common;
 using Game.Utility;
 using Nebula;
-using Nebula.Mmo.Space;
-using Nebula.Mmo.Port;
 using Nebula.Client;
 using Nebula.Mmo.Games;
-using Nebula.Mmo.Space.Events;
+using Nebula.Mmo.Items;
 using Nebula.Mmo.Items.Components;
 using Nebula.Client.Inventory;
 using Nebula.Client.Inventory.Objects;
 using Nebula.Resources;
-using Nebula.Mmo.Port.Resources;
-using Nebula.Client.Space.Combats;
-using Nebula.Mmo.Database;
-using Nebula.Mmo.Space.Damages;
 using UnityEngine.Events;
 
 namespace Nebula.UI.Base
@@ -176,7 +168,7 @@ namespace Nebula.UI.Base
             {
                 return;
             }
-            GameObject adWindowPopup = Resources.Load<GameObject>("Prefabs/UI/AdsWindowPopup");
+            GameObject adWindowPopup = UnityEngine.Resources.Load<GameObject>("Prefabs/UI/AdsWindowPopup");
             GameObject adsWindow = Instantiate(adWindowPopup);
             // Passing false keeps the prefab's local layout instead of preserving its world
             // position under the canvas.
@@ -286,7 +278,7 @@ namespace Nebula.UI.Base
                         {
                             ui.Show(CanvasPanelType.PanelHub);
                             Game.Space.Singleton<AudioControloller>.Get.PlayUI(UISoundType.Panel);
-                        }, waitTime: 0.5f);
+                        }, timeout: 0.5f);
                     }
                     return;
                 }
@@ -319,7 +311,7 @@ namespace Nebula.UI.Base
                 {
                     MapController.Show();
                     Game.Space.Singleton<AudioControloller>.Get.PlayUI(UISoundType.Panel);
-                }, waitTime: 0.5f);
+                }, timeout: 0.5f);
             }
             else
             {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Nebula.Client.Inventory;
+using Nebula.Client.Inventory.Objects;
 using Nebula.Mmo.Games;
 using Common;
 using Nebula.Client;

@@ -8,7 +8,6 @@ using Nebula.Client.Inventory.Objects;
 using UnityEngine.UI;
 using Nebula.Client;
 using Nebula.Resources;
-using Client.Reporting;
 using Game.Space;
 
 namespace Nebula.UI.Base

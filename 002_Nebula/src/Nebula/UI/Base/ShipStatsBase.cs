@@ -1,7 +1,7 @@
+using Common;
 using Nebula.Client;
 using Nebula.Client.Inventory;
 using Nebula.Client.Mail;
-using Nebula.Common;
 using Nebula.Mmo.Games;
 using System;
 using UnityEngine;
@@ -78,7 +78,7 @@ namespace Nebula.UI.Base
         {
             LoadResources();
             // Header reads login / home workshop / race of the selected character.
-            loginWorkshopRaceText.text = LoginGame.Instance().login + " / " + NRes.Get.strings.Workshop((Nebula.Common.Workshop)SelectCharacterGame.Instance().PlayerCharacters.SelectedCharacter().HomeWorkshop) + " / " + NRes.Get.strings.Race((Nebula.Common.Race)SelectCharacterGame.Instance().PlayerCharacters.SelectedCharacter().Race);
+            loginWorkshopRaceText.text = LoginGame.Instance().login + " / " + NRes.Get.strings.Workshop((Common.Workshop)SelectCharacterGame.Instance().PlayerCharacters.SelectedCharacter().HomeWorkshop) + " / " + NRes.Get.strings.Race((Common.Race)SelectCharacterGame.Instance().PlayerCharacters.SelectedCharacter().Race);
             Events.CombatStatsUpdated += Events_CombatStatsUpdated;
             UnityEvents.PvpPointsUpdated += UnityEvents_PvpPointsUpdated;
             UpdateToggles();

@@ -5,7 +5,6 @@ using Nebula.UI.Base;
 
 namespace Nebula.UI.Portrait
 {
-using Mmo.Games;
 using Nebula;
 
 /// <summary>

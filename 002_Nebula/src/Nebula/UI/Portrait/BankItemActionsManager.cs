@@ -1,7 +1,6 @@
 using UnityEngine;
 using Nebula.Mmo.Games;
 using UnityEngine.UI;
-using Objects = Nebula.Client.Inventory.Objects;
 
 namespace Nebula.UI.Portrait
 {

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using Nebula.Client.Inventory;
 using Nebula.Mmo.Games;
 using Common;
-using Objects = Nebula.Client.Inventory.Objects;
 using ServerClientCommon;
 using Nebula.Mmo;
 
@@ -321,7 +320,7 @@ namespace Nebula.UI.Portrait
         /// </summary>
         protected void CloseSelf()
         {
-            UnityEngine.Debug.Log(Extensions.Color("Hide canvas actions view manager....", "yellow"));
+            UnityEngine.Debug.Log(SpaceExtensions.Color("Hide canvas actions view manager....", "yellow"));
             MainCanvas.Get.Destroy(CanvasPanelType.PortraitHudActionsView);
         }
     }

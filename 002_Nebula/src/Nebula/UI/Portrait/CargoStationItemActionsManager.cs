@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using Common;
 using ServerClientCommon;
-using Objects = Nebula.Client.Inventory.Objects;
 using Nebula.Mmo;
 
 namespace Nebula.UI.Portrait

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Nebula.Utility;
 using Nebula.Mmo;
 using Common;
 

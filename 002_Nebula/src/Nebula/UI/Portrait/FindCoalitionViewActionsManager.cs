@@ -1,7 +1,6 @@
 using Game.Space;
 using Nebula.Client.Guilds;
 using Nebula.Mmo.Games;
-using Nebula.Settings;
 using Nebula.UI;
 using Nebula.UI.Base;
 using Nebula.UI.Portrait;

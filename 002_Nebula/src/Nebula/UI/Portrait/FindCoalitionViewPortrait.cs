@@ -1,10 +1,7 @@
 using Game.Space;
 using Nebula;
-using Nebula.Cabinet;
 using Nebula.Client.Guilds;
-using Nebula.Entries;
 using Nebula.Mmo;
-using Nebula.Settings;
 using Nebula.UI;
 using Nebula.UI.Base;
 using Nebula.UI.Portrait;

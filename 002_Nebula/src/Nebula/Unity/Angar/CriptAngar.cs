@@ -1,4 +1,3 @@
-using Nebula.Utilities;
 using UnityEngine;
 
 namespace Nebula.Unity.Angar

@@ -1,5 +1,6 @@
 using Nebula.Mmo.Games.Strategies.Events.SelectCharacter;
 using Nebula.Mmo.Games.Strategies.Operations.SelectCharacter;
+using Nebula.Mmo.Games.Strategies.Operations.Login;
 using UnityEngine;
 
 namespace Nebula.Mmo.Games.Strategies

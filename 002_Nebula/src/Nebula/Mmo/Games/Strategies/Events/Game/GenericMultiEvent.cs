@@ -5,7 +5,6 @@ using Nebula.Mmo.Objects;
 using UnityEngine;
 using Nebula.Client;
 using Nebula.Mmo.Items;
-using Nebula.Resources.References;
 using Nebula.Client.Combat;
 using Game.Space;
 using ExitGames.Client.Photon;

@@ -20,7 +20,7 @@ namespace Nebula.Mmo.Games.Strategies.Operations.Game
 
         }
 
-        public override void Handle(Nebula.Mmo.Games.Strategies.Games.BaseGame game, ExitGames.Client.Photon.OperationResponse response)
+        public override void Handle(Nebula.Mmo.Games.BaseGame game, ExitGames.Client.Photon.OperationResponse response)
         {
             HandleOperation((NetworkGame)game, response);
         }

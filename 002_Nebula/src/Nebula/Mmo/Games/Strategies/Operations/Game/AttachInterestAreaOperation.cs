@@ -6,14 +6,14 @@ using UnityEngine;
 
 namespace Nebula.Mmo.Games.Strategies.Operations.Game
 {
-    public class AttachInterestAreaOperation: Nebula.Mmo.Games.Strategies.Operations.Game.BaseOperationHandler
+    public class AttachInterestAreaOperation: BaseOperationHandler
     {
         public AttachInterestAreaOperation()
         {
 
         }
 
-        public override void Handle(Nebula.Mmo.Games.Strategies.Games.BaseGame game, ExitGames.Client.Photon.OperationResponse response)
+        public override void Handle(Nebula.Mmo.Games.BaseGame game, ExitGames.Client.Photon.OperationResponse response)
         {
             // Only the parameter dictionary is passed on, and the response return code is not
             // checked.

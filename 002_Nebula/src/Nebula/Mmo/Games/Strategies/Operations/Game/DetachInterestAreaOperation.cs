@@ -6,14 +6,14 @@ using UnityEngine;
 
 namespace Nebula.Mmo.Games.Strategies.Operations.Game
 {
-    public class DetachInterestAreaOperation: Nebula.Mmo.Games.Strategies.Operations.Game.BaseOperationHandler
+    public class DetachInterestAreaOperation: BaseOperationHandler
     {
         public DetachInterestAreaOperation()
         {
 
         }
 
-        public override void Handle(Nebula.Mmo.Games.Strategies.Games.BaseGame game, ExitGames.Client.Photon.OperationResponse response)
+        public override void Handle(Nebula.Mmo.Games.BaseGame game, ExitGames.Client.Photon.OperationResponse response)
         {
             // The reply's contents are ignored, so every reply detaches the camera whatever its
             // return code.

@@ -7,14 +7,14 @@ using UnityEngine;
 
 namespace Nebula.Mmo.Games.Strategies.Operations.Game
 {
-    public class EnterWorkshopOperation : Nebula.Mmo.Games.Strategies.Operations.Game.BaseOperationHandler
+    public class EnterWorkshopOperation : BaseOperationHandler
     {
         public EnterWorkshopOperation()
         {
 
         }
 
-        public override void Handle(Nebula.Mmo.Games.Strategies.Games.BaseGame game, ExitGames.Client.Photon.OperationResponse response)
+        public override void Handle(Nebula.Mmo.Games.BaseGame game, ExitGames.Client.Photon.OperationResponse response)
         {
             HandleOperation((NetworkGame)game, response);
         }

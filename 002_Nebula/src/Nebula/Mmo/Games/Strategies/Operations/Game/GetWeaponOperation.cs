@@ -1,4 +1,3 @@
-using Common.PlayerStats;
 
 namespace Nebula.Mmo.Games.Strategies.Operations.Game
 {

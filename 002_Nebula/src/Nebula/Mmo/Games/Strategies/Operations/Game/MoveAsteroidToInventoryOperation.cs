@@ -5,9 +5,7 @@ using Game;
 using Game.Space;
 using Nebula.Client.Inventory;
 using Nebula.Mmo.Items;
-using Nebula.Science;
 using Nebula.UI;
-using SpaceObjects;
 using UnityEngine.Events;
 using UnityEngine;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
@@ -55,7 +53,7 @@ namespace Nebula.Mmo.Games.Strategies.Operations.Game
 
 						(item as IInventoryItemsSource).SetItems(InventoryObjectInfoFactory.GetContentList(itemsInfo));
 
-						Events.EvtContainerContentUpdated(containerType, guid);
+						Nebula.Events.EvtContainerContentUpdated(containerType, guid);
 					}
 				}
 				else

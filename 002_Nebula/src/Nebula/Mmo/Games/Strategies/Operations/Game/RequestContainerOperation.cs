@@ -2,9 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using Nebula.Client.Inventory;
-using Nebula.Client.Mmo;
 using Nebula.Mmo.Items;
-using Nebula.Science;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 namespace Nebula.Mmo.Games.Strategies.Operations.Game

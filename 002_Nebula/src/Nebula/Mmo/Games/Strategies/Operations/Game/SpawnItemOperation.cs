@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using Common;
 using Nebula.Client;
-using Nebula.Mmo.Science;
-using Nebula.Science;
 using UnityEngine;
 
 namespace Nebula.Mmo.Games.Strategies.Operations.Game

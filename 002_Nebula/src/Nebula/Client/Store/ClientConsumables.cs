@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using ServerClientCommon;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
+
+namespace Nebula.Client.Store
+{
+    /// <summary>
+    /// The consumables on sale, by id. Key: "items" (array of consumable tables, see
+    /// ConsumableItem).
+    /// </summary>
+    public class ClientConsumables
+    {
+        public Dictionary<string, ConsumableItem> items { get; } = new Dictionary<string, ConsumableItem>();
+
+        public void ParseInfo(Hashtable info)
+        {
+            items.Clear();
+            foreach (var entry in info.GetValue<object[]>("items", new object[0]))
+            {
+                var itemInfo = entry as Hashtable;
+                if (itemInfo != null)
+                {
+                    var item = new ConsumableItem(itemInfo);
+                    items[item.id] = item;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Nebula.Mmo.Games
+{
+    /// <summary>
+    /// Events the game server pushes; Generic carries a CustomEventCode in its SubCode parameter.
+    /// </summary>
+    public enum GameServerEventCode : byte
+    {
+        Generic = 1,
+        Heal,
+        InventoryUpdated
+    }
+}

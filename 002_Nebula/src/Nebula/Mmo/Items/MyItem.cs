@@ -1,0 +1,81 @@
+using Nebula.Client;
+using Nebula.Mmo.Games;
+using Nebula.Mmo.Items.Components;
+
+namespace Nebula.Mmo.Items
+{
+    /// <summary>
+    /// The player's own ship. It keeps its target and movement state and sends the player's
+    /// movement and target requests to the game server.
+    /// </summary>
+    public class MyItem : Item
+    {
+        private readonly ClientItemTargetInfo mTarget = ClientItemTargetInfo.Default;
+        private bool mMoving;
+
+        public MyItem(string id, byte type, NetworkGame game, string name, object[] inComponents, float size, int subZone)
+            : base(id, type, game, name, inComponents, size, subZone)
+        {
+        }
+
+        public override bool IsMine
+        {
+            get { return true; }
+        }
+
+        public ClientItemTargetInfo Target
+        {
+            get { return mTarget; }
+        }
+
+        public MmoEnergyComponent energy { get { return GetMmoComponent<MmoEnergyComponent>(); } }
+        public MmoMovableComponent movable { get { return GetMmoComponent<MmoMovableComponent>(); } }
+
+        /// <summary>True while accelerated flight is on.</summary>
+        public bool shiftPressed { get; private set; }
+
+        public bool isShipMoved { get { return mMoving; } }
+        public bool isShipStopped { get { return !mMoving; } }
+
+        public void Move()
+        {
+            mMoving = true;
+            Game.ExecAction("Move");
+        }
+
+        public void Stop()
+        {
+            mMoving = false;
+            Game.ExecAction("Stop");
+        }
+
+        public void Accelerate(bool accelerate)
+        {
+            shiftPressed = accelerate;
+            Game.ExecAction("Accelerate", accelerate);
+        }
+
+        /// <summary>Asks the server to aim at the object (or at nothing when hasTarget is false).</summary>
+        public void RequestTarget(string targetId, byte targetType, bool hasTarget)
+        {
+            Game.ExecAction("RequestTarget", targetId, targetType, hasTarget);
+        }
+
+        public void ResetTarget()
+        {
+            mTarget.SetTarget(false, string.Empty, 0);
+            RequestTarget(string.Empty, 0, false);
+        }
+
+        public float GetMaxHealth()
+        {
+            return damagable != null ? damagable.maxHealth : 0f;
+        }
+
+        /// <summary>Whether the player sees the object: another object that has a view and is not invisible.</summary>
+        public bool ISeeYou(Item item)
+        {
+            return item != null && item != this && item.ExistsView && !item.invisible;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Nebula.Resources
+{
+    /// <summary>
+    /// Kinds of object icons.
+    /// </summary>
+    public enum IconType
+    {
+    }
+}

@@ -1,0 +1,58 @@
+namespace Nebula.UI
+{
+    /// <summary>
+    /// The panels the canvas manager can show, each registered with its prefab.
+    /// </summary>
+    public enum CanvasPanelType
+    {
+        ActionProgressView,
+        BuffsView,
+        CharacterSelection,
+        Chat,
+        ChatView,
+        ControlHUDView,
+        EditPriceView,
+        FeedbackView,
+        FiltersView,
+        FirstRun,
+        Group,
+        Help,
+        HelpSubSectionViewPortrait,
+        InapView,
+        InputCharacterName,
+        InventorySourceView,
+        LoginView,
+        MapView,
+        MessageBox,
+        MiningStationView,
+        NotificationPanel,
+        ObjectListPanel,
+        PanelHub,
+        PassiveBonusesView,
+        PieMenu,
+        PlanetView,
+        PlayerInfo,
+        PortraitContextMenuItems,
+        PortraitDetailView,
+        PortraitHudActionsView,
+        PortraitMailMessageDetailView,
+        PvpStore,
+        Quantity,
+        RegisterView,
+        RestoreAccauntView,
+        SchemeCraftView,
+        SelectCharacterView,
+        SelectRaceView,
+        SelectSettings,
+        SelectWorkshopView,
+        SellView,
+        ShipDestroyView,
+        SplitterView,
+        TargetObjectView,
+        TipView,
+        UniversalInventoryView,
+        UniversalItemDetailView,
+        UserSettings,
+        WaitView
+    }
+}

@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using Nebula.Client.Inventory;
+using Nebula.Mmo.Games;
+using UnityEngine;
+
+namespace Nebula.UI
+{
+    /// <summary>
+    /// The content of a chest or an asteroid the player collects from, one row per stack. Shown
+    /// with the source object; selecting a row takes that stack into the ship's cargo, and the
+    /// server's reply updates the source and this list. The view closes when the source is empty.
+    /// </summary>
+    public class InventorySourceView : BaseView
+    {
+        public GameObject itemViewPrefab;
+        public Transform content;
+
+        private IInventoryItemsSource mSource;
+        private readonly List<InventoryItemSourceView> mViews = new List<InventoryItemSourceView>();
+
+        public override void Setup(object objData)
+        {
+            mSource = objData as IInventoryItemsSource;
+            UpdateInventory();
+        }
+
+        /// <summary>
+        /// Rebuilds the rows from the source's current content.
+        /// </summary>
+        public void UpdateInventory()
+        {
+            foreach (var view in mViews)
+            {
+                if (view)
+                {
+                    Destroy(view.gameObject);
+                }
+            }
+            mViews.Clear();
+
+            if (mSource == null || mSource.Items == null || mSource.Items.Count == 0)
+            {
+                MainCanvas.Get.Destroy(CanvasPanelType.InventorySourceView);
+                return;
+            }
+            foreach (var item in mSource.Items)
+            {
+                var view = Instantiate(itemViewPrefab).GetComponent<InventoryItemSourceView>();
+                view.transform.SetParent(content, false);
+                view.SetContainer(this);
+                view.SetItem(item);
+                mViews.Add(view);
+            }
+        }
+
+        /// <summary>
+        /// Asks the server to move the stack from the source into the ship's cargo.
+        /// </summary>
+        public void Select(ClientInventoryItem item)
+        {
+            if (mSource != null && item != null)
+            {
+                NetworkGame.Instance().AddFromContainer(mSource.Id, mSource.SourceType, item.Object.Id);
+            }
+        }
+    }
+}

@@ -1,0 +1,250 @@
+using System.Linq;
+using Common;
+using ExitGames.Client.Photon;
+using Nebula.Client;
+using Nebula.Example;
+using Nebula.Mmo.Games;
+using Nebula.UI;
+using Nebula.Unity;
+using ServerClientCommon;
+using UnityEngine;
+using UnityEngine.UI;
+using WebBackend;
+using Xunit;
+
+namespace Nebula.Tests
+{
+    public class MapSceneTests : HostTest
+    {
+        [Fact]
+        public void PlayLeadsToTheLoginPanelWithTheServerVersion()
+        {
+            LoginView login = Play();
+            Assert.Equal(GameState.LoginConnected, MmoEngine.Get.LoginGame.CurrentStrategy);
+            Servers.Login.Drop(StatusCode.DisconnectByServer);
+            Frames(2);
+            Assert.Null(Find<LoginView>());
+
+            // A canvas that starts once the master has answered (as after a layout change) shows its version.
+            SingletonManager.ManagedDestroyAll();
+            Application.LoadLevel(Scenes.Map);
+            Frames(3);
+            Assert.Equal("v" + Servers.Version, Find<MainCanvas>().versionText.text);
+        }
+    
+        private static void Type(InputField field, string text)
+        {
+            field.text = text;
+        }
+
+        [Fact]
+        public void LoginSendsTheTypedUserAndASuccessMovesOnToTheCharacterServer()
+        {
+            LoginView login = Play();
+            short returnCode = 0;
+            Servers.Login.Answer((byte)LoginOperationCode.Login, request => new OperationResponse
+            {
+                ReturnCode = returnCode,
+                Parameters = new ParameterDictionary { { 148, (int)(returnCode == 0 && (string)request.Parameters[145] == "secret1" ? LoginReturnCode.OK : LoginReturnCode.ERR_INVALID_PASSWORD_CHAR) },
+                    { 144, request.Parameters[144] }, { 149, "ref-" + request.Parameters[144] }, { 135, (byte)0 } }
+            });
+
+            Type(login.loginInput, "pilot");
+            Type(login.passwordInput, "wrong!!");
+            Host.Click(login.loginButton.gameObject);
+            Frames(3);
+            Assert.Equal("Error: ERR_INVALID_PASSWORD_CHAR", login.errorText.text);
+            Assert.NotNull(Find<LoginView>());
+
+            Type(login.passwordInput, "secret1");
+            Host.Click(login.loginButton.gameObject);
+            Until(() => Application.loadedLevelName == Scenes.SelectCharacter);
+            Until(() => Servers.SelectCharacter.Received.Any(r => r.OperationCode == (byte)Common.SelectCharacterOperationCode.GetCharacters));
+
+            Assert.Equal(new[] { "pilot", "pilot" }, Servers.Login.Received.Select(r => (string)r.Parameters[144]));
+            Assert.Equal("ref-pilot", MmoEngine.Get.LoginGame.GameRefId);
+            Assert.Equal(GameState.SelectCharacterConnected, MmoEngine.Get.SelectCharacterGame.CurrentStrategy);
+            Assert.Equal("ref-pilot", Servers.SelectCharacter.Received.First().Parameters[149]);
+            Frames(20);
+        }
+    
+        private static T Panel<T>(CanvasPanelType type) where T : Component => MainCanvas.Get.GetView(type)?.GetComponentInChildren<T>();
+
+        [Fact]
+        public void RegisteringChecksEachFieldThenSendsAndReturnsToLogin()
+        {
+            Host.Click(Play().registerButton.gameObject);
+            Frames(1);
+            var view = Panel<RegisterView>(CanvasPanelType.RegisterView);
+            Assert.Null(Find<LoginView>());
+            LoginReturnCode answer = LoginReturnCode.ERR_DUPLICATE_USERINFO;
+            Servers.Login.Answer((byte)LoginOperationCode.RegisterUser, request => new OperationResponse
+            {
+                Parameters = new ParameterDictionary { { 148, (int)answer }, { 144, request.Parameters[144] }, { 149, "ref" } }
+            });
+
+            var cases = new[]
+            {
+                ("abc", "secret1", "secret1", "a@b.cd", "LOGIN_INVALID_LENGTH"),
+                ("pilot-1", "secret1", "secret1", "a@b.cd", "LOGIN_INVALID_CHARACTER"),
+                ("pilot", "sec ret1", "sec ret1", "a@b.cd", "PASSWORD_INVALID_CHARACTER"),
+                ("pilot", "sec", "sec", "a@b.cd", "PASSWORD_LENGTH_SHORT"),
+                ("pilot", "secret1", "secret2", "a@b.cd", "PASSWORDS_DONT_SAME"),
+                ("pilot", "secret1", "secret1", "a@b", "EMAIL_INVALID"),
+            };
+            foreach (var (login, password, again, email, key) in cases)
+            {
+                Type(view.loginInput, login);
+                Type(view.passwordInput, password);
+                Type(view.againPasswordInput, again);
+                Type(view.emailInput, email);
+                Host.Click(view.createAccauntButton.gameObject);
+                Assert.Equal(NRes.Get.strings.Get(key), view.errorText.text);
+            }
+            Assert.Empty(Servers.Login.Received);
+
+            Type(view.emailInput, " a@b.cd ");
+            Host.Click(view.createAccauntButton.gameObject);
+            Frames(3);
+            Assert.Equal("a@b.cd", Servers.Login.Received.Single().Parameters[147]);
+            Assert.Equal(NRes.Get.strings.Get("LOGIN_ALREADY_EXISTS"), view.errorText.text);
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.WaitView));
+
+            answer = LoginReturnCode.OK;
+            Host.Click(view.createAccauntButton.gameObject);
+            Frames(3);
+            var box = Panel<MessageBoxView>(CanvasPanelType.MessageBox);
+            Assert.Equal("Your account is created", box.contentText.text);
+            Host.Click(box.okButton.gameObject);
+            Frames(1);
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.RegisterView));
+            Assert.NotNull(Find<LoginView>());
+        }
+
+        [Fact]
+        public void RecoveringChecksTheEmailAndShowsEachReplyCode()
+        {
+            Host.Click(Play().restoreButton.gameObject);
+            var view = Panel<RestoreAccauntView>(CanvasPanelType.RestoreAccauntView);
+            LoginReturnCode answer = LoginReturnCode.ERR_EMAIL_USER_NOT_FOUND;
+            Servers.Login.Answer((byte)LoginOperationCode.RecoverUser, request => new OperationResponse { Parameters = new ParameterDictionary { { 148, (int)answer } } });
+
+            Type(view.emailInput, "nobody");
+            Host.Click(view.sendButton.gameObject);
+            Assert.Equal("The e-mail is not valid", view.errorText.text);
+            Assert.Empty(Servers.Login.Received);
+
+            Type(view.emailInput, "pilot@mail.example");
+            foreach (var (code, text) in new[] { (LoginReturnCode.ERR_EMAIL_USER_NOT_FOUND, "No account has this e-mail"), (LoginReturnCode.ERR_INVALID_EMAIL, "The e-mail is not valid"), (LoginReturnCode.ERR_DUPLICATE_USERINFO, "Error: ERR_DUPLICATE_USERINFO") })
+            {
+                answer = code;
+                Host.Click(view.sendButton.gameObject);
+                Frames(3);
+                Assert.Equal(text, view.errorText.text);
+            }
+            Assert.Equal(3, Servers.Login.Received.Count);
+
+            answer = LoginReturnCode.OK;
+            Host.Click(view.sendButton.gameObject);
+            Frames(3);
+            Host.Click(Panel<MessageBoxView>(CanvasPanelType.MessageBox).okButton.gameObject);
+            Frames(1);
+            Assert.NotNull(Find<LoginView>());
+        }
+
+        [Fact]
+        public void FirstRunPanelShowsOnceAndCloses()
+        {
+            Play();
+            Assert.True(UserSettings.instance.isFirstRun);
+            MainCanvas.Get.StartCoroutine(FirstRun.CheckIfIsFirstRunRequest());
+            Until(() => MainCanvas.Get.Exists(CanvasPanelType.FirstRun));
+            Assert.False(UserSettings.instance.isFirstRun);
+
+            Host.Click(MainCanvas.Get.GetView(CanvasPanelType.FirstRun).transform.Find("CloseButton").gameObject);
+            Frames(1);
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.FirstRun));
+
+            MainCanvas.Get.StartCoroutine(FirstRun.CheckIfIsFirstRunRequest());
+            Frames(30);
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.FirstRun));
+        }
+
+        [Fact]
+        public void WaitViewRunsItsActionThenRemovesItselfAndTheSplitterKeepsItsRange()
+        {
+            Play();
+            int called = 0;
+            WaitView.Create(() => called++, 1f, 2f);
+            Frames(7);
+            Assert.Equal(0, called);
+            Frames(2);
+            Assert.Equal(1, called);
+            Assert.True(MainCanvas.Get.Exists(CanvasPanelType.WaitView));
+            Frames(8);
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.WaitView));
+
+            int chosen = -1;
+            SplitterView.Create(2, 9, n => chosen = n);
+            var splitter = Panel<SplitterView>(CanvasPanelType.SplitterView);
+            Assert.Equal("9", splitter.currentCountText.text);
+            splitter.slider.value = 20;
+            Assert.Equal("9", splitter.currentCountText.text);
+            splitter.slider.value = 0;
+            Assert.Equal("2", splitter.currentCountText.text);
+            Host.Click(splitter.selectButton.gameObject);
+            Frames(1);
+            Assert.Equal(2, chosen);
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.SplitterView));
+        }
+    
+        private static Hashtable Characters(string selected, params string[] names)
+        {
+            return new Hashtable { { "selectedCharacterId", selected }, { "characters", names.Select(n => (object)new Hashtable {
+                { "characterId", "id-" + n }, { "name", n }, { "race", (byte)Race.Borguzands }, { "workshop", (byte)Workshop.B_GroundEngineer }, { "exp", 10 }, { "icon", 2 } }).ToArray() } };
+        }
+
+        [Fact]
+        public void CharacterRepliesReachTheEngineAndAFailedCreateOnlyReportsItsCode()
+        {
+            LoginView login = Play();
+            Servers.Login.Answer((byte)LoginOperationCode.Login, r => new OperationResponse { Parameters = new ParameterDictionary { { 148, 0 }, { 144, "pilot" }, { 149, "ref-1" }, { 135, (byte)0 } } });
+            Servers.SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetCharacters, r => new OperationResponse { Parameters = new ParameterDictionary { { 5, Characters("id-Ara", "Ara", "Bo") } } });
+            var created = new System.Collections.Generic.List<ReturnCode>();
+            System.Action<ReturnCode, object> onCreate = (code, info) => created.Add(code);
+            Events.CharacterCreate += onCreate;
+            try
+            {
+                Type(login.loginInput, "pilot");
+                Type(login.passwordInput, "secret1");
+                Host.Click(login.loginButton.gameObject);
+                Until(() => MmoEngine.Get.SelectCharacterGame.PlayerCharacters != null);
+                ClientPlayerCharactersContainer list = MmoEngine.Get.SelectCharacterGame.PlayerCharacters;
+                Assert.Equal(new[] { "Ara", "Bo" }, list.Characters.Select(c => c.CharacterName));
+                Assert.Equal(Race.Borguzands, list.Characters[0].Race);
+                Assert.Equal("Ara", SelectCharacterGame.characterName);
+
+                Servers.SelectCharacter.Answer((byte)SelectCharacterOperationCode.CreateCharacter, r => new OperationResponse { ReturnCode = (short)ReturnCode.DuplicateName, DebugMessage = (string)r.Parameters[156] });
+                Mmo.Games.SelectCharacterGame.CreateCharacter("ref-1", Race.Humans, Workshop.H_Star, "Ara", 1);
+                Frames(2);
+                Assert.Equal(new[] { ReturnCode.DuplicateName }, created);
+                Assert.Same(list, MmoEngine.Get.SelectCharacterGame.PlayerCharacters);
+
+                Servers.SelectCharacter.Answer((byte)SelectCharacterOperationCode.CreateCharacter, r => new OperationResponse { Parameters = new ParameterDictionary { { 150, r.Parameters[156] }, { 5, Characters("id-Cy", "Ara", "Bo", "Cy") } } });
+                Mmo.Games.SelectCharacterGame.CreateCharacter("ref-1", Race.Humans, Workshop.H_Star, "Cy", 1);
+                Frames(2);
+                Assert.Equal(ReturnCode.Ok, created.Last());
+                Assert.Equal("Cy", SelectCharacterGame.characterName);
+
+                
+                MmoEngine.Get.SelectCharacterGame.OnOperationResponse(new OperationResponse { OperationCode = (byte)SelectCharacterOperationCode.DeleteCharacter, Parameters = new ParameterDictionary { { 5, Characters("id-Bo", "Bo") } } });
+                Assert.Equal(new[] { "Bo" }, MmoEngine.Get.SelectCharacterGame.PlayerCharacters.Characters.Select(c => c.CharacterName));
+                Frames(20);
+            }
+            finally
+            {
+                Events.CharacterCreate -= onCreate;
+            }
+        }
+    }
+}
