@@ -1,3 +1,4 @@
+// Stand-in for the effect pack's projectile settings component: it holds the target the projectile flies at.
 using UnityEngine;
 
 /// <summary>

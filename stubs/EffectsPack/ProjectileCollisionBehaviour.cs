@@ -1,3 +1,4 @@
+// Stand-in for the effect pack's projectile component: once started it moves toward its target; nothing is drawn.
 using UnityEngine;
 
 /// <summary>
