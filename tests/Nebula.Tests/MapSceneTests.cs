@@ -2,6 +2,7 @@ using System.Linq;
 using Common;
 using ExitGames.Client.Photon;
 using Nebula.Client;
+using Nebula.Keyboard;
 using Nebula.Example;
 using Nebula.Mmo.Games;
 using Nebula.UI;
@@ -245,6 +246,93 @@ namespace Nebula.Tests
             {
                 Events.CharacterCreate -= onCreate;
             }
+        }
+    
+        private static void ClickChild(Component view, string path) => Host.Click(view.transform.Find(path).gameObject);
+
+        [Fact]
+        public void SettingsDialogAppliesAndRevertsEachTabAndALayoutChangeReloadsTheMap()
+        {
+            Play();
+            MainCanvas.Get.Show(CanvasPanelType.UserSettings);
+            var view = Panel<UserSettingsView>(CanvasPanelType.UserSettings);
+            var changed = new System.Collections.Generic.Dictionary<string, float>();
+            System.Action<string, float> onChanged = (key, value) => changed[key] = value;
+            Events.SettingChanged += onChanged;
+            try
+            {
+                Host.Click(view.performanceToggle.gameObject);
+                var performance = view.GetComponentInChildren<PerformanceSettingTab>();
+                Assert.True(performance.gameObject.activeSelf);
+                performance.networkDistanceSlider.value = 0.5f;
+                performance.cameraDistanceSlider.value = 0f;
+                performance.particlesEnabledSlider.value = 1f;
+                performance.LODSlider.value = 0.25f;
+                ClickChild(view, "ApplyButton");
+                Assert.Equal(5005f, PlayerPrefs.GetFloat(UserSettings.kNetworkDistance));
+                Assert.Equal(1000f, PlayerPrefs.GetFloat(UserSettings.kCameraDistance));
+                Assert.Equal(1f, PlayerPrefs.GetFloat(UserSettings.kParticlesEnabled));
+                Assert.Equal(0.25f, PlayerPrefs.GetFloat(UserSettings.kLODDistance));
+                Assert.Equal(5005f, changed[UserSettings.kNetworkDistance]);
+
+                performance.networkDistanceSlider.value = 1f;
+                ClickChild(view, "RevertButton");
+                Assert.Equal(1f, performance.networkDistanceSlider.value);
+                Assert.Equal(10000f, PlayerPrefs.GetFloat(UserSettings.kNetworkDistance));
+
+                Host.Click(view.gameToggle.gameObject);
+                Assert.False(performance.gameObject.activeSelf);
+                var game = view.GetComponentInChildren<GameTab>();
+                game.piemenuEnabledToggle.isOn = false;
+                ClickChild(view, "ApplyButton");
+                Assert.Equal(0, PlayerPrefs.GetInt(UserSettings.kPieMenuEnabled));
+            }
+            finally
+            {
+                Events.SettingChanged -= onChanged;
+            }
+
+            MainCanvas canvas = MainCanvas.Get;
+            Host.Click(view.uiToggle.gameObject);
+            var ui = view.GetComponentInChildren<UISettingsTab>();
+            ui.isPortraitModeToggle.isOn = true;
+            ui.languageToggles[1].GetComponent<Toggle>().isOn = true;
+            ClickChild(view, "ApplyButton");
+            var box = Panel<MessageBoxView>(CanvasPanelType.MessageBox);
+            Assert.Equal("The game restarts to apply the setting. Go on?", box.contentText.text);
+            Host.Click(box.okButton.gameObject);
+            Frames(3);
+            Assert.Equal(1, PlayerPrefs.GetInt(UserSettings.kIsPortraitMode));
+            Assert.Equal("ru", PlayerPrefs.GetString(UserSettings.kLanguage));
+            Assert.Equal(Scenes.Map, Application.loadedLevelName);
+            Assert.NotSame(canvas, MainCanvas.Get);
+            Assert.Equal("ОК", NRes.Get.strings.Get("OK"));
+        }
+
+        [Fact]
+        public void PanelsAreOnePerTypeAndEscapeGoesToTheTopModalPanel()
+        {
+            Play();
+            MessageBoxView.CreateSimple("A", "first", "OK", null);
+            GameObject box = MainCanvas.Get.GetView(CanvasPanelType.MessageBox);
+            MessageBoxView.CreateSimple("B", "second", "OK", null);
+            Assert.Same(box, MainCanvas.Get.GetView(CanvasPanelType.MessageBox));
+            Assert.Equal("second", box.GetComponent<MessageBoxView>().contentText.text);
+            MainCanvas.Get.Destroy(CanvasPanelType.MessageBox);
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.MessageBox));
+            Frames(1);
+            Assert.Null(Find<MessageBoxView>());
+
+            MainCanvas.Get.Show(CanvasPanelType.UserSettings);
+            SplitterView.Create(1, 5, n => { });
+            var keyboard = new DefaultKeyboard();
+            Assert.True(keyboard.OnKeyDown(null, KeyCode.Escape));
+            Frames(1);
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.SplitterView));
+            Assert.True(MainCanvas.Get.Exists(CanvasPanelType.UserSettings));
+            keyboard.OnKeyDown(null, KeyCode.Escape);
+            Frames(1);
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.UserSettings));
         }
     }
 }
