@@ -1,16 +1,17 @@
 namespace Common
 {
     /// <summary>
-    /// Playable races; NONE for objects of no race. Max is the count of the values before it; the
-    /// spellings after Max are the other names the code gives races, each a value of its own.
+    /// Playable races. Max is their count (the skill tables are indexed by it, Humans at 0); NONE
+    /// is for objects of no race; the spellings after it are the other names the code gives races,
+    /// each a value of its own.
     /// </summary>
     public enum Race : byte
     {
-        NONE = 0,
-        Humans = 1,
-        Borguzands = 2,
-        Criptizoids = 3,
-        Max,
+        Humans = 0,
+        Borguzands = 1,
+        Criptizoids = 2,
+        Max = 3,
+        NONE,
         HUMANS,
         BORGUZANDS_,
         CRIPTIZIDS,
