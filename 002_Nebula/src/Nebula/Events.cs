@@ -109,16 +109,6 @@ namespace Nebula
             if (NewsReceived != null) NewsReceived(news);
         }
 
-        public static void EvtFindGuildsReceived()
-        {
-            if (FindGuildsReceived != null) FindGuildsReceived();
-        }
-
-        public static void EvtSearchGroupResultUpdated()
-        {
-            if (SearchGroupResultUpdated != null) SearchGroupResultUpdated();
-        }
-
         public static void EvtMailMessageSended(bool sent)
         {
             if (MailMessageSended != null) MailMessageSended(sent);
@@ -131,24 +121,9 @@ namespace Nebula
             if (NewMailMessageCountChanged != null) NewMailMessageCountChanged(count);
         }
 
-        public static void EvtElectionInfoUpdated()
-        {
-            if (ElectionInfoUpdated != null) ElectionInfoUpdated();
-        }
-
-        public static void EvtCandidatesUpdated()
-        {
-            if (CandidatesUpdated != null) CandidatesUpdated();
-        }
-
         public static void EvtRaceCommandsReceived()
         {
             if (RaceCommandsReceived != null) RaceCommandsReceived();
-        }
-
-        public static void EvtRaceStatsReceived()
-        {
-            if (RaceStatsReceived != null) RaceStatsReceived();
         }
 
         public static void EvtNewRaceCommanderElected(string commander)
@@ -171,11 +146,6 @@ namespace Nebula
             if (StringSettingChanged != null) StringSettingChanged(key, value);
         }
 
-        public static void EvtAuctionUpdated()
-        {
-            if (AuctionUpdated != null) AuctionUpdated();
-        }
-
         public static void OnCreditsAdded(int credits)
         {
             if (CreditsAdded != null) CreditsAdded(credits);
@@ -189,11 +159,6 @@ namespace Nebula
         public static void EvtPlayerInventoryUpdated()
         {
             if (PlayerInventoryUpdated != null) PlayerInventoryUpdated();
-        }
-
-        public static void EvtStationUpdated()
-        {
-            if (StationUpdated != null) StationUpdated();
         }
 
         public static void EvtCombatStatsUpdated()
@@ -225,17 +190,6 @@ namespace Nebula
         public static void EvtMapToggled(bool visible)
         {
             if (MapToggled != null) MapToggled(visible);
-        }
-
-        /// <summary>The skill of the skill slot was used, with or without success.</summary>
-        public static void EvtSkillUsed(int index, bool success)
-        {
-            if (SkillUSed != null) SkillUSed(index, success);
-        }
-
-        public static void EvtTargetSetted()
-        {
-            if (TargetSetted != null) TargetSetted();
         }
 
         public static void EvtTargetUpdated(bool hasTarget)

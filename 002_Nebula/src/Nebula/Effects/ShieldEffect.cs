@@ -19,11 +19,6 @@ namespace Nebula.Effects
         public Vector3 lastHitDirection { get; private set; }
         public float lastHitTime { get; private set; }
 
-        public bool isActive
-        {
-            get { return mTimer > 0f; }
-        }
-
         public void Init(float time, Color color)
         {
             mTimer = time;

@@ -20,7 +20,6 @@ namespace Nebula.Mmo.Items
         private static ItemUIIconResolver sUIIcons;
 
         private readonly string mName;
-        private readonly Dictionary<byte, object> mProperties = new Dictionary<byte, object>();
 
         public Item(string id, byte type, NetworkGame game, string name, object[] inComponents, float size, int subZone)
             : base(inComponents)
@@ -166,15 +165,6 @@ namespace Nebula.Mmo.Items
         public void SetSubZone(int subZone)
         {
             this.subZone = subZone;
-        }
-
-        /// <summary>Stores a property the server set and tells the item about the change.</summary>
-        public void SetProperty(byte key, object value)
-        {
-            object oldValue;
-            mProperties.TryGetValue(key, out oldValue);
-            mProperties[key] = value;
-            OnPropertySetted(key, oldValue, value);
         }
 
         public virtual void OnPropertySetted(byte key, object oldValue, object newValue)
