@@ -4,6 +4,5 @@ namespace ExitGames.Client.Photon
     public enum ConnectionProtocol : byte
     {
         Udp = 0,
-        Tcp = 1,
     }
 }

@@ -3,10 +3,7 @@ namespace ExitGames.Client.Photon
 {
     public enum DebugLevel : byte
     {
-        Off = 0,
         Error = 1,
         Warning = 2,
-        Info = 3,
-        All = 5,
     }
 }

@@ -4,7 +4,5 @@ namespace ExitGames.Client.Photon
     public class Hashtable : System.Collections.Hashtable
     {
         public Hashtable() { }
-
-        public Hashtable(int capacity) : base(capacity) { }
     }
 }

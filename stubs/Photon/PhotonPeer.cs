@@ -22,7 +22,6 @@ namespace ExitGames.Client.Photon
         public ConnectionProtocol UsedProtocol { get; }
         public PeerStateValue PeerState { get; private set; }
         public DebugLevel DebugOut { get; set; } = DebugLevel.Error;
-        public string ServerAddress { get; private set; }
 
         /// <summary>
         /// Starts connecting. Returns false only when the peer is not disconnected. The result
@@ -35,7 +34,6 @@ namespace ExitGames.Client.Photon
                 Report(DebugLevel.Warning, "Connect() called while " + PeerState);
                 return false;
             }
-            ServerAddress = serverAddress;
             PeerState = PeerStateValue.Connecting;
             server = ServerStandIn.Find(serverAddress);
             if (server == null)

@@ -7,7 +7,6 @@ namespace ExitGames.Client.Photon
         ExceptionOnConnect = 1023,
         Connect = 1024,
         Disconnect = 1025,
-        Exception = 1026,
         TimeoutDisconnect = 1027,
         DisconnectByServer = 1028,
         DisconnectByServerUserLimit = 1029,

@@ -15,12 +15,8 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) { }
         public ReturnType Call<ReturnType>(string methodName, params object[] args) => Answer<ReturnType>();
-        public void CallStatic(string methodName, params object[] args) { }
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) => Answer<ReturnType>();
         public FieldType Get<FieldType>(string fieldName) => className == "android.util.DisplayMetrics" ? Metric<FieldType>(fieldName) : default(FieldType);
-        public void Set<FieldType>(string fieldName, FieldType val) { }
         public FieldType GetStatic<FieldType>(string fieldName) => Answer<FieldType>();
-        public void SetStatic<FieldType>(string fieldName, FieldType val) { }
         public void Dispose() { }
 
         private static T Answer<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("java.lang.Object") : default(T);

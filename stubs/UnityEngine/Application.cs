@@ -9,18 +9,15 @@ using System.Xml.Linq;
 namespace UnityEngine
 {
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { WindowsPlayer = 2, LinuxPlayer = 13, Android = 11, IPhonePlayer = 8, WebGLPlayer = 17 }
-    public enum SystemLanguage { English = 10, Russian = 30, Unknown = 42 }
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum SystemLanguage { English = 10, Russian = 30 }
+    public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3 }
 
     public static class Application
     {
         public static bool isPlaying => true;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
         public static string loadedLevelName { get; internal set; } = "";
-        public static int loadedLevel { get; internal set; } = -1;
         internal static bool quitRequested;
         internal static readonly List<string> openedUrls = new List<string>();
 
@@ -74,7 +71,6 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) => Values.Remove(key);
         public static void DeleteAll() => Values.Clear();
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;

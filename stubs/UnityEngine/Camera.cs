@@ -1,6 +1,5 @@
 // Engine stand-in: the camera's projection as plain math (screen = Screen.width x Screen.height pixels, origin
 // bottom-left), rays, and physics queries that hit nothing since nothing is simulated.
-using System;
 
 namespace UnityEngine
 {
@@ -11,7 +10,6 @@ namespace UnityEngine
         public float farClipPlane = 1000f;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float depth;
 
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
@@ -31,15 +29,6 @@ namespace UnityEngine
             Vector2 half = HalfView();
             float d = orthographic || local.z == 0f ? 1f : local.z;
             return new Vector3((local.x / d / half.x + 1f) * 0.5f * pixelWidth, (local.y / d / half.y + 1f) * 0.5f * pixelHeight, local.z);
-        }
-
-        /// <summary>The world point at screen x, y and position.z in front of the camera.</summary>
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            Vector2 v = ViewOffset(position);
-            float z = position.z;
-            Vector3 local = orthographic ? new Vector3(v.x, v.y, z) : new Vector3(v.x * z, v.y * z, z);
-            return transform.position + transform.rotation * local;
         }
 
         /// <summary>The ray from the near plane through a screen point.</summary>
@@ -63,33 +52,19 @@ namespace UnityEngine
     {
         private Vector3 originValue, directionValue;
         public Ray(Vector3 origin, Vector3 direction) { originValue = origin; directionValue = direction.normalized; }
-        public Vector3 origin { get { return originValue; } set { originValue = value; } }
         public Vector3 direction { get { return directionValue; } set { directionValue = value.normalized; } }
-        public Vector3 GetPoint(float distance) => originValue + directionValue * distance;
         public override string ToString() => "Origin: " + originValue + ", Dir: " + directionValue;
     }
 
     public struct RaycastHit
     {
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
         public Collider collider { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.GetComponent<Rigidbody>() : null;
     }
 
     /// <summary>Nothing is simulated, so casts hit nothing.</summary>
     public static class Physics
     {
-        public static bool Raycast(Ray ray) => false;
-        public static bool Raycast(Ray ray, float maxDistance) => false;
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity) => false;
         public static RaycastHit[] RaycastAll(Ray ray) => new RaycastHit[0];
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) => new RaycastHit[0];
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) => new RaycastHit[0];
     }
 }

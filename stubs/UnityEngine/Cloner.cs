@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        internal static Object Instantiate(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldSpace)
+        internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -29,20 +29,6 @@ namespace UnityEngine
                 go.isAsset = false;
                 Runtime.Register(go);
             }
-            if (parent != null)
-            {
-                copy.transform.parentRef = parent;
-                parent.children.Add(copy.transform);
-                if (worldSpace && position == null)
-                {
-                    // The copy keeps the original's local values as world values.
-                    Transform t = copy.transform, s = source.transform;
-                    t.localPositionValue = Vector3.zero;
-                    t.localRotationValue = Quaternion.identity;
-                    t.position = s.localPositionValue;
-                    t.rotation = s.localRotationValue;
-                }
-            }
             if (position != null)
             {
                 copy.transform.position = position.Value;
@@ -54,7 +40,7 @@ namespace UnityEngine
 
         private static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
         {
-            var copy = new GameObject(source.name, true) { activeFlag = source.activeFlag, layer = source.layer, tag = source.tag };
+            var copy = new GameObject(source.name, true) { activeFlag = source.activeFlag };
             map[source] = copy;
             foreach (var c in source.components)
             {

@@ -13,19 +13,11 @@ namespace UnityEngine
 
         public GameObject gameObject => gameObjectRef;
         public Transform transform => gameObjectRef?.transform;
-        public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
-        public bool CompareTag(string t) => gameObjectRef.CompareTag(t);
 
         public T GetComponent<T>() => gameObjectRef.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObjectRef.GetComponent(type);
-        public Component GetComponent(string type) => gameObjectRef.GetComponent(type);
-        public T[] GetComponents<T>() => gameObjectRef.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObjectRef.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObjectRef.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObjectRef.GetComponentInParent<T>();
-        public void SendMessage(string methodName) => gameObjectRef.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => gameObjectRef.SendMessage(methodName, value);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObjectRef.SendMessage(methodName, value, options);
     }
 
     public class Behaviour : Component
@@ -53,23 +45,14 @@ namespace UnityEngine
     {
         public static void print(object message) => Debug.Log(message);
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Runtime.StartCoroutine(this, routine, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => Runtime.StartCoroutine(this, routine);
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var m = Runtime.FindMethod(GetType(), methodName);
-            return m == null ? null : Runtime.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
-        }
+        /// <summary>Stops the coroutines started by that name. The stand-in starts none by name, and one started from an
+        /// IEnumerator does not stop by name (as in the engine), so nothing stops.</summary>
+        public void StopCoroutine(string methodName) { }
 
-        public void StopCoroutine(Coroutine routine) => Runtime.StopCoroutines(this, c => c == routine);
-        public void StopCoroutine(IEnumerator routine) => Runtime.StopCoroutines(this, c => c.root == routine);
-        public void StopCoroutine(string methodName) => Runtime.StopCoroutines(this, c => c.methodName == methodName);
-        public void StopAllCoroutines() => Runtime.StopCoroutines(this, c => true);
+        public void StopAllCoroutines() => Runtime.StopCoroutines(this);
 
-        public void Invoke(string methodName, float time) => Runtime.AddInvoke(this, methodName, time, -1f);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Runtime.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Runtime.CancelInvoke(this, null);
-        public void CancelInvoke(string methodName) => Runtime.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Runtime.IsInvoking(this, methodName);
+        public void Invoke(string methodName, float time) => Runtime.AddInvoke(this, methodName, time);
     }
 }

@@ -1,7 +1,6 @@
 // Engine stand-in: UnityEvent with persistent listeners (from prefabs, copied by Instantiate) and runtime listeners.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 
@@ -24,7 +23,6 @@ namespace UnityEngine.Events
         internal List<PersistentCall> persistentCalls = new List<PersistentCall>();
         [NonSerialized] internal List<Delegate> calls = new List<Delegate>();
 
-        public int GetPersistentEventCount() => persistentCalls.Count;
         public void RemoveAllListeners() => calls.Clear();
 
         internal void AddPersistent(Object target, string method, string argument)
@@ -61,7 +59,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
         public void Invoke() => InvokeAll(new object[0]);
     }
 
@@ -69,7 +66,6 @@ namespace UnityEngine.Events
     public abstract class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
         public void Invoke(T0 arg0) => InvokeAll(new object[] { arg0 });
     }
 }

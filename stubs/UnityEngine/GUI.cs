@@ -10,21 +10,14 @@ namespace UnityEngine
         private static GUISkin skinValue;
 
         public static GUISkin skin { get { return skinValue ?? (skinValue = new GUISkin()); } set { skinValue = value; } }
-        public static Color color { get; set; } = Color.white;
-        public static bool enabled { get; set; } = true;
-        public static int depth { get; set; }
 
         public static void Label(Rect position, string text) { }
         public static void Label(Rect position, string text, GUIStyle style) { }
-        public static void Label(Rect position, Texture image) { }
         public static void Box(Rect position, string text) { }
         public static void Box(Rect position, string text, GUIStyle style) { }
         public static bool Button(Rect position, string text) => false;
-        public static bool Button(Rect position, string text, GUIStyle style) => false;
-        public static void DrawTexture(Rect position, Texture image) { }
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) => value;
         public static void BeginGroup(Rect position) { }
-        public static void BeginGroup(Rect position, GUIStyle style) { }
         public static void EndGroup() { }
     }
 
@@ -57,14 +50,7 @@ namespace UnityEngine
     public class GUIStyle
     {
         public string name = "";
-        public int fontSize;
-        public bool wordWrap;
-        public bool richText = true;
-
-        public GUIStyle() { }
-        public GUIStyle(GUIStyle other) { name = other.name; fontSize = other.fontSize; wordWrap = other.wordWrap; richText = other.richText; }
 
         public static GUIStyle none => new GUIStyle();
-        public static implicit operator GUIStyle(string styleName) => GUI.skin.GetStyle(styleName);
     }
 }

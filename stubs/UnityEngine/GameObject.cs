@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -13,9 +12,7 @@ namespace UnityEngine
         internal bool isAsset;
         internal bool keepOnLoad;
         internal bool activeState;
-        private string tagValue = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
 
         public GameObject(string name, params Type[] components) : this(name, false)
@@ -37,11 +34,8 @@ namespace UnityEngine
 
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
-        public int layer { get; set; }
         public bool activeSelf => activeFlag;
         public bool activeInHierarchy => activeState;
-        public string tag { get { return tagValue; } set { tagValue = value; } }
-        public bool CompareTag(string t) => tagValue == t;
 
         public void SetActive(bool value)
         {
@@ -82,7 +76,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
         public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
         public Component[] GetComponents(Type type) => components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
 
@@ -122,25 +115,6 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (var c in components.OfType<MonoBehaviour>().ToArray())
-            {
-                MethodInfo m = Runtime.FindMethod(c.GetType(), methodName);
-                if (m == null) continue;
-                received = true;
-                Runtime.Call(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
         /// <summary>Finds an active object by name, or by a path of names from a root object.</summary>
         public static GameObject Find(string name)
         {
@@ -167,11 +141,5 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag) => Runtime.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.tagValue == tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Runtime.SceneObjects().Where(g => g.activeInHierarchy && g.tagValue == tag).ToArray();
     }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

@@ -11,12 +11,6 @@ namespace UnityEngine
         /// <summary>Runs one frame: Start, Update, coroutines, Invoke, LateUpdate, end of frame, destroys, a pending scene load.</summary>
         public static void Frame(float deltaTime = 1f / 60f) => Runtime.Frame(deltaTime);
 
-        /// <summary>Runs frames for the given number of seconds.</summary>
-        public static void Run(float seconds, float deltaTime = 1f / 60f)
-        {
-            for (float t = 0f; t < seconds - 1e-4f; t += deltaTime) Frame(deltaTime);
-        }
-
         /// <summary>Registers the builder that creates a scene's root objects; the registration order gives the level index.</summary>
         public static void RegisterScene(string name, Action builder)
         {
@@ -43,8 +37,6 @@ namespace UnityEngine
             Frame();
         }
 
-        public static void MoveMouse(Vector3 position) => Input.mousePosition = position;
-
         /// <summary>Clicks an active object with the left button, as the engine's input module does: the press selects
         /// (or clears the selection), pointer-down and -up go to their handlers, then the click goes to the
         /// IPointerClickHandler components of the object or of its nearest parent that has one (a Button that is active
@@ -53,16 +45,10 @@ namespace UnityEngine
         {
             if (target == null || !target.activeInHierarchy) return false;
             EventSystem es = EventSystem.current;
-            var data = new PointerEventData(es)
-            {
-                button = PointerEventData.InputButton.Left, clickCount = 1, clickTime = Time.time, eligibleForClick = true,
-                position = target.transform.position, pressPosition = target.transform.position,
-                pointerCurrentRaycast = new RaycastResult { gameObject = target, screenPosition = target.transform.position },
-            };
+            var data = new PointerEventData(es) { button = PointerEventData.InputButton.Left, position = target.transform.position };
             if (ExecuteEvents.GetEventHandler<ISelectHandler>(target) != es.currentSelectedGameObject) es.SetSelectedGameObject(null, data);
             GameObject clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
             GameObject pressed = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(target, h => h.OnPointerDown(data)) ?? clickHandler;
-            data.pointerPress = pressed;
             ExecuteEvents.Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
             if (pressed == null || pressed != clickHandler) return false;
             ExecuteEvents.Execute<IPointerClickHandler>(pressed, h => h.OnPointerClick(data));
@@ -83,7 +69,6 @@ namespace UnityEngine
             Application.quitRequested = false;
             Application.openedUrls.Clear();
             Application.loadedLevelName = "";
-            Application.loadedLevel = -1;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Screen.orientation = ScreenOrientation.LandscapeLeft;
         }

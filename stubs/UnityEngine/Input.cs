@@ -1,18 +1,17 @@
 // Engine stand-in: keyboard, mouse and touch state, fed by the host (UnityEngine.Host).
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0, Escape = 27,
+        Escape = 27,
         Alpha1 = 49, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6,
         A = 97, M = 109, S = 115, W = 119,
-        Mouse0 = 323, Mouse1, Mouse2
+        Mouse0 = 323
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Ended = 3, Canceled }
 
     public struct Touch
     {

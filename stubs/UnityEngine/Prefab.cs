@@ -32,7 +32,6 @@ namespace UnityEngine
             {
                 var go = new GameObject((string)e.Attribute("name") ?? "GameObject", true);
                 go.activeFlag = (string)e.Attribute("active") != "false";
-                if (e.Attribute("tag") != null) go.tag = (string)e.Attribute("tag");
                 if (parent != null)
                 {
                     go.transform.parentRef = parent.transform;

@@ -32,12 +32,6 @@ namespace UnityEngine
                 ownsOthers = false;
             }
         }
-
-        public Material[] sharedMaterials
-        {
-            get { return sharedMaterial == null && otherMaterials.Length == 0 ? new Material[0] : new[] { sharedMaterial }.Concat(otherMaterials).ToArray(); }
-            set { materials = value; }
-        }
     }
 
     public interface ICanvasRaycastFilter
@@ -46,27 +40,21 @@ namespace UnityEngine
     }
 
     /// <summary>A group that is not interactable makes the Selectables under it not interactable (see Selectable.IsInteractable).</summary>
-    public sealed class CanvasGroup : Behaviour, ICanvasRaycastFilter
+    public sealed class CanvasGroup : Behaviour
     {
-        public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
         public bool ignoreParentGroups;
-
-        public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) => blocksRaycasts;
     }
 
     public struct LOD
     {
         public float screenRelativeTransitionHeight;
-        public float fadeTransitionWidth;
         public Renderer[] renderers;
 
         public LOD(float screenRelativeTransitionHeight, Renderer[] renderers)
         {
             this.screenRelativeTransitionHeight = screenRelativeTransitionHeight;
             this.renderers = renderers;
-            fadeTransitionWidth = 0f;
         }
     }
 
@@ -74,71 +62,32 @@ namespace UnityEngine
     public sealed class LODGroup : Component
     {
         private LOD[] lods = new LOD[0];
-        public float size = 1f;
-        public bool enabled = true;
 
-        public int lodCount => lods.Length;
         public LOD[] GetLODs() => Copy(lods);
         public void SetLODs(LOD[] value) => lods = Copy(value ?? new LOD[0]);
-        public void RecalculateBounds() { }
 
         private static LOD[] Copy(LOD[] source) =>
-            source.Select(l => new LOD(l.screenRelativeTransitionHeight, l.renderers?.ToArray() ?? new Renderer[0]) { fadeTransitionWidth = l.fadeTransitionWidth }).ToArray();
+            source.Select(l => new LOD(l.screenRelativeTransitionHeight, l.renderers?.ToArray() ?? new Renderer[0])).ToArray();
     }
 
-    /// <summary>Holds its settings and the particles given to it (Emit, SetParticles); it simulates nothing.</summary>
+    /// <summary>Holds its settings and the particles given to it (SetParticles); it simulates nothing.</summary>
     public sealed class ParticleSystem : Component
     {
         public struct Particle
         {
-            public Vector3 position { get; set; }
-            public Vector3 velocity { get; set; }
             public float rotation { get; set; }
-            public float angularVelocity { get; set; }
-            public float startSize { get; set; }
-            public Color startColor { get; set; }
-            public float startLifetime { get; set; }
-            public float remainingLifetime { get; set; }
         }
 
         public float duration = 5f;
-        public bool loop = true;
-        public bool playOnAwake = true;
-        public float startDelay;
         public float startLifetime = 5f;
-        public float startSpeed = 5f;
-        public float startSize = 1f;
         public float startRotation;
         public Color startColor = Color.white;
-        public float emissionRate = 10f;
         public bool enableEmission = true;
         public int maxParticles = 1000;
-        public float playbackSpeed = 1f;
         public float time;
         [NonSerialized] private List<Particle> particles = new List<Particle>();
-        [NonSerialized] private int state; // 0: as on awake, 1: playing, 2: paused, 3: stopped
 
         public int particleCount => particles.Count;
-        public bool isPlaying => state == 1 || (state == 0 && playOnAwake && gameObject != null && gameObject.activeInHierarchy);
-        public bool isPaused => state == 2;
-        public bool isStopped => !isPlaying && !isPaused;
-
-        public void Play() => state = 1;
-        public void Pause() => state = 2;
-        public void Stop() { state = 3; time = 0f; }
-        public void Clear() => particles.Clear();
-
-        public void Emit(int count)
-        {
-            for (int i = 0; i < count && particles.Count < maxParticles; i++)
-            {
-                particles.Add(new Particle
-                {
-                    position = transform.position, rotation = startRotation, startSize = startSize, startColor = startColor,
-                    startLifetime = startLifetime, remainingLifetime = startLifetime, velocity = transform.forward * startSpeed,
-                });
-            }
-        }
 
         /// <summary>Copies the particles into the array as far as it goes and returns how many were copied.</summary>
         public int GetParticles(Particle[] array)

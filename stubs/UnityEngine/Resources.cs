@@ -91,64 +91,26 @@ namespace UnityEngine
         private readonly byte[] data;
         internal TextAsset(byte[] data) { this.data = data; }
         public string text => System.Text.Encoding.UTF8.GetString(data);
-        public byte[] bytes => data;
     }
 
-    public class Texture : Object
-    {
-        public virtual int width => 1;
-        public virtual int height => 1;
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture
     {
         private int widthValue = 1, heightValue = 1;
 
         public Texture2D(int width, int height) { widthValue = width; heightValue = height; }
+        /// <summary>Made by Resources.Load (through Activator) for a placeholder image loaded as a texture.</summary>
         internal Texture2D() { }
 
-        public override int width => widthValue;
-        public override int height => heightValue;
-
-        /// <summary>Takes the size of a PNG or JPEG image; other data gives an 8x8 texture and false, as in the engine.</summary>
-        public bool LoadImage(byte[] data)
-        {
-            var size = ImageSize(data);
-            widthValue = size?.w ?? 8;
-            heightValue = size?.h ?? 8;
-            return size != null;
-        }
-
-        private static (int w, int h)? ImageSize(byte[] d)
-        {
-            if (d == null || d.Length < 24) return null;
-            int Big(int i, int n) { int v = 0; for (int k = 0; k < n; k++) v = v << 8 | d[i + k]; return v; }
-            if (d[0] == 0x89 && d[1] == 'P' && d[2] == 'N' && d[3] == 'G') return (Big(16, 4), Big(20, 4));
-            if (d[0] != 0xFF || d[1] != 0xD8) return null;
-            for (int i = 2; i + 9 < d.Length;)
-            {
-                if (d[i] != 0xFF) return null;
-                int marker = d[i + 1];
-                if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC) return (Big(i + 7, 2), Big(i + 5, 2));
-                i += 2 + Big(i + 2, 2);
-            }
-            return null;
-        }
+        public int width => widthValue;
+        public int height => heightValue;
     }
 
+    /// <summary>A blank sprite: nothing reads its texture, rect or pivot, so it keeps none of them.</summary>
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; } = new Texture2D();
-        public Rect rect { get; private set; } = new Rect(0, 0, 1, 1);
-        public Vector2 pivot { get; private set; }
-
-        /// <summary>A sprite showing the given part of the texture; the pivot is given relative to that part (0..1) and kept in pixels.</summary>
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f);
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
-        {
-            return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), objectName = "" };
-        }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { objectName = "" };
     }
 
     public sealed class AudioClip : Object { }

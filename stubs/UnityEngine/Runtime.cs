@@ -24,7 +24,6 @@ namespace UnityEngine
             public MonoBehaviour target;
             public string method;
             public float due;
-            public float repeat;
         }
 
         internal static void Register(GameObject go) => objects.Add(go);
@@ -70,7 +69,7 @@ namespace UnityEngine
             var m = FindMethod(c.GetType(), message);
             if (m == null) return;
             object result = Call(c, m, m.GetParameters().Length == 0 ? null : args);
-            if (result is IEnumerator routine) StartCoroutine((MonoBehaviour)c, routine, null);
+            if (result is IEnumerator routine) StartCoroutine((MonoBehaviour)c, routine);
         }
 
         internal static void Activate(Component c)
@@ -94,7 +93,7 @@ namespace UnityEngine
             if (!c.enabledState) return;
             c.enabledState = false;
             Send(c, "OnDisable");
-            if (c is MonoBehaviour mb && !mb.gameObject.activeInHierarchy) StopCoroutines(mb, r => true);
+            if (c is MonoBehaviour mb && !mb.gameObject.activeInHierarchy) StopCoroutines(mb);
         }
 
         // ---- frame ----
@@ -127,17 +126,17 @@ namespace UnityEngine
 
         // ---- coroutines ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine(owner, routine, methodName);
+            var co = new Coroutine(owner, routine);
             coroutines.Add(co);
             Step(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (var co in coroutines.Where(c => c.owner == (object)owner && which(c)).ToArray()) Finish(co);
+            foreach (var co in coroutines.Where(c => c.owner == (object)owner).ToArray()) Finish(co);
         }
 
         private static void Finish(Coroutine co)
@@ -187,13 +186,10 @@ namespace UnityEngine
 
         // ---- Invoke ----
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float time)
         {
-            invokes.Add(new InvokeEntry { target = target, method = method, due = Time.time + time, repeat = repeat });
+            invokes.Add(new InvokeEntry { target = target, method = method, due = Time.time + time });
         }
-
-        internal static void CancelInvoke(MonoBehaviour target, string method) => invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour target, string method) => invokes.Any(i => i.target == (object)target && i.method == method);
 
         private static void RunInvokes()
         {
@@ -201,7 +197,7 @@ namespace UnityEngine
             {
                 if (i.target.destroyed) { invokes.Remove(i); continue; }
                 if (Time.time < i.due) continue;
-                if (i.repeat > 0f) i.due += i.repeat; else invokes.Remove(i);
+                invokes.Remove(i);
                 var m = FindMethod(i.target.GetType(), i.method);
                 if (m != null && i.target.gameObject.activeInHierarchy) Call(i.target, m, null);
             }
@@ -270,7 +266,6 @@ namespace UnityEngine
             foreach (var go in objects.Where(o => o.transform.parent == null && !o.keepOnLoad).ToArray()) DestroyNow(go);
             int index = scenes.FindIndex(s => s.Key == name);
             Application.loadedLevelName = name;
-            Application.loadedLevel = index;
             if (index >= 0) scenes[index].Value();
             else Debug.LogError("Scene '" + name + "' couldn't be loaded: the host registered no builder for it");
             if (pendingOperation != null) { pendingOperation.isDone = true; pendingOperation = null; }

@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledDeltaTime => deltaTime;
-        public static float realtimeSinceStartup => time;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 

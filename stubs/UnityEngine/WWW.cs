@@ -102,7 +102,6 @@ namespace UnityEngine
         private readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
         public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
         internal List<KeyValuePair<string, string>> Fields() => new List<KeyValuePair<string, string>>(fields);
     }

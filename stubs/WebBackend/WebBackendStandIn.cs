@@ -35,7 +35,6 @@ namespace WebBackend
 
         private WebBackendStandIn(int port, string dataDirectory)
         {
-            Port = port;
             BaseAddress = "http://127.0.0.1:" + port;
             DataDirectory = dataDirectory;
             LoadData();
@@ -62,8 +61,6 @@ namespace WebBackend
 
         /// <summary>"http://127.0.0.1:{port}", without a trailing slash.</summary>
         public string BaseAddress { get; }
-
-        public int Port { get; }
 
         public string DataDirectory { get; }
 

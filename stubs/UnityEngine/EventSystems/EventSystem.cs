@@ -7,67 +7,36 @@ using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler { }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
-    public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface ISelectHandler { void OnSelect(BaseEventData eventData); }
+    public interface IDeselectHandler { void OnDeselect(BaseEventData eventData); }
 
-    public abstract class AbstractEventData
+    public class BaseEventData
     {
-        public bool used { get; private set; }
-        public void Use() => used = true;
-        public void Reset() => used = false;
-    }
-
-    public class BaseEventData : AbstractEventData
-    {
-        private readonly EventSystem system;
-        public BaseEventData(EventSystem eventSystem) { system = eventSystem; }
-        public GameObject selectedObject { get { return system?.currentSelectedGameObject; } set { system?.SetSelectedGameObject(value, this); } }
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
+        public enum InputButton { Left }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public int pointerId { get; set; } = -1;
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
         public InputButton button { get; set; }
-        public int clickCount { get; set; }
-        public float clickTime { get; set; }
-        public bool eligibleForClick { get; set; }
-        public GameObject pointerPress { get; set; }
-        public GameObject pointerEnter { get; set; }
-        public RaycastResult pointerCurrentRaycast { get; set; }
     }
 
     public struct RaycastResult
     {
         public GameObject gameObject { get; set; }
-        public float distance;
-        public int index;
-        public int depth;
-        public Vector2 screenPosition;
-        public Vector3 worldPosition;
-        public Vector3 worldNormal;
-        public bool isValid => gameObject != null;
-        public void Clear() => this = default(RaycastResult);
     }
 
-    public class EventSystem : UIBehaviour
+    public class EventSystem : MonoBehaviour
     {
         private static readonly List<EventSystem> systems = new List<EventSystem>();
         private static EventSystem detached;
         [NonSerialized] private GameObject selected;
-
-        public GameObject firstSelectedGameObject;
-        public bool sendNavigationEvents = true;
-        public int pixelDragThreshold = 5;
 
         /// <summary>The first enabled event system of the scene; when the scene has none, one that belongs to no object.</summary>
         public static EventSystem current
@@ -102,9 +71,6 @@ namespace UnityEngine.EventSystems
         /// <summary>Nothing is drawn, so no graphic is under any point: the list is cleared and stays empty.</summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) => raycastResults.Clear();
 
-        public bool IsPointerOverGameObject() => false;
-        public bool IsPointerOverGameObject(int pointerId) => false;
-
         internal static void ResetAll()
         {
             systems.Clear();
@@ -117,7 +83,7 @@ namespace UnityEngine.EventSystems
     {
         private static bool Receives<T>(Component c) => c is T && !c.destroyed && (!(c is Behaviour b) || b.isActiveAndEnabled);
 
-        internal static bool Execute<T>(GameObject target, Action<T> send) where T : IEventSystemHandler
+        internal static bool Execute<T>(GameObject target, Action<T> send)
         {
             if (target == null) return false;
             var handlers = target.components.Where(Receives<T>).ToArray();
@@ -130,7 +96,7 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>The object itself or its nearest parent that has an active handler.</summary>
-        internal static GameObject GetEventHandler<T>(GameObject target) where T : IEventSystemHandler
+        internal static GameObject GetEventHandler<T>(GameObject target)
         {
             for (Transform t = target == null ? null : target.transform; t != null; t = t.parent)
             {
@@ -139,7 +105,7 @@ namespace UnityEngine.EventSystems
             return null;
         }
 
-        internal static GameObject ExecuteHierarchy<T>(GameObject target, Action<T> send) where T : IEventSystemHandler
+        internal static GameObject ExecuteHierarchy<T>(GameObject target, Action<T> send)
         {
             GameObject handler = GetEventHandler<T>(target);
             Execute(handler, send);
@@ -176,9 +142,5 @@ namespace UnityEngine.EventSystems
         public virtual void OnDeselect(BaseEventData eventData) => Run(EventTriggerType.Deselect, eventData);
     }
 
-    public enum EventTriggerType
-    {
-        PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected,
-        Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel
-    }
+    public enum EventTriggerType { PointerDown = 2, PointerUp, PointerClick, Select = 9, Deselect }
 }

@@ -3,22 +3,9 @@ using System;
 
 namespace UnityEngine.UI
 {
-    public class MaskableGraphic : Graphic
+    public class Image : Graphic
     {
-        public bool maskable = true;
-    }
-
-    public class Image : MaskableGraphic
-    {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-
         public Sprite sprite;
-        public Type type = Type.Simple;
-        public FillMethod fillMethod = FillMethod.Radial360;
-        public bool preserveAspect;
-        public bool fillClockwise = true;
-        public int fillOrigin;
         private float fillAmountValue = 1f;
         [NonSerialized] private Sprite overrideSpriteValue;
 
@@ -34,7 +21,5 @@ namespace UnityEngine.UI
             get { return fillAmountValue; }
             set { fillAmountValue = Mathf.Clamp01(value); }
         }
-
-        public void SetNativeSize() { }
     }
 }

@@ -10,19 +10,13 @@ namespace UnityEngine.UI
     public class InputField : Selectable, IPointerClickHandler
     {
         public enum CharacterValidation { None, Integer, Decimal, Alphanumeric, Name, EmailAddress }
-        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-        public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
 
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
 
         public Text textComponent;
-        public Graphic placeholder;
         public CharacterValidation characterValidation = CharacterValidation.None;
-        public ContentType contentType = ContentType.Standard;
-        public LineType lineType = LineType.SingleLine;
         public int characterLimit;
-        public bool readOnly;
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public SubmitEvent onEndEdit = new SubmitEvent();
         private string textValue = "";

@@ -5,17 +5,17 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Graphic : UIBehaviour
+    public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
     }
 
-    public class Selectable : UIBehaviour, IPointerDownHandler, ISelectHandler, IDeselectHandler
+    public class Selectable : MonoBehaviour, IPointerDownHandler, ISelectHandler, IDeselectHandler
     {
         public bool interactable = true;
         public Graphic targetGraphic;
@@ -127,12 +127,9 @@ namespace UnityEngine.UI
         }
     }
 
-    public class CanvasScaler : UIBehaviour
-    {
-        public float scaleFactor = 1f;
-    }
+    public class CanvasScaler : MonoBehaviour { }
 
-    public class ScrollRect : UIBehaviour
+    public class ScrollRect : MonoBehaviour
     {
         public float verticalNormalizedPosition = 1f;
     }

@@ -2,11 +2,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class ToggleGroup : UIBehaviour
+    public class ToggleGroup : MonoBehaviour
     {
         public bool allowSwitchOff;
         [NonSerialized] private readonly List<Toggle> toggles = new List<Toggle>();
@@ -24,14 +23,5 @@ namespace UnityEngine.UI
         }
 
         public bool AnyTogglesOn() => toggles.Any(t => t.isOn);
-        public IEnumerable<Toggle> ActiveToggles() => toggles.Where(t => t.isOn).ToArray();
-
-        public void SetAllTogglesOff()
-        {
-            bool old = allowSwitchOff;
-            allowSwitchOff = true;
-            foreach (var t in toggles.ToArray()) t.isOn = false;
-            allowSwitchOff = old;
-        }
     }
 }

@@ -1,5 +1,0 @@
-// Engine stand-in: the base of the UI components.
-namespace UnityEngine.EventSystems
-{
-    public class UIBehaviour : MonoBehaviour { }
-}
