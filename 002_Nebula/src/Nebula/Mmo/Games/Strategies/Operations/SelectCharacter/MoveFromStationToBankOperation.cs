@@ -1,28 +1,10 @@
-using ExitGames.Client.Photon;
-using Common;
-using Nebula.Client;
-using UnityEngine;
-using Hashtable = ExitGames.Client.Photon.Hashtable;
-
 namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
 {
 	/// <summary>
-	/// Reply to moving items from the station to the bank: the bank (param 136) replaces the client's.
+	/// Reply to moving items from the station to the bank: handled as the reply of the other way,
+	/// the bank (param 136) replaces the client's.
 	/// </summary>
-	public class MoveFromStationToBankOperation : BaseOperationHandler
+	public class MoveFromStationToBankOperation : MoveFromBankToStationOperation
 	{
-		public override void Handle(BaseGame game, OperationResponse response)
-		{
-			if (!CheckSuccess(game, response))
-			{
-				return;
-			}
-			var hash = response.Parameters[(byte)136] as Hashtable;
-			if (hash != null)
-			{
-				GameData.instance.bank.SetFromBank(hash);
-				UnityEvents.EvtBankUpdated();
-			}
-		}
 	}
 }
