@@ -21,7 +21,7 @@ namespace Nebula.Example
             Host.RegisterScene(Launcher, BuildLauncher);
             Host.RegisterScene(Map, BuildMap);
             Host.RegisterScene(Loading, () => { });
-            Host.RegisterScene(SelectCharacter, () => new GameObject("SelectCharacterLevelLogic").AddComponent<SelectCharacterLevelLogic>());
+            Host.RegisterScene(SelectCharacter, BuildSelectCharacter);
         }
 
         /// <summary>The launcher scene holds the resource hub, the launcher with its loading circle and layout selector, and the exit window.</summary>
@@ -65,6 +65,13 @@ namespace Nebula.Example
             canvas.versionText = Inactive("Version", canvasObject).AddComponent<Text>();
             canvas.rttViewer = Inactive("RttViewer", canvasObject).AddComponent<RttViewer>();
             Activate(canvasObject);
+        }
+
+        /// <summary>The character screen's scene holds its logic and the ship shown beside the list.</summary>
+        private static void BuildSelectCharacter()
+        {
+            new GameObject("SelectCharacterLevelLogic").AddComponent<SelectCharacterLevelLogic>();
+            new GameObject("Ship").AddComponent<SelectCharacterShip>();
         }
 
         private static GameObject Inactive(string name, GameObject parent)

@@ -164,7 +164,7 @@ public class MainCanvas : Singleton<MainCanvas>, IUICanvas, IManagedSingleton {
         }
     }
 
-	void UpdateVersionText()
+	public void UpdateVersionText()
 	{
         if (MmoEngine.Get) {
             if (Application.loadedLevelName == "MAP")

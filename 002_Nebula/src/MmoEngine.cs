@@ -124,6 +124,14 @@ public class MmoEngine : Singleton<MmoEngine>
         LoadScenesAlternate.Load("select_character");
     }
 
+    /// <summary>Play on the character screen: the game server of the list becomes the active connection.</summary>
+    public void EnterGame()
+    {
+        ActiveGame = GameType.Game;
+        ServerInfo server = servers.Get(ServerType.Game);
+        NebulaGame.Connect(server.Address, server.application);
+    }
+
     /// <summary>Leaves the world for the character screen: the game server connection closes.</summary>
     public void ExitMenu()
     {
@@ -135,6 +143,10 @@ public class MmoEngine : Singleton<MmoEngine>
     public void OnServerVersionReceived(AppVersion version)
     {
         compatibleServerVersion = version;
+        if (Nebula.UI.MainCanvas.Get)
+        {
+            Nebula.UI.MainCanvas.Get.UpdateVersionText();
+        }
     }
 
     public void OnPlayerCharactersReceived(ClientPlayerCharactersContainer characters)

@@ -62,7 +62,7 @@ public class SystemDescPanel : MonoBehaviour
         SystemDescPanel instacomp = GameObject.Instantiate(instaprefab).GetComponent<SystemDescPanel>();
         // sId must exist both as a location in the raw resources and as a world in GameData.
         instacomp.Init(Singleton<NRes>.Get.raw.GetLocation(sId).name, GameData.instance.worlds.GetWorld(sId).underAttack,Singleton<NRes>.Get.raw.GetLocation(sId).level.ToString()
-            ,GameData.instance.worlds.GetWorld(sId).currentRace.ToString(), GameData.instance.worlds.GetWorld(sId).attackedRace.ToString()
+            ,Common.CommonUtils.RaceName(GameData.instance.worlds.GetWorld(sId).currentRace), Common.CommonUtils.RaceName(GameData.instance.worlds.GetWorld(sId).attackedRace)
             , " description coming soon");
         // Needs a MainCanvas in the scene. SetParent keeps the world transform, so scale and
         // position are reset afterwards to sit at the canvas centre.

@@ -46,10 +46,10 @@ namespace Nebula.Tests
             Assert.True(done());
         }
 
-        /// <summary>Starts the program as example/ does, in landscape, and presses Play: the MAP scene connects and shows the login panel.</summary>
-        protected static LoginView Play()
+        /// <summary>Starts the program as example/ does, in landscape unless asked for portrait, and presses Play: the MAP scene connects and shows the login panel.</summary>
+        protected static LoginView Play(bool portrait = false)
         {
-            PlayerPrefs.SetInt(UserSettings.kIsPortraitMode, 0);
+            PlayerPrefs.SetInt(UserSettings.kIsPortraitMode, portrait ? 1 : 0);
             Servers.Start();
             Web.Start();
             Scenes.Register();

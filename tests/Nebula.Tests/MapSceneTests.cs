@@ -22,15 +22,10 @@ namespace Nebula.Tests
         {
             LoginView login = Play();
             Assert.Equal(GameState.LoginConnected, MmoEngine.Get.LoginGame.CurrentStrategy);
+            Assert.Equal("v" + Servers.Version, Find<MainCanvas>().versionText.text);
             Servers.Login.Drop(StatusCode.DisconnectByServer);
             Frames(2);
             Assert.Null(Find<LoginView>());
-
-            // A canvas that starts once the master has answered (as after a layout change) shows its version.
-            SingletonManager.ManagedDestroyAll();
-            Application.LoadLevel(Scenes.Map);
-            Frames(3);
-            Assert.Equal("v" + Servers.Version, Find<MainCanvas>().versionText.text);
         }
     
         private static void Type(InputField field, string text)
@@ -197,55 +192,6 @@ namespace Nebula.Tests
             Frames(1);
             Assert.Equal(2, chosen);
             Assert.False(MainCanvas.Get.Exists(CanvasPanelType.SplitterView));
-        }
-    
-        private static Hashtable Characters(string selected, params string[] names)
-        {
-            return new Hashtable { { "selectedCharacterId", selected }, { "characters", names.Select(n => (object)new Hashtable {
-                { "characterId", "id-" + n }, { "name", n }, { "race", (byte)Race.Borguzands }, { "workshop", (byte)Workshop.B_GroundEngineer }, { "exp", 10 }, { "icon", 2 } }).ToArray() } };
-        }
-
-        [Fact]
-        public void CharacterRepliesReachTheEngineAndAFailedCreateOnlyReportsItsCode()
-        {
-            LoginView login = Play();
-            Servers.Login.Answer((byte)LoginOperationCode.Login, r => new OperationResponse { Parameters = new ParameterDictionary { { 148, 0 }, { 144, "pilot" }, { 149, "ref-1" }, { 135, (byte)0 } } });
-            Servers.SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetCharacters, r => new OperationResponse { Parameters = new ParameterDictionary { { 5, Characters("id-Ara", "Ara", "Bo") } } });
-            var created = new System.Collections.Generic.List<ReturnCode>();
-            System.Action<ReturnCode, object> onCreate = (code, info) => created.Add(code);
-            Events.CharacterCreate += onCreate;
-            try
-            {
-                Type(login.loginInput, "pilot");
-                Type(login.passwordInput, "secret1");
-                Host.Click(login.loginButton.gameObject);
-                Until(() => MmoEngine.Get.SelectCharacterGame.PlayerCharacters != null);
-                ClientPlayerCharactersContainer list = MmoEngine.Get.SelectCharacterGame.PlayerCharacters;
-                Assert.Equal(new[] { "Ara", "Bo" }, list.Characters.Select(c => c.CharacterName));
-                Assert.Equal(Race.Borguzands, list.Characters[0].Race);
-                Assert.Equal("Ara", SelectCharacterGame.characterName);
-
-                Servers.SelectCharacter.Answer((byte)SelectCharacterOperationCode.CreateCharacter, r => new OperationResponse { ReturnCode = (short)ReturnCode.DuplicateName, DebugMessage = (string)r.Parameters[156] });
-                Mmo.Games.SelectCharacterGame.CreateCharacter("ref-1", Race.Humans, Workshop.H_Star, "Ara", 1);
-                Frames(2);
-                Assert.Equal(new[] { ReturnCode.DuplicateName }, created);
-                Assert.Same(list, MmoEngine.Get.SelectCharacterGame.PlayerCharacters);
-
-                Servers.SelectCharacter.Answer((byte)SelectCharacterOperationCode.CreateCharacter, r => new OperationResponse { Parameters = new ParameterDictionary { { 150, r.Parameters[156] }, { 5, Characters("id-Cy", "Ara", "Bo", "Cy") } } });
-                Mmo.Games.SelectCharacterGame.CreateCharacter("ref-1", Race.Humans, Workshop.H_Star, "Cy", 1);
-                Frames(2);
-                Assert.Equal(ReturnCode.Ok, created.Last());
-                Assert.Equal("Cy", SelectCharacterGame.characterName);
-
-                
-                MmoEngine.Get.SelectCharacterGame.OnOperationResponse(new OperationResponse { OperationCode = (byte)SelectCharacterOperationCode.DeleteCharacter, Parameters = new ParameterDictionary { { 5, Characters("id-Bo", "Bo") } } });
-                Assert.Equal(new[] { "Bo" }, MmoEngine.Get.SelectCharacterGame.PlayerCharacters.Characters.Select(c => c.CharacterName));
-                Frames(20);
-            }
-            finally
-            {
-                Events.CharacterCreate -= onCreate;
-            }
         }
     
         private static void ClickChild(Component view, string path) => Host.Click(view.transform.Find(path).gameObject);

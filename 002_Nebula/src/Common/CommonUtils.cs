@@ -27,6 +27,27 @@ namespace Common
             return Race.NONE;
         }
 
+        /// <summary>
+        /// The race's own name (Humans, Borguzands, Criptizoids, NONE) for paths and string keys;
+        /// ToString may give any other spelling of the same race.
+        /// </summary>
+        public static string RaceName(Race race)
+        {
+            switch (race)
+            {
+                case Race.Humans:
+                    return "Humans";
+                case Race.Borguzands:
+                    return "Borguzands";
+                case Race.Criptizoids:
+                    return "Criptizoids";
+                case Race.Max:
+                    return "Max";
+                default:
+                    return "NONE";
+            }
+        }
+
         /// <summary>The current time in whole seconds since 1970-01-01 UTC, as the servers count time.</summary>
         public static int SecondsFrom1970()
         {

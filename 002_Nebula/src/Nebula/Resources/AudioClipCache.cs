@@ -14,17 +14,17 @@ namespace Nebula.Resources
 
         public AudioClip AmbientRaceClip(Race race)
         {
-            return mClips.GetObject("Audio/Music/Ambient" + race);
+            return mClips.GetObject("Audio/Music/Ambient" + CommonUtils.RaceName(race));
         }
 
         public AudioClip MenuRaceClip(Race race)
         {
-            return mClips.GetObject("Audio/Music/Menu" + race);
+            return mClips.GetObject("Audio/Music/Menu" + CommonUtils.RaceName(race));
         }
 
         public AudioClip Effect(Race race, GameEffectSoundType effect)
         {
-            return mClips.GetObject("Audio/Effects/" + race + effect);
+            return mClips.GetObject("Audio/Effects/" + CommonUtils.RaceName(race) + effect);
         }
 
         public AudioClip GetUIClip(UISoundType sound)

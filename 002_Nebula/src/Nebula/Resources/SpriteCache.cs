@@ -62,12 +62,12 @@ namespace Nebula.Resources
 
         public Sprite RaceLogo(Race race)
         {
-            return GetObject("Icons/Races/Logo" + race);
+            return GetObject("Icons/Races/Logo" + CommonUtils.RaceName(race));
         }
 
         public Sprite RaceSprite(Race race)
         {
-            return GetObject("Icons/Races/" + race);
+            return GetObject("Icons/Races/" + CommonUtils.RaceName(race));
         }
 
         public Sprite WorkshopSprite(Workshop workshop)
@@ -82,7 +82,7 @@ namespace Nebula.Resources
 
         public Sprite GetDrillSprite(Race race)
         {
-            return GetObject("Icons/Drills/" + race);
+            return GetObject("Icons/Drills/" + CommonUtils.RaceName(race));
         }
 
         public Sprite GetNebulaElementIcon(string id)
@@ -107,7 +107,7 @@ namespace Nebula.Resources
 
         public Sprite GetConsumableImage(Race race, InventoryObjectType type)
         {
-            return GetObject("Icons/Consumables/" + race + "/" + type);
+            return GetObject("Icons/Consumables/" + CommonUtils.RaceName(race) + "/" + type);
         }
 
         public Sprite SpriteModule(string templateId)
@@ -127,7 +127,7 @@ namespace Nebula.Resources
 
         public Sprite SpriteSkill(Race race, string hexId)
         {
-            return GetObject("Icons/Skills/" + race + "/" + hexId);
+            return GetObject("Icons/Skills/" + CommonUtils.RaceName(race) + "/" + hexId);
         }
 
         public Sprite WhiteWeaponIcon(WeaponInventoryObjectInfo weapon)

@@ -37,7 +37,7 @@ namespace Nebula.Resources
 
         public string Race(Race race)
         {
-            return Get("RACE_" + race.ToString().ToUpperInvariant());
+            return Get("RACE_" + CommonUtils.RaceName(race).ToUpperInvariant());
         }
 
         public string Workshop(Workshop workshop)

@@ -27,6 +27,17 @@ namespace Nebula.Resources
 			{ Workshop.krolro, "WORKSHOP_KROLRO" },
 			{ Workshop.arlen, "WORKSHOP_ARLEN" },
 			{ Workshop.dyneira, "WORKSHOP_DYNEIRA" },
+			{ Workshop.H_Star, "WORKSHOP_H_STAR" },
+			{ Workshop.H_Ion, "WORKSHOP_H_ION" },
+			{ Workshop.H_Tunder, "WORKSHOP_H_TUNDER" },
+			{ Workshop.H_Fire, "WORKSHOP_H_FIRE" },
+			{ Workshop.B_LightningMaster, "WORKSHOP_B_LIGHTNINGMASTER" },
+			{ Workshop.B_GroundEngineer, "WORKSHOP_B_GROUNDENGINEER" },
+			{ Workshop.B_EthernetEng, "WORKSHOP_B_ETHERNETENG" },
+			{ Workshop.C_WaveLaser, "WORKSHOP_C_WAVELASER" },
+			{ Workshop.C_ShadowLaser, "WORKSHOP_C_SHADOWLASER" },
+			{ Workshop.C_GravityLaser, "WORKSHOP_C_GRAVITYLASER" },
+			{ Workshop.C_LaserEmpire, "WORKSHOP_C_LASEREMPIRE" },
 		};
 
         //##################################################################################//

@@ -84,7 +84,7 @@ namespace Nebula.UI
 						// instead.
 						try
 						{
-							s = string.Format(NRes.Get.strings.Get(notification.text), race);
+							s = string.Format(NRes.Get.strings.Get(notification.text), CommonUtils.RaceName(race));
 						}
 						catch (System.Exception)
 						{

@@ -94,6 +94,16 @@ namespace Nebula.Mmo.Games
                 { (byte)ParameterCode.Name, name }, { (byte)ParameterCode.Icon, icon } });
         }
 
+        public static void SelectCharacter(string gameRef, string characterId)
+        {
+            Instance().SendOperation((byte)OpCodes.SelectCharacter, new Dictionary<byte, object> { { (byte)ParameterCode.GameRef, gameRef }, { (byte)ParameterCode.CharacterId, characterId } });
+        }
+
+        public static void DeleteCharacter(string gameRef, string characterId)
+        {
+            Instance().SendOperation((byte)OpCodes.DeleteCharacter, new Dictionary<byte, object> { { (byte)ParameterCode.GameRef, gameRef }, { (byte)ParameterCode.CharacterId, characterId } });
+        }
+
         public void GetMails() { Send(OpCodes.GetMails); }
         public void DeleteMailMessage(string messageId) { Send(OpCodes.DeleteMailMessage, ParameterCode.Id, messageId); }
         public void TakeAttachment(string messageId, string attachmentId) { Send(OpCodes.MoveAttachmentToStation, ParameterCode.Id, messageId, ParameterCode.ItemId, attachmentId); }
