@@ -28,8 +28,8 @@ namespace Common
         }
 
         /// <summary>
-        /// The race's own name (Humans, Borguzands, Criptizoids, NONE) for paths and string keys;
-        /// ToString may give any other spelling of the same race.
+        /// The race's own name for paths and string keys (Humans, Borguzands, Criptizoids; NONE for
+        /// any other value); ToString may give any other spelling of the same race.
         /// </summary>
         public static string RaceName(Race race)
         {
@@ -41,8 +41,6 @@ namespace Common
                     return "Borguzands";
                 case Race.Criptizoids:
                     return "Criptizoids";
-                case Race.Max:
-                    return "Max";
                 default:
                     return "NONE";
             }
