@@ -1,4 +1,5 @@
 using Game.GameLoad;
+using Nebula.Keyboard;
 using Nebula.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,7 +39,7 @@ namespace Nebula.Example
 
         /// <summary>
         /// The MAP scene holds the engine (pointed at the master server stand-in, with the scene
-        /// loader), the audio controller and the main canvas. Each object's fields are set before
+        /// loader, the keyboard and the pop-up messages), the audio controller and the main canvas. Each object's fields are set before
         /// it wakes, as a scene file sets them.
         /// </summary>
         private static void BuildMap()
@@ -46,6 +47,8 @@ namespace Nebula.Example
             var engineObject = Inactive("MmoEngine", null);
             engineObject.AddComponent<MmoEngine>().masterServerAddress = Servers.MasterAddress;
             engineObject.AddComponent<LoadScenesAlternate>();
+            engineObject.AddComponent<KeyboardManager>();
+            engineObject.AddComponent<NotificationMessageHandler>().viewPrefab = UnityEngine.Resources.Load<GameObject>("Prefabs/UI/NotificationMessage");
             engineObject.SetActive(true);
 
             var audioObject = Inactive("Audio", null);

@@ -406,6 +406,7 @@ public class MainCanvas : Singleton<MainCanvas>, IUICanvas, IManagedSingleton {
         if (newState == GameState.NebulaGameWorldEntered || 
             newState == GameState.NebulaGameWorkshopEntered) {
                 Show(CanvasPanelType.PlayerInfo);
+                Show(CanvasPanelType.ControlHUDView);
             logView.Show();
             rttViewer.Begin();
         } else {

@@ -2,7 +2,6 @@ using System.Linq;
 using Common;
 using ExitGames.Client.Photon;
 using Nebula.Client;
-using Nebula.Keyboard;
 using Nebula.Example;
 using Nebula.Mmo.Games;
 using Nebula.UI;
@@ -323,16 +322,20 @@ namespace Nebula.Tests
             Frames(1);
             Assert.Null(Find<MessageBoxView>());
 
+            // The keys reach the menus' key map in the MAP scene, beside the exit prompt's double Escape.
             MainCanvas.Get.Show(CanvasPanelType.UserSettings);
             SplitterView.Create(1, 5, n => { });
-            var keyboard = new DefaultKeyboard();
-            Assert.True(keyboard.OnKeyDown(null, KeyCode.Escape));
-            Frames(1);
+            Host.TapKey(KeyCode.M);
+            Host.TapKey(KeyCode.Escape);
             Assert.False(MainCanvas.Get.Exists(CanvasPanelType.SplitterView));
             Assert.True(MainCanvas.Get.Exists(CanvasPanelType.UserSettings));
-            keyboard.OnKeyDown(null, KeyCode.Escape);
-            Frames(1);
+            Assert.NotNull(Find<ExitWindowPopup>());
+            Frames(26);
+            Host.TapKey(KeyCode.Escape);
             Assert.False(MainCanvas.Get.Exists(CanvasPanelType.UserSettings));
+            Assert.False(MapController.MapExist());
+            Host.TapKey(KeyCode.Escape);
+            Assert.True(Host.QuitRequested);
         }
     }
 }

@@ -5,10 +5,12 @@ namespace Client.UIC.Implementation
 {
     /// <summary>
     /// The player panel: it keeps the values it is given and shows them in its texts, images and
-    /// bars (each optional).
+    /// bars (each optional). The "low_energy" message shows the energy in red for a moment.
     /// </summary>
-    public class PlayerInfo : MonoBehaviour, IPlayerInfo
+    public class PlayerInfo : Nebula.UI.BaseView, IPlayerInfo
     {
+        private const float LOW_ENERGY_SECONDS = 1f;
+
         public Image avatarImage;
         public Text nameText;
         public Text levelText;
@@ -30,6 +32,7 @@ namespace Client.UIC.Implementation
         private int mMaxEnergy;
         private float mSpeed;
         private string mPosition;
+        private float mLowEnergyTimer;
 
         public Sprite Avatar
         {
@@ -89,6 +92,33 @@ namespace Client.UIC.Implementation
         {
             get { return mPosition; }
             set { mPosition = value; if (positionText) positionText.text = value; }
+        }
+
+        public override void OnViewMessage(string msg)
+        {
+            if (msg == "low_energy")
+            {
+                mLowEnergyTimer = LOW_ENERGY_SECONDS;
+                SetEnergyColor(Color.red);
+            }
+        }
+
+        void Update()
+        {
+            if (mLowEnergyTimer > 0f)
+            {
+                mLowEnergyTimer -= Time.deltaTime;
+                if (mLowEnergyTimer <= 0f)
+                {
+                    SetEnergyColor(Color.white);
+                }
+            }
+        }
+
+        private void SetEnergyColor(Color color)
+        {
+            if (energyText) energyText.color = color;
+            if (energyProgress) energyProgress.color = color;
         }
 
         private void ShowHP()
