@@ -10,7 +10,7 @@ namespace Nebula.Example
     /// <summary>
     /// The start: does what the engine's player does around the game's scripts. It registers the scenes,
     /// loads the launcher and runs frames in real time until Application.Quit() or --frames N.
-    /// Escape typed in the console reaches the game as the Escape key.
+    /// Keys typed in the console (Escape, 1 to 6, W, S, M) reach the game as those keys.
     /// </summary>
     public static class Program
     {
@@ -49,11 +49,18 @@ namespace Nebula.Example
             Console.WriteLine("[screen] " + screen);
         }
 
+        private static KeyCode? pressed;
+
+        /// <summary>A key typed in the console is pressed for one frame: Escape, the digits 1 to 6 and the letters the game knows.</summary>
         private static void ReadKeys()
         {
-            Host.ReleaseKey(KeyCode.Escape);
+            if (pressed.HasValue) Host.ReleaseKey(pressed.Value);
+            pressed = null;
             if (Console.IsInputRedirected || !Console.KeyAvailable) return;
-            if (Console.ReadKey(true).Key == ConsoleKey.Escape) Host.PressKey(KeyCode.Escape);
+            ConsoleKey key = Console.ReadKey(true).Key;
+            if (key >= ConsoleKey.D1 && key <= ConsoleKey.D6) pressed = KeyCode.Alpha1 + (key - ConsoleKey.D1);
+            else if (Enum.TryParse(key.ToString(), out KeyCode code)) pressed = code;
+            if (pressed.HasValue) Host.PressKey(pressed.Value);
         }
     }
 }
