@@ -159,6 +159,23 @@ namespace Nebula.Tests
             PlayerPrefs.SetString(UserSettings.kLanguage, language);
             Assert.Equal(expected, new StringCache().Get(key));
         }
+
+        /// <summary>A key that two string files share makes the later file stop loading there: each file's keys resolve to its own texts.</summary>
+        [Theory]
+        [InlineData("en")]
+        [InlineData("ru")]
+        public void EveryStringOfEveryFileLoads(string language)
+        {
+            PlayerPrefs.SetString(UserSettings.kLanguage, language);
+            var strings = new StringCache();
+            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources/DataClient/Strings"), "*.xml"))
+            {
+                foreach (var e in System.Xml.Linq.XDocument.Load(file).Root.Elements("string"))
+                {
+                    Assert.Equal(e.Attribute(language).Value, strings.Get(e.Attribute("key").Value));
+                }
+            }
+        }
     
         [Fact]
         public void EscapeShowsTheExitPromptAndASecondEscapeQuits()
