@@ -38,7 +38,7 @@ namespace Nebula.Example
 
         /// <summary>
         /// The MAP scene holds the engine (pointed at the master server stand-in, with the scene
-        /// loader), the audio controller and the main canvas. Each object's fields are set before
+        /// loader and the developer's debug view, kept with it), the audio controller and the main canvas. Each object's fields are set before
         /// it wakes, as a scene file sets them.
         /// </summary>
         private static void BuildMap()
@@ -46,7 +46,8 @@ namespace Nebula.Example
             var engineObject = Inactive("MmoEngine", null);
             engineObject.AddComponent<MmoEngine>().masterServerAddress = Servers.MasterAddress;
             engineObject.AddComponent<LoadScenesAlternate>();
-            engineObject.SetActive(true);
+            Inactive("DebugView", engineObject).AddComponent<Nebula.Test.DebugView>();
+            Activate(engineObject);
 
             var audioObject = Inactive("Audio", null);
             var audio = audioObject.AddComponent<AudioControloller>();

@@ -1,5 +1,6 @@
 using ExitGames.Client.Photon;
 using ExitGames.Client.Photon.StandIn;
+using Common;
 using Nebula.Mmo.Games;
 using ServerClientCommon;
 
@@ -8,7 +9,8 @@ namespace Nebula.Example
     /// <summary>
     /// The host's server stand-ins on loopback: master, login, select-character and game. The master
     /// answers what the boot needs, built from the request and the addresses started here; the
-    /// other servers answer only what a caller registers.
+    /// login server answers the users online (its connections) and the credit methods; the other
+    /// servers answer only what a caller registers.
     /// </summary>
     public static class Servers
     {
@@ -32,6 +34,26 @@ namespace Nebula.Example
             Game = ServerStandIn.Start(GameAddress);
             Master.Answer((byte)MasterServerOperationCode.GetServerList, request => Reply(request, 1, ServerList()));
             Master.Answer((byte)MasterServerOperationCode.GetServerVersion, request => Reply(request, 136, Version));
+            Login.Answer((byte)LoginOperationCode.GetUserOnline, request => Reply(request, 127, Login.Connections));
+            Login.Answer((byte)LoginOperationCode.InvokeMethod, InvokeMethod);
+        }
+
+        /// <summary>
+        /// The login server's methods: GetNebulaCredits answers the web backend's balance for the game
+        /// ref; AddNebulaCredits adds nothing here and answers false.
+        /// </summary>
+        private static OperationResponse InvokeMethod(OperationRequest request)
+        {
+            string method = (string)request.Parameters[(byte)ParameterCode.Method];
+            var arguments = (object[])request.Parameters[(byte)ParameterCode.Parameters];
+            object result = false;
+            if (method == "GetNebulaCredits")
+            {
+                string credits;
+                if (!Web.Backend.Credits.TryGetValue((string)arguments[0], out credits)) credits = Web.Backend.Credits["default"];
+                result = int.Parse(credits);
+            }
+            return new OperationResponse { Parameters = new ParameterDictionary { { (byte)ParameterCode.Method, method }, { 146, result } } };
         }
 
         public static OperationResponse Reply(OperationRequest request, byte key, object value)

@@ -29,6 +29,12 @@ namespace ExitGames.Client.Photon.StandIn
             get { lock (sync) return received.ToArray(); }
         }
 
+        /// <summary>How many peers are connected now.</summary>
+        public int Connections
+        {
+            get { lock (sync) return peers.Count; }
+        }
+
         /// <summary>Starts a server at an address such as "127.0.0.1:5055".</summary>
         public static ServerStandIn Start(string address)
         {

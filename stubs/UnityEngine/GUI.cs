@@ -1,6 +1,8 @@
-// Engine stand-in: the immediate-mode GUI. The stand-in's loop never calls OnGUI; these calls draw nothing,
-// buttons are never pressed and sliders keep their value.
+// Engine stand-in: the immediate-mode GUI. The loop calls OnGUI once a frame after LateUpdate; nothing is drawn,
+// but each pass keeps the controls it was asked to draw for the host. A button is pressed in the pass for which
+// the host named its label; sliders keep their value.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -11,12 +13,44 @@ namespace UnityEngine
 
         public static GUISkin skin { get { return skinValue ?? (skinValue = new GUISkin()); } set { skinValue = value; } }
 
-        public static void Label(Rect position, string text) { }
-        public static void Label(Rect position, string text, GUIStyle style) { }
-        public static void Box(Rect position, string text) { }
-        public static void Box(Rect position, string text, GUIStyle style) { }
-        public static bool Button(Rect position, string text) => false;
-        public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) => value;
+        /// <summary>The controls of the last OnGUI pass: kind, position and text.</summary>
+        internal static readonly List<(string kind, Rect position, string text)> drawn = new List<(string, Rect, string)>();
+        /// <summary>The label of the button the host presses in the next pass, and whether a button of it was drawn.</summary>
+        internal static string pressedLabel;
+        internal static bool pressTaken;
+
+        public static void Label(Rect position, string text) => drawn.Add(("Label", position, text));
+        public static void Label(Rect position, string text, GUIStyle style) => Label(position, text);
+        public static void Box(Rect position, string text) => drawn.Add(("Box", position, text));
+        public static void Box(Rect position, string text, GUIStyle style) => Box(position, text);
+
+        public static bool Button(Rect position, string text)
+        {
+            drawn.Add(("Button", position, text));
+            if (text != pressedLabel) return false;
+            pressTaken = true;
+            return true;
+        }
+
+        public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
+        {
+            drawn.Add(("HorizontalSlider", position, value.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+            return value;
+        }
+
+        internal static void BeginPass()
+        {
+            drawn.Clear();
+            pressTaken = false;
+        }
+
+        internal static void Reset()
+        {
+            drawn.Clear();
+            pressedLabel = null;
+            pressTaken = false;
+            skinValue = null;
+        }
         public static void BeginGroup(Rect position) { }
         public static void EndGroup() { }
     }

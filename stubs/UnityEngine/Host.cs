@@ -55,6 +55,21 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>Presses the OnGUI button of that label in the next frame's GUI pass and runs the frame; returns whether a button of the label was drawn.</summary>
+        public static bool PressButton(string label)
+        {
+            GUI.pressedLabel = label;
+            Frame();
+            return GUI.pressTaken;
+        }
+
+        /// <summary>The controls of the last OnGUI pass (kind such as "Label" or "Button", position, text).</summary>
+        public static IReadOnlyList<(string kind, Rect position, string text)> Drawn => GUI.drawn;
+
+        /// <summary>Two objects' colliders start (Meet) or stop (Part) touching: OnTriggerEnter/OnTriggerExit go to both, each with the other's collider.</summary>
+        public static void Meet(GameObject a, GameObject b) => Runtime.Trigger("OnTriggerEnter", a, b);
+        public static void Part(GameObject a, GameObject b) => Runtime.Trigger("OnTriggerExit", a, b);
+
         public static bool QuitRequested => Application.quitRequested;
         public static IReadOnlyList<string> OpenedUrls => Application.openedUrls;
         public static NetworkReachability Reachability { get => Application.internetReachability; set => Application.internetReachability = value; }
@@ -66,6 +81,7 @@ namespace UnityEngine
             EventSystem.ResetAll();
             Time.Reset();
             Input.Reset();
+            GUI.Reset();
             Application.quitRequested = false;
             Application.openedUrls.Clear();
             Application.loadedLevelName = "";

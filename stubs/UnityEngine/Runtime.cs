@@ -107,6 +107,9 @@ namespace UnityEngine
             Resume(Coroutine.Wait.Frame);
             RunInvokes();
             foreach (var c in Live()) Send(c, "LateUpdate");
+            GUI.BeginPass();
+            foreach (var c in Live()) Send(c, "OnGUI");
+            GUI.pressedLabel = null;
             Resume(Coroutine.Wait.EndOfFrame);
             RunDestroys();
             if (pendingScene != null) LoadScene();
@@ -122,6 +125,15 @@ namespace UnityEngine
                 c.started = true;
                 Send(c, "Start");
             }
+        }
+
+        /// <summary>Two objects with colliders meet or part: each one's scripts get the message with the other's collider.</summary>
+        internal static void Trigger(string message, GameObject a, GameObject b)
+        {
+            Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
+            if (ca == null || cb == null) return;
+            foreach (var c in a.components.ToArray()) Send(c, message, cb);
+            foreach (var c in b.components.ToArray()) Send(c, message, ca);
         }
 
         // ---- coroutines ----

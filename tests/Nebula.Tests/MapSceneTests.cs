@@ -38,6 +38,8 @@ namespace Nebula.Tests
             field.text = text;
         }
 
+        private static OperationRequest[] Sent(LoginOperationCode code) => Servers.Login.Received.Where(r => r.OperationCode == (byte)code).ToArray();
+
         [Fact]
         public void LoginSendsTheTypedUserAndASuccessMovesOnToTheCharacterServer()
         {
@@ -62,7 +64,7 @@ namespace Nebula.Tests
             Until(() => Application.loadedLevelName == Scenes.SelectCharacter);
             Until(() => Servers.SelectCharacter.Received.Any(r => r.OperationCode == (byte)Common.SelectCharacterOperationCode.GetCharacters));
 
-            Assert.Equal(new[] { "pilot", "pilot" }, Servers.Login.Received.Select(r => (string)r.Parameters[144]));
+            Assert.Equal(new[] { "pilot", "pilot" }, Sent(LoginOperationCode.Login).Select(r => (string)r.Parameters[144]));
             Assert.Equal("ref-pilot", MmoEngine.Get.LoginGame.GameRefId);
             Assert.Equal(GameState.SelectCharacterConnected, MmoEngine.Get.SelectCharacterGame.CurrentStrategy);
             Assert.Equal("ref-pilot", Servers.SelectCharacter.Received.First().Parameters[149]);
@@ -102,12 +104,12 @@ namespace Nebula.Tests
                 Host.Click(view.createAccauntButton.gameObject);
                 Assert.Equal(NRes.Get.strings.Get(key), view.errorText.text);
             }
-            Assert.Empty(Servers.Login.Received);
+            Assert.Empty(Sent(LoginOperationCode.RegisterUser));
 
             Type(view.emailInput, " a@b.cd ");
             Host.Click(view.createAccauntButton.gameObject);
             Frames(3);
-            Assert.Equal("a@b.cd", Servers.Login.Received.Single().Parameters[147]);
+            Assert.Equal("a@b.cd", Sent(LoginOperationCode.RegisterUser).Single().Parameters[147]);
             Assert.Equal(NRes.Get.strings.Get("LOGIN_ALREADY_EXISTS"), view.errorText.text);
             Assert.False(MainCanvas.Get.Exists(CanvasPanelType.WaitView));
 
@@ -133,7 +135,7 @@ namespace Nebula.Tests
             Type(view.emailInput, "nobody");
             Host.Click(view.sendButton.gameObject);
             Assert.Equal("The e-mail is not valid", view.errorText.text);
-            Assert.Empty(Servers.Login.Received);
+            Assert.Empty(Sent(LoginOperationCode.RecoverUser));
 
             Type(view.emailInput, "pilot@mail.example");
             foreach (var (code, text) in new[] { (LoginReturnCode.ERR_EMAIL_USER_NOT_FOUND, "No account has this e-mail"), (LoginReturnCode.ERR_INVALID_EMAIL, "The e-mail is not valid"), (LoginReturnCode.ERR_DUPLICATE_USERINFO, "Error: ERR_DUPLICATE_USERINFO") })
@@ -143,7 +145,7 @@ namespace Nebula.Tests
                 Frames(3);
                 Assert.Equal(text, view.errorText.text);
             }
-            Assert.Equal(3, Servers.Login.Received.Count);
+            Assert.Equal(3, Sent(LoginOperationCode.RecoverUser).Length);
 
             answer = LoginReturnCode.OK;
             Host.Click(view.sendButton.gameObject);

@@ -90,7 +90,7 @@ namespace Nebula.Tests
             Events.UsersOnlineReceived += onOnline;
             UnityEvents.UserRegistered += onRegistered;
             UnityEvents.UserRecoverResponse += onRecovered;
-            var debug = new GameObject("DebugView").AddComponent<DebugView>();
+            var debug = DebugView.Get;
             try
             {
                 engine.LoginGame.OnOperationResponse(Reply((byte)LoginOperationCode.GetUserOnline, 0, (127, 42)));

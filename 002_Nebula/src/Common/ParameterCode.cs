@@ -12,6 +12,7 @@ namespace Common
         VkontakteId = 20,
         Data = 99,
         LoginMethod = 135,
+        Method = 139,
         Login = 144,
         Password = 145,
         Email = 147,

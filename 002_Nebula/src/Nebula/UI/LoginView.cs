@@ -10,7 +10,7 @@ namespace Nebula.UI
 {
     /// <summary>
     /// The login panel: sends the typed login and password to the login server, shows the error of
-    /// a failed reply, and opens the register and restore panels.
+    /// a failed reply, opens the register and restore panels, and shows how many users are online.
     /// </summary>
     public class LoginView : BaseView
     {
@@ -20,6 +20,7 @@ namespace Nebula.UI
         public Button loginButton;
         public Button registerButton;
         public Button restoreButton;
+        public Text usersOnlineText;
 
         private static readonly LoginTextUtilities sLoginUtils = new LoginTextUtilities();
 
@@ -49,11 +50,13 @@ namespace Nebula.UI
         void OnEnable()
         {
             UnityEvents.LoginResponse += UnityEvents_LoginResponse;
+            Events.UsersOnlineReceived += Events_UsersOnlineReceived;
         }
 
         void OnDisable()
         {
             UnityEvents.LoginResponse -= UnityEvents_LoginResponse;
+            Events.UsersOnlineReceived -= Events_UsersOnlineReceived;
         }
 
         public override void Setup(object objData)
@@ -63,6 +66,8 @@ namespace Nebula.UI
             loginButton.SetSingleListener(OnLoginButton);
             registerButton.SetSingleListener(() => Open(CanvasPanelType.RegisterView));
             restoreButton.SetSingleListener(() => Open(CanvasPanelType.RestoreAccauntView));
+            usersOnlineText.text = string.Empty;
+            LoginGame.Operations.GetUsersOnline();
         }
 
         void OnLoginButton()
@@ -81,6 +86,11 @@ namespace Nebula.UI
         {
             Singleton<MainCanvas>.Get.Destroy(CanvasPanelType.LoginView);
             Singleton<MainCanvas>.Get.Show(panel);
+        }
+
+        void Events_UsersOnlineReceived(int count)
+        {
+            usersOnlineText.text = string.Format(this.ResourceString("USERS_ONLINE"), count);
         }
 
         void UnityEvents_LoginResponse(LoggedUser user, LoginReturnCode code)

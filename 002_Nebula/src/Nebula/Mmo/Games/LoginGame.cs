@@ -69,6 +69,17 @@ namespace Nebula.Mmo.Games
                 Send(LoginOperationCode.RecoverUser, new Dictionary<byte, object> { { (byte)ParameterCode.Email, email }, { (byte)ParameterCode.Language, language } });
             }
 
+            public static void GetUsersOnline()
+            {
+                Send(LoginOperationCode.GetUserOnline, new Dictionary<byte, object>());
+            }
+
+            /// <summary>Calls a method of the login server by name (e.g. GetNebulaCredits); the reply names the method again.</summary>
+            public static void InvokeMethod(string method, params object[] arguments)
+            {
+                Send(LoginOperationCode.InvokeMethod, new Dictionary<byte, object> { { (byte)ParameterCode.Method, method }, { (byte)ParameterCode.Parameters, arguments } });
+            }
+
             private static void Send(LoginOperationCode code, Dictionary<byte, object> parameters)
             {
                 Instance().SendOperation((byte)code, parameters);
