@@ -1,0 +1,150 @@
+using System.Linq;
+using Common;
+using ExitGames.Client.Photon;
+using Nebula.Client.Inventory;
+using Nebula.Mmo.Items;
+using UnityEngine;
+using Xunit;
+
+namespace Nebula.Tests
+{
+    /// <summary>The name, icon and colour rules of items and world objects, over the game data tables and strings.</summary>
+    public class NamesAndIconsTests : HostTest
+    {
+        public NamesAndIconsTests()
+        {
+            new GameObject("NRes").AddComponent<NRes>();
+        }
+
+        /// <summary>An inventory stack as the server describes it.</summary>
+        private static ClientInventoryItem Stack(InventoryObjectType type, string id, ObjectColor color = ObjectColor.NONE, params (string, object)[] fields)
+        {
+            var info = new Hashtable { { "type", (byte)type }, { "id", id }, { "color", (byte)color } };
+            foreach (var (key, value) in fields) info[key] = value;
+            return InventoryObjectInfoFactory.GetItem(new Hashtable { { "info", info }, { "count", 1 } });
+        }
+
+        private static string Name(ClientInventoryItem item) => NRes.Get.strings.inventoryItemNameResolver.Resolve(item);
+
+        /// <summary>A world object as the game server sends it: its type byte and component tables ("id" and fields).</summary>
+        internal static Item WorldObject(ItemType type, params Hashtable[] components) => WorldObject((byte)type, components);
+
+        internal static Item WorldObject(byte type, params Hashtable[] components) => new Item("obj", type, null, "server name", components, 1f, 0);
+
+        internal static Hashtable Component(string id, params (string, object)[] fields)
+        {
+            var table = new Hashtable { { "id", id } };
+            foreach (var (key, value) in fields) table[key] = value;
+            return table;
+        }
+
+        internal static Hashtable Bot(string subType) => Component("bot", ("sub_type", subType));
+
+        [Fact]
+        public void InventoryItemsAreNamedByTheirTableEntryColourAndSetAndUnknownIdsGiveNoName()
+        {
+            Assert.Equal("Iron ore", Name(Stack(InventoryObjectType.Material, "CM0001")));
+            Assert.Equal("Argon", Name(Stack(InventoryObjectType.NebulaElement, "ne", fields: ("template", "NE01"))));
+            Assert.Equal("FMJ bomb", Name(Stack(InventoryObjectType.CONSUMABLE_BOMB_FMJ, "BOMB_FMJ")));
+            Assert.Equal("Blue Plasma gun", Name(Stack(InventoryObjectType.Weapon, "w", ObjectColor.BLUE, ("template", "WP0008"))));
+            Assert.Equal("Plain Laser cannon", Name(Stack(InventoryObjectType.Weapon, "w", fields: ("template", "WP0001"))));
+            Assert.Equal("Orange Wave emitter", Name(Stack(InventoryObjectType.Weapon, "w", ObjectColor.ORANGE, ("template", "WP0012"))));
+
+            var starScheme = ("workshop", (object)(byte)Workshop.H_Star);
+            Assert.Equal("Yellow scheme", Name(Stack(InventoryObjectType.Scheme, "s", ObjectColor.YELLOW, starScheme, ("set", "SET01"))));
+            Assert.Equal("Green scheme", Name(Stack(InventoryObjectType.Scheme, "s", ObjectColor.GREEN, starScheme)));
+            Assert.Equal("Set scheme: \"Hunter\"", Name(Stack(InventoryObjectType.Scheme, "s", ObjectColor.GREEN, starScheme, ("set", "SET02"))));
+
+            Assert.All(new[]
+            {
+                Stack(InventoryObjectType.Material, "CM9999"),
+                Stack(InventoryObjectType.NebulaElement, "ne", fields: ("template", "NE99")),
+                Stack(InventoryObjectType.Weapon, "w", fields: ("template", "WP9999")),
+                Stack(InventoryObjectType.Scheme, "s", ObjectColor.GREEN, starScheme, ("set", "SET99")),
+                Stack(InventoryObjectType.Scheme, "s", ObjectColor.BLUE, ("workshop", (byte)Workshop.H_Ion)),
+                Stack(InventoryObjectType.Fuel, "fuel"),
+            }, item => Assert.Equal(string.Empty, Name(item)));
+        }
+
+        [Fact]
+        public void WorldObjectsShowTheirMapNamesAndTeleportsTheirCodeOrTargetZone()
+        {
+            Assert.Equal("Iron asteroid", WorldObject(ItemType.asteroid, Component("asteroid", ("data_id", "AST01"))).Name);
+            Assert.Equal("pilot", WorldObject(ItemType.player, Component("bot_character", ("login", "pilot"))).Name);
+            Assert.Equal("Container", WorldObject(ItemType.item).Name);
+            Assert.Equal("Container", WorldObject(ItemType.wreck).Name);
+            Assert.Equal("Station", WorldObject(ItemType.station).Name);
+            Assert.Equal("Planet", WorldObject(ItemType.bot, Bot("PLANET"), Component("Planet", ("planet_type", "PLANET"))).Name);
+            Assert.Equal("Nebula", WorldObject(ItemType.bot, Bot("PLANET"), Component("Planet", ("planet_type", "NEBULA"))).Name);
+            Assert.Equal("Asteroid field", WorldObject(ItemType.bot, Bot("PLANET"), Component("Planet", ("planet_type", "ASTEROIDS"))).Name);
+            Assert.Equal("PvP store", WorldObject(ItemType.bot, Bot("PVPSTORE")).Name);
+            // Objects whose name does not resolve keep the name the server gave them.
+            Assert.Equal("server name", WorldObject(ItemType.asteroid, Component("asteroid", ("data_id", "AST99"))).Name);
+            Assert.Equal("server name", WorldObject(ItemType.bot, Component("bot")).Name);
+
+            Item Teleport(int subZone) => WorldObject(ItemType.teleport, Component("SUB_ZONE", ("subzone_id", subZone)));
+            var world = GameData.instance.World;
+            try
+            {
+                var codes = new[] { ("H12", "Teleport: HW-125"), ("B3", "Teleport: BW-35"), ("E1", "Teleport: CW-15"), ("", "Teleport: NW-5") };
+                Assert.All(codes, c => { world.SetName(c.Item1); Assert.Equal(c.Item2, Teleport(5).Name); });
+                Assert.Equal("Teleport: Borguz Prime", Teleport(1001).Name);
+                Assert.Equal("Teleport: Cript Nest", Teleport(1002).Name);
+                Assert.Equal("Teleport", WorldObject(ItemType.teleport).Name);
+            }
+            finally
+            {
+                world.SetName(null);
+            }
+        }
+
+        [Fact]
+        public void WorldObjectIconsFollowTheirTypeAndAnUnknownOneIsTransparent()
+        {
+            string Icon(Item item) => item.uiIcon.name;
+            Assert.Equal("asteroid", Icon(WorldObject(ItemType.asteroid)));
+            Assert.Equal("player", Icon(WorldObject(ItemType.player)));
+            Assert.Equal("misc", Icon(WorldObject(ItemType.item)));
+            Assert.Equal("misc", Icon(WorldObject(ItemType.wreck)));
+            Assert.Equal("station", Icon(WorldObject(ItemType.station)));
+            Assert.Equal("teleport_inner", Icon(WorldObject(ItemType.teleport, Component("SUB_ZONE", ("subzone_id", 1000)))));
+            Assert.Equal("teleport", Icon(WorldObject(ItemType.teleport, Component("SUB_ZONE", ("subzone_id", 1001)))));
+            var bots = new[] { ("MAIN_OUTPOST", "outpost"), ("OUTPOST", "fortification"), ("BOT", "bot_enemy"), ("TURRET", "turret"), ("PLANET", "planet"), ("DRILL", "drill"), ("PVPSTORE", "planet") };
+            Assert.All(bots, b => Assert.Equal(b.Item2, Icon(WorldObject(ItemType.bot, Bot(b.Item1)))));
+
+            var resolver = NRes.Get.sprites.uiIconResolver;
+            Assert.True(resolver.Resolvable(WorldObject(ItemType.station)));
+            Assert.False(resolver.Resolvable(WorldObject(ItemType.bot, Component("bot"))));
+            Assert.False(resolver.Resolvable(WorldObject(ItemTypes.BomberTarget)));
+
+            Sprite Art(string path) => UnityEngine.Resources.Load<Sprite>(path);
+            Assert.Same(Art("ObjectIcons/Container"), WorldObject(ItemType.wreck).descriptionIcon);
+            Assert.Same(Art("ObjectIcons/Asteroid"), WorldObject(ItemType.asteroid).descriptionIcon);
+            Assert.Same(Art("ObjectIcons/Planet"), WorldObject(ItemType.bot, Bot("PVPSTORE")).descriptionIcon);
+            Assert.Same(Art("ObjectIcons/Humans/Station"), WorldObject(ItemType.station).descriptionIcon);
+            Assert.Same(Art("Icons/transparent"), WorldObject(ItemType.player).descriptionIcon);
+            Assert.Equal("RaceIcon2", NRes.Get.sprites.CharacterIconSprite(2).name);
+        }
+
+        [Fact]
+        public void TypeNamesAndAgroColoursFollowTheObjectKindAndItsSubZone()
+        {
+            string TypeName(Item item)
+            {
+                var view = new GameObject("View").AddComponent<BaseSpaceObject>();
+                view.Initialize(null, item);
+                return view.GetItemTypeName();
+            }
+            Assert.Equal("asteroid", TypeName(WorldObject(ItemType.asteroid)));
+            Assert.Equal("misc", TypeName(WorldObject(ItemType.wreck)));
+            Assert.Equal("bot_enemy", TypeName(WorldObject(ItemType.bot, Bot("ENEMY"))));
+            Assert.Equal("turret", TypeName(WorldObject(ItemType.bot, Bot("TURRET"))));
+            Assert.Equal(string.Empty, TypeName(WorldObject(ItemType.bot, Component("bot"))));
+
+            Assert.Equal(new Color(248 / 255f, 223 / 255f, 38 / 255f), ItemUtils.AgroColor(WorldObject(ItemTypes.BomberTarget)));
+            Assert.Equal(new Color(253 / 255f, 150 / 255f, 28 / 255f), ItemUtils.AgroColor(WorldObject(ItemType.teleport, Component("SUB_ZONE", ("subzone_id", 1000)))));
+            Assert.Equal(Color.yellow, ItemUtils.AgroColor(WorldObject(ItemType.teleport, Component("SUB_ZONE", ("subzone_id", 999)))));
+            Assert.Equal(Color.white, ItemUtils.AgroColor(WorldObject(ItemType.teleport, Component("SUB_ZONE", ("subzone_id", 5)))));
+        }
+    }
+}
