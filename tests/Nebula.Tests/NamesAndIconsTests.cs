@@ -137,7 +137,7 @@ namespace Nebula.Tests
             }
             Assert.Equal("asteroid", TypeName(WorldObject(ItemType.asteroid)));
             Assert.Equal("misc", TypeName(WorldObject(ItemType.wreck)));
-            Assert.Equal("bot_enemy", TypeName(WorldObject(ItemType.bot, Bot("ENEMY"))));
+            Assert.Equal("bot_enemy", TypeName(WorldObject(ItemType.bot, Bot("BOT"))));
             Assert.Equal("turret", TypeName(WorldObject(ItemType.bot, Bot("TURRET"))));
             Assert.Equal(string.Empty, TypeName(WorldObject(ItemType.bot, Component("bot"))));
 

@@ -1,13 +1,13 @@
 namespace Common
 {
     /// <summary>
-    /// Kinds of bot world objects.
+    /// Kinds of bot world objects. ENEMY is the type-name table's spelling of BOT, the hostile ship
+    /// that the icons show as bot_enemy.
     /// </summary>
     public enum BotItemSubType
     {
         UNKNOWN,
         BOT,
-        ENEMY,
         ACTIVATOR,
         DRILL,
         MISC,
@@ -29,6 +29,7 @@ namespace Common
         CoalitionBuilding,
         Planet,
         MiningStation,
-        PvpStoreStation
+        PvpStoreStation,
+        ENEMY = BOT
     }
 }
