@@ -73,7 +73,7 @@ namespace Nebula.Tests
             Assert.Equal("pilot", WorldObject(ItemType.player, Component("bot_character", ("login", "pilot"))).Name);
             Assert.Equal("Container", WorldObject(ItemType.item).Name);
             Assert.Equal("Container", WorldObject(ItemType.wreck).Name);
-            Assert.Equal("Station", WorldObject(ItemType.station).Name);
+            Assert.Equal(NRes.Get.strings.Get("station"), WorldObject(ItemType.station).Name);
             Assert.Equal("Planet", WorldObject(ItemType.bot, Bot("PLANET"), Component("Planet", ("planet_type", "PLANET"))).Name);
             Assert.Equal("Nebula", WorldObject(ItemType.bot, Bot("PLANET"), Component("Planet", ("planet_type", "NEBULA"))).Name);
             Assert.Equal("Asteroid field", WorldObject(ItemType.bot, Bot("PLANET"), Component("Planet", ("planet_type", "ASTEROIDS"))).Name);
