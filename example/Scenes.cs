@@ -39,7 +39,7 @@ namespace Nebula.Example
 
         /// <summary>
         /// The MAP scene holds the engine (pointed at the master server stand-in, with the scene
-        /// loader, the keyboard and the pop-up messages), the audio controller and the main canvas. Each object's fields are set before
+        /// loader, the keyboard, the pop-up messages and the developer's debug view, kept with it), the audio controller and the main canvas. Each object's fields are set before
         /// it wakes, as a scene file sets them.
         /// </summary>
         private static void BuildMap()
@@ -49,7 +49,8 @@ namespace Nebula.Example
             engineObject.AddComponent<LoadScenesAlternate>();
             engineObject.AddComponent<KeyboardManager>();
             engineObject.AddComponent<NotificationMessageHandler>().viewPrefab = UnityEngine.Resources.Load<GameObject>("Prefabs/UI/NotificationMessage");
-            engineObject.SetActive(true);
+            Inactive("DebugView", engineObject).AddComponent<Nebula.Test.DebugView>();
+            Activate(engineObject);
 
             var audioObject = Inactive("Audio", null);
             var audio = audioObject.AddComponent<AudioControloller>();

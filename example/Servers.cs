@@ -13,9 +13,10 @@ namespace Nebula.Example
     /// The host's server stand-ins on loopback: master, login, select-character and game. The master
     /// answers what the boot needs, built from the request and the addresses started here; the
     /// login server lets in any login whose password has a valid form, with a game ref made from
-    /// the login; the select-character server keeps each game ref's characters in memory (a new
-    /// account has none) and lists, creates, selects and deletes them as asked. The game server
-    /// answers only what a caller registers.
+    /// the login, and answers the users online (its connections) and the credit methods; the
+    /// select-character server keeps each game ref's characters in memory (a new account has none)
+    /// and lists, creates, selects and deletes them as asked. The game server answers only what a
+    /// caller registers.
     /// </summary>
     public static class Servers
     {
@@ -40,6 +41,8 @@ namespace Nebula.Example
             Master.Answer((byte)MasterServerOperationCode.GetServerList, request => Reply(request, 1, ServerList()));
             Master.Answer((byte)MasterServerOperationCode.GetServerVersion, request => Reply(request, 136, Version));
             Login.Answer((byte)LoginOperationCode.Login, LoginAnswer);
+            Login.Answer((byte)LoginOperationCode.GetUserOnline, request => Reply(request, 127, Login.Connections));
+            Login.Answer((byte)LoginOperationCode.InvokeMethod, InvokeMethod);
             var accounts = new Dictionary<string, Account>();
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetCharacters, request => Reply(request, 5, Find(accounts, request).Info()));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.CreateCharacter, request => Find(accounts, request).Create(request));
@@ -125,6 +128,24 @@ namespace Nebula.Example
                 }
                 return Reply(request, 5, Info());
             }
+        }
+
+        /// <summary>
+        /// The login server's methods: GetNebulaCredits answers the web backend's balance for the game
+        /// ref; AddNebulaCredits adds nothing here and answers false.
+        /// </summary>
+        private static OperationResponse InvokeMethod(OperationRequest request)
+        {
+            string method = (string)request.Parameters[(byte)ParameterCode.Method];
+            var arguments = (object[])request.Parameters[(byte)ParameterCode.Parameters];
+            object result = false;
+            if (method == "GetNebulaCredits")
+            {
+                string credits;
+                if (!Web.Backend.Credits.TryGetValue((string)arguments[0], out credits)) credits = Web.Backend.Credits["default"];
+                result = int.Parse(credits);
+            }
+            return new OperationResponse { Parameters = new ParameterDictionary { { (byte)ParameterCode.Method, method }, { 146, result } } };
         }
 
         public static OperationResponse Reply(OperationRequest request, byte key, object value)
