@@ -16,6 +16,7 @@ namespace Nebula.Example
         public const string Map = "MAP";
         public const string Loading = "LoadScene";
         public const string SelectCharacter = "select_character";
+        public const string Store = "store";
 
         public static void Register()
         {
@@ -23,6 +24,7 @@ namespace Nebula.Example
             Host.RegisterScene(Map, BuildMap);
             Host.RegisterScene(Loading, () => { });
             Host.RegisterScene(SelectCharacter, BuildSelectCharacter);
+            Host.RegisterScene(Store, BuildStore);
         }
 
         /// <summary>The launcher scene holds the resource hub, the launcher with its loading circle and layout selector, and the exit window.</summary>
@@ -39,7 +41,7 @@ namespace Nebula.Example
 
         /// <summary>
         /// The MAP scene holds the engine (pointed at the master server stand-in, with the scene
-        /// loader, the keyboard, the pop-up messages and the developer's debug view, kept with it), the audio controller and the main canvas. Each object's fields are set before
+        /// loader, the keyboard, the pop-up messages, the analytics and the developer's debug view, kept with it), the audio controller and the main canvas. Each object's fields are set before
         /// it wakes, as a scene file sets them.
         /// </summary>
         private static void BuildMap()
@@ -50,6 +52,7 @@ namespace Nebula.Example
             engineObject.AddComponent<KeyboardManager>();
             engineObject.AddComponent<NotificationMessageHandler>().viewPrefab = UnityEngine.Resources.Load<GameObject>("Prefabs/UI/NotificationMessage");
             Inactive("DebugView", engineObject).AddComponent<Nebula.Test.DebugView>();
+            engineObject.AddComponent<UnityAnalyticsIntegration>();
             Activate(engineObject);
 
             var audioObject = Inactive("Audio", null);
@@ -58,7 +61,12 @@ namespace Nebula.Example
             audio.menuMusicSource = Inactive("MenuMusic", audioObject).AddComponent<AudioSource>();
             audio.uiSource = Inactive("UI", audioObject).AddComponent<AudioSource>();
             Activate(audioObject);
+            BuildMainCanvas();
+        }
 
+        /// <summary>The main canvas with the children its fields name, as the MAP and store scenes hold it.</summary>
+        private static void BuildMainCanvas()
+        {
             var canvasObject = Inactive("MainCanvas", null);
             canvasObject.AddComponent<Canvas>();
             var canvas = canvasObject.AddComponent<MainCanvas>();
@@ -71,11 +79,19 @@ namespace Nebula.Example
             Activate(canvasObject);
         }
 
-        /// <summary>The character screen's scene holds its logic and the ship shown beside the list.</summary>
+        /// <summary>The character screen's scene holds its logic, the ship shown beside the list and the game-time panel (store and play buttons).</summary>
         private static void BuildSelectCharacter()
         {
             new GameObject("SelectCharacterLevelLogic").AddComponent<SelectCharacterLevelLogic>();
             new GameObject("Ship").AddComponent<SelectCharacterShip>();
+            UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("Prefabs/UI/GameTimeView")).name = "GameTimeView";
+        }
+
+        /// <summary>The store scene holds a main canvas of its own (the old one is destroyed before the load) and the store canvas, which opens its panels.</summary>
+        private static void BuildStore()
+        {
+            BuildMainCanvas();
+            new GameObject("StoreCanvas").AddComponent<Canvas>().gameObject.AddComponent<StoreCanvas>();
         }
 
         private static GameObject Inactive(string name, GameObject parent)

@@ -409,6 +409,7 @@ public class MainCanvas : Singleton<MainCanvas>, IUICanvas, IManagedSingleton {
                 Show(CanvasPanelType.ControlHUDView);
             logView.Show();
             rttViewer.Begin();
+            RateApp.CheckIfNeedShow(SelectCharacterGame.characterLevel);
         } else {
             rttViewer.End();
             Destroy(CanvasPanelType.PlayerInfo);

@@ -44,18 +44,31 @@ namespace UnityEngine
             RefreshActive();
         }
 
-        /// <summary>Sends OnEnable/Awake or OnDisable down the hierarchy when the effective active state changes.</summary>
+        /// <summary>Sends OnEnable/Awake or OnDisable down the hierarchy when the effective active state changes; as in the
+        /// engine, the whole hierarchy has its new state before the first message is sent.</summary>
         internal void RefreshActive()
+        {
+            var changed = new List<GameObject>();
+            MarkActive(changed);
+            foreach (var go in changed)
+            {
+                bool now = go.activeState;
+                foreach (var c in go.components.ToArray())
+                {
+                    if (go.activeState != now) break;
+                    if (now) Runtime.Activate(c); else Runtime.Deactivate(c);
+                }
+            }
+        }
+
+        private void MarkActive(List<GameObject> changed)
         {
             Transform p = transform.parent;
             bool now = !destroyed && !isAsset && activeFlag && (p == null || p.gameObject.activeState);
             if (now == activeState) return;
             activeState = now;
-            foreach (var c in components.ToArray())
-            {
-                if (now) Runtime.Activate(c); else Runtime.Deactivate(c);
-            }
-            foreach (var child in transform.children.ToArray()) child.gameObject.RefreshActive();
+            changed.Add(this);
+            foreach (var child in transform.children.ToArray()) child.gameObject.MarkActive(changed);
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));

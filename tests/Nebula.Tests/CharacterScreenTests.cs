@@ -19,10 +19,10 @@ namespace Nebula.Tests
 
         private static CharacterView[] Rows() => View<SelectCharacterView>(CanvasPanelType.SelectCharacterView).content.GetComponentsInChildren<CharacterView>();
 
-        /// <summary>Logs in as pilot on the login panel and waits for the character screen.</summary>
-        private static SelectCharacterView CharacterScreen(LoginView login)
+        /// <summary>Logs in (as pilot unless named) on the login panel and waits for the character screen.</summary>
+        internal static SelectCharacterView CharacterScreen(LoginView login, string name = "pilot")
         {
-            login.loginInput.text = "pilot";
+            login.loginInput.text = name;
             login.passwordInput.text = "secret1";
             Host.Click(login.loginButton.gameObject);
             Until(() => Application.loadedLevelName == Scenes.SelectCharacter && View<SelectCharacterView>(CanvasPanelType.SelectCharacterView) != null);

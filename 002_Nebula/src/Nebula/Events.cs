@@ -121,9 +121,24 @@ namespace Nebula
             if (NewMailMessageCountChanged != null) NewMailMessageCountChanged(count);
         }
 
+        public static void EvtElectionInfoUpdated()
+        {
+            if (ElectionInfoUpdated != null) ElectionInfoUpdated();
+        }
+
+        public static void EvtCandidatesUpdated()
+        {
+            if (CandidatesUpdated != null) CandidatesUpdated();
+        }
+
         public static void EvtRaceCommandsReceived()
         {
             if (RaceCommandsReceived != null) RaceCommandsReceived();
+        }
+
+        public static void EvtRaceStatsReceived()
+        {
+            if (RaceStatsReceived != null) RaceStatsReceived();
         }
 
         public static void EvtNewRaceCommanderElected(string commander)
@@ -144,6 +159,11 @@ namespace Nebula
         public static void EvtStringSettingChanged(string key, string value)
         {
             if (StringSettingChanged != null) StringSettingChanged(key, value);
+        }
+
+        public static void EvtAuctionUpdated()
+        {
+            if (AuctionUpdated != null) AuctionUpdated();
         }
 
         public static void OnCreditsAdded(int credits)

@@ -55,6 +55,11 @@ namespace Nebula
             if (PvpPointsUpdated != null) PvpPointsUpdated(oldPoints, newPoints);
         }
 
+        public static void EvtPvpStoreReceived()
+        {
+            if (PvpStoreReceived != null) PvpStoreReceived();
+        }
+
         public static event Action<string> GameServerIdReceived;
         public static event Action<Nebula.Client.MiningStationInfo> MiningStationInfoReceived;
         public static event Action<Nebula.Client.Planets.PlanetObjectInfo> PlanetObjectInfoReceived;

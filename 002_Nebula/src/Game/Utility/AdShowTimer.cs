@@ -1,31 +1,44 @@
+using Nebula;
+using Nebula.Unity;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Game.Utility
 {
     /// <summary>
-    /// The timer on the ad button: the time since it was started, counted in minutes or in seconds.
+    /// The timer on the ad button: the time since the last ad (the kADSTime setting), shown on the
+    /// button's text in minutes or in seconds; empty while no ad was shown yet.
     /// </summary>
     public class AdShowTimer : MonoBehaviour
     {
-        private float mElapsed;
+        public Text text;
 
         public bool inMinutes { get; private set; }
 
-        /// <summary>The elapsed time in the timer's unit.</summary>
+        /// <summary>The time since the last ad in the timer's unit; -1 while no ad was shown.</summary>
         public int value
         {
-            get { return (int)(inMinutes ? mElapsed / 60f : mElapsed); }
+            get
+            {
+                var span = AdsManager.IsAdsTime(UserSettings.instance.isADSTimer);
+                if (span == System.TimeSpan.MaxValue)
+                {
+                    return -1;
+                }
+                return (int)(inMinutes ? span.TotalMinutes : span.TotalSeconds);
+            }
         }
 
         public void Init(bool minutes)
         {
             inMinutes = minutes;
-            mElapsed = 0f;
+            Update();
         }
 
         void Update()
         {
-            mElapsed += Time.deltaTime;
+            int elapsed = value;
+            text.text = elapsed < 0 ? string.Empty : elapsed.ToString();
         }
     }
 }

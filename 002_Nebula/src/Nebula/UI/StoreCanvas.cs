@@ -17,7 +17,7 @@ namespace Nebula.UI
 
         void Start()
         {
-            if (Unity.UserSettings.instance.isPortaitMode)
+            if (!Unity.UserSettings.instance.isPortaitMode)
             {
                 // Both branches register the same two keys, so a new StorePanelType value needs a
                 // path in each.
@@ -35,6 +35,7 @@ namespace Nebula.UI
             }
                 );
             }
+            Create(StorePanelType.Store);
         }
 
         /// <summary>

@@ -5,17 +5,16 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 namespace Nebula.Client.Store
 {
     /// <summary>
-    /// The consumables on sale, by id. Key: "items" (array of consumable tables, see
-    /// ConsumableItem).
+    /// The consumables on sale, by id, from an array of consumable tables (see ConsumableItem).
     /// </summary>
     public class ClientConsumables
     {
         public Dictionary<string, ConsumableItem> items { get; } = new Dictionary<string, ConsumableItem>();
 
-        public void ParseInfo(Hashtable info)
+        public void ParseInfo(object[] entries)
         {
             items.Clear();
-            foreach (var entry in info.GetValue<object[]>("items", new object[0]))
+            foreach (var entry in entries)
             {
                 var itemInfo = entry as Hashtable;
                 if (itemInfo != null)

@@ -6,7 +6,8 @@ namespace Nebula.Client.Store
     /// <summary>
     /// The player's store: credits, PvP points and the listings put up at the auction. Keys:
     /// "credits", "pvp_points", "max_slots" (int), "items" (array of listing tables, see
-    /// StoreItem).
+    /// StoreItem); with them the shop's offers the client keeps beside the store: "consumables"
+    /// (see ClientConsumables) and "item_prices", the vendor's prices (see ItemPriceCollection).
     /// </summary>
     public class ClientPlayerStore
     {
@@ -41,6 +42,16 @@ namespace Nebula.Client.Store
                     var item = new StoreItem(itemInfo);
                     mStoreItems[item.storeItemID] = item;
                 }
+            }
+            var consumables = info["consumables"] as object[];
+            if (consumables != null)
+            {
+                GameData.instance.consumables.ParseInfo(consumables);
+            }
+            var prices = info["item_prices"] as object[];
+            if (prices != null)
+            {
+                GameData.instance.itemPriceCollection.ParseInfo(prices);
             }
         }
 

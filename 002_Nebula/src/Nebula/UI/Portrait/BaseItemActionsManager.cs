@@ -202,10 +202,10 @@ namespace Nebula.UI.Portrait
             SetButton(current, HudUtils.instance.mStrResSell, () =>
             {
                 // If nothing is selected when the button is pressed, the buttons are cleared
-                // instead of the quantity view opening. The panel closes in both cases.
+                // instead of the sell view opening. The panel closes in both cases.
                 if (inventory.selected != null)
                 {
-                    Game.Space.Singleton<MainCanvas>.Get.Show(CanvasPanelType.Quantity,
+                    Game.Space.Singleton<MainCanvas>.Get.Show(CanvasPanelType.SellView,
                         new SellView.InitData
                         {
                             item = inventory.selected,

@@ -53,6 +53,19 @@ namespace Nebula.Mmo.Games.Strategies
             AddOperationHandler((byte)OpCodes.MoveStationToBank,new MoveFromStationToBankOperation());
             AddOperationHandler((byte)OpCodes.MoveBankToStation, new MoveFromBankToStationOperation());
             AddOperationHandler((byte)OpCodes.BuyPVPItem, new BuyPvpItemOperation());
+            AddOperationHandler((byte)OpCodes.GetAuctionItems, new GetAuctionItemsOperation());
+            AddOperationHandler((byte)OpCodes.PutToAuction, new PutToAuctionOperation());
+            AddOperationHandler((byte)OpCodes.SellToNPC, new SellToNPCOperation());
+            AddOperationHandler((byte)OpCodes.GetPvpStore, new GetPvpStoreOperation());
+            AddOperationHandler((byte)OpCodes.BuyConsumableItem, new BuyConsumableItemOperation());
+            AddOperationHandler((byte)OpCodes.GetRaceCommands, new GetRaceCommandsOperation());
+            AddOperationHandler((byte)OpCodes.GetRaceStats, new GetRaceStatsOperation());
+            AddOperationHandler((byte)OpCodes.GetElectionInfo, new GetElectionInfoOperation());
+            AddOperationHandler((byte)OpCodes.GetCandidates, new GetCandidatesOperation());
+            AddOperationHandler((byte)OpCodes.CheckCandidate, new CheckCandidateOperation());
+            AddOperationHandler((byte)OpCodes.CheckVoted, new CheckVotedOperation());
+            AddOperationHandler((byte)OpCodes.AddCandidate, new AddCandidateOperation());
+            AddOperationHandler((byte)OpCodes.Vote, new VoteOperation());
         }
         
         /// <summary>

@@ -88,7 +88,7 @@ namespace Nebula.Mmo.Games.Strategies.Events.SelectCharacter
             Hashtable hash = eventData.Parameters[(byte)Common.ParameterKey.AdditionalData] as Hashtable;
             if (hash != null) {
                 // A missing points value reads as 0.
-                var points = hash.GetValue<int>((int)Common.ParameterKey.PlayerPvpPoints, 0);
+                var points = hash.GetValue<int>((byte)Common.ParameterKey.PlayerPvpPoints, 0);
 
                 // This is read before the store is updated, so listeners receive the earlier value
                 // with the new one, e.g. 120 and 150.

@@ -1,0 +1,25 @@
+using ExitGames.Client.Photon;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
+
+namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
+{
+	/// <summary>
+	/// Reply with the commands of the races (param 136), as the CommandsUpdated event brings them.
+	/// </summary>
+	public class GetRaceCommandsOperation : BaseOperationHandler
+	{
+		public override void Handle(BaseGame game, OperationResponse response)
+		{
+			if (!CheckSuccess(game, response))
+			{
+				return;
+			}
+			var hash = response.Parameters[(byte)136] as Hashtable;
+			if (hash != null)
+			{
+				GameData.instance.raceCommands.ParseInfo(hash);
+				Nebula.Events.EvtRaceCommandsReceived();
+			}
+		}
+	}
+}

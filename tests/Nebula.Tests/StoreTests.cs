@@ -1,0 +1,162 @@
+using System.Linq;
+using Ads;
+using Common;
+using ExitGames.Client.Photon;
+using Nebula.Example;
+using Nebula.Mmo.Games.Strategies.Operations.SelectCharacter;
+using Nebula.UI;
+using UnityEngine;
+using UnityEngine.UI;
+using WebBackend;
+using Xunit;
+
+namespace Nebula.Tests
+{
+    /// <summary>The store scene, the web character list, the in-app store and the server's balance pushes, reached from the character screen.</summary>
+    public class StoreTests : HostTest
+    {
+        /// <summary>Logs in as the named pilot and presses the character screen's store button: the store scene opens.</summary>
+        private static StoreCanvas Store(string login, bool portrait = false)
+        {
+            CharacterScreenTests.CharacterScreen(Play(portrait), login);
+            Host.Click(Find<GameTimeView>().storeButton.gameObject);
+            Until(() => Application.loadedLevelName == Scenes.Store && Find<PassesView>() != null);
+            return StoreCanvas.Get;
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheStoreButtonOpensTheStoreSceneWithTheLayoutsStorePanel(bool portrait)
+        {
+            StoreCanvas store = Store("buyer", portrait);
+            Assert.StartsWith(portrait ? "Store_Portrait" : "Store(", Find<PassesView>().name);
+            Assert.Null(Find<SelectCharacterView>());
+            Assert.NotNull(MainCanvas.Get);
+
+            GameObject panel = store.Create(StoreCanvas.StorePanelType.CharacterSelection);
+            Assert.StartsWith(portrait ? "CharacterSelection_Portrait" : "CharacterSelection(", panel.name);
+        }
+
+        [Fact]
+        public void TheWebCharacterListShowsTheRowsPreselectsTheServersChoiceAndHandsOnThePick()
+        {
+            StoreCanvas store = Store("shopper");
+            Web.Backend.Characters["ref-shopper"] = "{\"selectedCharacterId\":\"c2\",\"characters\":[" +
+                "{\"characterId\":\"c1\",\"name\":\"Orion\",\"race\":\"Humans\",\"workshop\":\"H_Star\",\"exp\":0,\"icon\":1}," +
+                "{\"characterId\":\"c2\",\"name\":\"Vega\",\"race\":\"Borguzands\",\"workshop\":\"B_GroundEngineer\",\"exp\":1000,\"icon\":3}]}";
+            string picked = null;
+            var view = store.Create(StoreCanvas.StorePanelType.CharacterSelection,
+                new CharacterSelectionView.Data { selectAction = c => picked = c.CharacterId }).GetComponent<CharacterSelectionView>();
+            Until(() => view.content.GetComponentsInChildren<CharacterView>().Length == 2);
+            var rows = view.content.GetComponentsInChildren<CharacterView>();
+            Assert.Equal("ref-shopper", Web.Backend.Requests.Last(r => r.Path == "/get_characters.php").Form["game_ref"]);
+            Assert.Equal(new[] { "Orion", "Vega" }, rows.Select(r => r.characterNameText.text));
+            Assert.Equal(new[] { "Humans", "Borguzands" }, rows.Select(r => r.characterRaceText.text));
+            Assert.Equal(new[] { "Star", "Ground Engineer" }, rows.Select(r => r.characterWorkshopText.text));
+            Assert.Equal(new[] { "1", "2" }, rows.Select(r => r.characterLevelText.text));
+            Assert.Equal(new[] { false, true }, rows.Select(r => r.selectionToggle.isOn));
+            Assert.Equal(string.Empty, view.errorText.text);
+
+            Host.Click(rows[0].gameObject);
+            Host.Click(view.selectButton.gameObject);
+            Assert.Equal("c1", picked);
+        }
+
+        [Fact]
+        public void AWebErrorShowsTheUnexpectedEventAndNoRows()
+        {
+            StoreCanvas store = Store("offline");
+            WebBackendStandIn.MapGameHosts("http://127.0.0.1:1");
+            var view = store.Create(StoreCanvas.StorePanelType.CharacterSelection, new CharacterSelectionView.Data()).GetComponent<CharacterSelectionView>();
+            Until(() => view.errorText.text.Length > 0);
+            Assert.Contains("Something went wrong", view.errorText.text);
+            Assert.Empty(view.content.GetComponentsInChildren<CharacterView>());
+        }
+
+        /// <summary>Opens the in-app store on the character screen as its caller would.</summary>
+        private static InapView InapStore(string login, bool portrait)
+        {
+            CharacterScreenTests.CharacterScreen(Play(portrait), login);
+            MainCanvas.Get.Show(CanvasPanelType.InapView);
+            return MainCanvas.Get.GetView(CanvasPanelType.InapView).GetComponent<InapView>();
+        }
+
+        private static string[] Names(string tab) => MainCanvas.Get.GetView(CanvasPanelType.InapView).transform.Find(tab).GetComponentsInChildren<InapItemView>()
+            .Select(v => v.transform.Find("Name").GetComponent<Text>().text).ToArray();
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheInAppStoreShowsTheWebBalanceAndEachTabsProductsAndBuysNothing(bool portrait)
+        {
+            Web.Start().Credits["ref-rich"] = "250";
+            InapView view = InapStore("rich", portrait);
+            Assert.Equal(portrait, view.name.Contains("Portrait"));
+            Text credits = view.transform.Find("Credits").GetComponent<Text>();
+            Until(() => credits.text == "250");
+            Assert.Equal(new[] { "100 credits", "500 credits" }, Names("RealTab"));
+            Assert.Equal("$0.99", view.transform.Find("RealTab").GetComponentInChildren<InapItemView>().transform.Find("PurchaseButton/Label").GetComponent<Text>().text);
+
+            Host.Click(view.transform.Find("Tabs/Consumable").gameObject);
+            Assert.False(view.transform.Find("RealTab").gameObject.activeSelf);
+            Assert.Equal(new[] { "Repair pack" }, Names("ConsumableTab"));
+
+            int web = Web.Backend.Requests.Count, sent = Servers.Login.Received.Count + Servers.SelectCharacter.Received.Count(r => r.OperationCode != (byte)SelectCharacterOperationCode.GetCharacters);
+            Host.Click(view.transform.Find("ConsumableTab").GetComponentInChildren<InapItemView>().transform.Find("PurchaseButton").gameObject);
+            Frames(4);
+            Assert.Equal(web, Web.Backend.Requests.Count);
+            Assert.Equal(sent, Servers.Login.Received.Count + Servers.SelectCharacter.Received.Count(r => r.OperationCode != (byte)SelectCharacterOperationCode.GetCharacters));
+
+            Host.Click(view.transform.Find("CloseButton").gameObject);
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.InapView));
+        }
+
+        [Fact]
+        public void AnUnpaidOrFailedBalanceShowsZeroOrAQuestionMark()
+        {
+            Web.Start().Credits["ref-broke"] = "error";
+            Text credits = InapStore("broke", false).transform.Find("Credits").GetComponent<Text>();
+            Until(() => credits.text == "?");
+            MainCanvas.Get.Destroy(CanvasPanelType.InapView);
+            Frames(1);
+            Web.Backend.Credits["ref-broke"] = Web.Backend.Credits[WebBackendStandIn.DefaultKey];
+            MainCanvas.Get.Show(CanvasPanelType.InapView);
+            credits = MainCanvas.Get.GetView(CanvasPanelType.InapView).transform.Find("Credits").GetComponent<Text>();
+            Until(() => credits.text == "0");
+        }
+
+        private static EventData Generic(SelectCharacterGenericEventSubCode code, Hashtable data) => new EventData {
+            Code = (byte)Nebula.Mmo.Games.GameEventCodes.Generic,
+            Parameters = new ParameterDictionary { { (byte)ParameterKey.SubCode, (int)code }, { (byte)ParameterKey.AdditionalData, data } } };
+
+        [Fact]
+        public void CreditPvpPointAndBankPushesUpdateTheBalances()
+        {
+            CharacterScreenTests.CharacterScreen(Play(), "earner");
+            GameData.instance.store.SetPvpPoints(120);
+            int added = -1, oldPoints = -1, newPoints = -1;
+            System.Action<int> credits = c => added = c;
+            System.Action<int, int> points = (o, n) => { oldPoints = o; newPoints = n; };
+            Events.CreditsAdded += credits;
+            UnityEvents.PvpPointsUpdated += points;
+            try
+            {
+                Servers.SelectCharacter.Push(Generic(SelectCharacterGenericEventSubCode.CreditsReceived, new Hashtable { { (byte)ParameterKey.PlayerCredits, 250 } }));
+                Servers.SelectCharacter.Push(Generic(SelectCharacterGenericEventSubCode.PlayerPvpPointsUpdated, new Hashtable { { (byte)ParameterKey.PlayerPvpPoints, 150 } }));
+                Servers.SelectCharacter.Push(Generic(SelectCharacterGenericEventSubCode.Bank, new Hashtable { { "max_slots", 20 }, { "items", new object[] {
+                    new Hashtable { { "info", new Hashtable { { "id", "el1" }, { "type", (byte)InventoryObjectType.NebulaElement } } }, { "count", 3 } } } } }));
+                Until(() => GameData.instance.bank.MaxSlots == 20);
+                Assert.Equal(250, added);
+                Assert.Equal((120, 150), (oldPoints, newPoints));
+                Assert.Equal(150, GameData.instance.pvpPoints);
+                Assert.Equal(3, GameData.instance.bank.itemList.Single().Count);
+            }
+            finally
+            {
+                Events.CreditsAdded -= credits;
+                UnityEvents.PvpPointsUpdated -= points;
+            }
+        }
+    }
+}
