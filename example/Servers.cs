@@ -15,8 +15,8 @@ namespace Nebula.Example
     /// login server lets in any login whose password has a valid form, with a game ref made from
     /// the login, and answers the users online (its connections) and the credit methods; the
     /// select-character server keeps each game ref's characters in memory (a new account has none)
-    /// and lists, creates, selects and deletes them as asked. The game server answers only what a
-    /// caller registers.
+    /// and lists, creates, selects and deletes them as asked, and answers the shop and race requests
+    /// (see Shop). The game server answers only what a caller registers.
     /// </summary>
     public static class Servers
     {
@@ -48,6 +48,33 @@ namespace Nebula.Example
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.CreateCharacter, request => Find(accounts, request).Create(request));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.SelectCharacter, request => Find(accounts, request).Select(request));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.DeleteCharacter, request => Find(accounts, request).Delete(request));
+            Shop();
+        }
+
+        /// <summary>
+        /// The select-character server's shop and races: a game ref's store (its credits, no PvP
+        /// points, five listing slots and no listings, with the consumables on sale and the vendor's
+        /// prices), the auction's pages (no listings), the PvP store's offers, the races' points and
+        /// empty commands, and an election with no phase open, in which the character is neither a
+        /// candidate nor a voter.
+        /// </summary>
+        private static void Shop()
+        {
+            const byte Result = 136, Status = 148;
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetPlayerStore, request => Reply(request, Result, new Hashtable {
+                { "credits", 1000 }, { "pvp_points", 0 }, { "max_slots", 5 }, { "items", new object[0] },
+                { "consumables", new object[] { new Hashtable { { "id", "bomb_fmj" }, { "type", (byte)InventoryObjectType.CONSUMABLE_BOMB_FMJ }, { "count", 5 }, { "price", 100 } } } },
+                { "item_prices", new object[] { new Hashtable { { "type", (byte)InventoryObjectType.Weapon }, { "color", (byte)ObjectColor.NONE }, { "price", 40 } },
+                                                new Hashtable { { "type", (byte)InventoryObjectType.Module }, { "color", (byte)ObjectColor.NONE }, { "price", 60 } } } } }));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetAuctionItems, request => Reply(request, Result, new Hashtable { { "page", request.Parameters[(byte)ParameterCode.Page] }, { "items", new object[0] } }));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetPvpStore, request => Reply(request, Result, new Hashtable { { "items", new object[] {
+                new Hashtable { { "type", "pvp_weapon" }, { "object_type", (byte)InventoryObjectType.Weapon }, { "price", 300 } } } } }));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetRaceCommands, request => Reply(request, Result, new Hashtable()));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetRaceStats, request => Reply(request, Result, new Hashtable { { (int)Race.Humans, 0 }, { (int)Race.Borguzands, 0 }, { (int)Race.Criptizoids, 0 } }));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetElectionInfo, request => Reply(request, Result, new Hashtable { { "registrationStarted", false }, { "votingStarted", false } }));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetCandidates, request => Reply(request, Result, new Hashtable()));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.CheckCandidate, request => Reply(request, Status, false));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.CheckVoted, request => Reply(request, Status, false));
         }
 
         private static OperationResponse LoginAnswer(OperationRequest request)
