@@ -55,8 +55,8 @@ namespace Nebula.Example
         /// The select-character server's shop and races: a game ref's store (its credits, no PvP
         /// points, five listing slots and no listings, with the consumables on sale and the vendor's
         /// prices), the auction's pages (no listings), the PvP store's offers, the races' points and
-        /// empty commands, and an election with no phase open, in which the character is neither a
-        /// candidate nor a voter.
+        /// empty commands, and an election whose registration opens in three days, in which the
+        /// character is neither a candidate nor a voter.
         /// </summary>
         private static void Shop()
         {
@@ -71,7 +71,8 @@ namespace Nebula.Example
                 new Hashtable { { "type", "pvp_weapon" }, { "object_type", (byte)InventoryObjectType.Weapon }, { "price", 300 } } } } }));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetRaceCommands, request => Reply(request, Result, new Hashtable()));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetRaceStats, request => Reply(request, Result, new Hashtable { { (int)Race.Humans, 0 }, { (int)Race.Borguzands, 0 }, { (int)Race.Criptizoids, 0 } }));
-            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetElectionInfo, request => Reply(request, Result, new Hashtable { { "registrationStarted", false }, { "votingStarted", false } }));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetElectionInfo, request => Reply(request, Result, new Hashtable { { "registrationStarted", false }, { "votingStarted", false },
+                { "registrationStartTime", CommonUtils.SecondsFrom1970() + 3 * 86400 } }));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetCandidates, request => Reply(request, Result, new Hashtable()));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.CheckCandidate, request => Reply(request, Status, false));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.CheckVoted, request => Reply(request, Status, false));
