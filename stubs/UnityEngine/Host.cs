@@ -72,6 +72,8 @@ namespace UnityEngine
 
         public static bool QuitRequested => Application.quitRequested;
         public static IReadOnlyList<string> OpenedUrls => Application.openedUrls;
+        /// <summary>The analytics custom events sent so far (name and data), oldest first.</summary>
+        public static IReadOnlyList<KeyValuePair<string, IDictionary<string, object>>> AnalyticsEvents => Analytics.Analytics.events;
         public static NetworkReachability Reachability { get => Application.internetReachability; set => Application.internetReachability = value; }
 
         /// <summary>Destroys every object and clears time, input, scenes and the quit flag, for a fresh start in the same process.</summary>
@@ -84,6 +86,7 @@ namespace UnityEngine
             GUI.Reset();
             Application.quitRequested = false;
             Application.openedUrls.Clear();
+            Analytics.Analytics.events.Clear();
             Application.loadedLevelName = "";
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Screen.orientation = ScreenOrientation.LandscapeLeft;

@@ -89,6 +89,8 @@ namespace Nebula.Tests
             Assert.Equal("100000", view.priceInput.text);
             Host.Click(view.transform.Find("AuctionView/Put").gameObject);
             Assert.Equal(100000, (int)Sent(SelectCharacterOperationCode.PutToAuction).Parameters[(byte)ParameterCode.Price]);
+            var put = Host.AnalyticsEvents.Single();
+            Assert.Equal(("auction put", "Weapon", 100000), (put.Key, put.Value["item_type"], put.Value["price"]));
         }
 
         [Fact]
