@@ -1,5 +1,8 @@
 using Game.GameLoad;
+using Game.Space;
 using Nebula.UI;
+using Nebula.Unity;
+using Nebula.Unity.Angar;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -22,6 +25,62 @@ namespace Nebula.Example
             Host.RegisterScene(Map, BuildMap);
             Host.RegisterScene(Loading, () => { });
             Host.RegisterScene(SelectCharacter, () => new GameObject("SelectCharacterLevelLogic").AddComponent<SelectCharacterLevelLogic>());
+            foreach (string world in Servers.Worlds.Keys)
+            {
+                Host.RegisterScene(world, BuildWorld);
+            }
+            Host.RegisterScene("HAngar", () => BuildHangar(false));
+            Host.RegisterScene("BAngar", () => BuildHangar(false));
+            Host.RegisterScene("CAngar", () => BuildHangar(true));
+        }
+
+        /// <summary>
+        /// A world scene (named by its zone id) holds the game camera, which the player orbits and
+        /// whose far plane follows the camera-distance setting, and the space backdrop's camera.
+        /// </summary>
+        private static void BuildWorld()
+        {
+            var cameraObject = Inactive("Main Camera", null);
+            cameraObject.AddComponent<Camera>();
+            cameraObject.AddComponent<Nebula.MouseOrbitRotateZoom>();
+            cameraObject.AddComponent<CameraSettingsListener>();
+            cameraObject.SetActive(true);
+            new GameObject("SpaceScene").AddComponent<SU_SpaceSceneCamera>();
+        }
+
+        /// <summary>
+        /// A hangar holds the player's ship (rebuilt from the ship model) and the camera that looks
+        /// at it; the Criptizoid hangar also has the doors the ship enters through.
+        /// </summary>
+        private static void BuildHangar(bool doors)
+        {
+            var ship = Inactive("Ship", null);
+            ship.AddComponent<HangarShip>();
+            var cameraObject = Inactive("Camera", null);
+            cameraObject.transform.position = new Vector3(0f, 3f, -10f);
+            cameraObject.AddComponent<Camera>();
+            var camera = cameraObject.AddComponent<HangarCamera>();
+            camera.target = ship.transform;
+            if (doors)
+            {
+                var angar = Inactive("CriptAngar", null).AddComponent<CriptAngar>();
+                angar.angarCamera = camera;
+                ship.AddComponent<Animator>();
+                angar.ship = ship.AddComponent<CriptAngarShip>();
+                angar.doors = new[] { Door(angar, true), Door(angar, false) };
+                Activate(angar.gameObject);
+            }
+            cameraObject.SetActive(true);
+            ship.SetActive(true);
+        }
+
+        private static CriptAngarDoor Door(CriptAngar angar, bool left)
+        {
+            var door = Inactive(left ? "LeftDoor" : "RightDoor", angar.gameObject);
+            door.AddComponent<Animator>();
+            var component = door.AddComponent<CriptAngarDoor>();
+            component.isLeft = left;
+            return component;
         }
 
         /// <summary>The launcher scene holds the resource hub, the launcher with its loading circle and layout selector, and the exit window.</summary>

@@ -124,10 +124,28 @@ public class MmoEngine : Singleton<MmoEngine>
         LoadScenesAlternate.Load("select_character");
     }
 
-    /// <summary>Leaves the world for the character screen: the game server connection closes.</summary>
+    /// <summary>
+    /// Play on the character screen: the game server of the list is connected; once it is, the
+    /// game asks for the selected character's world (see NetworkGame).
+    /// </summary>
+    public void EnterGame()
+    {
+        ActiveGame = GameType.Game;
+        ServerInfo game = servers.Get(ServerType.Game);
+        NebulaGame.Connect(game.Address, game.application);
+    }
+
+    /// <summary>A loaded world scene gets the player's ship.</summary>
+    void OnLevelWasLoaded(int level)
+    {
+        NebulaGame.OnSceneLoaded(Application.loadedLevelName);
+    }
+
+    /// <summary>Leaves the world for the character screen: the game server connection closes and its objects go.</summary>
     public void ExitMenu()
     {
         NebulaGame.Disconnect();
+        NebulaGame.ClearItems();
         ActiveGame = GameType.SelectCharacter;
         LoadScenesAlternate.Load("select_character");
     }

@@ -67,12 +67,14 @@ public class NRes : Singleton<NRes>
         get { return mRaw; }
     }
 
-    /// <summary>Drops the cached strings and assets, so the next scene loads them anew.</summary>
+    /// <summary>
+    /// Drops the cached strings and assets, so the next scene loads them anew on demand; the UI
+    /// prefabs the canvas preloads once (loading screen, log, markers) stay.
+    /// </summary>
     public void Clear()
     {
         mStrings.Clear();
         mPrefabs.Clear();
         mPrefabsEffects.Clear();
-        mUI.ClearMisc();
     }
 }

@@ -59,9 +59,12 @@ namespace ExitGames.Client.Photon.StandIn
             lock (sync) answers[operationCode] = answer;
         }
 
-        /// <summary>Sends an event to every connected peer.</summary>
+        [ThreadStatic] static List<EventData> answering;
+
+        /// <summary>Sends an event to every connected peer; one pushed while answering goes after the reply, as a server sends it.</summary>
         public void Push(EventData ev)
         {
+            if (answering != null) { answering.Add(ev); return; }
             foreach (var peer in Peers()) peer.DeliverEvent(ev);
         }
 
@@ -111,10 +114,16 @@ namespace ExitGames.Client.Photon.StandIn
                 received.Add(request);
                 answers.TryGetValue(request.OperationCode, out answer);
             }
-            var response = answer?.Invoke(request);
-            if (response == null) return;
-            response.OperationCode = request.OperationCode;
-            peer.DeliverResponse(response);
+            var pushed = answering = new List<EventData>();
+            OperationResponse response;
+            try { response = answer?.Invoke(request); }
+            finally { answering = null; }
+            if (response != null)
+            {
+                response.OperationCode = request.OperationCode;
+                peer.DeliverResponse(response);
+            }
+            foreach (var ev in pushed) Push(ev);
         }
 
         List<PhotonPeer> Peers()

@@ -1,8 +1,14 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
+using Common;
+using ExitGames.Client.Photon;
 using Nebula.Example;
+using Nebula.Mmo.Games;
+using Nebula.Mmo.Items;
 using Nebula.UI;
+using ServerClientCommon;
 using Nebula.Unity;
 using UnityEngine;
 using Xunit;
@@ -46,10 +52,10 @@ namespace Nebula.Tests
             Assert.True(done());
         }
 
-        /// <summary>Starts the program as example/ does, in landscape, and presses Play: the MAP scene connects and shows the login panel.</summary>
-        protected static LoginView Play()
+        /// <summary>Starts the program as example/ does, in the layout given, and presses Play: the MAP scene connects and shows the login panel.</summary>
+        protected static LoginView Play(bool portrait = false)
         {
-            PlayerPrefs.SetInt(UserSettings.kIsPortraitMode, 0);
+            PlayerPrefs.SetInt(UserSettings.kIsPortraitMode, portrait ? 1 : 0);
             Servers.Start();
             Web.Start();
             Scenes.Register();
@@ -58,6 +64,43 @@ namespace Nebula.Tests
             Host.Click(Find<NewsView>().playButton.gameObject);
             Until(() => Application.loadedLevelName == Scenes.Map && Find<LoginView>() != null);
             return Find<LoginView>();
+        }
+
+        /// <summary>
+        /// From the start to the character screen: "pilot" logs in and the screen lists the
+        /// account's one character (of the race and workshop given, id "id-Ara", selected).
+        /// </summary>
+        protected static void ToCharacterScreen(bool portrait = false, Race race = Race.Borguzands, Workshop workshop = Workshop.B_GroundEngineer)
+        {
+            LoginView login = Play(portrait);
+            Servers.Characters.Add(new Hashtable { { "gameRef", "ref-pilot" }, { "characterId", "id-Ara" }, { "name", "Ara" }, { "race", (byte)race },
+                { "workshop", (byte)workshop }, { "exp", 0 }, { "icon", 1 }, { "level", 1 } });
+            Servers.Login.Answer((byte)LoginOperationCode.Login, request => new OperationResponse { Parameters = new ParameterDictionary {
+                { 148, (int)LoginReturnCode.OK }, { 144, request.Parameters[144] }, { 149, "ref-" + request.Parameters[144] }, { 135, (byte)0 } } });
+            Servers.SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetCharacters, request =>
+            {
+                var characters = Servers.Characters.Where(c => (string)c["gameRef"] == (string)request.Parameters[149]).ToArray();
+                return Servers.Reply(request, 5, new Hashtable { { "selectedCharacterId", characters.Select(c => c["characterId"]).FirstOrDefault() ?? "" }, { "characters", characters } });
+            });
+            login.loginInput.text = "pilot";
+            login.passwordInput.text = "secret1";
+            Host.Click(login.loginButton.gameObject);
+            Until(() => MmoEngine.Get.SelectCharacterGame.PlayerCharacters != null && !MainCanvas.Get.mLoadingScene);
+        }
+
+        /// <summary>Plays the selected character and runs until its world (scene named by the zone) is up with the player's ship and its components.</summary>
+        protected static MyItem PlayCharacter()
+        {
+            MmoEngine.Get.EnterGame();
+            Until(() => G.PlayerItem != null && G.PlayerItem.character != null && !MainCanvas.Get.mLoadingScene);
+            return G.PlayerItem;
+        }
+
+        /// <summary>From the start into the world: the character screen of ToCharacterScreen, then Play.</summary>
+        protected static MyItem EnterWorld(bool portrait = false, Race race = Race.Borguzands, Workshop workshop = Workshop.B_GroundEngineer)
+        {
+            ToCharacterScreen(portrait, race, workshop);
+            return PlayCharacter();
         }
 
         /// <summary>Sets a serialized field as the scene or the editor's inspector does.</summary>

@@ -55,6 +55,7 @@ namespace Common
         LastRace = 214,
         Action = 215,
         Parameters = 216,
-        StrategyType = 217
+        StrategyType = 217,
+        ViewDistance = 218
     }
 }

@@ -85,7 +85,7 @@ namespace Nebula.Mmo.Games
             Debug.LogFormat("{0}: {1}", GameType, message);
         }
 
-        public void OnOperationResponse(OperationResponse operationResponse)
+        public virtual void OnOperationResponse(OperationResponse operationResponse)
         {
             mStrategy.OnOperationResponse(this, operationResponse);
         }

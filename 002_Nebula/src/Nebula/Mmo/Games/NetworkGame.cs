@@ -76,16 +76,32 @@ namespace Nebula.Mmo.Games
             get { return Instance() != null ? Instance().Avatar : null; }
         }
 
-        /// <summary>Race of the player's ship, NONE while there is none.</summary>
+        /// <summary>Race of the player's ship; without a ship (menus, workshop) the selected character's, NONE without one.</summary>
         public static Race playerRace
         {
-            get { return player != null ? player.Race : Race.NONE; }
+            get
+            {
+                if (player != null)
+                {
+                    return player.Race;
+                }
+                var pilot = GameData.instance.playerInfo;
+                return pilot != null ? pilot.Race : Race.NONE;
+            }
         }
 
-        /// <summary>Workshop of the player's pilot; the first workshop while there is none.</summary>
+        /// <summary>Workshop of the player's pilot: the ship's character, else the selected character's.</summary>
         public static Workshop playerWorkshop
         {
-            get { return player != null && player.character != null ? player.character.workshop : default(Workshop); }
+            get
+            {
+                if (player != null && player.character != null)
+                {
+                    return player.character.workshop;
+                }
+                var pilot = GameData.instance.playerInfo;
+                return pilot != null ? pilot.HomeWorkshop : default(Workshop);
+            }
         }
 
         public int itemCount
@@ -253,13 +269,80 @@ namespace Nebula.Mmo.Games
 
         #region Server events
 
-        /// <summary>The camera was attached to a zone: the player is in that world.</summary>
+        /// <summary>
+        /// The connection is open: the client asks for what the world needs (server id, worlds,
+        /// its camera in the pilot's zone, view distance, ship model, weapon).
+        /// </summary>
+        protected override void OnStateChanged(GameState oldState, GameState newState)
+        {
+            if (newState != GameState.NebulaGameConnected)
+            {
+                return;
+            }
+            SendOperation((byte)GameOperationCode.RequestServerId, new Dictionary<byte, object>());
+            SendOperation((byte)GameOperationCode.GetWorlds, new Dictionary<byte, object>());
+            SendOperation((byte)GameOperationCode.AttachInterestArea, Pilot());
+            SendOperation((byte)GameOperationCode.SetViewDistance, new Dictionary<byte, object> { { (byte)ParameterCode.ViewDistance, Engine.userSettings.networkDistance } });
+            SendOperation((byte)GameOperationCode.RequestShipModel, Pilot());
+            SendOperation((byte)GameOperationCode.GetWeapon, Pilot());
+        }
+
+        /// <summary>The account and the selected character, which the game server acts for.</summary>
+        private Dictionary<byte, object> Pilot()
+        {
+            return new Dictionary<byte, object> {
+                { (byte)ParameterCode.GameRef, AvatarId },
+                { (byte)ParameterCode.CharacterId, SelectCharacterGame.selectedCharacterID } };
+        }
+
+        /// <summary>
+        /// The camera was attached to a zone: the player is in that world and its scene (named by the
+        /// zone id) loads; a player who left from a station goes back into the workshop instead.
+        /// </summary>
         public void OnCameraAttached(string newZoneId, byte operationRang)
         {
             zoneId = newZoneId;
             GameData.instance.World.SetName(newZoneId);
-            Engine.startAtStation = false;
+            if (Engine.startAtStation)
+            {
+                EnterWorkshop(WorkshopStrategyType.Defense);
+                return;
+            }
             SetStrategy(GameState.NebulaGameWorldEntered);
+            LoadScenesAlternate.Load(newZoneId);
+        }
+
+        /// <summary>The world scene has loaded: the server spawns the player's ship in it.</summary>
+        public void OnSceneLoaded(string scene)
+        {
+            if (CurrentStrategy == GameState.NebulaGameWorldEntered && scene == zoneId)
+            {
+                SendOperation((byte)GameOperationCode.SpawnItem, Pilot());
+            }
+        }
+
+        /// <summary>The workshop replies switch the state once the server has moved the player.</summary>
+        public override void OnOperationResponse(ExitGames.Client.Photon.OperationResponse response)
+        {
+            base.OnOperationResponse(response);
+            if (response.ReturnCode != 0)
+            {
+                return;
+            }
+            if (response.OperationCode == (byte)GameOperationCode.EnterWorkshop)
+            {
+                // The ship leaves the world (kept as the saved player); the hangar of the pilot's race shows it.
+                Engine.startAtStation = true;
+                ClearItems();
+                SetStrategy(GameState.NebulaGameWorkshopEntered);
+                LoadScenesAlternate.Load(playerRace == Race.Borguzands ? "BAngar" : playerRace == Race.Criptizoids ? "CAngar" : "HAngar");
+            }
+            else if (response.OperationCode == (byte)GameOperationCode.ExitWorkshop)
+            {
+                Engine.startAtStation = false;
+                SetStrategy(GameState.NebulaGameWorldEntered);
+                LoadScenesAlternate.Load(zoneId);
+            }
         }
 
         /// <summary>The camera left the zone: its objects are forgotten.</summary>
@@ -360,15 +443,11 @@ namespace Nebula.Mmo.Games
         public void EnterWorkshop(WorkshopStrategyType type)
         {
             SendOperation((byte)GameOperationCode.EnterWorkshop, new Dictionary<byte, object> { { (byte)ParameterCode.StrategyType, (byte)type } });
-            Engine.startAtStation = true;
-            SetStrategy(GameState.NebulaGameWorkshopEntered);
         }
 
         public void ExitWorkshop()
         {
             SendOperation((byte)GameOperationCode.ExitWorkshop, new Dictionary<byte, object>());
-            Engine.startAtStation = false;
-            SetStrategy(GameState.NebulaGameWorldEntered);
         }
 
         /// <summary>Takes a stack of the container's content into the ship's cargo.</summary>
@@ -382,7 +461,7 @@ namespace Nebula.Mmo.Games
 
         public void Respawn()
         {
-            SendOperation((byte)GameOperationCode.Respawn, new Dictionary<byte, object>());
+            SendOperation((byte)GameOperationCode.Respawn, Pilot());
         }
 
         /// <summary>Leaves the world for another one after the delay (the jump animation).</summary>

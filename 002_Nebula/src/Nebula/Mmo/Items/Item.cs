@@ -20,6 +20,7 @@ namespace Nebula.Mmo.Items
         private static ItemUIIconResolver sUIIcons;
 
         private readonly string mName;
+        private readonly Dictionary<byte, object> mProperties = new Dictionary<byte, object>();
 
         public Item(string id, byte type, NetworkGame game, string name, object[] inComponents, float size, int subZone)
             : base(inComponents)
@@ -165,6 +166,15 @@ namespace Nebula.Mmo.Items
         public void SetSubZone(int subZone)
         {
             this.subZone = subZone;
+        }
+
+        /// <summary>Keeps the value the server set for the property and tells the item of the change.</summary>
+        public void SetProperty(byte key, object value)
+        {
+            object oldValue;
+            mProperties.TryGetValue(key, out oldValue);
+            mProperties[key] = value;
+            OnPropertySetted(key, oldValue, value);
         }
 
         public virtual void OnPropertySetted(byte key, object oldValue, object newValue)

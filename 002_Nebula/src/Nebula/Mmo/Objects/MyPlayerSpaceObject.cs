@@ -30,6 +30,13 @@ namespace Nebula.Mmo.Objects
             }
         }
 
+        /// <summary>The player's ship was destroyed: the ship-destroyed panel offers respawn or leaving.</summary>
+        public override void OnWasKilled()
+        {
+            base.OnWasKilled();
+            Nebula.UI.MainCanvas.Get.Show(Nebula.UI.CanvasPanelType.ShipDestroyView);
+        }
+
         /// <summary>The server moved the ship to the jump target.</summary>
         public void SetJumpTargetPosition(Vector3 position)
         {

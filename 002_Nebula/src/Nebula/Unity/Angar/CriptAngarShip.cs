@@ -17,9 +17,11 @@ namespace Nebula.Unity.Angar
 
 		}
 
+		/// <summary>Starts the ship's entry animation; the hangar then hands the ship to its camera.</summary>
 		public void Enter()
 		{
-
+			GetComponent<Animator>().SetBool("NeedEnter", true);
+			entered = true;
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace Nebula.Mmo.Games.Strategies
     /// <summary>
     /// Strategy for an open game-server connection. It registers no operation handlers of its own.
     /// </summary>
-    public class NebulaGameConnectedStrategy : DefaultStrategy
+    public class NebulaGameConnectedStrategy : NebulaGameWorldEnteredStrategy
     {
         public NebulaGameConnectedStrategy()
         {

@@ -5,6 +5,7 @@ namespace Nebula.Mmo.Games.Strategies
 {
     /// <summary>
     /// Strategy while the player is in a world: it handles the game server's replies and events.
+    /// The connected state handles the same, since the world's first replies arrive in it.
     /// </summary>
     public class NebulaGameWorldEnteredStrategy : DefaultStrategy
     {
@@ -13,6 +14,7 @@ namespace Nebula.Mmo.Games.Strategies
             AddEventHandler((byte)GameServerEventCode.Generic, new GenericMultiEvent());
             AddEventHandler((byte)GameServerEventCode.Heal, new HealEvent());
             AddEventHandler((byte)GameServerEventCode.InventoryUpdated, new InventoryUpdatedEvent());
+            AddEventHandler((byte)GameServerEventCode.ItemProperties, new ItemPropertiesEvent());
 
             AddOperationHandler((byte)GameOperationCode.AddFromContainer, new AddFromContainerOperation());
             AddOperationHandler((byte)GameOperationCode.AddInterestArea, new AddInterestAreaOperation());
@@ -21,6 +23,7 @@ namespace Nebula.Mmo.Games.Strategies
             AddOperationHandler((byte)GameOperationCode.RemoveInterestArea, new RemoveInterestAreaOperation());
             AddOperationHandler((byte)GameOperationCode.SetViewDistance, new SetViewDistanceOperation());
             AddOperationHandler((byte)GameOperationCode.EnterWorkshop, new EnterWorkshopOperation());
+            AddOperationHandler((byte)GameOperationCode.ExitWorkshop, new BaseOperationHandler());
             AddOperationHandler((byte)GameOperationCode.GetWeapon, new GetWeaponOperation());
             AddOperationHandler((byte)GameOperationCode.GetWorlds, new GetWorldsOperation());
             AddOperationHandler((byte)GameOperationCode.MoveAsteroidToInventory, new MoveAsteroidToInventoryOperation());

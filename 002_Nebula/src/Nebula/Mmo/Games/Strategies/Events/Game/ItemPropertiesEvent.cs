@@ -1,0 +1,37 @@
+using System.Collections;
+using Common;
+using ExitGames.Client.Photon;
+using Nebula.Mmo.Items;
+
+namespace Nebula.Mmo.Games.Strategies.Events.Game
+{
+    /// <summary>
+    /// The server tells what an object is made of: PersistentEntityId and ItemType name the object,
+    /// Info holds its component tables (see MmoItem) and Data its properties (key byte, value).
+    /// An object the client does not know is skipped.
+    /// </summary>
+    public class ItemPropertiesEvent : BaseGenericEvent
+    {
+        public override void Handle(BaseGame game, EventData eventData)
+        {
+            Item item;
+            if (!((NetworkGame)game).TryGetItem((byte)eventData.Parameters[(byte)ParameterCode.ItemType], (string)eventData.Parameters[(byte)ParameterCode.PersistentEntityId], out item))
+            {
+                return;
+            }
+            var components = eventData.Parameters[(byte)ParameterCode.Info] as object[];
+            if (components != null)
+            {
+                item.SetComponents(components);
+            }
+            var properties = Properties(eventData);
+            if (properties != null)
+            {
+                foreach (DictionaryEntry property in properties)
+                {
+                    item.SetProperty((byte)property.Key, property.Value);
+                }
+            }
+        }
+    }
+}
