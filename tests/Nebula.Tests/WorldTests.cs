@@ -70,7 +70,9 @@ namespace Nebula.Tests
             MmoEngine.Get.EnterGame();
             Until(() => MainCanvas.Get.mLoadingScene);
             Until(() => Loaded("B1") && MainCanvas.Get.Exists(CanvasPanelType.FirstRun));
-            Assert.Same(Find<MouseOrbitRotateZoom>().GetComponent<Camera>(), Singleton<SU_SpaceSceneCamera>.Get.parentCamera);
+            var camera = Find<MouseOrbitRotateZoom>().GetComponent<Camera>();
+            Assert.Same(camera, Singleton<SU_SpaceSceneCamera>.Get.parentCamera);
+            Assert.Equal(MmoEngine.Get.userSettings.cameraDistance, camera.farClipPlane);
 
             G.Game.EnterWorkshop(WorkshopStrategyType.Defense);
             Until(() => MainCanvas.Get.mLoadingScene);
@@ -127,10 +129,12 @@ namespace Nebula.Tests
             Until(() => Loaded("CAngar") && State == GameState.NebulaGameWorkshopEntered);
         }
 
-        [Fact]
-        public void TheCharactersChoiceOfTheSettingsLeavesTheGroupAndTheWorld()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheCharactersChoiceOfTheSettingsLeavesTheGroupAndTheWorld(bool portrait)
         {
-            EnterWorld();
+            EnterWorld(portrait);
             Servers.SelectCharacter.Push(new EventData { Code = (byte)GameEventCodes.GroupUpdate, Parameters = new ParameterDictionary { { (byte)ParameterKey.GroupID, new Hashtable { { "id", "g1" } } } } });
             Frames(1);
             try
@@ -156,10 +160,12 @@ namespace Nebula.Tests
             Until(() => Servers.SelectCharacter.Received.Count > asked);
         }
 
-        [Fact]
-        public void ADestroyedShipRespawnsOrLeavesForTheMenu()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ADestroyedShipRespawnsOrLeavesForTheMenu(bool portrait)
         {
-            EnterWorld();
+            EnterWorld(portrait);
             Killed();
             Until(() => MainCanvas.Get.Exists(CanvasPanelType.ShipDestroyView));
             Assert.False(G.PlayerComponent.gameObject.activeSelf);
