@@ -5,6 +5,7 @@ using ExitGames.Client.Photon;
 using ExitGames.Client.Photon.StandIn;
 using Nebula.Login;
 using Nebula.Mmo.Games;
+using Nebula.Mmo.Games.Strategies.Events;
 using ServerClientCommon;
 
 namespace Nebula.Example
@@ -14,9 +15,9 @@ namespace Nebula.Example
     /// answers what the boot needs, built from the request and the addresses started here; the
     /// login server lets in any login whose password has a valid form, with a game ref made from
     /// the login, and answers the users online (its connections) and the credit methods; the
-    /// select-character server keeps each game ref's characters in memory (a new account has none)
-    /// and lists, creates, selects and deletes them as asked. The game server answers only what a
-    /// caller registers.
+    /// select-character server keeps each game ref's characters (a new account has none) and lists,
+    /// creates, selects and deletes them as asked; the game server answers the world's requests
+    /// from the pilot they name (the characters and worlds below).
     /// </summary>
     public static class Servers
     {
@@ -30,6 +31,15 @@ namespace Nebula.Example
         public static ServerStandIn Login { get; private set; }
         public static ServerStandIn SelectCharacter { get; private set; }
         public static ServerStandIn Game { get; private set; }
+
+        /// <summary>The worlds of the example's galaxy by id, each owned by the race that starts in it.</summary>
+        public static readonly Dictionary<string, Race> Worlds = new Dictionary<string, Race> { { "H1", Race.Humans }, { "B1", Race.Borguzands }, { "C1", Race.Criptizoids } };
+
+        /// <summary>
+        /// The characters the servers share, as GetCharacters lists them ("characterId", "name",
+        /// "race", "workshop", "exp", "icon", "level") with the account's "gameRef".
+        /// </summary>
+        public static readonly List<Hashtable> Characters = new List<Hashtable>();
 
         public static void Start()
         {
@@ -48,6 +58,8 @@ namespace Nebula.Example
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.CreateCharacter, request => Find(accounts, request).Create(request));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.SelectCharacter, request => Find(accounts, request).Select(request));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.DeleteCharacter, request => Find(accounts, request).Delete(request));
+            Characters.Clear();
+            AnswerWorld();
         }
 
         private static OperationResponse LoginAnswer(OperationRequest request)
@@ -66,39 +78,49 @@ namespace Nebula.Example
             var gameRef = (string)request.Parameters[(byte)ParameterCode.GameRef];
             lock (accounts)
             {
-                if (!accounts.TryGetValue(gameRef, out var account)) accounts[gameRef] = account = new Account();
+                if (!accounts.TryGetValue(gameRef, out var account)) accounts[gameRef] = account = new Account(gameRef);
                 return account;
             }
         }
 
-        /// <summary>One account's characters on the select-character server and the selected one.</summary>
+        /// <summary>One account's characters (kept in the shared list under its game ref) and the selected one.</summary>
         private class Account
         {
-            private readonly List<Hashtable> characters = new List<Hashtable>();
+            private readonly string gameRef;
             private string selected = string.Empty;
             private int made;
 
+            public Account(string gameRef)
+            {
+                this.gameRef = gameRef;
+            }
+
+            private List<Hashtable> Mine()
+            {
+                return Characters.Where(c => (string)c["gameRef"] == gameRef).ToList();
+            }
+
             public Hashtable Info()
             {
-                lock (characters) return new Hashtable { { "selectedCharacterId", selected }, { "characters", characters.Cast<object>().ToArray() } };
+                lock (Characters) return new Hashtable { { "selectedCharacterId", selected }, { "characters", Mine().Cast<object>().ToArray() } };
             }
 
             private Hashtable Character(OperationRequest request)
             {
                 var id = (string)request.Parameters[(byte)ParameterCode.CharacterId];
-                return characters.FirstOrDefault(c => (string)c["characterId"] == id);
+                return Mine().FirstOrDefault(c => (string)c["characterId"] == id);
             }
 
             /// <summary>A name already taken is refused with the name; the new character becomes the selected one.</summary>
             public OperationResponse Create(OperationRequest request)
             {
                 var name = (string)request.Parameters[(byte)ParameterCode.Name];
-                lock (characters)
+                lock (Characters)
                 {
-                    if (characters.Any(c => (string)c["name"] == name)) return new OperationResponse { ReturnCode = (short)ReturnCode.DuplicateName, DebugMessage = name };
-                    selected = "character" + ++made;
-                    characters.Add(new Hashtable { { "characterId", selected }, { "name", name }, { "race", request.Parameters[(byte)ParameterCode.Race] },
-                        { "workshop", request.Parameters[(byte)ParameterCode.Workshop] }, { "exp", 0 }, { "icon", request.Parameters[(byte)ParameterCode.Icon] } });
+                    if (Mine().Any(c => (string)c["name"] == name)) return new OperationResponse { ReturnCode = (short)ReturnCode.DuplicateName, DebugMessage = name };
+                    selected = gameRef + "-character" + ++made;
+                    Characters.Add(new Hashtable { { "gameRef", gameRef }, { "characterId", selected }, { "name", name }, { "race", request.Parameters[(byte)ParameterCode.Race] },
+                        { "workshop", request.Parameters[(byte)ParameterCode.Workshop] }, { "exp", 0 }, { "icon", request.Parameters[(byte)ParameterCode.Icon] }, { "level", 1 } });
                 }
                 var response = Reply(request, 5, Info());
                 response.Parameters[150] = name;
@@ -107,7 +129,7 @@ namespace Nebula.Example
 
             public OperationResponse Select(OperationRequest request)
             {
-                lock (characters)
+                lock (Characters)
                 {
                     var character = Character(request);
                     if (character == null) return new OperationResponse { ReturnCode = (short)ReturnCode.Fatal, DebugMessage = "no such character" };
@@ -119,12 +141,13 @@ namespace Nebula.Example
             /// <summary>Deleting the selected character selects the first one left.</summary>
             public OperationResponse Delete(OperationRequest request)
             {
-                lock (characters)
+                lock (Characters)
                 {
                     var character = Character(request);
                     if (character == null) return new OperationResponse { ReturnCode = (short)ReturnCode.Fatal, DebugMessage = "no such character" };
-                    characters.Remove(character);
-                    if ((string)character["characterId"] == selected) selected = characters.Count > 0 ? (string)characters[0]["characterId"] : string.Empty;
+                    Characters.Remove(character);
+                    List<Hashtable> left = Mine();
+                    if ((string)character["characterId"] == selected) selected = left.Count > 0 ? (string)left[0]["characterId"] : string.Empty;
                 }
                 return Reply(request, 5, Info());
             }
@@ -146,6 +169,83 @@ namespace Nebula.Example
                 result = int.Parse(credits);
             }
             return new OperationResponse { Parameters = new ParameterDictionary { { (byte)ParameterCode.Method, method }, { 146, result } } };
+        }
+
+        /// <summary>The game server: each world request names the pilot (game reference and character id).</summary>
+        private static void AnswerWorld()
+        {
+            Game.Answer((byte)GameOperationCode.RequestServerId, request => Reply(request, (byte)ParameterCode.PersistentEntityId, "game"));
+            Game.Answer((byte)GameOperationCode.GetWorlds, request => Reply(request, 123, WorldList()));
+            Game.Answer((byte)GameOperationCode.SetViewDistance, request => new OperationResponse());
+            Game.Answer((byte)GameOperationCode.AttachInterestArea, request => new OperationResponse { Parameters = new ParameterDictionary {
+                { (byte)ParameterCode.ZoneId, Worlds.First(w => w.Value == RaceOf(request)).Key }, { (byte)ParameterCode.JobPriority, (byte)0 } } });
+            Game.Answer((byte)GameOperationCode.RequestShipModel, request => Reply(request, (byte)ParameterCode.Result, ShipModel(Pilot(request))));
+            Game.Answer((byte)GameOperationCode.GetWeapon, request => Reply(request, (byte)ParameterCode.Result, new Hashtable { { "optimal_distance", 300f } }));
+            Game.Answer((byte)GameOperationCode.SpawnItem, request =>
+            {
+                Game.Push(ShipProperties(request));
+                return new OperationResponse { Parameters = new ParameterDictionary {
+                    { (byte)ParameterCode.PersistentEntityId, request.Parameters[(byte)ParameterCode.GameRef] }, { (byte)ParameterCode.ItemType, (byte)ItemType.player } } };
+            });
+            Game.Answer((byte)GameOperationCode.EnterWorkshop, request => new OperationResponse());
+            Game.Answer((byte)GameOperationCode.ExitWorkshop, request => new OperationResponse());
+            Game.Answer((byte)GameOperationCode.Respawn, request =>
+            {
+                Game.Push(new EventData { Code = (byte)GameServerEventCode.Generic, Parameters = new ParameterDictionary {
+                    { (byte)ParameterCode.SubCode, (byte)CustomEventCode.Resurrect }, { (byte)ParameterCode.PersistentEntityId, request.Parameters[(byte)ParameterCode.GameRef] },
+                    { (byte)ParameterCode.ItemType, (byte)ItemType.player } } });
+                return new OperationResponse();
+            });
+        }
+
+        /// <summary>The character the request acts for.</summary>
+        public static Hashtable Pilot(OperationRequest request)
+        {
+            return Characters.First(c => (string)c["characterId"] == (string)request.Parameters[(byte)ParameterCode.CharacterId]);
+        }
+
+        private static Race RaceOf(OperationRequest request)
+        {
+            return (Race)(byte)Pilot(request)["race"];
+        }
+
+        private static Hashtable WorldList()
+        {
+            var list = new Hashtable();
+            foreach (var world in Worlds)
+            {
+                list[world.Key] = new Hashtable { { "id", world.Key }, { "start_race", (byte)world.Value }, { "current_race", (byte)world.Value } };
+            }
+            return list;
+        }
+
+        /// <summary>A module of the pilot's workshop in each slot.</summary>
+        private static Hashtable ShipModel(Hashtable pilot)
+        {
+            var model = new Hashtable();
+            string[] slots = { "cb", "cm", "df", "dm", "es" };
+            for (int slot = 0; slot < slots.Length; slot++)
+            {
+                model[slots[slot]] = new Hashtable { { "id", slots[slot] + pilot["characterId"] }, { "type", (byte)InventoryObjectType.Module }, { "slot", (byte)slot },
+                    { "workshop", pilot["workshop"] }, { "level", 1 }, { "template", "Ships/" + (Workshop)(byte)pilot["workshop"] + "/" + slots[slot] } };
+            }
+            return model;
+        }
+
+        /// <summary>The spawned ship's components: its pilot, race, health, energy and movement.</summary>
+        private static EventData ShipProperties(OperationRequest request)
+        {
+            Hashtable pilot = Pilot(request);
+            var components = new object[] {
+                new Hashtable { { "id", "bot_character" }, { "character_id", pilot["characterId"] }, { "character_name", pilot["name"] }, { "level", pilot["level"] },
+                    { "workshop", pilot["workshop"] }, { "race", pilot["race"] } },
+                new Hashtable { { "id", "RACE" }, { "race", pilot["race"] } },
+                new Hashtable { { "id", "damagable" }, { "health", 1000f }, { "max_health", 1000f } },
+                new Hashtable { { "id", "energy" }, { "current_energy", 100f }, { "max_energy", 100f } },
+                new Hashtable { { "id", "ship_movable" }, { "speed", 10f } } };
+            return new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary {
+                { (byte)ParameterCode.PersistentEntityId, request.Parameters[(byte)ParameterCode.GameRef] }, { (byte)ParameterCode.ItemType, (byte)ItemType.player },
+                { (byte)ParameterCode.Info, components } } };
         }
 
         public static OperationResponse Reply(OperationRequest request, byte key, object value)
