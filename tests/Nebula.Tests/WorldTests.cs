@@ -4,7 +4,6 @@ using Common;
 using ExitGames.Client.Photon;
 using Game.Space;
 using Nebula.Example;
-using Nebula.Keyboard;
 using Nebula.Mmo.Games;
 using Nebula.Mmo.Games.Strategies.Events;
 using Nebula.UI;
