@@ -1,10 +1,17 @@
 using System.Linq;
+using System.Xml.Linq;
+using Client.UIC.Implementation;
 using Common;
 using ExitGames.Client.Photon;
 using Nebula.Client.Inventory;
+using Nebula.Client.Res;
 using Nebula.Mmo.Items;
+using Nebula.Resources;
+using Nebula.UI;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
+using static Nebula.Tests.NamesAndIconsTests;
 
 namespace Nebula.Tests
 {
@@ -40,9 +47,22 @@ namespace Nebula.Tests
 
         internal static Hashtable Bot(string subType) => Component("bot", ("sub_type", subType));
 
+        /// <summary>The race as the server sends it, a byte 0-2.</summary>
+        private static Hashtable Raceable(Race race) => Component("RACE", ("race", (byte)race));
+
         [Fact]
-        public void InventoryItemsAreNamedByTheirTableEntryColourAndSetAndUnknownIdsGiveNoName()
+        public void InventoryItemsAreNamedByTheirTableEntryColourSetAndRaceAndUnknownIdsGiveNoName()
         {
+            ClientInventoryItem Module(Workshop workshop, ShipModelSlotType slot, ObjectColor color, string set = "") =>
+                Stack(InventoryObjectType.Module, "m", color, ("workshop", (byte)workshop), ("slot", (byte)slot), ("set", set));
+            Assert.Equal("Blue core block", Name(Module(Workshop.H_Star, ShipModelSlotType.CORE, ObjectColor.BLUE)));
+            Assert.Equal("Green armour plate", Name(Module(Workshop.B_GroundEngineer, ShipModelSlotType.OUTER, ObjectColor.GREEN)));
+            Assert.Equal("gland: \"Guardian\"", Name(Module(Workshop.C_WaveLaser, ShipModelSlotType.O1, ObjectColor.GREEN, "SET01")));
+            InventoryItemNameResolver names = NRes.Get.strings.inventoryItemNameResolver;
+            Assert.Equal("Unknown thruster", names.PvpStoreModuleName(Race.Borguzands, ShipModelSlotType.EDGE));
+            Assert.Equal(new[] { "Unknown Laser cannon", "Unknown Plasma gun", "Unknown Wave emitter", "Unknown " },
+                new[] { Race.Humans, Race.Borguzands, Race.Criptizoids, Race.NONE }.Select(names.PvpStoreWeaponName));
+
             Assert.Equal("Iron ore", Name(Stack(InventoryObjectType.Material, "CM0001")));
             Assert.Equal("Argon", Name(Stack(InventoryObjectType.NebulaElement, "ne", fields: ("template", "NE01"))));
             Assert.Equal("FMJ bomb", Name(Stack(InventoryObjectType.CONSUMABLE_BOMB_FMJ, "BOMB_FMJ")));
@@ -62,6 +82,7 @@ namespace Nebula.Tests
                 Stack(InventoryObjectType.Weapon, "w", fields: ("template", "WP9999")),
                 Stack(InventoryObjectType.Scheme, "s", ObjectColor.GREEN, starScheme, ("set", "SET99")),
                 Stack(InventoryObjectType.Scheme, "s", ObjectColor.BLUE, ("workshop", (byte)Workshop.H_Ion)),
+                Module(Workshop.C_WaveLaser, ShipModelSlotType.O1, ObjectColor.GREEN, "SET99"),
                 Stack(InventoryObjectType.Fuel, "fuel"),
             }, item => Assert.Equal(string.Empty, Name(item)));
         }
@@ -82,6 +103,21 @@ namespace Nebula.Tests
             Assert.Equal("server name", WorldObject(ItemType.asteroid, Component("asteroid", ("data_id", "AST99"))).Name);
             Assert.Equal("server name", WorldObject(ItemType.bot, Component("bot")).Name);
 
+            // Forts, turrets, drills and pilots are named for their race, pilots also for their fraction.
+            string Named(string subType, Race race) => WorldObject(ItemType.bot, Bot(subType), Raceable(race)).Name;
+            Assert.Equal("Human turret", Named("TURRET", Race.Humans));
+            Assert.Equal("Borguzand fort", Named("OUTPOST", Race.Borguzands));
+            Assert.Equal("Criptizoid outpost", Named("MAIN_OUTPOST", Race.Criptizoids));
+            Assert.Equal("Borguzand drill", Named("DRILL", Race.Borguzands));
+            Assert.Equal("server name", Named("TURRET", Race.NONE));
+            string Pilot(Race race, FractionType fraction) =>
+                WorldObject(ItemType.bot, Bot("BOT"), Raceable(race), Component("bot_character", ("fraction", fraction.ToString()))).Name;
+            Assert.Equal("Human pirate", Pilot(Race.Humans, FractionType.VK));
+            Assert.Equal("Human security", Pilot(Race.Humans, FractionType.WANTED));
+            Assert.Equal("Borguzand security", Pilot(Race.Borguzands, FractionType.MILITARI));
+            Assert.Equal("Criptizoid security", Pilot(Race.Criptizoids, FractionType.CLERGY));
+            Assert.Equal("server name", Pilot(Race.Humans, FractionType.CLERGY));
+
             Item Teleport(int subZone) => WorldObject(ItemType.teleport, Component("SUB_ZONE", ("subzone_id", subZone)));
             var world = GameData.instance.World;
             try
@@ -99,7 +135,7 @@ namespace Nebula.Tests
         }
 
         [Fact]
-        public void WorldObjectIconsFollowTheirTypeAndAnUnknownOneIsTransparent()
+        public void WorldObjectIconsFollowTheirTypeAndRaceAndAnUnknownOneIsTransparent()
         {
             string Icon(Item item) => item.uiIcon.name;
             Assert.Equal("asteroid", Icon(WorldObject(ItemType.asteroid)));
@@ -124,6 +160,28 @@ namespace Nebula.Tests
             Assert.Same(Art("ObjectIcons/Humans/Station"), WorldObject(ItemType.station).descriptionIcon);
             Assert.Same(Art("Icons/transparent"), WorldObject(ItemType.player).descriptionIcon);
             Assert.Equal("RaceIcon2", NRes.Get.sprites.CharacterIconSprite(2).name);
+
+            Sprite Raced(ItemType type, Race race, string subType = null) =>
+                (subType == null ? WorldObject(type, Raceable(race)) : WorldObject(type, Bot(subType), Raceable(race))).descriptionIcon;
+            Assert.Same(Art("ObjectIcons/Borguzands/Teleport"), Raced(ItemType.teleport, Race.Borguzands));
+            Assert.Same(Art("ObjectIcons/Criptizids/Station"), Raced(ItemType.station, Race.Criptizoids));
+            Assert.Same(Art("ObjectIcons/Humans/Outpost"), Raced(ItemType.bot, Race.Humans, "MAIN_OUTPOST"));
+            Assert.Same(Art("ObjectIcons/Borguzands/Fortification"), Raced(ItemType.bot, Race.Borguzands, "OUTPOST"));
+            Assert.Same(Art("ObjectIcons/Criptizids/Bot"), Raced(ItemType.bot, Race.Criptizoids, "BOT"));
+            Assert.Same(Art("ObjectIcons/Humans/Turret"), Raced(ItemType.bot, Race.Humans, "TURRET"));
+            Assert.Same(Art("Icons/Drills/Criptizoids"), Raced(ItemType.bot, Race.Criptizoids, "DRILL"));
+            Assert.Same(Art("Icons/Races/Borguzands"), Raced(ItemType.player, Race.Borguzands));
+            Assert.Same(Art("Icons/transparent"), Raced(ItemType.player, Race.NONE));
+            Assert.Same(Art("Icons/transparent"), Raced(ItemType.bot, Race.NONE, "TURRET"));
+        }
+
+        [Fact]
+        public void ASkillsDescriptionKeyIsTheRaceLetterAndItsId()
+        {
+            var skill = new ResSkillData(new sXElement(XElement.Parse("<skill id=\"0x000003E9\"/>")));
+            SkillDescriptionResolver keys = NRes.Get.strings.skillDescriptionResolver;
+            Assert.Equal(new[] { "H000003E9", "B000003E9", "C000003E9", "000003E9" },
+                new[] { Race.Humans, Race.Borguzands, Race.Criptizoids, Race.NONE }.Select(r => keys.Resolve(r, skill)));
         }
 
         [Fact]
@@ -145,6 +203,47 @@ namespace Nebula.Tests
             Assert.Equal(new Color(253 / 255f, 150 / 255f, 28 / 255f), ItemUtils.AgroColor(WorldObject(ItemType.teleport, Component("SUB_ZONE", ("subzone_id", 1000)))));
             Assert.Equal(Color.yellow, ItemUtils.AgroColor(WorldObject(ItemType.teleport, Component("SUB_ZONE", ("subzone_id", 999)))));
             Assert.Equal(Color.white, ItemUtils.AgroColor(WorldObject(ItemType.teleport, Component("SUB_ZONE", ("subzone_id", 5)))));
+        }
+    }
+
+    /// <summary>Names, icons and agro colours as the world shows them, from the start into the world.</summary>
+    public class WorldNamesAndIconsTests : HostTest
+    {
+        /// <summary>
+        /// The on-screen marker of a world object, holding its icon image as the marker prefab does
+        /// (placed here until the world spawns its objects with their markers).
+        /// </summary>
+        private static ScreenObjectView Marker(BaseSpaceObject shown)
+        {
+            var marker = new GameObject("Marker").AddComponent<ScreenObjectView>();
+            new GameObject("Icon").AddComponent<Image>().transform.SetParent(marker.transform, false);
+            marker.Setup(shown);
+            return marker;
+        }
+
+        private static Color Agro(FractionType fraction, string targetId = "")
+        {
+            var view = new GameObject("Pilot").AddComponent<BaseSpaceObject>();
+            view.Initialize(G.Game, WorldObject(ItemType.bot, Bot("BOT"), Component("bot_character", ("fraction", fraction.ToString())), Component("TARGET", ("target_id", targetId))));
+            return Marker(view).GetComponentInChildren<Image>().color;
+        }
+
+        [Fact]
+        public void InTheWorldThePilotsAvatarAndTheShipsMarkerShowTheirIconsAndOthersTheirRelationToThePilot()
+        {
+            MyItem ship = EnterWorld();
+            Frames(8);
+            Assert.Equal("RaceIcon1", Find<PlayerInfo>().avatarImage.overrideSprite.name);
+
+            ScreenObjectView marker = Marker(G.PlayerComponent);
+            Assert.Equal("player", marker.name);
+            Assert.Equal("player", marker.GetComponentInChildren<Image>().overrideSprite.name);
+
+            // The pilot (a recruit) sees pirates as enemies, security as allies, the rest neutral unless they aim at the pilot.
+            Assert.Equal(Color.red, Agro(FractionType.VK));
+            Assert.Equal(Color.white, Agro(FractionType.SECURITY));
+            Assert.Equal(Color.yellow, Agro(FractionType.WARRIOR));
+            Assert.Equal(Color.red, Agro(FractionType.WARRIOR, ship.Id));
         }
     }
 }
