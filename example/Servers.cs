@@ -15,8 +15,8 @@ namespace Nebula.Example
     /// login server lets in any login whose password has a valid form, with a game ref made from
     /// the login, and answers the users online (its connections) and the credit methods; the
     /// select-character server keeps each game ref's characters in memory (a new account has none)
-    /// and lists, creates, selects and deletes them as asked. The game server answers only what a
-    /// caller registers.
+    /// and lists, creates, selects and deletes them as asked, and answers the social requests
+    /// (Social). The game server answers only what a caller registers.
     /// </summary>
     public static class Servers
     {
@@ -48,6 +48,7 @@ namespace Nebula.Example
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.CreateCharacter, request => Find(accounts, request).Create(request));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.SelectCharacter, request => Find(accounts, request).Select(request));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.DeleteCharacter, request => Find(accounts, request).Delete(request));
+            Social.Answer(SelectCharacter, () => { lock (accounts) return accounts.SelectMany(a => a.Value.All(a.Key)).ToList(); });
         }
 
         private static OperationResponse LoginAnswer(OperationRequest request)
@@ -81,6 +82,13 @@ namespace Nebula.Example
             public Hashtable Info()
             {
                 lock (characters) return new Hashtable { { "selectedCharacterId", selected }, { "characters", characters.Cast<object>().ToArray() } };
+            }
+
+            /// <summary>Copies of the characters, each with the account's game ref.</summary>
+            public IEnumerable<Hashtable> All(string gameRef)
+            {
+                lock (characters) return characters.Select(c => new Hashtable { { "gameRef", gameRef }, { "characterId", c["characterId"] }, { "name", c["name"] },
+                    { "race", c["race"] }, { "workshop", c["workshop"] }, { "exp", c["exp"] } }).ToList();
             }
 
             private Hashtable Character(OperationRequest request)

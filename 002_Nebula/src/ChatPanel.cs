@@ -3,14 +3,19 @@ using System.Text;
 using Common;
 using Nebula;
 using Nebula.Client.Games.PlayerStates;
+using Nebula.Mmo.Games;
 using Nebula.UI;
+using Nebula.UI.Base;
 using UnityEngine;
 using UnityEngine.UI;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 /// <summary>
 /// The chat panel: its window lists the received messages of the channel it was opened for
 /// (all messages when opened without one; a private channel shows the messages exchanged with
-/// the receiver). The open button shows the window again after it was closed.
+/// the receiver), each with its group, sender, text and linked objects. The typed text and the
+/// items linked to it go to the channel's receiver (to the whole default group without one); the
+/// server's echo shows the message. The open button shows the window again after it was closed.
 /// </summary>
 public class ChatPanel : BaseView
 {
@@ -27,8 +32,10 @@ public class ChatPanel : BaseView
     public GameObject chatWindow;
     public Text receiverText;
     public Text messagesText;
+    public InputField messageInput;
 
     private int mShownCount = -1;
+    private readonly List<Hashtable> mLinks = new List<Hashtable>();
 
     public ChatInitData channel { get; private set; }
 
@@ -68,6 +75,33 @@ public class ChatPanel : BaseView
         OpenButton.gameObject.ActivateSelf();
     }
 
+    /// <summary>Sends the typed text and the linked items; nothing is sent while both are empty.</summary>
+    public void OnSendButton()
+    {
+        string text = messageInput.text.Trim();
+        if (text.Length == 0 && mLinks.Count == 0)
+        {
+            return;
+        }
+        var to = channel ?? new ChatInitData();
+        SelectCharacterGame.Instance().SendChatMessage(to.group, to.receiverLogin, to.receiverCharacterID, text, mLinks.ToArray());
+        messageInput.text = string.Empty;
+        mLinks.Clear();
+    }
+
+    /// <summary>Opens the item picker on the cargo and station items; the chosen item is linked to the next message.</summary>
+    public void OnLinkItemButton()
+    {
+        UniversalInventoryViewBase.ShowForChat(NRes.Get.strings.Get("s_link"), item =>
+        {
+            if (item != null)
+            {
+                mLinks.Add(new Hashtable { { "id", item.Object.Id }, { "type", item.Object.Type.ToString() },
+                    { "name", NRes.Get.strings.inventoryItemNameResolver.Resolve(item) } });
+            }
+        });
+    }
+
     private void Update()
     {
         if (GameData.instance.Chat.messages.Count != mShownCount)
@@ -86,7 +120,13 @@ public class ChatPanel : BaseView
             if (InChannel(message))
             {
                 string sender = string.IsNullOrEmpty(message.sourceCharacterName) ? message.sourceLogin : message.sourceCharacterName;
-                text.Append('[').Append(sender).Append("]: ").Append(message.message).Append('\n');
+                text.Append('(').Append(NRes.Get.strings.Get("CHAT_GROUP_" + message.chatGroup.ToString().ToUpperInvariant())).Append(") [")
+                    .Append(sender).Append("]: ").Append(message.message);
+                foreach (ChatLinkedObject link in message.links)
+                {
+                    text.Append(" <").Append(link.name).Append('>');
+                }
+                text.Append('\n');
             }
         }
         messagesText.text = text.ToString();

@@ -60,6 +60,7 @@ namespace Common
         CheckCandidate,
         CheckVoted,
         Vote,
-        SellToNPC
+        SellToNPC,
+        SendChatMessage
     }
 }

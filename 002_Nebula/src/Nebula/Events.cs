@@ -104,6 +104,16 @@ namespace Nebula
             if (FriendsUpdated != null) FriendsUpdated();
         }
 
+        public static void EvtFindGuildsReceived()
+        {
+            if (FindGuildsReceived != null) FindGuildsReceived();
+        }
+
+        public static void EvtSearchGroupResultUpdated()
+        {
+            if (SearchGroupResultUpdated != null) SearchGroupResultUpdated();
+        }
+
         public static void EvtNewsReceived(News news)
         {
             if (NewsReceived != null) NewsReceived(news);

@@ -4,14 +4,15 @@ namespace Nebula
 {
     /// <summary>
     /// An item attached to a mail message, keyed by id in the message's "attachments" table.
-    /// Server table keys: "object" (the item's inventory object table), "count".
+    /// It is a stack as InventoryObjectInfoFactory reads one: "info" (the item's inventory object
+    /// table), "count".
     /// </summary>
     public class MailAttachment
     {
         public MailAttachment(string id, Hashtable info)
         {
             this.id = id;
-            objectHash = info.GetValue<Hashtable>("object", null) ?? new Hashtable();
+            objectHash = info.GetValue<Hashtable>("info", null) ?? new Hashtable();
             count = info.GetValue<int>("count", 0);
         }
 

@@ -8,7 +8,6 @@ namespace Nebula.UI
         ActionProgressView,
         BuffsView,
         CharacterSelection,
-        Chat,
         ChatView,
         ControlHUDView,
         EditPriceView,

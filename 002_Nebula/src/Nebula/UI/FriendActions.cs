@@ -76,7 +76,7 @@ namespace Nebula.UI
 			{
 				SetButton( actionIndex ++, mStrStartChat, () => 
 				{
-					MainCanvas.Get.Show( CanvasPanelType.Chat, new ChatPanel.ChatInitData()
+					MainCanvas.Get.Show( CanvasPanelType.ChatView, new ChatPanel.ChatInitData()
 					{
 						@group = ChatGroup.PrivateUserToUser,
 						receiverCharacterID = friendCharacterID,

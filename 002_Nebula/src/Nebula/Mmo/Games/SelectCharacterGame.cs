@@ -7,6 +7,7 @@ using Nebula.Client.Inventory;
 using Nebula.Client.Notifications;
 using Nebula.Mmo.Games.Strategies;
 using ServerClientCommon;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 namespace Nebula.Mmo.Games
 {
@@ -125,7 +126,8 @@ namespace Nebula.Mmo.Games
 
         public void GetGuild(int unused) { Send(OpCodes.GetGuild); }
         public void CreateGuild(string name, string description) { Send(OpCodes.CreateGuild, ParameterCode.Name, name, ParameterCode.Description, description); }
-        public void InviteToGuild() { Send(OpCodes.InviteGuild); }
+        /// <summary>Invites the character of the player's current target, the one the target menu acts on.</summary>
+        public void InviteToGuild() { Send(OpCodes.InviteGuild, ParameterCode.TargetId, NetworkGame.Instance().Avatar.Target.targetItem.character.characterID); }
         public void RequestToGuild(string guildId) { Send(OpCodes.RequestToGuild, ParameterCode.Id, guildId); }
         public void ExitGuild() { Send(OpCodes.ExitGuild); }
         public void DeleteGuild() { Send(OpCodes.DeleteGuild); }
@@ -143,6 +145,19 @@ namespace Nebula.Mmo.Games
         public void SetGroupLeader(string characterId) { Send(OpCodes.SetGroupLeader, ParameterCode.TargetId, characterId); }
         public void SetGroupOpened(bool opened) { Send(OpCodes.SetGroupOpened, ParameterCode.Accept, opened); }
         public void ExitGroup() { Send(OpCodes.ExitGroup); }
+
+        /// <summary>
+        /// Sends a chat message to a channel under the keys of the chat event: the group, the
+        /// receiver (empty for the whole group), the text and the linked objects ("id", "type",
+        /// "name" tables); the server sends it back as a chat event to the sender and the receivers.
+        /// </summary>
+        public void SendChatMessage(ChatGroup group, string targetLogin, string targetCharacterId, string message, Hashtable[] links)
+        {
+            Send(OpCodes.SendChatMessage, ParameterKey.ChatMessageSourceLogin, Engine.LoginGame.login, ParameterKey.CharacterName, characterName,
+                ParameterKey.ChatMessageGroup, (int)group, ParameterKey.ChatMessageTargetLogin, targetLogin ?? string.Empty,
+                ParameterKey.ChatMessageTargetCharacterId, targetCharacterId ?? string.Empty, ParameterKey.ChatMessageMessage, message,
+                ParameterKey.ChatMessageLinks, links);
+        }
 
         public void GetFriends() { Send(OpCodes.GetFriends); }
         public void InviteFriend(string characterId, string login) { Send(OpCodes.InviteFriend, ParameterCode.TargetId, characterId, ParameterCode.Login, login); }
@@ -200,7 +215,7 @@ namespace Nebula.Mmo.Games
         public void CheckIVoted() { Send(OpCodes.CheckVoted); }
         public void Vote(string characterId) { Send(OpCodes.Vote, ParameterCode.TargetId, characterId); }
 
-        /// <summary>Sends the operation with the given key/value pairs, the game reference and the selected character.</summary>
+        /// <summary>Sends the operation with the given key/value pairs (ParameterCode or ParameterKey keys), the game reference and the selected character.</summary>
         private void Send(OpCodes code, params object[] pairs)
         {
             var parameters = new Dictionary<byte, object>();

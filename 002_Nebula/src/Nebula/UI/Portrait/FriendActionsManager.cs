@@ -30,7 +30,7 @@ namespace Nebula.UI.Portrait
             StartIndex();
             SetButton(current, HudUtils.instance.mStrStartChat, () =>
             {
-                MainCanvas.Get.Show(CanvasPanelType.Chat, new ChatPanel.ChatInitData
+                MainCanvas.Get.Show(CanvasPanelType.ChatView, new ChatPanel.ChatInitData
                 {
                     group = ChatGroup.PrivateUserToUser,
                     receiverCharacterID = friend.characterID,

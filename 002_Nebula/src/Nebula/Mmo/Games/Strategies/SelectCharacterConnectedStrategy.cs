@@ -53,6 +53,22 @@ namespace Nebula.Mmo.Games.Strategies
             AddOperationHandler((byte)OpCodes.MoveStationToBank,new MoveFromStationToBankOperation());
             AddOperationHandler((byte)OpCodes.MoveBankToStation, new MoveFromBankToStationOperation());
             AddOperationHandler((byte)OpCodes.BuyPVPItem, new BuyPvpItemOperation());
+            AddOperationHandler((byte)OpCodes.ResetMailMessageCount, new ResetMailMessageCountOperation());
+            AddOperationHandler((byte)OpCodes.FindGuilds, new FindGuildsOperation());
+            AddOperationHandler((byte)OpCodes.RequestToGuild, new GuildChangeOperation());
+            AddOperationHandler((byte)OpCodes.SetGuildOpened, new GuildChangeOperation());
+            AddOperationHandler((byte)OpCodes.KickGuildMember, new GuildChangeOperation());
+            AddOperationHandler((byte)OpCodes.MakeAdmiral, new GuildChangeOperation());
+            AddOperationHandler((byte)OpCodes.FindGroups, new FindGroupsOperation());
+            AddOperationHandler((byte)OpCodes.InviteToGroup, new GroupChangeOperation());
+            AddOperationHandler((byte)OpCodes.RequestToGroup, new GroupChangeOperation());
+            AddOperationHandler((byte)OpCodes.KickFromGroup, new GroupChangeOperation());
+            AddOperationHandler((byte)OpCodes.SetGroupLeader, new GroupChangeOperation());
+            AddOperationHandler((byte)OpCodes.SetGroupOpened, new GroupChangeOperation());
+            AddOperationHandler((byte)OpCodes.ExitGroup, new GroupChangeOperation());
+            AddOperationHandler((byte)OpCodes.GetFriends, new GetFriendsOperation());
+            AddOperationHandler((byte)OpCodes.InviteFriend, new FriendChangeOperation());
+            AddOperationHandler((byte)OpCodes.RemoveFriend, new FriendChangeOperation());
         }
         
         /// <summary>

@@ -19,9 +19,11 @@ namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
 				return;
 			}
 
-			// The status is only logged; the guild update event fires whether it is true or false.
+			// A deleted coalition leaves the player without one; the guild update event fires
+			// whether the status is true or false.
 			var state = (bool)response.Parameters[(byte)146];
 			Debug.Log("guild deleted with status: " + state);
+			if (state) game.Engine.GameData.guild.ParseInfo(new ExitGames.Client.Photon.Hashtable());
 			Nebula.Events.EvtGuildUpdate();
 		}
 	}

@@ -21,10 +21,12 @@ namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
 				return;
 			}
 
-			// The status is only logged; the guild update event fires for both true and false.
+			// A player who left has no coalition; the guild update event fires for both true and
+			// false.
 			var state = (bool)response.Parameters[(byte)146];
 
 			Debug.LogFormat("guild exiting operation with status = {0}", state);
+			if (state) game.Engine.GameData.guild.ParseInfo(new ExitGames.Client.Photon.Hashtable());
 			Nebula.Events.EvtGuildUpdate();
 		}
 	}
