@@ -16,8 +16,9 @@ namespace Nebula.Example
     /// login server lets in any login whose password has a valid form, with a game ref made from
     /// the login, and answers the users online (its connections) and the credit methods; the
     /// select-character server keeps each game ref's characters (a new account has none) and lists,
-    /// creates, selects and deletes them as asked; the game server answers the world's requests
-    /// from the pilot they name (the characters and worlds below).
+    /// creates, selects and deletes them as asked, and answers the social requests (Social); the
+    /// game server answers the world's requests from the pilot they name (the characters and worlds
+    /// below).
     /// </summary>
     public static class Servers
     {
@@ -60,6 +61,7 @@ namespace Nebula.Example
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.DeleteCharacter, request => Find(accounts, request).Delete(request));
             Characters.Clear();
             AnswerWorld();
+            Social.Answer(SelectCharacter, () => Characters);
         }
 
         private static OperationResponse LoginAnswer(OperationRequest request)

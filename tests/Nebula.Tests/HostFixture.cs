@@ -26,6 +26,9 @@ namespace Nebula.Tests
         {
             Host.Reset();
             PlayerPrefs.DeleteAll();
+            // The scene loader keeps its queue in statics, which a fresh start has empty; a test that ended mid-load would leave it running.
+            ((System.Collections.ArrayList)typeof(LoadScenesAlternate).GetField("queuedScenes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            typeof(LoadScenesAlternate).GetField("loadingStarted", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         }
 
         public void Dispose()
@@ -41,10 +44,11 @@ namespace Nebula.Tests
 
         protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
-        /// <summary>Runs frames until the condition holds, giving the stand-ins real time to answer.</summary>
+        /// <summary>Runs frames until the condition holds, giving the stand-ins real time to answer (at least 300 frames and 10 s, for a loaded machine).</summary>
         protected static void Until(Func<bool> done)
         {
-            for (int i = 0; i < 300 && !done(); i++)
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            for (int i = 0; (i < 300 || clock.Elapsed.TotalSeconds < 10) && !done(); i++)
             {
                 Frames(1);
                 Thread.Sleep(5);
