@@ -41,6 +41,16 @@ namespace Nebula.Example
         /// </summary>
         public static readonly List<Hashtable> Characters = new List<Hashtable>();
 
+        /// <summary>The notifications the servers' services left for each game ref, by id (each table as GetNotifications sends it).</summary>
+        public static readonly Dictionary<string, Dictionary<string, Hashtable>> Notifications = new Dictionary<string, Dictionary<string, Hashtable>>();
+
+        /// <summary>The player ship's figures: health, energy and the speed it moves at.</summary>
+        public const float MaxHealth = 1000f, MaxEnergy = 100f, ShipSpeed = 10f;
+
+        /// <summary>The id of the ship the game server last spawned for its player.</summary>
+        private static string ship;
+        private static int notified;
+
         public static void Start()
         {
             ServerStandIn.StopAll();
@@ -58,7 +68,10 @@ namespace Nebula.Example
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.CreateCharacter, request => Find(accounts, request).Create(request));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.SelectCharacter, request => Find(accounts, request).Select(request));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.DeleteCharacter, request => Find(accounts, request).Delete(request));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetNotifications, request => Reply(request, 10, NotificationsOf((string)request.Parameters[(byte)ParameterCode.GameRef])));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.HandleNotification, HandleNotification);
             Characters.Clear();
+            Notifications.Clear();
             AnswerWorld();
         }
 
@@ -153,6 +166,41 @@ namespace Nebula.Example
             }
         }
 
+        /// <summary>A service leaves a notification for the game ref: it is kept and the account's list is pushed.</summary>
+        public static void Notify(string gameRef, Hashtable notification)
+        {
+            lock (Notifications)
+            {
+                if (!Notifications.TryGetValue(gameRef, out var mine)) Notifications[gameRef] = mine = new Dictionary<string, Hashtable>();
+                mine["n" + ++notified] = notification;
+            }
+            SelectCharacter.Push(new EventData { Code = (byte)GameEventCodes.UpdateNotifications, Parameters = new ParameterDictionary {
+                { (byte)ParameterKey.Notifications, NotificationsOf(gameRef) } } });
+        }
+
+        private static Hashtable NotificationsOf(string gameRef)
+        {
+            var list = new Hashtable();
+            lock (Notifications)
+            {
+                if (Notifications.TryGetValue(gameRef, out var mine)) foreach (var n in mine) list[n.Key] = n.Value;
+            }
+            return list;
+        }
+
+        /// <summary>Accepting marks the notification handled; refusing removes it.</summary>
+        private static OperationResponse HandleNotification(OperationRequest request)
+        {
+            var id = (string)request.Parameters[(byte)ParameterCode.Id];
+            lock (Notifications)
+            {
+                if (!Notifications.TryGetValue((string)request.Parameters[(byte)ParameterCode.GameRef], out var mine) || !mine.TryGetValue(id, out var n))
+                    return new OperationResponse { ReturnCode = (short)ReturnCode.Fatal, DebugMessage = "no such notification" };
+                if ((bool)request.Parameters[(byte)ParameterCode.Accept]) n["handled"] = true; else mine.Remove(id);
+            }
+            return new OperationResponse();
+        }
+
         /// <summary>
         /// The login server's methods: GetNebulaCredits answers the web backend's balance for the game
         /// ref; AddNebulaCredits adds nothing here and answers false.
@@ -183,10 +231,13 @@ namespace Nebula.Example
             Game.Answer((byte)GameOperationCode.GetWeapon, request => Reply(request, (byte)ParameterCode.Result, new Hashtable { { "optimal_distance", 300f } }));
             Game.Answer((byte)GameOperationCode.SpawnItem, request =>
             {
+                ship = (string)request.Parameters[(byte)ParameterCode.GameRef];
                 Game.Push(ShipProperties(request));
+                Game.Push(Generic(CustomEventCode.UpdateCombatStats, new Hashtable { { "max_health", MaxHealth }, { "energy", MaxEnergy }, { "speed", 1f } }));
                 return new OperationResponse { Parameters = new ParameterDictionary {
                     { (byte)ParameterCode.PersistentEntityId, request.Parameters[(byte)ParameterCode.GameRef] }, { (byte)ParameterCode.ItemType, (byte)ItemType.player } } };
             });
+            Game.Answer((byte)GameOperationCode.ExecAction, ExecAction);
             Game.Answer((byte)GameOperationCode.EnterWorkshop, request => new OperationResponse());
             Game.Answer((byte)GameOperationCode.ExitWorkshop, request => new OperationResponse());
             Game.Answer((byte)GameOperationCode.Respawn, request =>
@@ -196,6 +247,30 @@ namespace Nebula.Example
                     { (byte)ParameterCode.ItemType, (byte)ItemType.player } } });
                 return new OperationResponse();
             });
+        }
+
+        /// <summary>
+        /// The ship's actions: Move sets it going at its speed and Stop halts it (the server sends
+        /// the ship's new movement); other actions get no answer here.
+        /// </summary>
+        private static OperationResponse ExecAction(OperationRequest request)
+        {
+            var action = (string)request.Parameters[(byte)ParameterCode.Action];
+            if (action == "Move" || action == "Stop")
+            {
+                Game.Push(new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary {
+                    { (byte)ParameterCode.PersistentEntityId, ship }, { (byte)ParameterCode.ItemType, (byte)ItemType.player },
+                    { (byte)ParameterCode.Info, new object[] { new Hashtable { { "id", "ship_movable" }, { "speed", action == "Move" ? ShipSpeed : 0f } } } } } });
+            }
+            return null;
+        }
+
+        /// <summary>A generic event of the game server about the player's ship.</summary>
+        private static EventData Generic(CustomEventCode code, Hashtable data)
+        {
+            return new EventData { Code = (byte)GameServerEventCode.Generic, Parameters = new ParameterDictionary {
+                { (byte)ParameterCode.SubCode, (byte)code }, { (byte)ParameterCode.PersistentEntityId, ship }, { (byte)ParameterCode.ItemType, (byte)ItemType.player },
+                { (byte)ParameterCode.Data, data } } };
         }
 
         /// <summary>The character the request acts for.</summary>
@@ -232,7 +307,7 @@ namespace Nebula.Example
             return model;
         }
 
-        /// <summary>The spawned ship's components: its pilot, race, health, energy and movement.</summary>
+        /// <summary>The spawned ship's components: its pilot, race, health, energy, movement (stopped) and target (none, out of combat).</summary>
         private static EventData ShipProperties(OperationRequest request)
         {
             Hashtable pilot = Pilot(request);
@@ -240,9 +315,10 @@ namespace Nebula.Example
                 new Hashtable { { "id", "bot_character" }, { "character_id", pilot["characterId"] }, { "character_name", pilot["name"] }, { "level", pilot["level"] },
                     { "workshop", pilot["workshop"] }, { "race", pilot["race"] } },
                 new Hashtable { { "id", "RACE" }, { "race", pilot["race"] } },
-                new Hashtable { { "id", "damagable" }, { "health", 1000f }, { "max_health", 1000f } },
-                new Hashtable { { "id", "energy" }, { "current_energy", 100f }, { "max_energy", 100f } },
-                new Hashtable { { "id", "ship_movable" }, { "speed", 10f } } };
+                new Hashtable { { "id", "damagable" }, { "health", MaxHealth }, { "max_health", MaxHealth } },
+                new Hashtable { { "id", "energy" }, { "current_energy", MaxEnergy }, { "max_energy", MaxEnergy } },
+                new Hashtable { { "id", "ship_movable" }, { "speed", 0f } },
+                new Hashtable { { "id", "TARGET" }, { "in_combat", false } } };
             return new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary {
                 { (byte)ParameterCode.PersistentEntityId, request.Parameters[(byte)ParameterCode.GameRef] }, { (byte)ParameterCode.ItemType, (byte)ItemType.player },
                 { (byte)ParameterCode.Info, components } } };

@@ -51,8 +51,8 @@ namespace Nebula.Tests
             Frames(8);
             var info = Panel<PlayerInfo>(CanvasPanelType.PlayerInfo);
             Assert.Equal("Ara", info.nameText.text);
-            Assert.Equal("10.0", info.speedText.text);
-            Assert.Equal("100/0", info.energyText.text);
+            Assert.Equal("0.0", info.speedText.text);
+            Assert.Equal("100/100", info.energyText.text);
             Assert.True(MainCanvas.Get.logView.gameObject.activeSelf);
             Assert.True(MainCanvas.Get.hud.toggle.gameObject.activeSelf);
             Assert.True(Find<ContextTips>().toggle.gameObject.activeSelf);

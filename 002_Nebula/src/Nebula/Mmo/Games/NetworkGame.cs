@@ -71,9 +71,15 @@ namespace Nebula.Mmo.Games
         /// <summary>The zone (world) the camera is attached to, empty outside the world.</summary>
         public string zoneId { get; private set; }
 
+        /// <summary>The player's ship; in the workshop, the ship kept from the world.</summary>
         public static MyItem player
         {
-            get { return Instance() != null ? Instance().Avatar : null; }
+            get
+            {
+                var game = Instance();
+                if (game == null) return null;
+                return game.Avatar ?? (game.CurrentStrategy == GameState.NebulaGameWorkshopEntered ? GameData.instance.savedPlayer : null);
+            }
         }
 
         /// <summary>Race of the player's ship; without a ship (menus, workshop) the selected character's, NONE without one.</summary>

@@ -5,13 +5,12 @@ using Nebula.Mmo.Items.Components;
 namespace Nebula.Mmo.Items
 {
     /// <summary>
-    /// The player's own ship. It keeps its target and movement state and sends the player's
-    /// movement and target requests to the game server.
+    /// The player's own ship. It keeps its target, tells from the server's movement values
+    /// whether it moves, and sends the player's movement and target requests to the game server.
     /// </summary>
     public class MyItem : Item
     {
         private readonly ClientItemTargetInfo mTarget = ClientItemTargetInfo.Default;
-        private bool mMoving;
 
         public MyItem(string id, byte type, NetworkGame game, string name, object[] inComponents, float size, int subZone)
             : base(id, type, game, name, inComponents, size, subZone)
@@ -34,18 +33,17 @@ namespace Nebula.Mmo.Items
         /// <summary>True while accelerated flight is on.</summary>
         public bool shiftPressed { get; private set; }
 
-        public bool isShipMoved { get { return mMoving; } }
-        public bool isShipStopped { get { return !mMoving; } }
+        /// <summary>The server's speed of the ship; neither holds before the server sent its movement.</summary>
+        public bool isShipMoved { get { return movable != null && movable.speed > 0f; } }
+        public bool isShipStopped { get { return movable != null && movable.speed <= 0f; } }
 
         public void Move()
         {
-            mMoving = true;
             Game.ExecAction("Move");
         }
 
         public void Stop()
         {
-            mMoving = false;
             Game.ExecAction("Stop");
         }
 
