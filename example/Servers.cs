@@ -72,6 +72,7 @@ namespace Nebula.Example
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.HandleNotification, HandleNotification);
             Characters.Clear();
             Notifications.Clear();
+            notified = 0;
             AnswerWorld();
         }
 
