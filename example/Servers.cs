@@ -234,7 +234,7 @@ namespace Nebula.Example
             {
                 ship = (string)request.Parameters[(byte)ParameterCode.GameRef];
                 Game.Push(ShipProperties(request));
-                Game.Push(Generic(CustomEventCode.UpdateCombatStats, new Hashtable { { "max_health", MaxHealth }, { "energy", MaxEnergy }, { "speed", 1f } }));
+                Game.Push(Generic(CustomEventCode.UpdateCombatStats, new Hashtable { { "max_health", MaxHealth }, { "energy", MaxEnergy } }));
                 return new OperationResponse { Parameters = new ParameterDictionary {
                     { (byte)ParameterCode.PersistentEntityId, request.Parameters[(byte)ParameterCode.GameRef] }, { (byte)ParameterCode.ItemType, (byte)ItemType.player } } };
             });
