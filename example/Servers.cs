@@ -19,7 +19,7 @@ namespace Nebula.Example
     /// creates, selects and deletes them as asked; the game server answers the world's requests
     /// from the pilot they name (the characters and worlds below).
     /// </summary>
-    public static class Servers
+    public static partial class Servers
     {
         public const string MasterAddress = "127.0.0.1:5105";
         public const string LoginAddress = "127.0.0.1:5106";
@@ -184,6 +184,7 @@ namespace Nebula.Example
             Game.Answer((byte)GameOperationCode.SpawnItem, request =>
             {
                 Game.Push(ShipProperties(request));
+                SpawnWorld(request);
                 return new OperationResponse { Parameters = new ParameterDictionary {
                     { (byte)ParameterCode.PersistentEntityId, request.Parameters[(byte)ParameterCode.GameRef] }, { (byte)ParameterCode.ItemType, (byte)ItemType.player } } };
             });
@@ -196,6 +197,7 @@ namespace Nebula.Example
                     { (byte)ParameterCode.ItemType, (byte)ItemType.player } } });
                 return new OperationResponse();
             });
+            AnswerObjects();
         }
 
         /// <summary>The character the request acts for.</summary>

@@ -1,7 +1,8 @@
 // Stand-in for the game's Photon servers (master, login, select-character, game). It holds no game
 // rules and no data: it accepts connects at the address it was started on, records every operation,
-// answers only with what the caller registered for an operation code, and can push events and drop
-// connections. It lives in-process: PhotonPeer finds it by the exact address string.
+// answers only with what the caller registered for an operation code, can push events and replies
+// nobody asked for (the game server's spawns), and drop connections. It lives in-process: PhotonPeer
+// finds it by the exact address string.
 using System;
 using System.Collections.Generic;
 
@@ -65,13 +66,24 @@ namespace ExitGames.Client.Photon.StandIn
             lock (sync) answers[operationCode] = answer;
         }
 
-        [ThreadStatic] static List<EventData> answering;
+        [ThreadStatic] static List<object> answering;
 
         /// <summary>Sends an event to every connected peer; one pushed while answering goes after the reply, as a server sends it.</summary>
         public void Push(EventData ev)
         {
             if (answering != null) { answering.Add(ev); return; }
             foreach (var peer in Peers()) peer.DeliverEvent(ev);
+        }
+
+        /// <summary>
+        /// Sends a reply nobody asked for to every connected peer, as the game server sends the
+        /// replies of the objects it spawns (SpawnItem); one sent while answering goes after the
+        /// reply, in order with the pushed events.
+        /// </summary>
+        public void Reply(OperationResponse response)
+        {
+            if (answering != null) { answering.Add(response); return; }
+            foreach (var peer in Peers()) peer.DeliverResponse(response);
         }
 
         /// <summary>Drops every connection; each peer gets the reason as its status.</summary>
@@ -120,7 +132,7 @@ namespace ExitGames.Client.Photon.StandIn
                 received.Add(request);
                 answers.TryGetValue(request.OperationCode, out answer);
             }
-            var pushed = answering = new List<EventData>();
+            var pushed = answering = new List<object>();
             OperationResponse response;
             try { response = answer?.Invoke(request); }
             finally { answering = null; }
@@ -129,7 +141,11 @@ namespace ExitGames.Client.Photon.StandIn
                 response.OperationCode = request.OperationCode;
                 peer.DeliverResponse(response);
             }
-            foreach (var ev in pushed) Push(ev);
+            foreach (var sent in pushed)
+            {
+                if (sent is EventData ev) Push(ev);
+                else Reply((OperationResponse)sent);
+            }
         }
 
         List<PhotonPeer> Peers()

@@ -1,8 +1,9 @@
 namespace Common
 {
     /// <summary>
-    /// Kinds of world objects, as the game server sends them in a byte (player 0, bot 1). The code
-    /// spells the kinds several ways; each spelling is another name of the same value.
+    /// Kinds of world objects, as the game server sends them in a byte (player 0, bot 1, teleport 6
+    /// and station 7, the numbers the local map names them by). The code spells the kinds several
+    /// ways; each spelling is another name of the same value.
     /// </summary>
     public enum ItemType : byte
     {
@@ -11,8 +12,8 @@ namespace Common
         asteroid = 2,
         item = 3,
         wreck = 4,
-        teleport = 5,
-        station = 6,
+        teleport = 6,
+        station = 7,
 
         Player = player,
         PLAYER = player,

@@ -57,6 +57,7 @@ namespace Common
         Action = 215,
         Parameters = 216,
         StrategyType = 217,
-        ViewDistance = 218
+        ViewDistance = 218,
+        Size = 219
     }
 }

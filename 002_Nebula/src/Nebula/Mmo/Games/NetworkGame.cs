@@ -218,7 +218,8 @@ namespace Nebula.Mmo.Games
         /// <summary>
         /// The server spawned an object: it is kept with a view of its own (the player's ship with a
         /// MyPlayerSpaceObject, a chest with its Chest, any other with a BaseSpaceObject) until the
-        /// server removes it.
+        /// server removes it. Its components, properties, position and size follow in its
+        /// ItemProperties event.
         /// </summary>
         public void OnItemSpawned(byte type, string id)
         {
@@ -230,6 +231,10 @@ namespace Nebula.Mmo.Games
             if (type == (byte)ItemType.player && id == AvatarId)
             {
                 item = new MyItem(id, type, this, id, null, 0f, 0);
+            }
+            else if (type == (byte)ItemType.player)
+            {
+                item = new ForeignPlayerItem(id, type, this, id, null, 0f, 0);
             }
             else if (type == (byte)ItemType.bot)
             {

@@ -168,6 +168,11 @@ namespace Nebula.Mmo.Items
             this.subZone = subZone;
         }
 
+        public void SetSize(float size)
+        {
+            this.size = size;
+        }
+
         /// <summary>Keeps the value the server set for the property and tells the item of the change.</summary>
         public void SetProperty(byte key, object value)
         {

@@ -6,6 +6,6 @@ namespace Nebula.Mmo.Items
     public static class ItemTypes
     {
         /// <summary>The target a bomber flies at.</summary>
-        public const byte BomberTarget = 7;
+        public const byte BomberTarget = 8;
     }
 }

@@ -7,8 +7,9 @@ namespace Nebula.Mmo.Games.Strategies.Events.Game
 {
     /// <summary>
     /// The server tells what an object is made of: PersistentEntityId and ItemType name the object,
-    /// Info holds its component tables (see MmoItem) and Data its properties (key byte, value).
-    /// An object the client does not know is skipped.
+    /// Info holds its component tables (see MmoItem), Data its properties (key byte, value),
+    /// Position (x, y, z floats) where its view is and Size its radius. An object the client does
+    /// not know is skipped.
     /// </summary>
     public class ItemPropertiesEvent : BaseGenericEvent
     {
@@ -31,6 +32,15 @@ namespace Nebula.Mmo.Games.Strategies.Events.Game
                 {
                     item.SetProperty((byte)property.Key, property.Value);
                 }
+            }
+            var position = eventData.Parameters[(byte)ParameterCode.Position] as float[];
+            if (position != null && item.View)
+            {
+                item.View.transform.position = new UnityEngine.Vector3(position[0], position[1], position[2]);
+            }
+            if (eventData.Parameters[(byte)ParameterCode.Size] is float size)
+            {
+                item.SetSize(size);
             }
         }
     }
