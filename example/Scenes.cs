@@ -37,7 +37,8 @@ namespace Nebula.Example
 
         /// <summary>
         /// A world scene (named by its zone id) holds the game camera, which the player orbits and
-        /// whose far plane follows the camera-distance setting, and the space backdrop's camera.
+        /// whose far plane follows the camera-distance setting, the space backdrop's camera and the
+        /// manager of the explosions of killed objects.
         /// </summary>
         private static void BuildWorld()
         {
@@ -47,6 +48,7 @@ namespace Nebula.Example
             cameraObject.AddComponent<CameraSettingsListener>();
             cameraObject.SetActive(true);
             new GameObject("SpaceScene").AddComponent<SU_SpaceSceneCamera>();
+            new GameObject("ExplosionManager").AddComponent<ExplosionManager>();
         }
 
         /// <summary>

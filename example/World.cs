@@ -3,13 +3,15 @@ using System.Linq;
 using Common;
 using ExitGames.Client.Photon;
 using Nebula.Mmo.Games;
+using Nebula.Mmo.Games.Strategies.Events;
 
 namespace Nebula.Example
 {
     /// <summary>
     /// The game server's world objects beside the pilots' ships: after a pilot's ship the server
     /// spawns each object of the pilot's world with a SpawnItem reply nobody asked for, followed by
-    /// the object's ItemProperties (components, position, size).
+    /// the object's ItemProperties (components, position, size), and tells the pilot its skills.
+    /// The ship's actions (target, skills, teleport) are answered from these objects.
     /// </summary>
     public static partial class Servers
     {
@@ -26,6 +28,23 @@ namespace Nebula.Example
         /// <summary>The objects of every world; the example's (Start fills them) and those a test adds.</summary>
         public static readonly List<WorldObject> Objects = new List<WorldObject>();
 
+        /// <summary>
+        /// The answers to the actions of the pilot's ship (ExecAction, which names no pilot: the ship
+        /// the server last spawned) by action name, each given the request, the ship's id (game ref)
+        /// and the action's arguments; a null answer sends no reply.
+        /// </summary>
+        public static readonly Dictionary<string, System.Func<OperationRequest, string, object[], OperationResponse>> Actions =
+            new Dictionary<string, System.Func<OperationRequest, string, object[], OperationResponse>>();
+
+        /// <summary>The skills on a pilot's skill buttons: id, cooldown (s), the target it needs, and the damage of a weapon skill's shot.</summary>
+        public static readonly (int id, float cooldown, bool enemy, float damage)[] Skills = { (0x3EE, 2f, true, 100f), (0x3F5, 6f, false, 0f), (0x419, 8f, true, 0f) };
+
+        /// <summary>Each pilot ship's target (object id and type) by ship id.</summary>
+        private static readonly Dictionary<string, (string id, byte type)> targets = new Dictionary<string, (string id, byte type)>();
+
+        /// <summary>The ship (game ref) the server last spawned and its world: the actions act for it.</summary>
+        private static string spawnedShip, spawnedWorld;
+
         /// <summary>A component table: its id and fields.</summary>
         public static Hashtable Component(string id, params (string, object)[] fields)
         {
@@ -41,13 +60,24 @@ namespace Nebula.Example
         private static void AnswerObjects()
         {
             Objects.Clear();
+            targets.Clear();
+            Actions.Clear();
+            Actions["RequestTarget"] = RequestTarget;
+            Actions["RequestUseSkill"] = RequestUseSkill;
+            Actions["RequestTeleportJump"] = RequestTeleportJump;
+            Game.Answer((byte)GameOperationCode.ExecAction, request =>
+            {
+                var action = (string)request.Parameters[(byte)ParameterCode.Action];
+                return Actions.TryGetValue(action, out var answer)
+                    ? answer(request, spawnedShip, (object[])request.Parameters[(byte)ParameterCode.Parameters]) : null;
+            });
             foreach (var world in Worlds)
             {
                 string w = world.Key, race = world.Value.ToString();
                 Objects.Add(new WorldObject { World = w, Id = "asteroid-" + w, Type = ItemType.asteroid, Position = new[] { 0f, 0f, 60f }, Size = 10f,
                     Components = new[] { Component("asteroid", ("data_id", "AST01")) } });
                 Objects.Add(new WorldObject { World = w, Id = "bot-" + w, Type = ItemType.bot, Position = new[] { 0f, 0f, 500f }, Size = 20f,
-                    Components = new[] { Component("BOT", ("sub_type", "NPC_MOB")), Component("bot_character", ("level", 2), ("fraction", "VK")),
+                    Components = new[] { Component("BOT", ("sub_type", "BOT")), Component("bot_character", ("level", 2), ("fraction", "VK")),
                         Component("damagable", ("health", 400f), ("max_health", 400f)), Component("bot_ship", ("model", "bot")),
                         Component("SHIP_WEAPON", ("optimal_distance", 250f), ("difficulty", "normal")), Component("TARGET", ("in_combat", false)) } });
                 Objects.Add(new WorldObject { World = w, Id = "station-" + w, Type = ItemType.station, Position = new[] { 0f, 0f, -400f }, Size = 150f,
@@ -60,11 +90,91 @@ namespace Nebula.Example
             }
         }
 
-        /// <summary>Spawns every object of the world the request's pilot is in.</summary>
+        /// <summary>Spawns every object of the world the request's pilot is in and tells the pilot its skills.</summary>
         private static void SpawnWorld(OperationRequest request)
         {
-            string world = Worlds.First(w => w.Value == RaceOf(request)).Key;
+            string world = spawnedWorld = Worlds.First(w => w.Value == RaceOf(request)).Key;
+            spawnedShip = (string)request.Parameters[(byte)ParameterCode.GameRef];
             foreach (var o in Objects.Where(o => o.World == world).ToList()) Spawn(o);
+            var skills = new Hashtable();
+            for (int i = 0; i < Skills.Length; i++) skills[i] = new Hashtable { { "id", Skills[i].id }, { "cooldown", Skills[i].cooldown } };
+            Game.Push(new EventData { Code = (byte)GameServerEventCode.PlayerSkills, Parameters = new ParameterDictionary { { (byte)ParameterCode.Data, skills } } });
+        }
+
+        private static WorldObject Find(string id, byte type)
+        {
+            return Objects.FirstOrDefault(o => o.Id == id && (byte)o.Type == type);
+        }
+
+        /// <summary>An event of the game server about an object: its sub code (generic events) or own code, and its data.</summary>
+        public static EventData ObjectEvent(GameServerEventCode code, string id, byte type, object data, CustomEventCode? subCode = null)
+        {
+            var ev = new EventData { Code = (byte)code, Parameters = new ParameterDictionary {
+                { (byte)ParameterCode.PersistentEntityId, id }, { (byte)ParameterCode.ItemType, type }, { (byte)ParameterCode.Data, data } } };
+            if (subCode != null) ev.Parameters[(byte)ParameterCode.SubCode] = (byte)subCode.Value;
+            return ev;
+        }
+
+        /// <summary>The ship aims at the object (id, type, whether it aims at all), if it exists; the server tells the ship its target.</summary>
+        private static OperationResponse RequestTarget(OperationRequest request, string ship, object[] args)
+        {
+            bool has = (bool)args[2] && Find((string)args[0], (byte)args[1]) != null;
+            if (has) targets[ship] = ((string)args[0], (byte)args[1]); else targets.Remove(ship);
+            Game.Push(ObjectEvent(GameServerEventCode.Generic, ship, (byte)ItemType.player, new Hashtable {
+                { (byte)ParameterCode.HasTarget, has }, { (byte)ParameterCode.PersistentEntityId, has ? (string)args[0] : string.Empty },
+                { (byte)ParameterCode.ItemType, has ? (byte)args[1] : (byte)0 } }, CustomEventCode.TargetUpdate));
+            return null;
+        }
+
+        /// <summary>
+        /// The skill of the button is used; one that needs a target fails without one. A weapon
+        /// skill's shot hits the target, which loses the damage (and is killed at no health) and,
+        /// when it has no race, fires back at the ship.
+        /// </summary>
+        private static OperationResponse RequestUseSkill(OperationRequest request, string ship, object[] args)
+        {
+            int index = (int)args[0];
+            if (index < 0 || index >= Skills.Length) return null;
+            var skill = Skills[index];
+            bool aimed = targets.TryGetValue(ship, out var target) && Find(target.id, target.type) != null;
+            bool success = aimed || !skill.enemy;
+            Game.Push(ObjectEvent(GameServerEventCode.SkillUse, ship, (byte)ItemType.player, new Hashtable {
+                { "data", new Hashtable { { "id", skill.id }, { "inputs", new Hashtable() } } }, { "target_id", aimed ? target.id : string.Empty },
+                { "target_type", aimed ? target.type : (byte)0 }, { "is_success", success }, { "use_info", new Hashtable() } }));
+            if (success && skill.damage > 0f) Shoot(ship, (byte)ItemType.player, skill.id, Find(target.id, target.type), skill.damage);
+            return null;
+        }
+
+        private static void Shoot(string source, byte sourceType, int skill, WorldObject target, float damage)
+        {
+            Game.Push(ObjectEvent(GameServerEventCode.FireShot, source, sourceType, new Hashtable { { "skill_id", skill }, { "target_id", target.Id },
+                { "target_type", (byte)target.Type }, { "damage", damage }, { "is_hitted", true }, { "is_critical", false }, { "is_hit_allowed", true } }));
+            var damagable = target.Components.FirstOrDefault(c => (string)c["id"] == "damagable");
+            if (damagable == null) return;
+            float health = System.Math.Max(0f, (float)damagable["health"] - damage);
+            damagable["health"] = health;
+            Game.Push(new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary {
+                { (byte)ParameterCode.PersistentEntityId, target.Id }, { (byte)ParameterCode.ItemType, (byte)target.Type }, { (byte)ParameterCode.Info, new object[] { damagable } } } });
+            if (health <= 0f)
+            {
+                Objects.Remove(target);
+                Game.Push(ObjectEvent(GameServerEventCode.Generic, target.Id, (byte)target.Type, null, CustomEventCode.WasKilled));
+            }
+            else if (sourceType == (byte)ItemType.player && !target.Components.Any(c => (string)c["id"] == "RACE"))
+            {
+                Game.Push(ObjectEvent(GameServerEventCode.FireShot, target.Id, (byte)target.Type, new Hashtable { { "skill_id", -1 }, { "target_id", source },
+                    { "target_type", sourceType }, { "damage", damage / 10f }, { "is_hitted", true }, { "is_critical", false }, { "is_hit_allowed", true } }));
+            }
+        }
+
+        /// <summary>The ship teleports to a mining station of the pilot's world; without one the jump fails with OBJECT_NOT_FOUND.</summary>
+        private static OperationResponse RequestTeleportJump(OperationRequest request, string ship, object[] args)
+        {
+            var station = Objects.FirstOrDefault(o => o.World == spawnedWorld && o.Components.Any(c => (string)c["id"] == "MiningStation"));
+            Game.Push(ObjectEvent(GameServerEventCode.Generic, ship, (byte)ItemType.player, new Hashtable {
+                { (byte)ParameterCode.ReturnCode, (int)(station != null ? RPCErrorCode.Ok : RPCErrorCode.OBJECT_NOT_FOUND) },
+                { (byte)ParameterCode.PersistentEntityId, station != null ? station.Id : string.Empty } }, CustomEventCode.TeleportationJump));
+            return null;
         }
 
         /// <summary>The server tells its players of an object: the spawn reply, then its properties.</summary>

@@ -2,13 +2,14 @@ using System.Collections.Generic;
 using Common;
 using Nebula.Mmo.Games;
 using Nebula.Mmo.Items;
+using Nebula.UI;
 using Nebula.Unity;
 using UnityEngine;
 
 /// <summary>
-/// The behaviour on the view of a world object: it binds the view to its item, keeps the skill
-/// effects running on the object by name, and takes what happens to the object (damage numbers,
-/// jumps, death, resurrection).
+/// The behaviour on the view of a world object: it binds the view to its item and its marker on
+/// the screen, keeps the skill effects running on the object by name, and takes what happens to
+/// the object (damage numbers, jumps, death, resurrection).
 /// </summary>
 public class BaseSpaceObject : MonoBehaviour
 {
@@ -20,10 +21,59 @@ public class BaseSpaceObject : MonoBehaviour
 
     public NetworkGame Game { get; private set; }
 
+    /// <summary>The marker that follows the object on the screen panel.</summary>
+    public ScreenObjectView ScreenView { get; private set; }
+
     public virtual void Initialize(NetworkGame game, Item item)
     {
         Game = game;
         ThisItem = item;
+    }
+
+    /// <summary>Puts the object's marker on the screen panel (the player's own ship gets the local marker).</summary>
+    protected virtual void Start()
+    {
+        if (MainCanvas.ObjectIconsEnabled())
+        {
+            var marker = (GameObject)Instantiate(MainCanvas.Get.GetMiscPrefab(ThisItem.IsMine ? "LocalScreen_Object_View" : "Screen_Object_View"));
+            ScreenView = marker.GetComponent<ScreenObjectView>();
+            ScreenView.Setup(this);
+        }
+    }
+
+    /// <summary>An object that aims at the player's ship shows the agro mark on its marker.</summary>
+    void Update()
+    {
+        var foreign = ThisItem as ForeignItem;
+        if (ScreenView && foreign != null && foreign.TargetInfo.HasTarget && NetworkGame.IsPlayer(foreign.TargetInfo.TargetId))
+        {
+            ScreenView.SetAgroPlayerIcon();
+        }
+    }
+
+    /// <summary>The marker lives on the screen panel, so it shows, hides and goes with the view.</summary>
+    protected virtual void OnEnable()
+    {
+        if (ScreenView)
+        {
+            ScreenView.gameObject.SetActive(true);
+        }
+    }
+
+    protected virtual void OnDisable()
+    {
+        if (ScreenView)
+        {
+            ScreenView.gameObject.SetActive(false);
+        }
+    }
+
+    protected virtual void OnDestroy()
+    {
+        if (ScreenView)
+        {
+            Destroy(ScreenView.gameObject);
+        }
     }
 
     /// <summary>Keeps a running skill effect under its name; a second one of the name replaces the first.</summary>
@@ -66,11 +116,12 @@ public class BaseSpaceObject : MonoBehaviour
         MyTools.AddDamageMassage(this, damage, isHitted, isHeal, isCrit);
     }
 
-    /// <summary>The object was destroyed: its item is marked so and the view is hidden.</summary>
+    /// <summary>The object was destroyed: it explodes by its kind, its item is marked so and the view is hidden.</summary>
     public virtual void OnWasKilled()
     {
         if (ThisItem != null)
         {
+            ExplosionManager.Get.Explode(ThisItem);
             ThisItem.ShipDestroyed = true;
         }
         gameObject.SetActive(false);
@@ -86,9 +137,10 @@ public class BaseSpaceObject : MonoBehaviour
         gameObject.SetActive(true);
     }
 
-    /// <summary>A skill moved the object to the position.</summary>
+    /// <summary>A skill moved the object to the position through a jump gate that opens at both ends.</summary>
     public virtual void JumpFromSkill(Vector3 position, int jumpId)
     {
+        JumpGate.Init(transform.position, position);
         transform.position = position;
     }
 }

@@ -1,4 +1,5 @@
-// Engine stand-in: the player loop. It keeps the scene's objects, sends the messages, runs coroutines and
+// Engine stand-in: the player loop. It keeps the scene's objects, sends the messages (FixedUpdate as
+// many times as fixed steps fit in the frame, before Update), runs coroutines and
 // invokes, destroys objects at the end of the frame and loads the scenes that the host registered.
 using System;
 using System.Collections;
@@ -102,6 +103,11 @@ namespace UnityEngine
         {
             Time.Advance(deltaTime);
             StartPending();
+            var fixedOnes = Live().Where(c => FindMethod(c.GetType(), "FixedUpdate") != null).ToArray();
+            while (Time.FixedStep())
+            {
+                foreach (var c in fixedOnes) if (c.enabledState && !c.destroyed) Send(c, "FixedUpdate");
+            }
             foreach (var c in Live()) Send(c, "Update");
             StartPending();
             Resume(Coroutine.Wait.Frame);

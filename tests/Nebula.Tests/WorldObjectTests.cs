@@ -1,7 +1,9 @@
 using System.Linq;
 using Common;
 using Nebula.Example;
+using Nebula.Mmo.Games;
 using Nebula.Mmo.Items;
+using Nebula.UI;
 using UnityEngine;
 using Xunit;
 
@@ -17,12 +19,46 @@ namespace Nebula.Tests
             return item;
         }
 
+        private static ScreenObjectView Marker(Item item) => item.View.GetComponent<BaseSpaceObject>().ScreenView;
+
+        private static T Panel<T>(CanvasPanelType type) where T : Component => MainCanvas.Get.GetView(type)?.GetComponentInChildren<T>();
+
+        private static string LastAction => (string)Servers.Game.Received.Last(r => r.OperationCode == (byte)GameOperationCode.ExecAction).Parameters[(byte)ParameterCode.Action];
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TappingAMarkerTargetsTheObjectAndTheServersTargetFillsThePanel(bool portrait)
+        {
+            EnterWorld(portrait);
+            var bot = Object(ItemType.bot, "bot-B1");
+            Frames(2);
+            Host.Click(Marker(bot).gameObject);
+            Until(() => MainCanvas.Get.Exists(CanvasPanelType.TargetObjectView));
+            Assert.Equal("bot-B1", G.PlayerItem.Target.TargetId);
+            var info = Panel<TargetInfoView>(CanvasPanelType.TargetObjectView);
+            Assert.Equal(bot.Name, info.objectName.text);
+            Assert.Equal("?", info.objectLevel.text);
+            Assert.Equal("400/400", info.objectHealth.text);
+            Assert.Contains("Dist. 500 A.U.", info.objectDistance.text);
+            Assert.Contains("O.D. 0 A.U.", info.objectDistance.text);
+
+            Host.Click(Marker(bot).gameObject);
+            Frames(1);
+            Assert.Contains(Servers.Game.Received, r => r.OperationCode == (byte)GameOperationCode.ExecAction && (string)r.Parameters[(byte)ParameterCode.Action] == "SetDirection");
+            Assert.Equal("Move", LastAction);
+
+            Host.Click(info.resetTargetButton.gameObject);
+            Until(() => !MainCanvas.Get.Exists(CanvasPanelType.TargetObjectView));
+            Assert.False(G.PlayerItem.Target.HasTarget);
+        }
+
         [Fact]
         public void TheServerSpawnsTheWorldsObjectsWithTheirData()
         {
             EnterWorld();
             var bot = (NpcItem)Object(ItemType.bot, "bot-B1");
-            Assert.Equal(BotItemSubType.NPC_MOB, bot.SubType);
+            Assert.Equal(BotItemSubType.BOT, bot.SubType);
             Assert.Equal(new Vector3(0, 0, 500), bot.View.transform.position);
             Assert.Equal(400f, bot.damagable.health);
             var station = Object(ItemType.station, "station-B1");

@@ -192,6 +192,18 @@ namespace Nebula
             if (MapToggled != null) MapToggled(visible);
         }
 
+        /// <summary>The skill of the skill slot was used, with or without success.</summary>
+        public static void EvtSkillUsed(int index, bool success)
+        {
+            if (SkillUSed != null) SkillUSed(index, success);
+        }
+
+        /// <summary>The player's ship took the target the server set (or lost it).</summary>
+        public static void EvtTargetSetted()
+        {
+            if (TargetSetted != null) TargetSetted();
+        }
+
         public static void EvtTargetUpdated(bool hasTarget)
         {
             if (TargetUpdated != null) TargetUpdated(hasTarget);

@@ -21,6 +21,19 @@ namespace Nebula.Client
             return mSkills.TryGetValue(index, out skill) ? skill : null;
         }
 
+        /// <summary>The button index holding the skill of the id, -1 when no button holds it.</summary>
+        public int Index(int skillId)
+        {
+            foreach (var skill in mSkills)
+            {
+                if (skill.Value.Id == skillId)
+                {
+                    return skill.Key;
+                }
+            }
+            return -1;
+        }
+
         public void ParseInfo(Hashtable info)
         {
             mSkills.Clear();

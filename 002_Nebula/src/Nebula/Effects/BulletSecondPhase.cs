@@ -6,8 +6,8 @@ namespace Nebula.Effects
 {
     /// <summary>
     /// The hitting phase of a projectile: started by its first phase, it flies to the target and on
-    /// arrival shows the shot's damage on the target (unless hidden). The damage is the shot's, or
-    /// the part given to Init.
+    /// arrival shows the shot's damage on the target (unless hidden) and explodes. The damage is the
+    /// shot's, or the part given to Init.
     /// </summary>
     public class BulletSecondPhase : MonoBehaviour
     {
@@ -90,7 +90,7 @@ namespace Nebula.Effects
             }
         }
 
-        /// <summary>Ends the phase; on a hit the damage shows over the target.</summary>
+        /// <summary>Ends the phase; on a hit the damage shows over the target and the bullet explodes there by its type.</summary>
         public void EndEffect(bool hit)
         {
             if (mEnded)
@@ -108,6 +108,10 @@ namespace Nebula.Effects
                     bool critical = mFire != null && mFire.isCritical;
                     MyTools.AddDamageMassage(target, mDamage, hitted, false, critical);
                 }
+            }
+            if (hit && mTarget != null)
+            {
+                MyTools.ExplosionCall(mShowDmg, mFire, mTarget, 1, mBulletTypeSecond, mSplashSecond, Vector3.zero, false);
             }
             if (mEffect != null)
             {

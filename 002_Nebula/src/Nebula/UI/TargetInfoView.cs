@@ -327,7 +327,7 @@ namespace Nebula.UI
             if (!Unity.UserSettings.instance.isPortaitMode)
                 objectDistance.text = string.Format("{0} {1} A.U.{2}{3}", mDistStr, dist, Environment.NewLine, colorStr);
             else
-                objectDistance.text = string.Format("{0} {1} A.U.{2}{3}", colorStr, Environment.NewLine, mDistStr, dist);
+                objectDistance.text = string.Format("{0}{1}{2} {3} A.U.", colorStr, Environment.NewLine, mDistStr, dist);
         }		
 
         public void UpdateHealth()

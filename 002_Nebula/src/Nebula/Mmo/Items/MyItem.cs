@@ -11,11 +11,13 @@ namespace Nebula.Mmo.Items
     public class MyItem : Item
     {
         private readonly ClientItemTargetInfo mTarget = ClientItemTargetInfo.Default;
+        private readonly AIStateData mAIState;
         private bool mMoving;
 
         public MyItem(string id, byte type, NetworkGame game, string name, object[] inComponents, float size, int subZone)
             : base(id, type, game, name, inComponents, size, subZone)
         {
+            mAIState = new AIStateData(this);
         }
 
         public override bool IsMine
@@ -76,6 +78,12 @@ namespace Nebula.Mmo.Items
         public bool ISeeYou(Item item)
         {
             return item != null && item != this && item.ExistsView && !item.invisible;
+        }
+
+        /// <summary>The server's properties of the ship set its control state (see AIStateData).</summary>
+        public override void OnPropertySetted(byte key, object oldValue, object newValue)
+        {
+            mAIState.ParseProp(key, newValue);
         }
     }
 }

@@ -4,12 +4,50 @@ using UnityEngine;
 namespace Nebula.Mmo.Objects
 {
     /// <summary>
-    /// The view of the player's own ship: its control state, the direction the player steers it
-    /// to, and the jumps and position corrections the server sends.
+    /// The view of the player's own ship: its modules, its control state, the direction the player
+    /// steers it to, and the jumps, teleports and position corrections the server sends.
     /// </summary>
     public class MyPlayerSpaceObject : BaseSpaceObject
     {
         public PlayerState controlState { get; private set; }
+
+        /// <summary>The ship shows the modules of the player's ship model, as in the hangar, with their fire slots.</summary>
+        protected override void Start()
+        {
+            base.Start();
+            var model = ShipModel.Init(GameData.instance.ship.ShipModel.SlotPrefabs(), true, false);
+            model.transform.SetParent(transform, false);
+        }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            Nebula.Events.TargetSetted += OnTargetSetted;
+            Nebula.Events.TeleportJump += OnTeleportJump;
+        }
+
+        protected override void OnDisable()
+        {
+            base.OnDisable();
+            Nebula.Events.TargetSetted -= OnTargetSetted;
+            Nebula.Events.TeleportJump -= OnTeleportJump;
+        }
+
+        /// <summary>A new target gets the help arrow on the ship pointing to it while it is far.</summary>
+        private void OnTargetSetted()
+        {
+            var target = ThisItem != null ? ((Nebula.Mmo.Items.MyItem)ThisItem).Target.targetItem : null;
+            if (target != null && target.View)
+            {
+                HelpArrow.Init(target.View.transform);
+            }
+        }
+
+        /// <summary>The server teleported the ship to an object (e.g. a mining station) at the position.</summary>
+        private void OnTeleportJump(string itemId, Vector3 position)
+        {
+            transform.position = position;
+        }
 
         public void GotoControlState(PlayerState state)
         {

@@ -15,6 +15,9 @@ namespace Nebula.Mmo.Games.Strategies
             AddEventHandler((byte)GameServerEventCode.Heal, new HealEvent());
             AddEventHandler((byte)GameServerEventCode.InventoryUpdated, new InventoryUpdatedEvent());
             AddEventHandler((byte)GameServerEventCode.ItemProperties, new ItemPropertiesEvent());
+            AddEventHandler((byte)GameServerEventCode.FireShot, new FireShotEvent());
+            AddEventHandler((byte)GameServerEventCode.SkillUse, new SkillUseEvent());
+            AddEventHandler((byte)GameServerEventCode.PlayerSkills, new PlayerSkillsEvent());
 
             AddOperationHandler((byte)GameOperationCode.AddFromContainer, new AddFromContainerOperation());
             AddOperationHandler((byte)GameOperationCode.AddInterestArea, new AddInterestAreaOperation());

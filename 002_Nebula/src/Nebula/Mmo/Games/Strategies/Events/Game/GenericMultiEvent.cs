@@ -57,11 +57,10 @@ namespace Nebula.Mmo.Games.Strategies.Events.Game {
 		void OnWorldRaceChanged(BaseGame game, EventData eventData){
 			Debug.Log ("OnWorldRaceChanged... ".Color("yellow"));
 			Hashtable properties = eventData.Parameters [(byte)ParameterCode.Data] as Hashtable;
-			// Race is read as the previous owner and LastRace as the new one; swapping them
-			// reverses the announced change.
+			// LastRace is the previous owner and Race the new one.
 			string worldId = properties.GetValue (ParameterCode.PersistentEntityId, string.Empty);
-			Race oldRace = (Race)properties.GetValue<byte> (ParameterCode.Race, (byte)Race.Neutral);
-			Race newRace = (Race)properties.GetValue<byte> (ParameterCode.LastRace, (byte)Race.Neutral);
+			Race oldRace = (Race)properties.GetValue<byte> (ParameterCode.LastRace, (byte)Race.Neutral);
+			Race newRace = (Race)properties.GetValue<byte> (ParameterCode.Race, (byte)Race.Neutral);
 
 			// Without a world id there is no zone to name, so no message or sound is produced.
 			if (string.IsNullOrEmpty (worldId)) {
@@ -340,6 +339,7 @@ namespace Nebula.Mmo.Games.Strategies.Events.Game {
 				Debug.Log (string.Format ("Target update event {0}:{1}:{2}", hasTarget, id, (ItemType)itemType));
 				NetworkGame.Instance ().Avatar.Target.SetTarget (hasTarget, id, itemType);
 				Nebula.Events.EvtTargetUpdated (hasTarget);
+				Nebula.Events.EvtTargetSetted ();
 			}
 		}
 	}
