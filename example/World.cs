@@ -82,7 +82,7 @@ namespace Nebula.Example
                         Component("SHIP_WEAPON", ("optimal_distance", 250f), ("difficulty", "normal")), Component("TARGET", ("in_combat", false)) } });
                 Objects.Add(new WorldObject { World = w, Id = "station-" + w, Type = ItemType.station, Position = new[] { 0f, 0f, -400f }, Size = 150f,
                     Components = new[] { Component("RACE", ("race", race)) } });
-                Objects.Add(new WorldObject { World = w, Id = "teleport-" + w, Type = ItemType.teleport, Position = new[] { 2000f, 0f, 0f }, Size = 50f,
+                Objects.Add(new WorldObject { World = w, Id = "teleport-" + w, Type = ItemType.teleport, Position = new[] { 5000f, 0f, 0f }, Size = 50f,
                     Components = new[] { Component("RACE", ("race", race)) } });
                 Objects.Add(new WorldObject { World = w, Id = "wing-" + w, Type = ItemType.player, Position = new[] { 100f, 0f, 100f }, Size = 5f,
                     Components = new[] { Component("bot_character", ("character_id", "wing-" + w), ("character_name", "Wing"), ("login", "wing"), ("level", 3), ("race", race)),

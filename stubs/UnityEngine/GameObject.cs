@@ -44,18 +44,32 @@ namespace UnityEngine
             RefreshActive();
         }
 
-        /// <summary>Sends OnEnable/Awake or OnDisable down the hierarchy when the effective active state changes.</summary>
+        /// <summary>
+        /// Sends OnEnable/Awake or OnDisable down the hierarchy when the effective active state
+        /// changes; the whole hierarchy takes its new state first, so a script's message sees its
+        /// children as they now are.
+        /// </summary>
         internal void RefreshActive()
+        {
+            var changed = new List<GameObject>();
+            UpdateActiveState(changed);
+            foreach (var go in changed)
+            {
+                foreach (var c in go.components.ToArray())
+                {
+                    if (go.activeState) Runtime.Activate(c); else Runtime.Deactivate(c);
+                }
+            }
+        }
+
+        private void UpdateActiveState(List<GameObject> changed)
         {
             Transform p = transform.parent;
             bool now = !destroyed && !isAsset && activeFlag && (p == null || p.gameObject.activeState);
             if (now == activeState) return;
             activeState = now;
-            foreach (var c in components.ToArray())
-            {
-                if (now) Runtime.Activate(c); else Runtime.Deactivate(c);
-            }
-            foreach (var child in transform.children.ToArray()) child.gameObject.RefreshActive();
+            changed.Add(this);
+            foreach (var child in transform.children.ToArray()) child.gameObject.UpdateActiveState(changed);
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));

@@ -5,6 +5,7 @@ using Nebula.Mmo.Games;
 using Nebula.Mmo.Items;
 using Nebula.UI;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Nebula.Tests
@@ -51,6 +52,47 @@ namespace Nebula.Tests
             Host.Click(info.resetTargetButton.gameObject);
             Until(() => !MainCanvas.Get.Exists(CanvasPanelType.TargetObjectView));
             Assert.False(G.PlayerItem.Target.HasTarget);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void EachObjectHasItsMarkerAndArrowsPointToFarTargetsAndAttackers(bool portrait)
+        {
+            var ship = EnterWorld(portrait);
+            var bot = Object(ItemType.bot, "bot-B1");
+            var teleport = Object(ItemType.teleport, "teleport-B1");
+            var station = Object(ItemType.station, "station-B1");
+            Frames(10);
+            Assert.Equal(6, MainCanvas.Get.ObjectScreenPanel().GetComponentsInChildren<ScreenObjectView>().Length);
+            Assert.Equal(Color.red, Marker(bot).GetComponent<Image>().color);
+            Assert.Equal(new Vector2(-1000f, -1000f), Marker(station).GetComponent<RectTransform>().anchoredPosition);
+            Assert.Equal(new Vector2(640f, 360f), Marker(bot).GetComponent<RectTransform>().anchoredPosition);
+
+            Host.Click(Marker(bot).gameObject);
+            Until(() => G.PlayerItem.Target.HasTarget);
+            Frames(2);
+            Assert.Equal("180.0", Marker(bot).GetComponentInChildren<Text>().text);
+            Assert.Null(Find<HelpArrow>());
+
+            Host.Click(Marker(teleport).gameObject);
+            Until(() => Find<HelpArrow>() != null);
+            Assert.Same(ship.View.transform, Find<HelpArrow>().transform.parent);
+            ship.View.transform.position = new Vector3(2500f, 0f, 0f);
+            Frames(1);
+            Assert.Null(Find<HelpArrow>());
+
+            var raider = new Servers.WorldObject { World = "B1", Id = "raider", Type = ItemType.bot, Position = new[] { 4000f, 0f, 100f }, Size = 10f,
+                Components = new[] { Servers.Component("BOT", ("sub_type", "BOT")) } };
+            Servers.Objects.Add(raider);
+            Servers.Spawn(raider);
+            Servers.Game.Push(Servers.ObjectEvent(GameServerEventCode.FireShot, "raider", (byte)ItemType.bot, new ExitGames.Client.Photon.Hashtable {
+                { "skill_id", -1 }, { "target_id", ship.Id }, { "target_type", (byte)ItemType.player }, { "damage", 10f }, { "is_hitted", true } }));
+            Until(() => Find<DamageArrow>() != null);
+            Frames(1);
+            Assert.Equal(1f, Find<DamageArrow>().GetComponent<ParticleSystem>().startColor.a);
+            Frames(16);
+            Assert.Null(Find<DamageArrow>());
         }
 
         [Fact]
