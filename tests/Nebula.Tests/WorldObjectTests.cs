@@ -4,6 +4,8 @@ using Nebula.Example;
 using Nebula.Mmo.Games;
 using Nebula.Mmo.Items;
 using Nebula.UI;
+using Nebula.UI.Base;
+using Nebula.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -93,6 +95,123 @@ namespace Nebula.Tests
             Assert.Equal(1f, Find<DamageArrow>().GetComponent<ParticleSystem>().startColor.a);
             Frames(16);
             Assert.Null(Find<DamageArrow>());
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheObjectListCountsEachKindListsItsRowsAndARowTargetsItsObject(bool portrait)
+        {
+            EnterWorld(portrait);
+            Object(ItemType.teleport, "teleport-B1");
+            Frames(2);
+            Host.Click(MainCanvas.Get.hud.toggle.gameObject);
+            Host.Click(MainCanvas.Get.hud.GetComponentInChildren<GameActions>().objectListButton.gameObject);
+            var list = Panel<ObjectTypeList>(CanvasPanelType.ObjectListPanel);
+            Frames(1);
+            Assert.Equal("Objects found: 6", list.totalObjectsText.text);
+            Assert.Equal(new[] { "Found: 1", "Found: 1", "Found: 0", "Found: 2", "Found: 1" }, list.typeViews.Select(v => v.objectCountText.text));
+
+            Host.Click(list.typeViews[3].gameObject);
+            var rows = list.objectList.GetComponentsInChildren<ObjectListDataView>();
+            Assert.Equal(new[] { "500 a.u.", "400 a.u." }, rows.Select(r => r.distanceText.text));
+            var raider = new Servers.WorldObject { World = "B1", Id = "raider", Type = ItemType.bot, Position = new[] { 0f, 0f, 900f }, Size = 10f,
+                Components = new[] { Servers.Component("BOT", ("sub_type", "BOT")) } };
+            Servers.Objects.Add(raider);
+            Servers.Spawn(raider);
+            for (int i = 0; i < 80 && list.objectList.GetComponentsInChildren<ObjectListDataView>().Length < 3; i++) Frames(1);
+            Assert.Equal("900 a.u.", list.objectList.GetComponentsInChildren<ObjectListDataView>()[2].distanceText.text);
+
+            Host.Click(rows[1].gameObject);
+            Until(() => G.PlayerItem.Target.HasTarget);
+            Assert.Equal("station-B1", G.PlayerItem.Target.TargetId);
+        }
+
+        /// <summary>The target's actions: the pie over it, the HUD button's list, or the portrait menu panel.</summary>
+        private static ContextMenuItemsBase Menu(string layout)
+        {
+            if (layout == "pie")
+            {
+                Until(() => MainCanvas.Get.Exists(CanvasPanelType.PieMenu));
+                return Panel<ContextMenuItemsBase>(CanvasPanelType.PieMenu);
+            }
+            var button = ContextMenuButton.Get;
+            Until(() => button.contextMenuButton.interactable);
+            Host.Click(button.contextMenuButton.gameObject);
+            return layout == "list" ? button.menuItems : (ContextMenuItemsBase)Panel<ContextMenuItemsBase>(CanvasPanelType.PortraitContextMenuItems);
+        }
+
+        [Theory]
+        [InlineData("pie")]
+        [InlineData("list")]
+        [InlineData("portrait")]
+        public void InRangeOfATargetTheMenuOffersItsActionsEachSendingItsRequest(string layout)
+        {
+            PlayerPrefs.SetInt(UserSettings.kPieMenuEnabled, layout == "pie" ? 1 : 0);
+            var ship = EnterWorld(layout == "portrait");
+            var teleport = Object(ItemType.teleport, "teleport-B1");
+            var station = Object(ItemType.station, "station-B1");
+            Frames(2);
+            Host.Click(MainCanvas.Get.hud.toggle.gameObject);
+
+            Host.Click(Marker(teleport).gameObject);
+            var menu = Menu(layout);
+            Assert.Equal("Warp", menu.items[0].GetComponentInChildren<Text>().text);
+            Assert.False(menu.items[1].activeSelf);
+            Host.Click(menu.items[0]);
+            Assert.Equal("RequestTeleportJump", LastAction);
+            var log = MainCanvas.Get.logView;
+            string error = log.formatter.FormatRPCError(RPCErrorCode.OBJECT_NOT_FOUND);
+            Until(() => log.GetComponentsInChildren<Text>().Any(t => t.text == error));
+
+            if (!MainCanvas.Get.hud.toggle.isOn) Host.Click(MainCanvas.Get.hud.toggle.gameObject);
+            Host.Click(Marker(station).gameObject);
+            Until(() => G.PlayerItem.Target.TargetId == "station-B1");
+            Frames(24);
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.PieMenu));
+            Assert.False(ContextMenuButton.Get.contextMenuButton.interactable);
+            ship.View.transform.position = new Vector3(0f, 0f, -300f);
+            menu = Menu(layout);
+            if (layout == "list")
+            {
+                ship.View.transform.position = Vector3.zero;
+                Frames(17);
+                Assert.False(menu.gameObject.activeSelf);
+                ship.View.transform.position = new Vector3(0f, 0f, -300f);
+                menu = Menu(layout);
+            }
+            Assert.Equal("Enter station", menu.items[0].GetComponentInChildren<Text>().text);
+            Host.Click(menu.items[0]);
+            Until(() => Application.loadedLevelName == "BAngar");
+        }
+
+        [Fact]
+        public void TheActionDistanceAndTheActionsFollowTheTargetsKindRaceAndOwner()
+        {
+            EnterWorld();
+            Item Target(ItemType type, params ExitGames.Client.Photon.Hashtable[] components) => new Item("t", (byte)type, G.Game, "t", components, 20f, 0);
+            ExitGames.Client.Photon.Hashtable Race(Race race) => Servers.Component("RACE", ("race", race.ToString()));
+            ExitGames.Client.Photon.Hashtable Bot(string subType) => Servers.Component("BOT", ("sub_type", subType));
+            var cases = new (Item target, float distance, int actions)[]
+            {
+                (Target(ItemType.asteroid), 70f, 1),
+                (Target(ItemType.item), 70f, 1),
+                (Target(ItemType.wreck), 70f, 1),
+                (Target(ItemType.teleport), float.MaxValue, 3),
+                (Target(ItemType.station), 20f, 1),
+                (Target(ItemType.player, Race(Common.Race.Borguzands)), float.MaxValue, 1),
+                (Target(ItemType.player, Race(Common.Race.Humans)), 0f, 1),
+                (Target(ItemType.player), 0f, 1),
+                (Target(ItemType.bot, Servers.Component("MAIN_OTPOST"), Race(Common.Race.Borguzands)), 320f, 1),
+                (Target(ItemType.bot, Servers.Component("MAIN_OTPOST"), Race(Common.Race.Humans)), 0f, 0),
+                (Target(ItemType.bot, Servers.Component("OUTPOST"), Race(Common.Race.Borguzands)), 320f, 1),
+                (Target(ItemType.bot, Servers.Component("PLANET_OBJECT")), 320f, 1),
+                (Target(ItemType.bot, Servers.Component("MiningStation", ("owned_player_id", "ref-pilot"))), 320f, 1),
+                (Target(ItemType.bot, Servers.Component("MiningStation", ("owned_player_id", "ref-other"))), 320f, 0),
+                (Target(ItemType.bot, Bot("PvpStoreStation")), 320f, 1),
+                (Target(ItemType.bot, Bot("BOT")), 0f, 0),
+            };
+            Assert.All(cases, c => Assert.Equal((c.distance, c.actions), (ContextMenuButton.GetActionDistance(c.target), ContextMenuButton.GetActionCount(c.target))));
         }
 
         [Fact]

@@ -197,10 +197,12 @@ namespace Nebula.Mmo.Items
             }
         }
 
+        /// <summary>The view leaves at once (with its marker) and is destroyed at the end of the frame.</summary>
         public virtual void DestroyView()
         {
             if (View)
             {
+                View.SetActive(false);
                 UnityEngine.Object.Destroy(View);
             }
             View = null;
