@@ -77,7 +77,7 @@ namespace Nebula.Example
                 Objects.Add(new WorldObject { World = w, Id = "asteroid-" + w, Type = ItemType.asteroid, Position = new[] { 0f, 0f, 60f }, Size = 10f,
                     Components = new[] { Component("asteroid", ("data_id", "AST01")) } });
                 Objects.Add(new WorldObject { World = w, Id = "bot-" + w, Type = ItemType.bot, Position = new[] { 0f, 0f, 500f }, Size = 20f,
-                    Components = new[] { Component("BOT", ("sub_type", "BOT")), Component("bot_character", ("level", 2), ("fraction", "VK")),
+                    Components = new[] { Component("BOT", ("sub_type", "BOT")), Component("bot_character", ("level", 2), ("fraction", "VK"), ("race", "NONE")),
                         Component("damagable", ("health", 400f), ("max_health", 400f)), Component("bot_ship", ("model", "bot")),
                         Component("SHIP_WEAPON", ("optimal_distance", 250f), ("difficulty", "normal")), Component("TARGET", ("in_combat", false)) } });
                 Objects.Add(new WorldObject { World = w, Id = "station-" + w, Type = ItemType.station, Position = new[] { 0f, 0f, -400f }, Size = 150f,

@@ -185,6 +185,45 @@ namespace Nebula.Tests
             Until(() => Application.loadedLevelName == "BAngar");
         }
 
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ASkillButtonUsesItsSkillWhenEnergyAllowsAndTheServersAnswerStartsTheCooldown(bool portrait)
+        {
+            var ship = EnterWorld(portrait);
+            var bot = Object(ItemType.bot, "bot-B1");
+            SkillButton Button(int index) => MainCanvas.Get.GetView(CanvasPanelType.ControlHUDView).GetComponentsInChildren<SkillButton>().Single(b => b.skillIndex == index);
+            Until(() => Button(0).skill != null && Button(2).useButton.interactable);
+            Frames(8);
+
+            Host.Click(Button(2).gameObject);
+            Until(() => LastAction == "RequestUseSkill" && Button(2).useButton.interactable);
+            Assert.Equal(0f, Button(2).progressImage.fillAmount);
+
+            Host.Click(Marker(bot).gameObject);
+            Until(() => G.PlayerItem.Target.HasTarget);
+            Frames(4);
+            int asked = Servers.Game.Received.Count;
+            Host.Click(Button(0).gameObject);
+            Assert.Equal(0, ((object[])Servers.Game.Received[asked].Parameters[(byte)ParameterCode.Parameters])[0]);
+            Frames(2);
+            Assert.False(Button(0).useButton.interactable);
+            Assert.InRange(Button(0).progressImage.fillAmount, 0.5f, 1f);
+            Frames(16);
+            Assert.True(Button(0).useButton.interactable);
+
+            Servers.Game.Push(new ExitGames.Client.Photon.EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ExitGames.Client.Photon.ParameterDictionary {
+                { (byte)ParameterCode.PersistentEntityId, ship.Id }, { (byte)ParameterCode.ItemType, (byte)ItemType.player },
+                { (byte)ParameterCode.Info, new object[] { Servers.Component("energy", ("current_energy", 5f)) } } } });
+            Frames(4);
+            asked = Servers.Game.Received.Count;
+            Host.Click(Button(2).gameObject);
+            Frames(1);
+            Assert.Equal(asked, Servers.Game.Received.Count);
+            string low = MainCanvas.Get.logView.formatter.FormatLowEnergy();
+            Assert.Contains(MainCanvas.Get.logView.GetComponentsInChildren<Text>(), t => t.text == low);
+        }
+
         [Fact]
         public void TheActionDistanceAndTheActionsFollowTheTargetsKindRaceAndOwner()
         {
