@@ -75,7 +75,7 @@ namespace Nebula.Example
             {
                 string w = world.Key, race = world.Value.ToString();
                 Objects.Add(new WorldObject { World = w, Id = "asteroid-" + w, Type = ItemType.asteroid, Position = new[] { 0f, 0f, 60f }, Size = 10f,
-                    Components = new[] { Component("asteroid", ("data_id", "AST01")) } });
+                    Components = new[] { Component("asteroid", ("data_id", "AST01")), Component("damagable", ("health", 100f), ("max_health", 100f)) } });
                 Objects.Add(new WorldObject { World = w, Id = "bot-" + w, Type = ItemType.bot, Position = new[] { 0f, 0f, 500f }, Size = 20f,
                     Components = new[] { Component("BOT", ("sub_type", "BOT")), Component("bot_character", ("level", 2), ("fraction", "VK"), ("race", "NONE")),
                         Component("damagable", ("health", 400f), ("max_health", 400f)), Component("bot_ship", ("model", "bot")),

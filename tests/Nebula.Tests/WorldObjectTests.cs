@@ -1,7 +1,9 @@
 using System.Linq;
 using Common;
 using Nebula.Example;
+using Nebula.Effects;
 using Nebula.Mmo.Games;
+using Nebula.Mmo.Games.Strategies.Events;
 using Nebula.Mmo.Items;
 using Nebula.UI;
 using Nebula.UI.Base;
@@ -222,6 +224,74 @@ namespace Nebula.Tests
             Assert.Equal(asked, Servers.Game.Received.Count);
             string low = MainCanvas.Get.logView.formatter.FormatLowEnergy();
             Assert.Contains(MainCanvas.Get.logView.GetComponentsInChildren<Text>(), t => t.text == low);
+        }
+
+        private static SkillButton SkillSlot(int index) => MainCanvas.Get.GetView(CanvasPanelType.ControlHUDView).GetComponentsInChildren<SkillButton>().Single(b => b.skillIndex == index);
+
+        /// <summary>Targets the object by its marker and uses the skill of the slot once the button takes it.</summary>
+        private static void UseSkill(Item target, int slot)
+        {
+            if (target != null && G.PlayerItem.Target.TargetId != target.Id)
+            {
+                Host.Click(Marker(target).gameObject);
+                Until(() => G.PlayerItem.Target.TargetId == target.Id);
+            }
+            Until(() => SkillSlot(slot).useButton.interactable);
+            Frames(5);
+            Host.Click(SkillSlot(slot).gameObject);
+        }
+
+        private static SkillMessage.Message LastNumberOver(Item item) => SkillMessage.messages.LastOrDefault(m => m.target == item.View.GetComponent<BaseSpaceObject>());
+
+        [Fact]
+        public void TheServersSkillUseAndShotEventsPlayTheRacesEffectsAndFloatingNumbers()
+        {
+            var ship = EnterWorld();
+            var bot = Object(ItemType.bot, "bot-B1");
+            Until(() => SkillSlot(1).skill != null);
+
+            UseSkill(null, 1);
+            Until(() => ship.View.GetComponentInChildren<HealEffect>() != null);
+            Frames(1);
+            Assert.Equal(("100", Color.green), (LastNumberOver(ship).text, LastNumberOver(ship).color));
+
+            UseSkill(bot, 2);
+            Until(() => bot.View.transform.Find("SkillDebuff(Clone)") != null);
+
+            UseSkill(bot, 0);
+            Until(() => Find<BulletFirstPhase>() != null);
+            for (int i = 0; i < 200 && LastNumberOver(bot) == null; i++) Frames(1);
+            Assert.Equal(("100.0", Color.white), (LastNumberOver(bot).text, LastNumberOver(bot).color));
+            Assert.NotNull(GameObject.Find("bulletExplosionPoison(Clone)"));
+            Assert.Equal(300f, bot.damagable.health);
+        }
+
+        [Fact]
+        public void MissilesFlyToTheirTargetAndExplodeAKilledObjectExplodesByItsKindAndAJumpGateOpensTwoSeconds()
+        {
+            var ship = EnterWorld();
+            var bot = Object(ItemType.bot, "bot-B1");
+            var asteroid = Object(ItemType.asteroid, "asteroid-B1");
+            Until(() => SkillSlot(0).skill != null);
+
+            UseSkill(bot, 0);
+            Until(() => Find<BMissile>() != null);
+            Until(() => Find<BMissile>() == null);
+            Assert.NotNull(GameObject.Find("BulletExplosion(Clone)"));
+            Assert.Equal(ship.View.transform.position, GameObject.Find("BulletExplosion(Clone)").transform.position);
+
+            UseSkill(asteroid, 0);
+            Until(() => GameObject.Find("Explosion_5(Clone)") != null);
+            Assert.Equal(asteroid.View.transform.position, GameObject.Find("Explosion_5(Clone)").transform.position);
+            Assert.False(asteroid.View.activeSelf);
+            Assert.False(Marker(asteroid).gameObject.activeSelf);
+
+            Servers.Game.Push(Servers.ObjectEvent(GameServerEventCode.Generic, bot.Id, (byte)ItemType.bot, new ExitGames.Client.Photon.Hashtable {
+                { (byte)ParameterCode.Position, new[] { 100f, 0f, 500f } }, { (byte)ParameterCode.JumpId, 7 } }, CustomEventCode.JumpToPosition));
+            Until(() => UnityEngine.Object.FindObjectsOfType<JumpGate>().Length == 2);
+            Assert.Equal(new Vector3(100f, 0f, 500f), bot.View.transform.position);
+            Frames(17);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<JumpGate>());
         }
 
         [Fact]
