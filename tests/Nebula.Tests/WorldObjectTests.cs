@@ -294,6 +294,91 @@ namespace Nebula.Tests
             Assert.Empty(UnityEngine.Object.FindObjectsOfType<JumpGate>());
         }
 
+        private static void Generic(CustomEventCode code, string id, ItemType type, object data) =>
+            Servers.Game.Push(Servers.ObjectEvent(GameServerEventCode.Generic, id, (byte)type, data, code));
+
+        private static ExitGames.Client.Photon.Hashtable Data(params (ParameterCode, object)[] values)
+        {
+            var data = new ExitGames.Client.Photon.Hashtable();
+            foreach (var (key, value) in values) data[(byte)key] = value;
+            return data;
+        }
+
+        [Fact]
+        public void TheServersWorldEventsMoveHideKillHealAndTeleportTheObjectsAndTheShip()
+        {
+            ToCharacterScreen();
+            Servers.Objects.Add(new Servers.WorldObject { World = "B1", Id = "mine", Type = ItemType.bot, Position = new[] { 300f, 0f, 0f }, Size = 30f,
+                Components = new[] { Servers.Component("MiningStation", ("owned_player_id", "ref-pilot")) } });
+            var ship = PlayCharacter();
+            var bot = Object(ItemType.bot, "bot-B1");
+            var wing = Object(ItemType.player, "wing-B1");
+            Object(ItemType.bot, "mine");
+            var raised = new System.Collections.Generic.List<string>();
+            Nebula.Events.ModelChanged += (id, type, model) => raised.Add("model " + id + " " + model);
+            Nebula.Events.UnderConstructChanged += (id, type, construct) => raised.Add("construct " + id + " " + construct);
+            Nebula.Events.PlayerInventoryUpdated += () => raised.Add("inventory");
+            Nebula.Events.CombatStatsUpdated += () => raised.Add("stats " + GameData.instance.stats.maxHealth);
+
+            Generic(CustomEventCode.SetPosition, ship.Id, ItemType.player, Data((ParameterCode.Position, new[] { 10f, 0f, 0f })));
+            Frames(1);
+            Assert.Equal(new Vector3(10f, 0f, 0f), ship.View.transform.position);
+            Generic(CustomEventCode.JumpToPosition, ship.Id, ItemType.player, Data((ParameterCode.Position, new[] { 20f, 0f, 0f })));
+            Generic(CustomEventCode.Activator, bot.Id, ItemType.bot, Data((ParameterCode.Activate, false)));
+            Generic(CustomEventCode.SubZoneUpdated, bot.Id, ItemType.bot, 1001);
+            Frames(1);
+            Assert.Equal(new Vector3(20f, 0f, 0f), ship.View.transform.position);
+            Assert.False(bot.View.activeSelf);
+            Assert.Equal(1001, bot.subZone);
+            Generic(CustomEventCode.Activator, bot.Id, ItemType.bot, Data((ParameterCode.Activate, true)));
+            Frames(1);
+            Assert.True(bot.View.activeSelf);
+            Generic(CustomEventCode.WasKilled, bot.Id, ItemType.bot, null);
+            Frames(1);
+            Assert.False(bot.View.activeSelf);
+            Generic(CustomEventCode.Resurrect, bot.Id, ItemType.bot, null);
+            Frames(1);
+            Assert.True(bot.View.activeSelf);
+
+            Generic(CustomEventCode.TeleportationJump, ship.Id, ItemType.player, Data((ParameterCode.ReturnCode, 0), (ParameterCode.PersistentEntityId, "mine")));
+            Generic(CustomEventCode.DamageDron, wing.Id, ItemType.player, new ExitGames.Client.Photon.Hashtable { { "target_id", bot.Id }, { "target_type", (byte)ItemType.bot }, { "damage", 30f } });
+            Generic(CustomEventCode.HealDron, wing.Id, ItemType.player, new ExitGames.Client.Photon.Hashtable { { "target_id", wing.Id }, { "target_type", (byte)ItemType.player }, { "heal", 40f } });
+            var heal = new ExitGames.Client.Photon.Hashtable { { "heal_id", 5 }, { "skill_id", 0x40E }, { "target_id", wing.Id }, { "target_type", (byte)ItemType.player }, { "heal", 10f } };
+            Servers.Game.Push(Servers.ObjectEvent(GameServerEventCode.Heal, ship.Id, (byte)ItemType.player, heal));
+            Servers.Game.Push(Servers.ObjectEvent(GameServerEventCode.Heal, ship.Id, (byte)ItemType.player, heal));
+            Frames(1);
+            Assert.Equal(new Vector3(300f, 0f, 0f), ship.View.transform.position);
+            Assert.Equal("30.0", LastNumberOver(bot).text);
+            Assert.Equal(850f, wing.damagable.health);
+
+            Generic(CustomEventCode.UpdateCombatStats, ship.Id, ItemType.player, new ExitGames.Client.Photon.Hashtable { { "max_health", 1200f } });
+            Generic(CustomEventCode.ModelUpdated, bot.Id, ItemType.bot, "bot2");
+            Generic(CustomEventCode.UnderConstructUpdated, bot.Id, ItemType.bot, true);
+            Servers.Game.Push(new ExitGames.Client.Photon.EventData { Code = (byte)GameServerEventCode.InventoryUpdated,
+                Parameters = new ExitGames.Client.Photon.ParameterDictionary { { (byte)ParameterCode.Data, new ExitGames.Client.Photon.Hashtable() } } });
+            Servers.Game.Push(new ExitGames.Client.Photon.EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ExitGames.Client.Photon.ParameterDictionary {
+                { (byte)ParameterCode.PersistentEntityId, ship.Id }, { (byte)ParameterCode.ItemType, (byte)ItemType.player },
+                { (byte)ParameterCode.Data, new ExitGames.Client.Photon.Hashtable { { (byte)PS.Control, (byte)2 } } } } });
+            Generic(CustomEventCode.ReceiveExp, ship.Id, ItemType.player, Data((ParameterCode.ExpCount, 50)));
+            Frames(1);
+            Assert.Equal(new[] { "stats 1200", "model bot-B1 bot2", "construct bot-B1 True", "inventory" }, raised);
+            Assert.Equal((PlayerState)2, G.PlayerComponent.controlState);
+            string exp = MainCanvas.Get.logView.formatter.FormatExp(50);
+            Assert.Contains(MainCanvas.Get.logView.GetComponentsInChildren<Text>(), t => t.text == exp);
+        }
+
+        [Fact]
+        public void AWorldsRaceChangeAnnouncesTheZoneAndBothRacesWithTheSound()
+        {
+            EnterWorld();
+            Generic(CustomEventCode.UpdateWorldRace, "C1", ItemType.player, Data((ParameterCode.PersistentEntityId, "C1"),
+                (ParameterCode.Race, (byte)Common.Race.Borguzands), (ParameterCode.LastRace, (byte)Common.Race.Criptizoids)));
+            Until(() => MainCanvas.Get.GetComponentsInChildren<EventMessages>(true).Length > 0);
+            Assert.Equal("Cript Nest passed from <color=lightblue>Criptizoids</color> to <color=red>Borguzands</color>",
+                MainCanvas.Get.GetComponentsInChildren<EventMessages>(true).Last().GetComponentInChildren<Text>(true).text);
+            Assert.Equal("Notification", Find<AudioControloller>().uiSource.clip.name);
+        }
+
         [Fact]
         public void TheActionDistanceAndTheActionsFollowTheTargetsKindRaceAndOwner()
         {
