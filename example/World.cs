@@ -129,7 +129,7 @@ namespace Nebula.Example
         /// <summary>
         /// The skill of the button is used; one that needs a target fails without one. A weapon
         /// skill's shot hits the target, which loses the damage (and is killed at no health) and,
-        /// when it has no race, fires back at the ship.
+        /// when it has no race, takes the ship as its target and fires back.
         /// </summary>
         private static OperationResponse RequestUseSkill(OperationRequest request, string ship, object[] args)
         {
@@ -162,6 +162,9 @@ namespace Nebula.Example
             }
             else if (sourceType == (byte)ItemType.player && !target.Components.Any(c => (string)c["id"] == "RACE"))
             {
+                Game.Push(new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary {
+                    { (byte)ParameterCode.PersistentEntityId, target.Id }, { (byte)ParameterCode.ItemType, (byte)target.Type },
+                    { (byte)ParameterCode.Data, new Hashtable { { (byte)PS.ItemHasTarget, true }, { (byte)PS.ItemTargetId, source }, { (byte)PS.ItemTargetType, sourceType } } } } });
                 Game.Push(ObjectEvent(GameServerEventCode.FireShot, target.Id, (byte)target.Type, new Hashtable { { "skill_id", -1 }, { "target_id", source },
                     { "target_type", sourceType }, { "damage", damage / 10f }, { "is_hitted", true }, { "is_critical", false }, { "is_hit_allowed", true } }));
             }

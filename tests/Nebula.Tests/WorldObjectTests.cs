@@ -77,6 +77,11 @@ namespace Nebula.Tests
             Until(() => G.PlayerItem.Target.HasTarget);
             Frames(2);
             Assert.Equal("180.0", Marker(bot).GetComponentInChildren<Text>().text);
+            Assert.Null(Marker(bot).transform.Find("PlayerAgro(Clone)"));
+            UseSkill(bot, 0);
+            Until(() => Marker(bot).transform.Find("PlayerAgro(Clone)") != null);
+            Frames(17);
+            Assert.Null(Find<DamageArrow>());
             Assert.Null(Find<HelpArrow>());
 
             Host.Click(Marker(teleport).gameObject);
@@ -194,32 +199,31 @@ namespace Nebula.Tests
         {
             var ship = EnterWorld(portrait);
             var bot = Object(ItemType.bot, "bot-B1");
-            SkillButton Button(int index) => MainCanvas.Get.GetView(CanvasPanelType.ControlHUDView).GetComponentsInChildren<SkillButton>().Single(b => b.skillIndex == index);
-            Until(() => Button(0).skill != null && Button(2).useButton.interactable);
+            Until(() => SkillSlot(0).skill != null && SkillSlot(2).useButton.interactable);
             Frames(8);
 
-            Host.Click(Button(2).gameObject);
-            Until(() => LastAction == "RequestUseSkill" && Button(2).useButton.interactable);
-            Assert.Equal(0f, Button(2).progressImage.fillAmount);
+            Host.Click(SkillSlot(2).gameObject);
+            Until(() => LastAction == "RequestUseSkill" && SkillSlot(2).useButton.interactable);
+            Assert.Equal(0f, SkillSlot(2).progressImage.fillAmount);
 
             Host.Click(Marker(bot).gameObject);
             Until(() => G.PlayerItem.Target.HasTarget);
             Frames(4);
             int asked = Servers.Game.Received.Count;
-            Host.Click(Button(0).gameObject);
+            Host.Click(SkillSlot(0).gameObject);
             Assert.Equal(0, ((object[])Servers.Game.Received[asked].Parameters[(byte)ParameterCode.Parameters])[0]);
             Frames(2);
-            Assert.False(Button(0).useButton.interactable);
-            Assert.InRange(Button(0).progressImage.fillAmount, 0.5f, 1f);
+            Assert.False(SkillSlot(0).useButton.interactable);
+            Assert.InRange(SkillSlot(0).progressImage.fillAmount, 0.5f, 1f);
             Frames(16);
-            Assert.True(Button(0).useButton.interactable);
+            Assert.True(SkillSlot(0).useButton.interactable);
 
             Servers.Game.Push(new ExitGames.Client.Photon.EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ExitGames.Client.Photon.ParameterDictionary {
                 { (byte)ParameterCode.PersistentEntityId, ship.Id }, { (byte)ParameterCode.ItemType, (byte)ItemType.player },
                 { (byte)ParameterCode.Info, new object[] { Servers.Component("energy", ("current_energy", 5f)) } } } });
             Frames(4);
             asked = Servers.Game.Received.Count;
-            Host.Click(Button(2).gameObject);
+            Host.Click(SkillSlot(2).gameObject);
             Frames(1);
             Assert.Equal(asked, Servers.Game.Received.Count);
             string low = MainCanvas.Get.logView.formatter.FormatLowEnergy();
