@@ -20,7 +20,7 @@ namespace Nebula.Example
     /// game server answers the world's requests from the pilot they name (the characters and worlds
     /// below).
     /// </summary>
-    public static class Servers
+    public static partial class Servers
     {
         public const string MasterAddress = "127.0.0.1:5105";
         public const string LoginAddress = "127.0.0.1:5106";
@@ -237,10 +237,10 @@ namespace Nebula.Example
                 ship = (string)request.Parameters[(byte)ParameterCode.GameRef];
                 Game.Push(ShipProperties(request));
                 Game.Push(Generic(CustomEventCode.UpdateCombatStats, new Hashtable { { "max_health", MaxHealth }, { "energy", MaxEnergy } }));
+                SpawnWorld(request);
                 return new OperationResponse { Parameters = new ParameterDictionary {
                     { (byte)ParameterCode.PersistentEntityId, request.Parameters[(byte)ParameterCode.GameRef] }, { (byte)ParameterCode.ItemType, (byte)ItemType.player } } };
             });
-            Game.Answer((byte)GameOperationCode.ExecAction, ExecAction);
             Game.Answer((byte)GameOperationCode.EnterWorkshop, request => new OperationResponse());
             Game.Answer((byte)GameOperationCode.ExitWorkshop, request => new OperationResponse());
             Game.Answer((byte)GameOperationCode.Respawn, request =>
@@ -250,21 +250,17 @@ namespace Nebula.Example
                     { (byte)ParameterCode.ItemType, (byte)ItemType.player } } });
                 return new OperationResponse();
             });
+            AnswerObjects();
+            Actions["Move"] = Actions["Stop"] = MoveOrStop;
         }
 
-        /// <summary>
-        /// The ship's actions: Move sets it going at its speed and Stop halts it (the server sends
-        /// the ship's new movement); other actions get no answer here.
-        /// </summary>
-        private static OperationResponse ExecAction(OperationRequest request)
+        /// <summary>Move sets the ship going at its speed and Stop halts it: the server sends the ship's new movement.</summary>
+        private static OperationResponse MoveOrStop(OperationRequest request, string shipId, object[] arguments)
         {
             var action = (string)request.Parameters[(byte)ParameterCode.Action];
-            if (action == "Move" || action == "Stop")
-            {
-                Game.Push(new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary {
-                    { (byte)ParameterCode.PersistentEntityId, ship }, { (byte)ParameterCode.ItemType, (byte)ItemType.player },
-                    { (byte)ParameterCode.Info, new object[] { new Hashtable { { "id", "ship_movable" }, { "speed", action == "Move" ? ShipSpeed : 0f } } } } } });
-            }
+            Game.Push(new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary {
+                { (byte)ParameterCode.PersistentEntityId, ship }, { (byte)ParameterCode.ItemType, (byte)ItemType.player },
+                { (byte)ParameterCode.Info, new object[] { new Hashtable { { "id", "ship_movable" }, { "speed", action == "Move" ? ShipSpeed : 0f } } } } } });
             return null;
         }
 

@@ -168,6 +168,11 @@ namespace Nebula.Mmo.Items
             this.subZone = subZone;
         }
 
+        public void SetSize(float size)
+        {
+            this.size = size;
+        }
+
         /// <summary>Keeps the value the server set for the property and tells the item of the change.</summary>
         public void SetProperty(byte key, object value)
         {
@@ -192,10 +197,12 @@ namespace Nebula.Mmo.Items
             }
         }
 
+        /// <summary>The view leaves at once (with its marker) and is destroyed at the end of the frame.</summary>
         public virtual void DestroyView()
         {
             if (View)
             {
+                View.SetActive(false);
                 UnityEngine.Object.Destroy(View);
             }
             View = null;

@@ -11,10 +11,12 @@ namespace Nebula.Mmo.Items
     public class MyItem : Item
     {
         private readonly ClientItemTargetInfo mTarget = ClientItemTargetInfo.Default;
+        private readonly AIStateData mAIState;
 
         public MyItem(string id, byte type, NetworkGame game, string name, object[] inComponents, float size, int subZone)
             : base(id, type, game, name, inComponents, size, subZone)
         {
+            mAIState = new AIStateData(this);
         }
 
         public override bool IsMine
@@ -74,6 +76,12 @@ namespace Nebula.Mmo.Items
         public bool ISeeYou(Item item)
         {
             return item != null && item != this && item.ExistsView && !item.invisible;
+        }
+
+        /// <summary>The server's properties of the ship set its control state (see AIStateData).</summary>
+        public override void OnPropertySetted(byte key, object oldValue, object newValue)
+        {
+            mAIState.ParseProp(key, newValue);
         }
     }
 }
