@@ -4,6 +4,7 @@ using Game.Space;
 using Nebula.UI;
 using Nebula.Unity;
 using Nebula.Unity.Angar;
+using Nebula.Mmo.Ships;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -37,7 +38,7 @@ namespace Nebula.Example
 
         /// <summary>
         /// A world scene (named by its zone id) holds the game camera, which the player orbits and
-        /// whose far plane follows the camera-distance setting, and the space backdrop's camera.
+        /// whose far plane follows the camera-distance setting, the space backdrop's camera and the map.
         /// </summary>
         private static void BuildWorld()
         {
@@ -47,6 +48,53 @@ namespace Nebula.Example
             cameraObject.AddComponent<CameraSettingsListener>();
             cameraObject.SetActive(true);
             new GameObject("SpaceScene").AddComponent<SU_SpaceSceneCamera>();
+            BuildStarMap();
+        }
+
+        /// <summary>
+        /// The map a world scene holds: the map camera (the galaxy's, following the point it pans),
+        /// the galaxy with a star for each system and the systems one jump away (H1 between B1 and
+        /// C1), and the system map with the marker of the world's station.
+        /// </summary>
+        private static void BuildStarMap()
+        {
+            var map = Inactive("Map", null);
+            var solarMap = map.AddComponent<SolarMap>();
+            var mover = Inactive("Mover", map);
+            var cameraObject = Inactive("MapCamera", map);
+            cameraObject.transform.position = new Vector3(0f, 0f, -5f);
+            solarMap.mapCamera = cameraObject.AddComponent<Camera>();
+            solarMap.mapCamera.enabled = false;
+            cameraObject.AddComponent<GlobalMapCamera>().mover = mover.transform;
+            solarMap.galaxy = Inactive("Galaxy", map);
+            Star(solarMap.galaxy, "H1", new Vector3(0f, 2f, 0f), "B1", "C1");
+            Star(solarMap.galaxy, "B1", new Vector3(-3f, -1f, 0f), "H1");
+            Star(solarMap.galaxy, "C1", new Vector3(3f, -1f, 0f), "H1");
+            solarMap.system = Inactive("System", map);
+            var station = new GameObject("Station");
+            station.transform.position = new Vector3(300f, 0f, 200f);
+            var marker = Inactive("StationMarker", solarMap.system);
+            marker.AddComponent<MeshRenderer>();
+            marker.AddComponent<SphereCollider>();
+            marker.AddComponent<SpriteToCamera>();
+            var mapItem = marker.AddComponent<LocalMapItem>();
+            mapItem.objectType = SolarMapObjectType.Station;
+            mapItem.view = station;
+            marker.SetActive(true);
+            mover.SetActive(true);
+            cameraObject.SetActive(true);
+            map.SetActive(true);
+        }
+
+        private static void Star(GameObject galaxy, string world, Vector3 position, params string[] nearby)
+        {
+            var star = Inactive(world, galaxy);
+            star.transform.position = position;
+            star.AddComponent<SphereCollider>();
+            var view = star.AddComponent<StarSystemView>();
+            view.world = world;
+            view.nearby = nearby;
+            star.SetActive(true);
         }
 
         /// <summary>

@@ -178,7 +178,8 @@ namespace Nebula.Example
             Game.Answer((byte)GameOperationCode.GetWorlds, request => Reply(request, 123, WorldList()));
             Game.Answer((byte)GameOperationCode.SetViewDistance, request => new OperationResponse());
             Game.Answer((byte)GameOperationCode.AttachInterestArea, request => new OperationResponse { Parameters = new ParameterDictionary {
-                { (byte)ParameterCode.ZoneId, Worlds.First(w => w.Value == RaceOf(request)).Key }, { (byte)ParameterCode.JobPriority, (byte)0 } } });
+                { (byte)ParameterCode.ZoneId, (string)Pilot(request)["world"] ?? Worlds.First(w => w.Value == RaceOf(request)).Key }, { (byte)ParameterCode.JobPriority, (byte)0 } } });
+            Game.Answer((byte)GameOperationCode.ExecAction, ExecAction);
             Game.Answer((byte)GameOperationCode.RequestShipModel, request => Reply(request, (byte)ParameterCode.Result, ShipModel(Pilot(request))));
             Game.Answer((byte)GameOperationCode.GetWeapon, request => Reply(request, (byte)ParameterCode.Result, new Hashtable { { "optimal_distance", 300f } }));
             Game.Answer((byte)GameOperationCode.SpawnItem, request =>
@@ -198,6 +199,23 @@ namespace Nebula.Example
             });
         }
 
+        /// <summary>
+        /// The ship's named actions: ChangeWorld moves the pilot to a world of the galaxy (refused for
+        /// an unknown one); the others are taken as done. The reply names the action.
+        /// </summary>
+        private static OperationResponse ExecAction(OperationRequest request)
+        {
+            var action = (string)request.Parameters[(byte)ParameterCode.Action];
+            var arguments = (object[])request.Parameters[(byte)ParameterCode.Parameters];
+            var response = Reply(request, (byte)ParameterCode.Action, action);
+            if (action == "ChangeWorld")
+            {
+                if (Worlds.ContainsKey((string)arguments[0])) Pilot(request)["world"] = arguments[0];
+                else response.ReturnCode = (short)ReturnCode.Fatal;
+            }
+            return response;
+        }
+
         /// <summary>The character the request acts for.</summary>
         public static Hashtable Pilot(OperationRequest request)
         {
@@ -214,7 +232,7 @@ namespace Nebula.Example
             var list = new Hashtable();
             foreach (var world in Worlds)
             {
-                list[world.Key] = new Hashtable { { "id", world.Key }, { "start_race", (byte)world.Value }, { "current_race", (byte)world.Value } };
+                list[world.Key] = new Hashtable { { "id", world.Key }, { "start_race", (byte)world.Value }, { "current_race", (byte)world.Value }, { "attacked_race", (byte)Race.NONE } };
             }
             return list;
         }
@@ -232,7 +250,7 @@ namespace Nebula.Example
             return model;
         }
 
-        /// <summary>The spawned ship's components: its pilot, race, health, energy and movement.</summary>
+        /// <summary>The spawned ship's components: its pilot, race, health, energy, movement and target.</summary>
         private static EventData ShipProperties(OperationRequest request)
         {
             Hashtable pilot = Pilot(request);
@@ -242,7 +260,8 @@ namespace Nebula.Example
                 new Hashtable { { "id", "RACE" }, { "race", pilot["race"] } },
                 new Hashtable { { "id", "damagable" }, { "health", 1000f }, { "max_health", 1000f } },
                 new Hashtable { { "id", "energy" }, { "current_energy", 100f }, { "max_energy", 100f } },
-                new Hashtable { { "id", "ship_movable" }, { "speed", 10f } } };
+                new Hashtable { { "id", "ship_movable" }, { "speed", 10f } },
+                new Hashtable { { "id", "TARGET" }, { "in_combat", false } } };
             return new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary {
                 { (byte)ParameterCode.PersistentEntityId, request.Parameters[(byte)ParameterCode.GameRef] }, { (byte)ParameterCode.ItemType, (byte)ItemType.player },
                 { (byte)ParameterCode.Info, components } } };

@@ -1,5 +1,6 @@
 // Engine stand-in: the camera's projection as plain math (screen = Screen.width x Screen.height pixels, origin
-// bottom-left), rays, and physics queries that hit nothing since nothing is simulated.
+// bottom-left), rays, and ray casts against the sphere colliders of active objects (nothing else is simulated).
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -52,6 +53,7 @@ namespace UnityEngine
     {
         private Vector3 originValue, directionValue;
         public Ray(Vector3 origin, Vector3 direction) { originValue = origin; directionValue = direction.normalized; }
+        public Vector3 origin { get { return originValue; } set { originValue = value; } }
         public Vector3 direction { get { return directionValue; } set { directionValue = value.normalized; } }
         public override string ToString() => "Origin: " + originValue + ", Dir: " + directionValue;
     }
@@ -59,12 +61,14 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
+        public float distance { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
     }
 
-    /// <summary>Nothing is simulated, so casts hit nothing.</summary>
+    /// <summary>Only sphere colliders are hit: those of active objects that the ray passes through ahead of its origin, nearest first.</summary>
     public static class Physics
     {
-        public static RaycastHit[] RaycastAll(Ray ray) => new RaycastHit[0];
+        public static RaycastHit[] RaycastAll(Ray ray) =>
+            Object.FindObjectsOfType<SphereCollider>().Select(c => new RaycastHit { collider = c, distance = c.Hit(ray) }).Where(h => h.distance >= 0f).OrderBy(h => h.distance).ToArray();
     }
 }

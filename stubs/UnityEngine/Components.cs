@@ -68,6 +68,23 @@ namespace UnityEngine
 
     public class Collider : Component { }
 
+    public sealed class SphereCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f;
+
+        /// <summary>Distance along the ray to the sphere (scaled as its object), or -1 when the ray misses it.</summary>
+        internal float Hit(Ray ray)
+        {
+            Vector3 scale = transform.lossyScale;
+            float r = radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Max(Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
+            Vector3 toCenter = transform.TransformPoint(center) - ray.origin;
+            float along = Vector3.Dot(toCenter, ray.direction);
+            float miss = toCenter.sqrMagnitude - along * along;
+            return along >= 0f && miss <= r * r ? along - Mathf.Sqrt(r * r - miss) : -1f;
+        }
+    }
+
     public sealed class Animator : Behaviour
     {
         private Dictionary<string, bool> bools = new Dictionary<string, bool>();

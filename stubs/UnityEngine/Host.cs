@@ -37,6 +37,15 @@ namespace UnityEngine
             Frame();
         }
 
+        /// <summary>Touches the screen at a point (pixels, origin bottom-left) and lifts the finger, over two frames, as a tap does.</summary>
+        public static void Tap(Vector2 position)
+        {
+            Input.touchList.Add(new Touch { fingerId = 0, position = position, phase = TouchPhase.Began });
+            Frame();
+            Input.touchList[0] = new Touch { fingerId = 0, position = position, phase = TouchPhase.Ended };
+            Frame();
+        }
+
         /// <summary>Clicks an active object with the left button, as the engine's input module does: the press selects
         /// (or clears the selection), pointer-down and -up go to their handlers, then the click goes to the
         /// IPointerClickHandler components of the object or of its nearest parent that has one (a Button that is active

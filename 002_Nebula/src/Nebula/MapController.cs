@@ -4,14 +4,13 @@ using Nebula.UI;
 namespace Nebula
 {
     /// <summary>
-    /// The galaxy map: the star systems its views registered, whether the map is open, whether it
-    /// shows the whole galaxy (global) or one system, and the selected system. Opening and closing
-    /// the map raises Events.MapToggled.
+    /// The galaxy map: the star systems its views registered, whether the map is open (its panel
+    /// exists), whether it shows the whole galaxy (global) or one system, and the selected system.
+    /// Opening and closing the map raises Events.MapToggled.
     /// </summary>
     public static class MapController
     {
         private static readonly Dictionary<string, StarSystem> sSystems = new Dictionary<string, StarSystem>();
-        private static bool sOpen;
 
         public static bool isGlobalMap { get; private set; }
 
@@ -31,38 +30,30 @@ namespace Nebula
 
         public static bool MapExist()
         {
-            return sOpen;
+            return MainCanvas.Get && MainCanvas.Get.Exists(CanvasPanelType.MapView);
         }
 
         /// <summary>Opens the map on the system the player is in.</summary>
         public static void Show()
         {
-            if (sOpen)
+            if (!MainCanvas.Get || MapExist())
             {
                 return;
             }
-            sOpen = true;
             isGlobalMap = false;
-            if (MainCanvas.Get)
-            {
-                MainCanvas.Get.Show(CanvasPanelType.MapView);
-            }
+            MainCanvas.Get.Show(CanvasPanelType.MapView);
             Events.EvtMapToggled(true);
             SelectSystem(GameData.instance.World.Name);
         }
 
         public static void Hide()
         {
-            if (!sOpen)
+            if (!MapExist())
             {
                 return;
             }
-            sOpen = false;
             isGlobalMap = false;
-            if (MainCanvas.Get && MainCanvas.Get.Exists(CanvasPanelType.MapView))
-            {
-                MainCanvas.Get.Destroy(CanvasPanelType.MapView);
-            }
+            MainCanvas.Get.Destroy(CanvasPanelType.MapView);
             Events.EvtMapToggled(false);
         }
 

@@ -5,14 +5,15 @@ namespace Game.Space
 {
     /// <summary>
     /// A star system on the galaxy map scene: it registers its system (world id, its place, the
-    /// worlds one jump away) with the map, and remembers when it was tapped.
+    /// worlds one jump away) with the map, and a tap on it shows the system's description panel
+    /// (one at a time, closed with the galaxy map).
     /// </summary>
     public class StarSystemView : MonoBehaviour
     {
         public string world;
         public string[] nearby = new string[0];
 
-        public bool tapped { get; private set; }
+        static SystemDescPanel sDescPanel;
 
         void Awake()
         {
@@ -22,9 +23,23 @@ namespace Game.Space
             }
         }
 
+        void OnDisable()
+        {
+            CloseDescPanel();
+        }
+
         public void TapOnMe()
         {
-            tapped = true;
+            CloseDescPanel();
+            sDescPanel = SystemDescPanel.Setup(world);
+        }
+
+        static void CloseDescPanel()
+        {
+            if (sDescPanel)
+            {
+                sDescPanel.Close();
+            }
         }
     }
 }

@@ -280,7 +280,7 @@ namespace Nebula.Mmo.Games
                 return;
             }
             SendOperation((byte)GameOperationCode.RequestServerId, new Dictionary<byte, object>());
-            SendOperation((byte)GameOperationCode.GetWorlds, new Dictionary<byte, object>());
+            GetWorlds();
             SendOperation((byte)GameOperationCode.AttachInterestArea, Pilot());
             SendOperation((byte)GameOperationCode.SetViewDistance, new Dictionary<byte, object> { { (byte)ParameterCode.ViewDistance, Engine.userSettings.networkDistance } });
             SendOperation((byte)GameOperationCode.RequestShipModel, Pilot());
@@ -342,6 +342,12 @@ namespace Nebula.Mmo.Games
                 Engine.startAtStation = false;
                 SetStrategy(GameState.NebulaGameWorldEntered);
                 LoadScenesAlternate.Load(zoneId);
+            }
+            else if (response.OperationCode == (byte)GameOperationCode.ExecAction && (string)response.Parameters[(byte)ParameterCode.Action] == "ChangeWorld")
+            {
+                // The server moved the ship to the other world: the camera leaves this zone and attaches to the new one.
+                OnCameraDetached();
+                SendOperation((byte)GameOperationCode.AttachInterestArea, Pilot());
             }
         }
 
@@ -435,9 +441,16 @@ namespace Nebula.Mmo.Games
         /// <summary>Calls a named action of the player's ship on the server.</summary>
         public void ExecAction(string action, params object[] arguments)
         {
-            SendOperation((byte)GameOperationCode.ExecAction, new Dictionary<byte, object> {
-                { (byte)ParameterCode.Action, action },
-                { (byte)ParameterCode.Parameters, arguments } });
+            var parameters = Pilot();
+            parameters[(byte)ParameterCode.Action] = action;
+            parameters[(byte)ParameterCode.Parameters] = arguments;
+            SendOperation((byte)GameOperationCode.ExecAction, parameters);
+        }
+
+        /// <summary>Asks for the galaxy's worlds (owners, attacks, players) for GameData.worlds.</summary>
+        public void GetWorlds()
+        {
+            SendOperation((byte)GameOperationCode.GetWorlds, new Dictionary<byte, object>());
         }
 
         public void EnterWorkshop(WorkshopStrategyType type)

@@ -307,6 +307,8 @@ namespace Nebula.UI.Base
             // combat, and the player gets a log message instead.
             if (PlayerInNotCombat())
             {
+                // The worlds' owners and players are asked again while the wait view is up.
+                NetworkGame.Instance().GetWorlds();
                 WaitView.Create(() =>
                 {
                     MapController.Show();

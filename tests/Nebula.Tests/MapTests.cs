@@ -1,0 +1,164 @@
+using System.Linq;
+using Common;
+using ExitGames.Client.Photon;
+using Game.Space;
+using Nebula.Example;
+using Nebula.Mmo.Games;
+using Nebula.UI;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Nebula.Tests
+{
+    public class MapTests : HostTest
+    {
+        private static T Panel<T>(CanvasPanelType type) where T : Component => MainCanvas.Get.GetView(type)?.GetComponentInChildren<T>();
+
+        private static Camera MapCamera => GameObject.Find("MapCamera").GetComponent<Camera>();
+
+        /// <summary>Opens the map from the HUD's map button (portrait) or the M key and waits for its panel.</summary>
+        private static MapView OpenMap(bool byButton)
+        {
+            if (byButton)
+            {
+                Host.Click(MainCanvas.Get.hud.toggle.gameObject);
+                Host.Click(MainCanvas.Get.hud.actions.mapButton.gameObject);
+            }
+            else
+            {
+                Host.TapKey(KeyCode.M);
+            }
+            Until(() => MainCanvas.Get.Exists(CanvasPanelType.MapView) && !MainCanvas.Get.Exists(CanvasPanelType.WaitView));
+            return Panel<MapView>(CanvasPanelType.MapView);
+        }
+
+        /// <summary>Switches the map to the galaxy, lets its camera settle and taps the system's star.</summary>
+        private static void TapStar(MapView map, string world)
+        {
+            if (!map.worldToggle.isOn)
+            {
+                Host.Click(map.worldToggle.gameObject);
+                Frames(30);
+            }
+            var star = Object.FindObjectsOfType<StarSystemView>().Single(view => view.world == world);
+            Host.Tap(MapCamera.WorldToScreenPoint(star.transform.position));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheGalaxyMapDescribesATappedSystemAndAJumpEntersIt(bool portrait)
+        {
+            EnterWorld(portrait);
+            var map = OpenMap(portrait);
+            Assert.Equal("System: Borguz Prime", map.systemNameLabel.text);
+            Assert.Equal("You are in this system", map.jumpWarningLabel.text);
+            Assert.False(map.jumpButton.gameObject.activeSelf);
+
+            TapStar(map, "H1");
+            Assert.Equal("System: Solar Gate", map.systemNameLabel.text);
+            Assert.Equal("Held by: Humans", map.currentRaceLabel.text);
+            Assert.Equal("Under attack: NO", map.underAttackLabel.text);
+            Assert.Equal("An enemy system: only one next to yours can be reached", map.jumpWarningLabel.text);
+            var description = Find<SystemDescPanel>();
+            Assert.Equal("Solar Gate", description.systemName.text);
+            Assert.Equal("Owners: Humans", description.systemOwners.text);
+
+            Host.Click(map.jumpButton.gameObject);
+            Assert.False(MapController.MapExist());
+            Assert.Equal(GameState.NebulaGameChangingWorld, G.Game.CurrentStrategy);
+            Frames(1);
+            Assert.Null(Find<SystemDescPanel>());
+            Until(() => Application.loadedLevelName == "H1" && G.PlayerItem != null && G.PlayerItem.character != null);
+            var jump = Servers.Game.Received.Single(r => r.OperationCode == (byte)GameOperationCode.ExecAction);
+            Assert.Equal("ChangeWorld", jump.Parameters[(byte)ParameterCode.Action]);
+            Assert.Equal(new object[] { "H1" }, jump.Parameters[(byte)ParameterCode.Parameters]);
+            Assert.Equal("H1", GameData.instance.World.Name);
+            Assert.Equal(GameState.NebulaGameWorldEntered, G.Game.CurrentStrategy);
+        }
+
+        /// <summary>
+        /// A Borguzand pilot in B1 (a neighbour of H1 only): jumps go to systems of the pilot's race while
+        /// the current one is the race's too, else only to a neighbour; never into the current system.
+        /// </summary>
+        [Theory]
+        [InlineData("B1", Race.Borguzands, Race.Criptizoids, false, "You are in this system")]
+        [InlineData("C1", Race.Borguzands, Race.Criptizoids, false, "An enemy system: only one next to yours can be reached")]
+        [InlineData("C1", Race.Borguzands, Race.Borguzands, true, "A system of your race")]
+        [InlineData("C1", Race.Humans, Race.Borguzands, false, "An enemy system: only one next to yours can be reached")]
+        [InlineData("H1", Race.Humans, Race.Criptizoids, true, "An enemy system: only one next to yours can be reached")]
+        public void JumpsGoToSystemsOfThePilotsRaceOrNextToTheCurrentOne(string target, Race b1Owner, Race c1Owner, bool allowed, string warning)
+        {
+            EnterWorld();
+            var worlds = new Hashtable();
+            foreach (var (id, owner) in new[] { ("H1", Race.Humans), ("B1", b1Owner), ("C1", c1Owner) })
+            {
+                worlds[id] = new Hashtable { { "id", id }, { "start_race", (byte)Servers.Worlds[id] }, { "current_race", (byte)owner } };
+            }
+            Servers.Game.Answer((byte)GameOperationCode.GetWorlds, request => Servers.Reply(request, 123, worlds));
+            var map = OpenMap(false);
+            TapStar(map, target);
+            Assert.Equal(allowed, map.jumpButton.gameObject.activeSelf);
+            Assert.Equal(warning, map.jumpWarningLabel.text);
+            Assert.Equal(allowed ? Color.green : Color.red, map.jumpWarningLabel.color);
+        }
+
+        [Fact]
+        public void TheSystemMapMarksTheShipAndTheStationAndATapShowsWhereTheyAre()
+        {
+            var ship = EnterWorld();
+            ship.View.transform.position = new Vector3(-120f, 0f, 40f);
+            var map = OpenMap(false);
+            Frames(2);
+            Assert.Contains(Host.Drawn, control => control.text == "<color=green>Ara</color>");
+            Assert.Contains(Host.Drawn, control => control.text == "<color=purple>Station</color>");
+            Assert.DoesNotContain(Host.Drawn, control => control.text.Contains("AU"));
+
+            var station = Object.FindObjectsOfType<LocalMapItem>().Single(marker => marker.view != null);
+            Host.Tap(MapCamera.WorldToScreenPoint(station.transform.position));
+            Assert.True(station.selected);
+            Assert.Contains(Host.Drawn, control => control.text == "<color=purple>[300,0,200 AU]</color>");
+
+            var own = Object.FindObjectsOfType<LocalMapItem>().Single(marker => marker.item == ship);
+            Host.Tap(MapCamera.WorldToScreenPoint(own.transform.position));
+            Assert.False(station.selected);
+            Assert.Contains(Host.Drawn, control => control.text == "<color=green>[-120,0,40 AU]</color>");
+
+            Host.Click(map.worldToggle.gameObject);
+            Frames(1);
+            Assert.DoesNotContain(Host.Drawn, control => control.text.Contains("Ara"));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheHelpListsItsSectionsAndOpensASectionAndASubSection(bool portrait)
+        {
+            EnterWorld(portrait);
+            Host.Click(MainCanvas.Get.hud.toggle.gameObject);
+            Host.Click(MainCanvas.Get.hud.actions.helpButton.gameObject);
+            Frames(1);
+            var help = Panel<HelpViewBase>(CanvasPanelType.Help);
+            var sections = help.GetComponentsInChildren<HelpSectionView>();
+            Assert.Equal(new[] { "Your ship", "The map" }, sections.Select(s => s.sectionTitleText.text));
+
+            Host.Click(sections[1].sectionToggle.gameObject);
+            Assert.Equal("The map shows your system and the galaxy; M opens it.", help.sectionText.text);
+            var jumps = sections[1].GetComponentInChildren<HelpSubSectionToggle>();
+            Assert.Equal("Jumps", jumps.titleText.text);
+            Host.Click(jumps.gameObject);
+            const string text = "Jump to systems of your race or next to yours.";
+            if (portrait)
+            {
+                Assert.Equal(text, Panel<HelpSubSectionViewPortrait>(CanvasPanelType.HelpSubSectionViewPortrait).contentText.text);
+            }
+            else
+            {
+                Assert.Equal(text, ((HelpView)help).subsectionText.text);
+            }
+            Host.Click(help.closeButton.gameObject);
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.Help));
+        }
+    }
+}
