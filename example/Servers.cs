@@ -178,7 +178,7 @@ namespace Nebula.Example
             Game.Answer((byte)GameOperationCode.GetWorlds, request => Reply(request, 123, WorldList()));
             Game.Answer((byte)GameOperationCode.SetViewDistance, request => new OperationResponse());
             Game.Answer((byte)GameOperationCode.AttachInterestArea, request => new OperationResponse { Parameters = new ParameterDictionary {
-                { (byte)ParameterCode.ZoneId, (string)Pilot(request)["world"] ?? Worlds.First(w => w.Value == RaceOf(request)).Key }, { (byte)ParameterCode.JobPriority, (byte)0 } } });
+                { (byte)ParameterCode.ZoneId, WorldOf(request) }, { (byte)ParameterCode.JobPriority, (byte)0 } } });
             Game.Answer((byte)GameOperationCode.ExecAction, ExecAction);
             Game.Answer((byte)GameOperationCode.RequestShipModel, request => Reply(request, (byte)ParameterCode.Result, ShipModel(Pilot(request))));
             Game.Answer((byte)GameOperationCode.GetWeapon, request => Reply(request, (byte)ParameterCode.Result, new Hashtable { { "optimal_distance", 300f } }));
@@ -220,6 +220,12 @@ namespace Nebula.Example
         public static Hashtable Pilot(OperationRequest request)
         {
             return Characters.First(c => (string)c["characterId"] == (string)request.Parameters[(byte)ParameterCode.CharacterId]);
+        }
+
+        /// <summary>The world the request's pilot is in: the one it jumped to last, else its race's.</summary>
+        public static string WorldOf(OperationRequest request)
+        {
+            return (string)Pilot(request)["world"] ?? Worlds.First(w => w.Value == RaceOf(request)).Key;
         }
 
         private static Race RaceOf(OperationRequest request)

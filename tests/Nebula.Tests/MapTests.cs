@@ -4,6 +4,7 @@ using ExitGames.Client.Photon;
 using Game.Space;
 using Nebula.Example;
 using Nebula.Mmo.Games;
+using Nebula.Mmo.Games.Strategies.Events;
 using Nebula.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -108,7 +109,8 @@ namespace Nebula.Tests
         public void TheSystemMapMarksTheShipAndTheStationAndATapShowsWhereTheyAre()
         {
             var ship = EnterWorld();
-            ship.View.transform.position = new Vector3(-120f, 0f, 40f);
+            Servers.Game.Push(new EventData { Code = (byte)GameServerEventCode.Generic, Parameters = new ParameterDictionary { { (byte)ParameterCode.SubCode, (byte)CustomEventCode.SetPosition },
+                { (byte)ParameterCode.PersistentEntityId, "ref-pilot" }, { (byte)ParameterCode.Data, new Hashtable { { (byte)ParameterCode.Position, new[] { -120f, 0f, 40f } } } } } });
             var map = OpenMap(false);
             Frames(2);
             Assert.Contains(Host.Drawn, control => control.text == "<color=green>Ara</color>");

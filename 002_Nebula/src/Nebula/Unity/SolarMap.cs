@@ -12,8 +12,8 @@ namespace Nebula.Unity
     /// <summary>
     /// The map a world scene holds. While the map is open its camera renders: the galaxy's stars on
     /// the world map, the system map otherwise. The system map has a marker for the player's ship,
-    /// each other player and each teleport of the world beside the markers the scene placed
-    /// (stations); a marker stands at its object's position times the scale from this object, its
+    /// each other player, station and teleport of the world beside the markers the scene placed
+    /// (its stations); a marker stands at its object's position times the scale from this object, its
     /// label (and a group member's login) is drawn over it, and a tap on it selects it and runs its
     /// action.
     /// </summary>
@@ -90,7 +90,7 @@ namespace Nebula.Unity
 
         /// <summary>
         /// The marker of the player's ship, of another player (a group member, else of the player's
-        /// race or an enemy) or of a teleport; other objects have none.
+        /// race or an enemy), of a station or of a teleport; other objects have none.
         /// </summary>
         LocalMapItem Marker(Item item)
         {
@@ -107,6 +107,10 @@ namespace Nebula.Unity
                 member = GameData.instance.group.members.Values.FirstOrDefault(m => m.gameRefID == item.Id);
                 subType = member != null ? SolarObjectSubType.PlayerGroup
                     : item.Race == NetworkGame.playerRace ? SolarObjectSubType.PlayerFriend : SolarObjectSubType.PlayerEnemy;
+            }
+            else if (item.Type == (byte)ItemType.station)
+            {
+                type = SolarMapObjectType.Station;
             }
             else if (item.Type != (byte)ItemType.teleport)
             {
