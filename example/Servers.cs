@@ -229,7 +229,7 @@ namespace Nebula.Example
             Game.Answer((byte)GameOperationCode.GetWorlds, request => Reply(request, 123, WorldList()));
             Game.Answer((byte)GameOperationCode.SetViewDistance, request => new OperationResponse());
             Game.Answer((byte)GameOperationCode.AttachInterestArea, request => new OperationResponse { Parameters = new ParameterDictionary {
-                { (byte)ParameterCode.ZoneId, Worlds.First(w => w.Value == RaceOf(request)).Key }, { (byte)ParameterCode.JobPriority, (byte)0 } } });
+                { (byte)ParameterCode.ZoneId, WorldOf(request) }, { (byte)ParameterCode.JobPriority, (byte)0 } } });
             Game.Answer((byte)GameOperationCode.RequestShipModel, request => Reply(request, (byte)ParameterCode.Result, ShipModel(Pilot(request))));
             Game.Answer((byte)GameOperationCode.GetWeapon, request => Reply(request, (byte)ParameterCode.Result, new Hashtable { { "optimal_distance", 300f } }));
             Game.Answer((byte)GameOperationCode.SpawnItem, request =>
@@ -252,6 +252,7 @@ namespace Nebula.Example
             });
             AnswerObjects();
             Actions["Move"] = Actions["Stop"] = MoveOrStop;
+            Actions["ChangeWorld"] = ChangeWorld;
         }
 
         /// <summary>Move sets the ship going at its speed and Stop halts it: the server sends the ship's new movement.</summary>
@@ -272,10 +273,25 @@ namespace Nebula.Example
                 { (byte)ParameterCode.Data, data } } };
         }
 
+        /// <summary>ChangeWorld moves the pilot to a world of the galaxy (refused for an unknown one); the reply names the action.</summary>
+        private static OperationResponse ChangeWorld(OperationRequest request, string shipId, object[] arguments)
+        {
+            var response = Reply(request, (byte)ParameterCode.Action, "ChangeWorld");
+            if (Worlds.ContainsKey((string)arguments[0])) Pilot(request)["world"] = arguments[0];
+            else response.ReturnCode = (short)ReturnCode.Fatal;
+            return response;
+        }
+
         /// <summary>The character the request acts for.</summary>
         public static Hashtable Pilot(OperationRequest request)
         {
             return Characters.First(c => (string)c["characterId"] == (string)request.Parameters[(byte)ParameterCode.CharacterId]);
+        }
+
+        /// <summary>The world the request's pilot is in: the one it jumped to last, else its race's.</summary>
+        public static string WorldOf(OperationRequest request)
+        {
+            return (string)Pilot(request)["world"] ?? Worlds.First(w => w.Value == RaceOf(request)).Key;
         }
 
         private static Race RaceOf(OperationRequest request)
@@ -288,7 +304,7 @@ namespace Nebula.Example
             var list = new Hashtable();
             foreach (var world in Worlds)
             {
-                list[world.Key] = new Hashtable { { "id", world.Key }, { "start_race", (byte)world.Value }, { "current_race", (byte)world.Value } };
+                list[world.Key] = new Hashtable { { "id", world.Key }, { "start_race", (byte)world.Value }, { "current_race", (byte)world.Value }, { "attacked_race", (byte)Race.NONE } };
             }
             return list;
         }

@@ -93,7 +93,7 @@ namespace Nebula.Example
         /// <summary>Spawns every object of the world the request's pilot is in and tells the pilot its skills.</summary>
         private static void SpawnWorld(OperationRequest request)
         {
-            string world = spawnedWorld = Worlds.First(w => w.Value == RaceOf(request)).Key;
+            string world = spawnedWorld = WorldOf(request);
             spawnedShip = (string)request.Parameters[(byte)ParameterCode.GameRef];
             foreach (var o in Objects.Where(o => o.World == world).ToList()) Spawn(o);
             var skills = new Hashtable();
