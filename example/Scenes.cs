@@ -56,7 +56,7 @@ namespace Nebula.Example
         /// <summary>
         /// The map a world scene holds: the map camera (the galaxy's, following the point it pans),
         /// the galaxy with a star for each system and the systems one jump away (H1 between B1 and
-        /// C1), and the system map with the marker of the world's station.
+        /// E1), and the system map with the marker of the world's station.
         /// </summary>
         private static void BuildStarMap()
         {
@@ -69,9 +69,9 @@ namespace Nebula.Example
             solarMap.mapCamera.enabled = false;
             cameraObject.AddComponent<GlobalMapCamera>().mover = mover.transform;
             solarMap.galaxy = Inactive("Galaxy", map);
-            Star(solarMap.galaxy, "H1", new Vector3(0f, 2f, 0f), "B1", "C1");
+            Star(solarMap.galaxy, "H1", new Vector3(0f, 2f, 0f), "B1", "E1");
             Star(solarMap.galaxy, "B1", new Vector3(-3f, -1f, 0f), "H1");
-            Star(solarMap.galaxy, "C1", new Vector3(3f, -1f, 0f), "H1");
+            Star(solarMap.galaxy, "E1", new Vector3(3f, -1f, 0f), "H1");
             solarMap.system = Inactive("System", map);
             var station = new GameObject("Station");
             station.transform.position = new Vector3(300f, 0f, 200f);

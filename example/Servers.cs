@@ -34,7 +34,7 @@ namespace Nebula.Example
         public static ServerStandIn Game { get; private set; }
 
         /// <summary>The worlds of the example's galaxy by id, each owned by the race that starts in it.</summary>
-        public static readonly Dictionary<string, Race> Worlds = new Dictionary<string, Race> { { "H1", Race.Humans }, { "B1", Race.Borguzands }, { "C1", Race.Criptizoids } };
+        public static readonly Dictionary<string, Race> Worlds = new Dictionary<string, Race> { { "H1", Race.Humans }, { "B1", Race.Borguzands }, { "E1", Race.Criptizoids } };
 
         /// <summary>
         /// The characters the servers share, as GetCharacters lists them ("characterId", "name",

@@ -85,15 +85,15 @@ namespace Nebula.Tests
         /// </summary>
         [Theory]
         [InlineData("B1", Race.Borguzands, Race.Criptizoids, false, "You are in this system")]
-        [InlineData("C1", Race.Borguzands, Race.Criptizoids, false, "An enemy system: only one next to yours can be reached")]
-        [InlineData("C1", Race.Borguzands, Race.Borguzands, true, "A system of your race")]
-        [InlineData("C1", Race.Humans, Race.Borguzands, false, "An enemy system: only one next to yours can be reached")]
+        [InlineData("E1", Race.Borguzands, Race.Criptizoids, false, "An enemy system: only one next to yours can be reached")]
+        [InlineData("E1", Race.Borguzands, Race.Borguzands, true, "A system of your race")]
+        [InlineData("E1", Race.Humans, Race.Borguzands, false, "An enemy system: only one next to yours can be reached")]
         [InlineData("H1", Race.Humans, Race.Criptizoids, true, "An enemy system: only one next to yours can be reached")]
-        public void JumpsGoToSystemsOfThePilotsRaceOrNextToTheCurrentOne(string target, Race b1Owner, Race c1Owner, bool allowed, string warning)
+        public void JumpsGoToSystemsOfThePilotsRaceOrNextToTheCurrentOne(string target, Race b1Owner, Race e1Owner, bool allowed, string warning)
         {
             EnterWorld();
             var worlds = new Hashtable();
-            foreach (var (id, owner) in new[] { ("H1", Race.Humans), ("B1", b1Owner), ("C1", c1Owner) })
+            foreach (var (id, owner) in new[] { ("H1", Race.Humans), ("B1", b1Owner), ("E1", e1Owner) })
             {
                 worlds[id] = new Hashtable { { "id", id }, { "start_race", (byte)Servers.Worlds[id] }, { "current_race", (byte)owner } };
             }

@@ -460,7 +460,7 @@ namespace Nebula.Tests
         public void FriendsShowTheirSystemAFriendsChatIsPrivateAndRemovingAsksFirst(bool portrait)
         {
             World(portrait);
-            var friends = Table("ref-borg", Table("login", "borg", "characterID", "id-Bo", "characterName", "Bo", "exp", 3000, "worldID", "C1"),
+            var friends = Table("ref-borg", Table("login", "borg", "characterID", "id-Bo", "characterName", "Bo", "exp", 3000, "worldID", "E1"),
                 "ref-cyan", Table("login", "cyan", "characterID", "id-Cy", "characterName", "Cy", "exp", 0, "worldID", ""));
             Answer(Code.GetFriends, r => Reply(r, friends));
             Answer(Code.RemoveFriend, r => { friends.Remove(r.Parameters[(byte)ParameterCode.TargetId]); return new OperationResponse(); });

@@ -375,7 +375,7 @@ namespace Nebula.Tests
         public void AWorldsRaceChangeAnnouncesTheZoneAndBothRacesWithTheSound()
         {
             EnterWorld();
-            Generic(CustomEventCode.UpdateWorldRace, "C1", ItemType.player, Data((ParameterCode.PersistentEntityId, "C1"),
+            Generic(CustomEventCode.UpdateWorldRace, "E1", ItemType.player, Data((ParameterCode.PersistentEntityId, "E1"),
                 (ParameterCode.Race, (byte)Common.Race.Borguzands), (ParameterCode.LastRace, (byte)Common.Race.Criptizoids)));
             Until(() => MainCanvas.Get.GetComponentsInChildren<EventMessages>(true).Length > 0);
             Assert.Equal("Cript Nest passed from <color=lightblue>Criptizoids</color> to <color=red>Borguzands</color>",
@@ -424,7 +424,7 @@ namespace Nebula.Tests
             Assert.Equal(150f, station.size);
             Assert.Equal(Race.Borguzands, station.Race);
             Assert.IsType<ForeignPlayerItem>(Object(ItemType.player, "wing-B1"));
-            Assert.False(G.Game.HasItem((byte)ItemType.bot, "bot-C1"));
+            Assert.False(G.Game.HasItem((byte)ItemType.bot, "bot-E1"));
         }
     }
 }

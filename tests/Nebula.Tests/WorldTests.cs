@@ -89,7 +89,7 @@ namespace Nebula.Tests
         {
             EnterWorld();
             Assert.Equal("game", G.Game.serverId);
-            Assert.Equal(Race.Criptizoids, GameData.instance.worlds.GetWorld("C1").currentRace);
+            Assert.Equal(Race.Criptizoids, GameData.instance.worlds.GetWorld("E1").currentRace);
             Assert.Equal("B1", GameData.instance.World.Name);
             Assert.Equal(300f, GameData.instance.ship.Weapon.optimalDistance);
             Assert.Equal("Ships/B_GroundEngineer/cm", GameData.instance.ship.ShipModel.SlotPrefabs()[ShipModelSlotType.MID]);
@@ -117,7 +117,7 @@ namespace Nebula.Tests
             Assert.True(MainCanvas.Get.Exists(CanvasPanelType.PlayerInfo));
 
             Operations.ExitWorkshop(G.Game);
-            Until(() => Loaded("C1") && G.PlayerComponent);
+            Until(() => Loaded("E1") && G.PlayerComponent);
             Assert.Equal(GameState.NebulaGameWorldEntered, State);
 
             G.Game.EnterWorkshop(WorkshopStrategyType.Defense);
