@@ -56,7 +56,7 @@ namespace Nebula.Example
         /// <summary>
         /// The map a world scene holds: the map camera (the galaxy's, following the point it pans),
         /// the galaxy with a star for each system and the systems one jump away (H1 between B1 and
-        /// E1), and the system map with the marker of the world's station.
+        /// E1), and the system map (SolarMap marks the world's objects on it).
         /// </summary>
         private static void BuildStarMap()
         {
@@ -73,16 +73,6 @@ namespace Nebula.Example
             Star(solarMap.galaxy, "B1", new Vector3(-3f, -1f, 0f), "H1");
             Star(solarMap.galaxy, "E1", new Vector3(3f, -1f, 0f), "H1");
             solarMap.system = Inactive("System", map);
-            var station = new GameObject("Station");
-            station.transform.position = new Vector3(300f, 0f, 200f);
-            var marker = Inactive("StationMarker", solarMap.system);
-            marker.AddComponent<MeshRenderer>();
-            marker.AddComponent<SphereCollider>();
-            marker.AddComponent<SpriteToCamera>();
-            var mapItem = marker.AddComponent<LocalMapItem>();
-            mapItem.objectType = SolarMapObjectType.Station;
-            mapItem.view = station;
-            marker.SetActive(true);
             mover.SetActive(true);
             cameraObject.SetActive(true);
             map.SetActive(true);

@@ -55,7 +55,7 @@ namespace Nebula.Example
 
         /// <summary>
         /// Each world holds an asteroid near the spawn point, a hostile bot, a station and a
-        /// teleport of the world's race, and another pilot's ship of that race.
+        /// teleport (its sub-zone 1) of the world's race, and another pilot's ship of that race.
         /// </summary>
         private static void AnswerObjects()
         {
@@ -83,7 +83,7 @@ namespace Nebula.Example
                 Objects.Add(new WorldObject { World = w, Id = "station-" + w, Type = ItemType.station, Position = new[] { 0f, 0f, -400f }, Size = 150f,
                     Components = new[] { Component("RACE", ("race", race)) } });
                 Objects.Add(new WorldObject { World = w, Id = "teleport-" + w, Type = ItemType.teleport, Position = new[] { 5000f, 0f, 0f }, Size = 50f,
-                    Components = new[] { Component("RACE", ("race", race)) } });
+                    Components = new[] { Component("RACE", ("race", race)), Component("SUB_ZONE", ("subzone_id", 1)) } });
                 Objects.Add(new WorldObject { World = w, Id = "wing-" + w, Type = ItemType.player, Position = new[] { 100f, 0f, 100f }, Size = 5f,
                     Components = new[] { Component("bot_character", ("character_id", "wing-" + w), ("character_name", "Wing"), ("login", "wing"), ("level", 3), ("race", race)),
                         Component("RACE", ("race", race)), Component("damagable", ("health", 800f), ("max_health", 1000f)), Component("bot_ship", ("model", "wing")) } });

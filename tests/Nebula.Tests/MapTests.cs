@@ -105,29 +105,62 @@ namespace Nebula.Tests
             Assert.Equal(allowed ? Color.green : Color.red, map.jumpWarningLabel.color);
         }
 
-        [Fact]
-        public void TheSystemMapMarksTheShipAndTheStationAndATapShowsWhereTheyAre()
+        /// <summary>
+        /// The system map marks what the server spawned: the ship, the pilots (of the race, enemies,
+        /// group members with their login), the station and the teleports (inner, outer); a tap
+        /// shows where a marker's object is, and a tap on a teleport asks to warp and sends the jump.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheSystemMapMarksTheShipPilotsStationAndTeleportsAndATapOnATeleportWarps(bool portrait)
         {
-            var ship = EnterWorld();
+            var ship = EnterWorld(portrait);
+            foreach (var (id, type, component) in new[] { ("raider", ItemType.player, Servers.Component("bot_character", ("login", "raider"), ("race", "Humans"))),
+                ("mate", ItemType.player, Servers.Component("bot_character", ("login", "mate"), ("race", "Humans"))), ("gate", ItemType.teleport, Servers.Component("SUB_ZONE", ("subzone_id", 1002))) })
+            {
+                var o = new Servers.WorldObject { World = "B1", Id = id, Type = type, Position = new[] { 200f, 0f, 0f }, Size = 5f, Components = new[] { component } };
+                Servers.Objects.Add(o);
+                Servers.Spawn(o);
+            }
+            var members = new Hashtable { { "id-Ara", new Hashtable { { "gameRefID", "ref-pilot" }, { "login", "pilot" } } }, { "id-Ma", new Hashtable { { "gameRefID", "mate" }, { "login", "mate" } } } };
+            Servers.SelectCharacter.Push(new EventData { Code = (byte)GameEventCodes.GroupUpdate, Parameters = new ParameterDictionary {
+                { (byte)ParameterKey.GroupID, new Hashtable { { "id", "gr1" }, { "leader", "id-Ara" }, { "opened", false }, { "members", members } } } } });
             Servers.Game.Push(new EventData { Code = (byte)GameServerEventCode.Generic, Parameters = new ParameterDictionary { { (byte)ParameterCode.SubCode, (byte)CustomEventCode.SetPosition },
                 { (byte)ParameterCode.PersistentEntityId, "ref-pilot" }, { (byte)ParameterCode.Data, new Hashtable { { (byte)ParameterCode.Position, new[] { -120f, 0f, 40f } } } } } });
-            var map = OpenMap(false);
+            Until(() => G.Game.HasItem((byte)ItemType.teleport, "gate") && GameData.instance.group.members.Count == 2);
+            var map = OpenMap(portrait);
             Frames(2);
-            Assert.Contains(Host.Drawn, control => control.text == "<color=green>Ara</color>");
-            Assert.Contains(Host.Drawn, control => control.text == "<color=purple>Station</color>");
-            Assert.DoesNotContain(Host.Drawn, control => control.text.Contains("AU"));
+            var labels = Host.Drawn.Select(control => control.text).ToList();
+            foreach (var label in new[] { "green>Ara", "yellow>wing", "red>raider", "green>mate", "lightblue>mate", "purple>Station", "white>Teleport: BW-11", "orange>Teleport: Cript Nest" })
+            {
+                Assert.Single(labels, "<color=" + label + "</color>");
+            }
+            Assert.DoesNotContain(labels, label => label.Contains("AU"));
 
-            var station = Object.FindObjectsOfType<LocalMapItem>().Single(marker => marker.view != null);
-            Host.Tap(MapCamera.WorldToScreenPoint(station.transform.position));
+            var markers = Object.FindObjectsOfType<LocalMapItem>();
+            LocalMapItem Tap(string id)
+            {
+                var marker = markers.Single(m => m.item.Id == id);
+                Host.Tap(MapCamera.WorldToScreenPoint(marker.transform.position));
+                return marker;
+            }
+            var station = Tap("station-B1");
             Assert.True(station.selected);
-            Assert.Contains(Host.Drawn, control => control.text == "<color=purple>[300,0,200 AU]</color>");
-
-            var own = Object.FindObjectsOfType<LocalMapItem>().Single(marker => marker.item == ship);
-            Host.Tap(MapCamera.WorldToScreenPoint(own.transform.position));
+            Assert.Contains(Host.Drawn, control => control.text == "<color=purple>[0,0,-400 AU]</color>");
+            Tap(ship.Id);
             Assert.False(station.selected);
             Assert.Contains(Host.Drawn, control => control.text == "<color=green>[-120,0,40 AU]</color>");
 
-            Host.Click(map.worldToggle.gameObject);
+            Tap("teleport-B1");
+            Until(() => MainCanvas.Get.Exists(CanvasPanelType.MessageBox));
+            var box = Panel<MessageBoxView>(CanvasPanelType.MessageBox);
+            Assert.Equal("Warp to Teleport: BW-11?", box.contentText.text);
+            Host.Click(box.okButton.gameObject);
+            var jump = Servers.Game.Received.Last(r => r.OperationCode == (byte)GameOperationCode.ExecAction);
+            Assert.Equal("RequestTeleportJump", jump.Parameters[(byte)ParameterCode.Action]);
+            Assert.Equal(new object[] { "teleport-B1" }, jump.Parameters[(byte)ParameterCode.Parameters]);
+            Assert.False(MapController.MapExist());
             Frames(1);
             Assert.DoesNotContain(Host.Drawn, control => control.text.Contains("Ara"));
         }

@@ -4,6 +4,7 @@ using Common;
 using Nebula.Client;
 using Nebula.Mmo.Games;
 using Nebula.Mmo.Items;
+using Nebula.Mmo.Items.Components;
 using Nebula.Mmo.Ships;
 using UnityEngine;
 
@@ -12,10 +13,9 @@ namespace Nebula.Unity
     /// <summary>
     /// The map a world scene holds. While the map is open its camera renders: the galaxy's stars on
     /// the world map, the system map otherwise. The system map has a marker for the player's ship,
-    /// each other player, station and teleport of the world beside the markers the scene placed
-    /// (its stations); a marker stands at its object's position times the scale from this object, its
-    /// label (and a group member's login) is drawn over it, and a tap on it selects it and runs its
-    /// action.
+    /// each other player, station and teleport of the world; a marker stands at its object's
+    /// position times the scale from this object, its label (and a group member's login) is drawn
+    /// over it, and a tap on it selects it and runs its action.
     /// </summary>
     public class SolarMap : MonoBehaviour
     {
@@ -90,7 +90,8 @@ namespace Nebula.Unity
 
         /// <summary>
         /// The marker of the player's ship, of another player (a group member, else of the player's
-        /// race or an enemy), of a station or of a teleport; other objects have none.
+        /// race or an enemy), of a station or of a teleport (outer when it leads to another world's
+        /// sub-zone, 1000 and above); other objects have none.
         /// </summary>
         LocalMapItem Marker(Item item)
         {
@@ -115,6 +116,10 @@ namespace Nebula.Unity
             else if (item.Type != (byte)ItemType.teleport)
             {
                 return null;
+            }
+            else if (item.GetMmoComponent<MmoSubZoneComponent>() != null && item.GetMmoComponent<MmoSubZoneComponent>().subZoneID >= 1000)
+            {
+                subType = SolarObjectSubType.OuterTeleport;
             }
             var marker = new GameObject(string.Format("{0}_{1}", type, item.Id));
             marker.transform.SetParent(system.transform, false);
