@@ -36,8 +36,8 @@ namespace Nebula.Example
         public static readonly Dictionary<string, System.Func<OperationRequest, string, object[], OperationResponse>> Actions =
             new Dictionary<string, System.Func<OperationRequest, string, object[], OperationResponse>>();
 
-        /// <summary>The skills on a pilot's skill buttons: id, cooldown (s), the target it needs, and the damage of a weapon skill's shot.</summary>
-        public static readonly (int id, float cooldown, bool enemy, float damage)[] Skills = { (0x3EE, 2f, true, 100f), (0x3F5, 6f, false, 0f), (0x419, 8f, true, 0f) };
+        /// <summary>The skills on a pilot's skill buttons: id, cooldown (s), the target it needs, and the damage of a weapon skill's shot; the example's (Start sets them) or those a test gives.</summary>
+        public static (int id, float cooldown, bool enemy, float damage)[] Skills;
 
         /// <summary>Each pilot ship's target (object id and type) by ship id.</summary>
         private static readonly Dictionary<string, (string id, byte type)> targets = new Dictionary<string, (string id, byte type)>();
@@ -62,6 +62,7 @@ namespace Nebula.Example
             Objects.Clear();
             targets.Clear();
             Actions.Clear();
+            Skills = new[] { (0x3EE, 2f, true, 100f), (0x3F5, 6f, false, 0f), (0x419, 8f, true, 0f) };
             Actions["RequestTarget"] = RequestTarget;
             Actions["RequestUseSkill"] = RequestUseSkill;
             Actions["RequestTeleportJump"] = RequestTeleportJump;

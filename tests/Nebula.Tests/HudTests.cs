@@ -41,12 +41,14 @@ namespace Nebula.Tests
         }
 
         /// <summary>
-        /// Fills the skills of the ship's buttons by slot as GameData holds them once the game server sent
-        /// them (slot 0: 0x3E8 for 30 energy, slot 1: 0x3E9 for 500) and waits for the buttons to take them.
+        /// Enters the world with the game server giving the ship's buttons these skills by slot (slot 0:
+        /// 0x3E8 for 30 energy, slot 1: 0x3ED for 500) and waits for the buttons to take them.
         /// </summary>
-        private static SkillButton[] Skills()
+        private static SkillButton[] Skills(bool portrait = false)
         {
-            GameData.instance.skills.ParseInfo(new Hashtable { { 0, new Hashtable { { "id", 0x3E8 }, { "cooldown", 2f } } }, { 1, new Hashtable { { "id", 0x3E9 } } } });
+            ToCharacterScreen(portrait);
+            Servers.Skills = new[] { (0x3E8, 2f, false, 0f), (0x3ED, 0f, true, 0f) };
+            PlayCharacter();
             var buttons = MainCanvas.Get.GetView(CanvasPanelType.ControlHUDView).GetComponentsInChildren<SkillButton>();
             Until(() => buttons[1].skill != null);
             Frames(4);
@@ -262,31 +264,24 @@ namespace Nebula.Tests
         [Fact]
         public void TheGameKeysUseTheSkillOfTheirSlotOrTellOfLowEnergyAndToggleTheMap()
         {
-            EnterWorld();
-            try
-            {
-                var buttons = Skills();
-                Host.TapKey(KeyCode.Alpha1);
-                Assert.Equal("RequestUseSkill", LastAction.Parameters[(byte)ParameterCode.Action]);
-                Assert.Equal(new object[] { 0 }, LastAction.Parameters[(byte)ParameterCode.Parameters]);
-                Assert.False(buttons[0].useButton.interactable);
-                int sent = Servers.Game.Received.Count;
-                Host.TapKey(KeyCode.Alpha2);
-                Host.TapKey(KeyCode.Alpha3);
-                Assert.Equal(sent, Servers.Game.Received.Count);
-                Assert.Equal("<color=orange>Not enough energy</color>", LastLog);
-                Assert.Equal(Color.red, Panel<PlayerInfo>(CanvasPanelType.PlayerInfo).energyText.color);
-                Frames(9);
-                Assert.Equal(Color.white, Panel<PlayerInfo>(CanvasPanelType.PlayerInfo).energyText.color);
+            var buttons = Skills();
+            Host.TapKey(KeyCode.Alpha1);
+            Assert.Equal("RequestUseSkill", LastAction.Parameters[(byte)ParameterCode.Action]);
+            Assert.Equal(new object[] { 0 }, LastAction.Parameters[(byte)ParameterCode.Parameters]);
+            Assert.False(buttons[0].useButton.interactable);
+            int sent = Servers.Game.Received.Count;
+            Host.TapKey(KeyCode.Alpha2);
+            Host.TapKey(KeyCode.Alpha3);
+            Assert.Equal(sent, Servers.Game.Received.Count);
+            Assert.Equal("<color=orange>Not enough energy</color>", LastLog);
+            Assert.Equal(Color.red, Panel<PlayerInfo>(CanvasPanelType.PlayerInfo).energyText.color);
+            Frames(9);
+            Assert.Equal(Color.white, Panel<PlayerInfo>(CanvasPanelType.PlayerInfo).energyText.color);
 
-                Host.TapKey(KeyCode.M);
-                Until(() => MapController.MapExist());
-            }
-            finally
-            {
-                MapController.Hide();
-                GameData.instance.skills.ParseInfo(new Hashtable());
-            }
+            Host.TapKey(KeyCode.M);
+            Until(() => MapController.MapExist());
+            Host.TapKey(KeyCode.M);
+            Assert.False(MapController.MapExist());
         }
 
         [Fact]
@@ -326,21 +321,14 @@ namespace Nebula.Tests
         [InlineData(true)]
         public void AUsedSkillBecomesTheContextTipAndTimedTipsShowOnceWithTheirSound(bool portrait)
         {
-            EnterWorld(portrait);
+            var buttons = Skills(portrait);
             var tips = Find<ContextTips>();
-            try
-            {
-                Host.Click(Skills()[0].gameObject);
-                Assert.Equal(NRes.Get.strings.skillDescriptionResolver.Resolve(Race.Borguzands, NRes.Get.raw.SkillData(0x3E8)), tips.tipView.text.text);
-                Assert.Equal("000003E8", tips.tipView.image.overrideSprite.name);
-                Assert.False(tips.tipView.gameObject.activeSelf);
-                Host.Click(tips.toggle.gameObject);
-                Assert.True(tips.tipView.gameObject.activeSelf);
-            }
-            finally
-            {
-                GameData.instance.skills.ParseInfo(new Hashtable());
-            }
+            Host.Click(buttons[0].gameObject);
+            Assert.Equal(NRes.Get.strings.skillDescriptionResolver.Resolve(Race.Borguzands, NRes.Get.raw.SkillData(0x3E8)), tips.tipView.text.text);
+            Assert.Equal("000003E8", tips.tipView.image.overrideSprite.name);
+            Assert.False(tips.tipView.gameObject.activeSelf);
+            Host.Click(tips.toggle.gameObject);
+            Assert.True(tips.tipView.gameObject.activeSelf);
 
             Host.Click(OpenActions().panelHubButton.gameObject);
             Until(() => MainCanvas.Get.Exists(CanvasPanelType.PanelHub));
@@ -380,6 +368,14 @@ namespace Nebula.Tests
             GameEvent(CustomEventCode.TeleportationJump, new Hashtable { { (byte)ParameterCode.ReturnCode, (int)RPCErrorCode.TOO_FAR } });
             Until(() => LogLines.Length == 3);
             Assert.Equal(new[] { "<color=red>The target is too far</color>", "You receive 40 experience", "You receive 250 credits" }, LogLines.Select(t => t.text));
+
+            Until(() => G.Game.HasItem((byte)ItemType.bot, "bot-B1"));
+            void Shot(string source, ItemType type, int skill, string target, ItemType targetType, float damage) => Servers.Game.Push(Servers.ObjectEvent(GameServerEventCode.FireShot,
+                source, (byte)type, new Hashtable { { "skill_id", skill }, { "target_id", target }, { "target_type", (byte)targetType }, { "damage", damage }, { "is_hitted", true }, { "is_hit_allowed", true } }));
+            Shot("ref-pilot", ItemType.player, 0x3EE, "bot-B1", ItemType.bot, 100f);
+            Shot("bot-B1", ItemType.bot, -1, "ref-pilot", ItemType.player, 10f);
+            Until(() => LogLines.Length == 5);
+            Assert.Equal(new[] { "bot-B1 hits you for 10", "Ara hits for 100" }, LogLines.Take(2).Select(t => t.text));
 
             for (int i = 1; i <= 50; i++) GameEvent(CustomEventCode.ReceiveExp, new Hashtable { { (byte)ParameterCode.ExpCount, i } });
             Until(() => LastLog == "You receive 50 experience");
