@@ -327,7 +327,7 @@ namespace Nebula.Example
         {
             Hashtable pilot = Pilot(request);
             var components = new object[] {
-                new Hashtable { { "id", "bot_character" }, { "character_id", pilot["characterId"] }, { "character_name", pilot["name"] }, { "level", pilot["level"] },
+                new Hashtable { { "id", "bot_character" }, { "character_id", pilot["characterId"] }, { "character_name", pilot["name"] }, { "login", Social.LoginOf(pilot) }, { "level", pilot["level"] },
                     { "workshop", pilot["workshop"] }, { "race", pilot["race"] } },
                 new Hashtable { { "id", "RACE" }, { "race", pilot["race"] } },
                 new Hashtable { { "id", "damagable" }, { "health", MaxHealth }, { "max_health", MaxHealth } },

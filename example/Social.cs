@@ -105,7 +105,7 @@ namespace Nebula.Example
             return characters().FirstOrDefault(c => (string)c["characterId"] == characterId);
         }
 
-        private static string LoginOf(Hashtable character)
+        internal static string LoginOf(Hashtable character)
         {
             return ((string)character["gameRef"]).Substring("ref-".Length);
         }

@@ -48,7 +48,7 @@ namespace Nebula.Tests
         internal static Hashtable Bot(string subType) => Component("bot", ("sub_type", subType));
 
         /// <summary>The race as the server sends it, a byte 0-2.</summary>
-        private static Hashtable Raceable(Race race) => Component("RACE", ("race", (byte)race));
+        internal static Hashtable Raceable(Race race) => Component("RACE", ("race", (byte)race));
 
         [Fact]
         public void InventoryItemsAreNamedByTheirTableEntryColourSetAndRaceAndUnknownIdsGiveNoName()
@@ -209,41 +209,51 @@ namespace Nebula.Tests
     /// <summary>Names, icons and agro colours as the world shows them, from the start into the world.</summary>
     public class WorldNamesAndIconsTests : HostTest
     {
-        /// <summary>
-        /// The on-screen marker of a world object, holding its icon image as the marker prefab does
-        /// (placed here until the world spawns its objects with their markers).
-        /// </summary>
-        private static ScreenObjectView Marker(BaseSpaceObject shown)
+        private static Item Object(ItemType type, string id)
         {
-            var marker = new GameObject("Marker").AddComponent<ScreenObjectView>();
-            new GameObject("Icon").AddComponent<Image>().transform.SetParent(marker.transform, false);
-            marker.Setup(shown);
-            return marker;
+            Until(() => G.Game.HasItem((byte)type, id));
+            G.Game.TryGetItem((byte)type, id, out var item);
+            return item;
         }
 
-        private static Color Agro(FractionType fraction, string targetId = "")
-        {
-            var view = new GameObject("Pilot").AddComponent<BaseSpaceObject>();
-            view.Initialize(G.Game, WorldObject(ItemType.bot, Bot("BOT"), Component("bot_character", ("fraction", fraction.ToString())), Component("TARGET", ("target_id", targetId))));
-            return Marker(view).GetComponentInChildren<Image>().color;
-        }
+        private static ScreenObjectView Marker(Item item) => item.View.GetComponent<BaseSpaceObject>().ScreenView;
+
+        /// <summary>A pilot bot of B1 of the fraction, aiming at the ship given (or none).</summary>
+        private static void Pilot(string id, FractionType fraction, string targetId = "") => Example.Servers.Objects.Add(new Example.Servers.WorldObject { World = "B1", Id = id,
+            Type = ItemType.bot, Position = new[] { 0f, 0f, 200f }, Size = 10f, Components = new[] { Bot("BOT"), Component("bot_character", ("fraction", fraction.ToString())),
+            Raceable(Race.Borguzands), Component("TARGET", ("target_id", targetId)) } });
 
         [Fact]
-        public void InTheWorldThePilotsAvatarAndTheShipsMarkerShowTheirIconsAndOthersTheirRelationToThePilot()
+        public void InTheWorldThePilotsAvatarAndTheShipsMarkerShowTheirIconsAndOthersTheirNamesIconsAndRelationToThePilot()
         {
-            MyItem ship = EnterWorld();
+            ToCharacterScreen();
+            Pilot("guard", FractionType.SECURITY);
+            Pilot("warrior", FractionType.WARRIOR);
+            Pilot("hunter", FractionType.WARRIOR, "ref-pilot");
+            MyItem ship = PlayCharacter();
+            var wing = Object(ItemType.player, "wing-B1");
+            // The pilot (a recruit) sees pirates as enemies, security as allies, the rest neutral unless they aim at the pilot.
+            var bots = new[] { ("bot-B1", "bot-B1", Color.red), ("guard", "Borguzand security", Color.white), ("warrior", "warrior", Color.yellow), ("hunter", "hunter", Color.red) };
+            var markers = bots.Select(b => Marker(Object(ItemType.bot, b.Item1))).ToArray();
             Frames(8);
             Assert.Equal("RaceIcon1", Find<PlayerInfo>().avatarImage.overrideSprite.name);
+            Assert.Equal("pilot", ship.Name);
+            Assert.Equal(("player", "player"), (Marker(ship).name, Marker(ship).GetComponentInChildren<Image>().overrideSprite.name));
+            Assert.Equal(bots.Select(b => ("bot_enemy", b.Item3)), markers.Select(m => (m.GetComponentInChildren<Image>().overrideSprite.name, m.GetComponentInChildren<Image>().color)));
 
-            ScreenObjectView marker = Marker(G.PlayerComponent);
-            Assert.Equal("player", marker.name);
-            Assert.Equal("player", marker.GetComponentInChildren<Image>().overrideSprite.name);
+            Host.Click(Marker(wing).gameObject);
+            Until(() => MainCanvas.Get.Exists(CanvasPanelType.TargetObjectView));
+            var info = MainCanvas.Get.GetView(CanvasPanelType.TargetObjectView).GetComponentInChildren<TargetInfoView>();
+            Assert.Equal(("wing", "Borguzands"), (info.objectName.text, info.icon.overrideSprite.name));
 
-            // The pilot (a recruit) sees pirates as enemies, security as allies, the rest neutral unless they aim at the pilot.
-            Assert.Equal(Color.red, Agro(FractionType.VK));
-            Assert.Equal(Color.white, Agro(FractionType.SECURITY));
-            Assert.Equal(Color.yellow, Agro(FractionType.WARRIOR));
-            Assert.Equal(Color.red, Agro(FractionType.WARRIOR, ship.Id));
+            Host.Click(MainCanvas.Get.hud.toggle.gameObject);
+            Host.Click(MainCanvas.Get.hud.GetComponentInChildren<GameActions>().objectListButton.gameObject);
+            var list = MainCanvas.Get.GetView(CanvasPanelType.ObjectListPanel).GetComponentInChildren<ObjectTypeList>();
+            Frames(1);
+            Host.Click(list.typeViews[(int)ObjectTypeList.ObjectType.Misc].gameObject);
+            var rows = list.objectList.GetComponentsInChildren<ObjectListDataView>().ToDictionary(r => r.nameText.text, r => (r.iconImage.overrideSprite.name, r.iconImage.color));
+            Assert.All(bots, b => Assert.Equal(("bot_enemy", b.Item3), rows[b.Item2]));
+            Assert.Equal(("station", Color.white), rows["Station"]);
         }
     }
 }
