@@ -495,5 +495,35 @@ namespace Nebula.Tests
             Assert.Equal("ref-borg", Sent(Code.RemoveFriend, ParameterCode.TargetId));
             Until(() => list.childCount == 1);
         }
+
+        [Fact]
+        public void TheTargetMenuWhispersToTheOtherPilotAndInvitesItToTheGroupTheCoalitionAndTheFriends()
+        {
+            PlayerPrefs.SetInt(Nebula.Unity.UserSettings.kPieMenuEnabled, 0);
+            EnterWorld();
+            Until(() => G.Game.HasItem((byte)ItemType.player, "wing-B1"));
+            G.Game.TryGetItem((byte)ItemType.player, "wing-B1", out var wing);
+            Frames(2);
+            Host.Click(wing.View.GetComponent<BaseSpaceObject>().ScreenView.gameObject);
+            Until(() => G.PlayerItem.Target.TargetId == "wing-B1");
+            Host.Click(MainCanvas.Get.hud.toggle.gameObject);
+            var button = ContextMenuButton.Get;
+            GameObject[] Menu()
+            {
+                Until(() => button.contextMenuButton.interactable);
+                Host.Click(button.contextMenuButton.gameObject);
+                return button.menuItems.items;
+            }
+            var items = Menu();
+            Assert.Equal(new[] { "Invite to group", "Invite to coalition", "Whisper", "Invite to friends" }, items.Where(i => i.activeSelf).Select(i => i.GetComponentInChildren<Text>().text));
+            Host.Click(items[0]);
+            Assert.Equal("wing-B1", Sent(Code.InviteToGroup, ParameterCode.TargetId));
+            Host.Click(Menu()[1]);
+            Assert.Equal("wing-B1", Sent(Code.InviteGuild, ParameterCode.TargetId));
+            Host.Click(Menu()[3]);
+            Assert.Equal(("wing-B1", "wing"), (Sent(Code.InviteFriend, ParameterCode.TargetId), Sent(Code.InviteFriend, ParameterCode.Login)));
+            Host.Click(Menu()[2]);
+            Assert.Equal("Wing", Text(MainCanvas.Get.GetView(CanvasPanelType.ChatView).transform, "Window/Receiver"));
+        }
     }
 }
