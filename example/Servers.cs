@@ -18,7 +18,7 @@ namespace Nebula.Example
     /// select-character server keeps each game ref's characters (a new account has none) and lists,
     /// creates, selects and deletes them as asked, and answers the social requests (Social); the
     /// game server answers the world's requests from the pilot they name (the characters and worlds
-    /// below).
+    /// below); what each character holds is kept and changed by Holds.
     /// </summary>
     public static partial class Servers
     {
@@ -76,6 +76,8 @@ namespace Nebula.Example
             notified = 0;
             AnswerWorld();
             Social.Answer(SelectCharacter, () => Characters);
+            Holds.Clear();
+            Holds.Answer();
         }
 
         private static OperationResponse LoginAnswer(OperationRequest request)
@@ -228,10 +230,14 @@ namespace Nebula.Example
             Game.Answer((byte)GameOperationCode.RequestServerId, request => Reply(request, (byte)ParameterCode.PersistentEntityId, "game"));
             Game.Answer((byte)GameOperationCode.GetWorlds, request => Reply(request, 123, WorldList()));
             Game.Answer((byte)GameOperationCode.SetViewDistance, request => new OperationResponse());
-            Game.Answer((byte)GameOperationCode.AttachInterestArea, request => new OperationResponse { Parameters = new ParameterDictionary {
-                { (byte)ParameterCode.ZoneId, WorldOf(request) }, { (byte)ParameterCode.JobPriority, (byte)0 } } });
-            Game.Answer((byte)GameOperationCode.RequestShipModel, request => Reply(request, (byte)ParameterCode.Result, ShipModel(Pilot(request))));
-            Game.Answer((byte)GameOperationCode.GetWeapon, request => Reply(request, (byte)ParameterCode.Result, new Hashtable { { "optimal_distance", 300f } }));
+            Game.Answer((byte)GameOperationCode.AttachInterestArea, request =>
+            {
+                GamePilot = Pilot(request);
+                return new OperationResponse { Parameters = new ParameterDictionary {
+                    { (byte)ParameterCode.ZoneId, WorldOf(request) }, { (byte)ParameterCode.JobPriority, (byte)0 } } };
+            });
+            Game.Answer((byte)GameOperationCode.RequestShipModel, request => Reply(request, (byte)ParameterCode.Result, Holds.Of(Pilot(request)).ShipModel()));
+            Game.Answer((byte)GameOperationCode.GetWeapon, request => Reply(request, (byte)ParameterCode.Result, Holds.Of(Pilot(request)).WeaponTable()));
             Game.Answer((byte)GameOperationCode.SpawnItem, request =>
             {
                 ship = (string)request.Parameters[(byte)ParameterCode.GameRef];
@@ -294,6 +300,9 @@ namespace Nebula.Example
             return (string)Pilot(request)["world"] ?? Worlds.First(w => w.Value == RaceOf(request)).Key;
         }
 
+        /// <summary>The pilot of the game connection (the one its camera was attached for): ExecAction names none.</summary>
+        public static Hashtable GamePilot { get; private set; }
+
         private static Race RaceOf(OperationRequest request)
         {
             return (Race)(byte)Pilot(request)["race"];
@@ -310,7 +319,7 @@ namespace Nebula.Example
         }
 
         /// <summary>A module of the pilot's workshop in each slot.</summary>
-        private static Hashtable ShipModel(Hashtable pilot)
+        internal static Hashtable ShipModel(Hashtable pilot)
         {
             var model = new Hashtable();
             string[] slots = { "cb", "cm", "df", "dm", "es" };

@@ -69,7 +69,7 @@ namespace Nebula.Example
             {
                 var action = (string)request.Parameters[(byte)ParameterCode.Action];
                 return Actions.TryGetValue(action, out var answer)
-                    ? answer(request, spawnedShip, (object[])request.Parameters[(byte)ParameterCode.Parameters]) : null;
+                    ? answer(request, spawnedShip, (object[])request.Parameters[(byte)ParameterCode.Parameters]) : Holds.Of(Pilot(request)).Exec(request);
             });
             foreach (var world in Worlds)
             {

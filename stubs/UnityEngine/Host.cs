@@ -27,6 +27,9 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) => Input.Press(key);
         public static void ReleaseKey(KeyCode key) => Input.Release(key);
+        /// <summary>Moves the mouse to the screen position, and sets an input axis (e.g. "Mouse ScrollWheel") until set again.</summary>
+        public static void MoveMouse(Vector3 position) => Input.mousePosition = position;
+        public static void SetAxis(string axis, float value) => Input.axes[axis] = value;
 
         /// <summary>Presses and releases a key over two frames, as a short key stroke does.</summary>
         public static void TapKey(KeyCode key)

@@ -3,6 +3,7 @@
 //     <Component type="Full.Type.Name" field="value" .../>   value: literal, path in the prefab ("Panel/Close"), or res:Path/To/Asset
 //     <Component type="..."><Field name="list"><Item>value</Item></Field>
 //                           <Field name="onClick"><Listener target="path" component="Type" method="Name" arg=".."/></Field></Component>
+//     <Component type="..."><Field name="pair" key="Key" value="Value"/></Component>   a serializable class's fields
 //     <GameObject name="Child">...</GameObject>
 //   </GameObject>
 // The prefab is an asset: it is not in the scene until it is instantiated.
@@ -101,6 +102,13 @@ namespace UnityEngine
                     ev.AddPersistent(obj, (string)l.Attribute("method"), (string)l.Attribute("arg"));
                 }
                 return ev;
+            }
+            if (!type.IsArray && !type.IsGenericType)
+            {
+                // A serializable class's fields are the element's other attributes.
+                object value = Activator.CreateInstance(type);
+                foreach (var a in fe.Attributes().Where(a => a.Name != "name")) Set(value, a.Name.LocalName, t => Convert(a.Value, t, root));
+                return value;
             }
             Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
             var items = fe.Elements("Item").Select(i => Convert(i.Value, element, root)).ToList();

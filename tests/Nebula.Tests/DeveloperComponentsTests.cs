@@ -56,7 +56,7 @@ namespace Nebula.Tests
 
             Host.TapKey(KeyCode.Escape);
             Assert.True(Host.PressButton("MENU"));
-            Until(() => Application.loadedLevelName == Scenes.SelectCharacter);
+            Until(() => Application.loadedLevelName == Scenes.SelectCharacter && !Nebula.UI.MainCanvas.Get.mLoadingScene);
         }
 
         [Fact]

@@ -42,11 +42,11 @@ namespace Nebula.Tests
 
         /// <summary>
         /// Fills the skills of the ship's buttons by slot as GameData holds them once the game server sent
-        /// them (slot 0: 0x3E8 for 30 energy, slot 1: 0x3E9 for 500) and waits for the buttons to take them.
+        /// them (slot 0: 0x3E8 for 30 energy, slot 1: 0x3ED for 500) and waits for the buttons to take them.
         /// </summary>
         private static SkillButton[] Skills()
         {
-            GameData.instance.skills.ParseInfo(new Hashtable { { 0, new Hashtable { { "id", 0x3E8 }, { "cooldown", 2f } } }, { 1, new Hashtable { { "id", 0x3E9 } } } });
+            GameData.instance.skills.ParseInfo(new Hashtable { { 0, new Hashtable { { "id", 0x3E8 }, { "cooldown", 2f } } }, { 1, new Hashtable { { "id", 0x3ED } } } });
             var buttons = MainCanvas.Get.GetView(CanvasPanelType.ControlHUDView).GetComponentsInChildren<SkillButton>();
             Until(() => buttons[1].skill != null);
             Frames(4);

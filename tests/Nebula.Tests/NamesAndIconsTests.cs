@@ -64,7 +64,7 @@ namespace Nebula.Tests
                 new[] { Race.Humans, Race.Borguzands, Race.Criptizoids, Race.NONE }.Select(names.PvpStoreWeaponName));
 
             Assert.Equal("Iron ore", Name(Stack(InventoryObjectType.Material, "CM0001")));
-            Assert.Equal("Argon", Name(Stack(InventoryObjectType.NebulaElement, "ne", fields: ("template", "NE01"))));
+            Assert.Equal("Argon", Name(Stack(InventoryObjectType.NebulaElement, "NE01")));
             Assert.Equal("FMJ bomb", Name(Stack(InventoryObjectType.CONSUMABLE_BOMB_FMJ, "BOMB_FMJ")));
             Assert.Equal("Blue Plasma gun", Name(Stack(InventoryObjectType.Weapon, "w", ObjectColor.BLUE, ("template", "WP0008"))));
             Assert.Equal("Plain Laser cannon", Name(Stack(InventoryObjectType.Weapon, "w", fields: ("template", "WP0001"))));
@@ -78,7 +78,7 @@ namespace Nebula.Tests
             Assert.All(new[]
             {
                 Stack(InventoryObjectType.Material, "CM9999"),
-                Stack(InventoryObjectType.NebulaElement, "ne", fields: ("template", "NE99")),
+                Stack(InventoryObjectType.NebulaElement, "NE99"),
                 Stack(InventoryObjectType.Weapon, "w", fields: ("template", "WP9999")),
                 Stack(InventoryObjectType.Scheme, "s", ObjectColor.GREEN, starScheme, ("set", "SET99")),
                 Stack(InventoryObjectType.Scheme, "s", ObjectColor.BLUE, ("workshop", (byte)Workshop.H_Ion)),

@@ -171,6 +171,12 @@ namespace Nebula
             if (PlayerInventoryUpdated != null) PlayerInventoryUpdated();
         }
 
+        /// <summary>The station hold (GameData station) was loaded again.</summary>
+        public static void EvtStationUpdated()
+        {
+            if (StationUpdated != null) StationUpdated();
+        }
+
         public static void EvtCombatStatsUpdated()
         {
             if (CombatStatsUpdated != null) CombatStatsUpdated();

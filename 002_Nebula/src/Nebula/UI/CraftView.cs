@@ -11,7 +11,7 @@ using UnityEngine.UI;
 namespace Nebula.UI
 {
     /// <summary>
-    /// Shows one material of a blueprint against the station's stock of that material.
+    /// Shows one material of a blueprint against the stock of that material in the station and ship.
     /// </summary>
     public class CraftViewMaterialFrame : MonoBehaviour
     {
@@ -25,9 +25,9 @@ namespace Nebula.UI
         public void SetMaterial(string id , int count)
         {
             ResMaterialData mData = Game.Space.Singleton<NRes>.Get.raw.OreData(id);
-            int size = GameData.instance.station.StationInventory.ItemCount(InventoryObjectType.MATERIAL, id);
+            int size = GameData.instance.station.StationInventory.ItemCount(InventoryObjectType.MATERIAL, id) + GameData.instance.inventory.ItemCount(InventoryObjectType.MATERIAL, id);
             nameText.text = this.ResourceString(mData.Name);
-            // The station's stock comes before the amount required, e.g. "3/5" means three held
+            // The stock comes before the amount required, e.g. "3/5" means three held
             // and five needed.
             countText.text = string.Format("{0}/{1}", size, count);
             icon.overrideSprite = Game.Space.Singleton<NRes>.Get.sprites.OreSprite(id);
@@ -150,7 +150,7 @@ namespace Nebula.UI
             bool isEnough = true;
             foreach (KeyValuePair<string, int> kvp in materials)
             {
-                int size = GameData.instance.station.StationInventory.ItemCount(InventoryObjectType.MATERIAL, kvp.Key);
+                int size = GameData.instance.station.StationInventory.ItemCount(InventoryObjectType.MATERIAL, kvp.Key) + GameData.instance.inventory.ItemCount(InventoryObjectType.MATERIAL, kvp.Key);
                 if (size < kvp.Value)
                 {
                     isEnough = false;

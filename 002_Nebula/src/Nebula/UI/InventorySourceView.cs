@@ -1,14 +1,16 @@
 using System.Collections.Generic;
 using Nebula.Client.Inventory;
 using Nebula.Mmo.Games;
+using Nebula.Mmo.Items;
 using UnityEngine;
 
 namespace Nebula.UI
 {
     /// <summary>
     /// The content of a chest or an asteroid the player collects from, one row per stack. Shown
-    /// with the source object; selecting a row takes that stack into the ship's cargo, and the
-    /// server's reply updates the source and this list. The view closes when the source is empty.
+    /// with the source object (an asteroid is opened first: its content comes with the server's
+    /// reply); selecting a row takes that stack into the ship's cargo, and the server's reply
+    /// updates the source and this list. The view closes when the source is empty.
     /// </summary>
     public class InventorySourceView : BaseView
     {
@@ -21,7 +23,31 @@ namespace Nebula.UI
         public override void Setup(object objData)
         {
             mSource = objData as IInventoryItemsSource;
+            if (mSource is AsteroidItem)
+            {
+                ClearViews();
+                NetworkGame.Instance().MoveAsteroidToInventory(mSource.Id);
+                return;
+            }
             UpdateInventory();
+        }
+
+        private void OnEnable()
+        {
+            Events.ContainerContentUpdated += OnContainerContentUpdated;
+        }
+
+        private void OnDisable()
+        {
+            Events.ContainerContentUpdated -= OnContainerContentUpdated;
+        }
+
+        private void OnContainerContentUpdated(byte type, string id)
+        {
+            if (mSource != null && (byte)mSource.SourceType == type && mSource.Id == id)
+            {
+                UpdateInventory();
+            }
         }
 
         /// <summary>
@@ -29,15 +55,7 @@ namespace Nebula.UI
         /// </summary>
         public void UpdateInventory()
         {
-            foreach (var view in mViews)
-            {
-                if (view)
-                {
-                    Destroy(view.gameObject);
-                }
-            }
-            mViews.Clear();
-
+            ClearViews();
             if (mSource == null || mSource.Items == null || mSource.Items.Count == 0)
             {
                 MainCanvas.Get.Destroy(CanvasPanelType.InventorySourceView);
@@ -51,6 +69,18 @@ namespace Nebula.UI
                 view.SetItem(item);
                 mViews.Add(view);
             }
+        }
+
+        private void ClearViews()
+        {
+            foreach (var view in mViews)
+            {
+                if (view)
+                {
+                    Destroy(view.gameObject);
+                }
+            }
+            mViews.Clear();
         }
 
         /// <summary>

@@ -34,6 +34,11 @@ namespace Nebula.Mmo.Games
             distanceResolver = new ItemActionDistanceResolver();
         }
 
+        static NetworkGame()
+        {
+            Events.UnderConstructChanged += OnUnderConstructChanged;
+        }
+
         public static NetworkGame Instance()
         {
             return MmoEngine.Get != null ? MmoEngine.Get.NebulaGame : null;
@@ -224,8 +229,8 @@ namespace Nebula.Mmo.Games
         /// <summary>
         /// The server spawned an object: it is kept with a view of its own (the player's ship with a
         /// MyPlayerSpaceObject, a chest with its Chest, any other with a BaseSpaceObject) until the
-        /// server removes it. Its components, properties, position and size follow in its
-        /// ItemProperties event.
+        /// server removes it; a chest asks for its content. Its components, properties, position and
+        /// size follow in its ItemProperties event.
         /// </summary>
         public void OnItemSpawned(byte type, string id)
         {
@@ -250,6 +255,10 @@ namespace Nebula.Mmo.Games
             {
                 item = new ChestItem(id, type, this, id, null, 0f, 0);
             }
+            else if (type == (byte)ItemType.asteroid)
+            {
+                item = new AsteroidItem(id, type, this, id, null, 0f, 0);
+            }
             else
             {
                 item = new Item(id, type, this, id, null, 0f, 0);
@@ -265,6 +274,10 @@ namespace Nebula.Mmo.Games
                 view.AddComponent<BaseSpaceObject>();
             }
             item.Create(view);
+            if (item is ChestItem)
+            {
+                RequestContainer(id, type);
+            }
         }
 
         /// <summary>Called every frame by the engine for the objects' own updates.</summary>
@@ -282,7 +295,8 @@ namespace Nebula.Mmo.Games
 
         /// <summary>
         /// The connection is open: the client asks for what the world needs (server id, worlds,
-        /// its camera in the pilot's zone, view distance, ship model, weapon).
+        /// its camera in the pilot's zone, view distance, ship model, weapon, station hold, vendor
+        /// prices, and of the select-character server the store with its credits).
         /// </summary>
         protected override void OnStateChanged(GameState oldState, GameState newState)
         {
@@ -296,6 +310,9 @@ namespace Nebula.Mmo.Games
             SendOperation((byte)GameOperationCode.SetViewDistance, new Dictionary<byte, object> { { (byte)ParameterCode.ViewDistance, Engine.userSettings.networkDistance } });
             SendOperation((byte)GameOperationCode.RequestShipModel, Pilot());
             SendOperation((byte)GameOperationCode.GetWeapon, Pilot());
+            ExecAction("GetStation");
+            ExecAction("GetItemPrices");
+            Engine.SelectCharacterGame.GetPlayerStore();
         }
 
         /// <summary>The account and the selected character, which the game server acts for.</summary>
@@ -436,6 +453,25 @@ namespace Nebula.Mmo.Games
             }
         }
 
+        /// <summary>A construction site started or finished: the object's view shows it (its Construct, if it has one).</summary>
+        private static void OnUnderConstructChanged(string id, byte type, bool underConstruct)
+        {
+            Item item;
+            if (Instance() == null || !Instance().TryGetItem(type, id, out item) || !item.View)
+            {
+                return;
+            }
+            var construct = item.View.GetComponentInChildren<Construct>();
+            if (construct && underConstruct)
+            {
+                construct.MakeConstruct();
+            }
+            else if (construct)
+            {
+                construct.MakeUnconstruct();
+            }
+        }
+
         public static void OnInventoryUpdated(NetworkGame game, Hashtable info)
         {
             if (info != null)
@@ -481,6 +517,22 @@ namespace Nebula.Mmo.Games
                 { (byte)ParameterCode.ItemId, containerId },
                 { (byte)ParameterCode.ItemType, (byte)containerType },
                 { (byte)ParameterCode.ContentId, itemId } });
+        }
+
+        /// <summary>Asks for the content of a chest; the reply fills it.</summary>
+        public void RequestContainer(string containerId, byte containerType)
+        {
+            SendOperation((byte)GameOperationCode.RequestContainer, new Dictionary<byte, object> {
+                { (byte)ParameterCode.ItemId, containerId },
+                { (byte)ParameterCode.ItemType, containerType } });
+        }
+
+        /// <summary>Opens an asteroid to take its ore; the reply fills it with what it holds.</summary>
+        public void MoveAsteroidToInventory(string asteroidId)
+        {
+            SendOperation((byte)GameOperationCode.MoveAsteroidToInventory, new Dictionary<byte, object> {
+                { (byte)ParameterCode.ItemId, asteroidId },
+                { (byte)ParameterCode.ItemType, (byte)ItemType.asteroid } });
         }
 
         public void Respawn()

@@ -9,7 +9,8 @@ namespace Nebula.UI.Portrait
     /// Buttons for an item of the station hold, as the station actions of the inventory view:
     /// equip (weapons, modules) or craft (schemes) first, then put to cargo, sell (weapons,
     /// modules, schemes, equipment, upgrade bonuses), delete, put to bank and detail. Equipping
-    /// and crafting need the selected character's level and home workshop to fit the item.
+    /// and crafting need the selected character's level and home workshop to fit the item;
+    /// equipping sends its request after a short progress.
     /// </summary>
     public class StationItemActionsManager : BaseItemActionsManager
     {
@@ -33,13 +34,13 @@ namespace Nebula.UI.Portrait
             {
                 case InventoryObjectType.Weapon:
                     var weapon = obj as WeaponInventoryObjectInfo;
-                    CheckedButton(HudUtils.instance.mStrResEquip, weapon.Level, weapon.workshop, () => NRPC.EquipWeapon(inventory.currentType, obj.Id));
+                    CheckedButton(HudUtils.instance.mStrResEquip, weapon.Level, weapon.workshop, () => Equip(() => NRPC.EquipWeapon(inventory.currentType, obj.Id)));
                     Next();
                     break;
                 case InventoryObjectType.Module:
                     SetButton(current, HudUtils.instance.mStrResEquip, () =>
                     {
-                        NRPC.EquipModuleFromHoldToShip(obj.Id);
+                        Equip(() => NRPC.EquipModuleFromHoldToShip(obj.Id));
                         CloseSelf();
                     });
                     Next();
@@ -73,6 +74,12 @@ namespace Nebula.UI.Portrait
             Next();
             DetailButton(inventory);
             DeactivateNext();
+        }
+
+        /// <summary>Equipping asks the server after the short progress, as the inventory view does.</summary>
+        private static void Equip(System.Action request)
+        {
+            ActionProgressView.Create(HudUtils.instance.mStrResWaiting, 1f, 0.3f, request);
         }
 
         /// <summary>

@@ -19,6 +19,7 @@ namespace Nebula.Mmo.Games.Strategies
             AddEventHandler((byte)GameServerEventCode.SkillUse, new SkillUseEvent());
             AddEventHandler((byte)GameServerEventCode.PlayerSkills, new PlayerSkillsEvent());
 
+            AddOperationHandler((byte)GameOperationCode.ExecAction, new ExecActionOperation());
             AddOperationHandler((byte)GameOperationCode.AddFromContainer, new AddFromContainerOperation());
             AddOperationHandler((byte)GameOperationCode.AddInterestArea, new AddInterestAreaOperation());
             AddOperationHandler((byte)GameOperationCode.AttachInterestArea, new AttachInterestAreaOperation());

@@ -52,6 +52,8 @@ namespace Nebula.Mmo.Games.Strategies
             AddOperationHandler((byte)OpCodes.SetNewPrice,new SetNewPriceOperation());
             AddOperationHandler((byte)OpCodes.MoveStationToBank,new MoveFromStationToBankOperation());
             AddOperationHandler((byte)OpCodes.MoveBankToStation, new MoveFromBankToStationOperation());
+            AddOperationHandler((byte)OpCodes.RemoveBankItem, new MoveFromBankToStationOperation());
+            AddOperationHandler((byte)OpCodes.BuyBankMaxSlots, new MoveFromBankToStationOperation());
             AddOperationHandler((byte)OpCodes.BuyPVPItem, new BuyPvpItemOperation());
             AddOperationHandler((byte)OpCodes.ResetMailMessageCount, new ResetMailMessageCountOperation());
             AddOperationHandler((byte)OpCodes.FindGuilds, new FindGuildsOperation());
