@@ -300,7 +300,7 @@ namespace Nebula.Example
             return (string)Pilot(request)["world"] ?? Worlds.First(w => w.Value == RaceOf(request)).Key;
         }
 
-        /// <summary>The pilot of the game connection (the one its camera was attached for): ExecAction names none.</summary>
+        /// <summary>The pilot of the game connection (the one its camera was attached for): a container's requests name none.</summary>
         public static Hashtable GamePilot { get; private set; }
 
         private static Race RaceOf(OperationRequest request)

@@ -29,9 +29,9 @@ namespace Nebula.Example
         public static readonly List<WorldObject> Objects = new List<WorldObject>();
 
         /// <summary>
-        /// The answers to the actions of the pilot's ship (ExecAction, which names no pilot: the ship
-        /// the server last spawned) by action name, each given the request, the ship's id (game ref)
-        /// and the action's arguments; a null answer sends no reply.
+        /// The answers to the actions of the pilot's ship (ExecAction) by action name, each given the
+        /// request, the id (game ref) of the ship the server last spawned and the action's arguments;
+        /// a null answer sends no reply. Other actions are answered by the pilot's holds.
         /// </summary>
         public static readonly Dictionary<string, System.Func<OperationRequest, string, object[], OperationResponse>> Actions =
             new Dictionary<string, System.Func<OperationRequest, string, object[], OperationResponse>>();

@@ -33,9 +33,11 @@ namespace Nebula.Tests
 
         private static bool HasRow(string id) => Find<InventoryView>().content.GetComponentsInChildren<InventoryItemView>().Any(r => r.item.Object.Id == id);
 
+        /// <summary>The ship by the world's station taps its marker and enters by the menu over it.</summary>
         private static void EnterWorkshop()
         {
-            G.Game.EnterWorkshop(WorkshopStrategyType.Defense);
+            Target(WorldObjectTests.Object(ItemType.station, "station-B1"), new Vector3(0f, 0f, -300f));
+            Host.Click(WorldObjectTests.Menu("pie").items[0]);
             Until(() => G.Game.CurrentStrategy == GameState.NebulaGameWorkshopEntered && !MainCanvas.Get.mLoadingScene && MainCanvas.Get.hud.toggle.gameObject.activeSelf);
         }
 
@@ -252,26 +254,38 @@ namespace Nebula.Tests
         private static void PushGeneric(CustomEventCode code, string id, object data) => Servers.Game.Push(new EventData { Code = (byte)GameServerEventCode.Generic,
             Parameters = new ParameterDictionary { { (byte)ParameterCode.SubCode, (byte)code }, { (byte)ParameterCode.PersistentEntityId, id }, { (byte)ParameterCode.ItemType, (byte)ItemType.bot }, { (byte)ParameterCode.Data, data } } });
 
+        /// <summary>The ship (where given) taps the object's marker and has it as its target.</summary>
+        private static void Target(Item item, Vector3? at = null)
+        {
+            if (at != null) G.PlayerItem.View.transform.position = at.Value;
+            Frames(2);
+            Host.Click(WorldObjectTests.Marker(item).gameObject);
+            Until(() => NetworkGame.player.Target.targetItem == item);
+        }
+
+        /// <summary>The server spawns an object in the pilot's world.</summary>
+        private static Item Spawn(ItemType type, string id, float[] position, params Hashtable[] components)
+        {
+            var o = new Servers.WorldObject { World = "B1", Id = id, Type = type, Position = position, Size = 10f, Components = components };
+            Servers.Objects.Add(o);
+            Servers.Spawn(o);
+            return WorldObjectTests.Object(type, id);
+        }
+
         /// <summary>
-        /// A fortification of the pilot's race in the world, targeted by the ship; its view is a construction site as its
-        /// prefab makes it (a Construct over a part with a construction material).
+        /// A fortification of the pilot's race out of the ship's range, targeted by the ship; its view is a construction site
+        /// as its model makes it (a Construct over a part with a construction material).
         /// </summary>
         private static MeshRenderer Fortification()
         {
-            G.Game.OnItemSpawned((byte)ItemType.bot, "fort-b");
-            Servers.Game.Push(new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary {
-                { (byte)ParameterCode.PersistentEntityId, "fort-b" }, { (byte)ParameterCode.ItemType, (byte)ItemType.bot },
-                { (byte)ParameterCode.Info, new object[] { new Hashtable { { "id", "OUTPOST" } }, new Hashtable { { "id", "RACE" }, { "race", (byte)Race.Borguzands } } } } } });
-            PushGeneric(CustomEventCode.TargetUpdate, "fort-b", new Hashtable { { (byte)ParameterCode.HasTarget, true }, { (byte)ParameterCode.PersistentEntityId, "fort-b" }, { (byte)ParameterCode.ItemType, (byte)ItemType.bot } });
-            Item fort;
-            G.Game.TryGetItem((byte)ItemType.bot, "fort-b", out fort);
+            var fort = Spawn(ItemType.bot, "fort-b", new[] { 0f, 0f, 1000f }, Servers.Component("OUTPOST"), Servers.Component("RACE", ("race", (byte)Race.Borguzands)));
             fort.View.AddComponent<Construct>();
             var part = new GameObject("Hull");
             part.transform.SetParent(fort.View.transform, false);
             var renderer = part.AddComponent<MeshRenderer>();
             renderer.material.name = "Hull";
             part.AddComponent<ConstructableObject>().constructMaterial = new Material(renderer.material) { name = "Site" };
-            Until(() => NetworkGame.player.Target.targetItem == fort);
+            Target(fort);
             return renderer;
         }
 
@@ -315,14 +329,11 @@ namespace Nebula.Tests
 
         private static bool Logged(string text) => MainCanvas.Get.logView.GetComponentsInChildren<Text>().Any(t => t.text.Contains(text));
 
-        /// <summary>A chest or an asteroid the server spawned in the world, collected as the context menu's COLLECT does: the loot view opens on it.</summary>
-        private static void Collect(ItemType type, string id)
+        /// <summary>A chest or an asteroid by the ship: its marker targets it and the COLLECT of the menu over it opens the loot view.</summary>
+        private static void Collect(Item item)
         {
-            G.Game.OnItemSpawned((byte)type, id);
-            Item item;
-            G.Game.TryGetItem((byte)type, id, out item);
-            Frames(2);
-            MainCanvas.Get.Show(CanvasPanelType.InventorySourceView, item);
+            Target(item);
+            Host.Click(WorldObjectTests.Menu("pie").items[0]);
         }
 
         [Theory]
@@ -331,7 +342,7 @@ namespace Nebula.Tests
         public void AChestsOrAsteroidsContentIsTakenIntoTheCargoAndErrorsGoToTheLog(bool portrait)
         {
             EnterWorld(portrait);
-            Collect(ItemType.Chest, "chest1");
+            Collect(Spawn(ItemType.Chest, "chest1", new[] { 30f, 0f, 0f }));
             Until(() => Loot().Length == 2);
             var ore = Loot().Single(r => r.item.Object.Id == "CM0002");
             Assert.Equal(new[] { "Titanium ore", "ore" }, new[] { ore.nameText.text, ore.typeText.text });
@@ -346,7 +357,7 @@ namespace Nebula.Tests
             Assert.Single(Loot());
             Holds.Answer();
 
-            Collect(ItemType.asteroid, "ast1");
+            Collect(WorldObjectTests.Object(ItemType.asteroid, "asteroid-B1"));
             Until(() => Loot().Length == 1 && Loot()[0].item.Object.Id == "CM0001");
             Assert.Equal("3", Loot()[0].countText.text);
             Host.Click(Loot()[0].gameObject);

@@ -72,8 +72,7 @@ namespace Nebula.Tests
             Frames(1);
             Assert.Null(Find<SystemDescPanel>());
             Until(() => Application.loadedLevelName == "H1" && G.PlayerItem != null && G.PlayerItem.character != null);
-            var jump = Servers.Game.Received.Single(r => r.OperationCode == (byte)GameOperationCode.ExecAction);
-            Assert.Equal("ChangeWorld", jump.Parameters[(byte)ParameterCode.Action]);
+            var jump = Servers.Game.Received.Single(r => r.OperationCode == (byte)GameOperationCode.ExecAction && (string)r.Parameters[(byte)ParameterCode.Action] == "ChangeWorld");
             Assert.Equal(new object[] { "H1" }, jump.Parameters[(byte)ParameterCode.Parameters]);
             Assert.Equal("H1", GameData.instance.World.Name);
             Assert.Equal(GameState.NebulaGameWorldEntered, G.Game.CurrentStrategy);

@@ -178,9 +178,9 @@ namespace Nebula.Tests
         [Fact]
         public void ASkillsDescriptionKeyIsTheRaceLetterAndItsId()
         {
-            var skill = new ResSkillData(new sXElement(XElement.Parse("<skill id=\"0x000003E9\"/>")));
+            var skill = new ResSkillData(new sXElement(XElement.Parse("<skill id=\"0x000003FF\"/>")));
             SkillDescriptionResolver keys = NRes.Get.strings.skillDescriptionResolver;
-            Assert.Equal(new[] { "H000003E9", "B000003E9", "C000003E9", "000003E9" },
+            Assert.Equal(new[] { "H000003FF", "B000003FF", "C000003FF", "000003FF" },
                 new[] { Race.Humans, Race.Borguzands, Race.Criptizoids, Race.NONE }.Select(r => keys.Resolve(r, skill)));
         }
 

@@ -17,14 +17,14 @@ namespace Nebula.Tests
     /// <summary>The world's objects, targets, skills and effects, from the start into the world.</summary>
     public class WorldObjectTests : HostTest
     {
-        private static Item Object(ItemType type, string id)
+        internal static Item Object(ItemType type, string id)
         {
             Until(() => G.Game.HasItem((byte)type, id));
             G.Game.TryGetItem((byte)type, id, out var item);
             return item;
         }
 
-        private static ScreenObjectView Marker(Item item) => item.View.GetComponent<BaseSpaceObject>().ScreenView;
+        internal static ScreenObjectView Marker(Item item) => item.View.GetComponent<BaseSpaceObject>().ScreenView;
 
         private static T Panel<T>(CanvasPanelType type) where T : Component => MainCanvas.Get.GetView(type)?.GetComponentInChildren<T>();
 
@@ -135,7 +135,7 @@ namespace Nebula.Tests
         }
 
         /// <summary>The target's actions: the pie over it, the HUD button's list, or the portrait menu panel.</summary>
-        private static ContextMenuItemsBase Menu(string layout)
+        internal static ContextMenuItemsBase Menu(string layout)
         {
             if (layout == "pie")
             {

@@ -28,7 +28,6 @@ namespace Nebula.Mmo.Games.Strategies
             AddOperationHandler((byte)GameOperationCode.SetViewDistance, new SetViewDistanceOperation());
             AddOperationHandler((byte)GameOperationCode.EnterWorkshop, new EnterWorkshopOperation());
             AddOperationHandler((byte)GameOperationCode.ExitWorkshop, new BaseOperationHandler());
-            AddOperationHandler((byte)GameOperationCode.ExecAction, new BaseOperationHandler());
             AddOperationHandler((byte)GameOperationCode.GetWeapon, new GetWeaponOperation());
             AddOperationHandler((byte)GameOperationCode.GetWorlds, new GetWorldsOperation());
             AddOperationHandler((byte)GameOperationCode.MoveAsteroidToInventory, new MoveAsteroidToInventoryOperation());
