@@ -19,6 +19,7 @@ namespace Nebula.Mmo.Games.Strategies
             AddEventHandler((byte)GameServerEventCode.SkillUse, new SkillUseEvent());
             AddEventHandler((byte)GameServerEventCode.PlayerSkills, new PlayerSkillsEvent());
 
+            AddOperationHandler((byte)GameOperationCode.ExecAction, new ExecActionOperation());
             AddOperationHandler((byte)GameOperationCode.AddFromContainer, new AddFromContainerOperation());
             AddOperationHandler((byte)GameOperationCode.AddInterestArea, new AddInterestAreaOperation());
             AddOperationHandler((byte)GameOperationCode.AttachInterestArea, new AttachInterestAreaOperation());
@@ -27,7 +28,6 @@ namespace Nebula.Mmo.Games.Strategies
             AddOperationHandler((byte)GameOperationCode.SetViewDistance, new SetViewDistanceOperation());
             AddOperationHandler((byte)GameOperationCode.EnterWorkshop, new EnterWorkshopOperation());
             AddOperationHandler((byte)GameOperationCode.ExitWorkshop, new BaseOperationHandler());
-            AddOperationHandler((byte)GameOperationCode.ExecAction, new BaseOperationHandler());
             AddOperationHandler((byte)GameOperationCode.GetWeapon, new GetWeaponOperation());
             AddOperationHandler((byte)GameOperationCode.GetWorlds, new GetWorldsOperation());
             AddOperationHandler((byte)GameOperationCode.MoveAsteroidToInventory, new MoveAsteroidToInventoryOperation());
