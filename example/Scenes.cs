@@ -1,6 +1,10 @@
 using Game.GameLoad;
 using Nebula.Keyboard;
+using Game.Space;
 using Nebula.UI;
+using Nebula.Unity;
+using Nebula.Unity.Angar;
+using Nebula.Mmo.Ships;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -25,6 +29,101 @@ namespace Nebula.Example
             Host.RegisterScene(Loading, () => { });
             Host.RegisterScene(SelectCharacter, BuildSelectCharacter);
             Host.RegisterScene(Store, BuildStore);
+            foreach (string world in Servers.Worlds.Keys)
+            {
+                Host.RegisterScene(world, BuildWorld);
+            }
+            Host.RegisterScene("HAngar", () => BuildHangar(false));
+            Host.RegisterScene("BAngar", () => BuildHangar(false));
+            Host.RegisterScene("CAngar", () => BuildHangar(true));
+        }
+
+        /// <summary>
+        /// A world scene (named by its zone id) holds the game camera, which the player orbits and
+        /// whose far plane follows the camera-distance setting, the space backdrop's camera, the
+        /// manager of the explosions of killed objects and the map.
+        /// </summary>
+        private static void BuildWorld()
+        {
+            var cameraObject = Inactive("Main Camera", null);
+            cameraObject.AddComponent<Camera>();
+            cameraObject.AddComponent<Nebula.MouseOrbitRotateZoom>();
+            cameraObject.AddComponent<CameraSettingsListener>();
+            cameraObject.SetActive(true);
+            new GameObject("SpaceScene").AddComponent<SU_SpaceSceneCamera>();
+            new GameObject("ExplosionManager").AddComponent<ExplosionManager>();
+            BuildStarMap();
+        }
+
+        /// <summary>
+        /// The map a world scene holds: the map camera (the galaxy's, following the point it pans),
+        /// the galaxy with a star for each system and the systems one jump away (H1 between B1 and
+        /// E1), and the system map (SolarMap marks the world's objects on it).
+        /// </summary>
+        private static void BuildStarMap()
+        {
+            var map = Inactive("Map", null);
+            var solarMap = map.AddComponent<SolarMap>();
+            var mover = Inactive("Mover", map);
+            var cameraObject = Inactive("MapCamera", map);
+            cameraObject.transform.position = new Vector3(0f, 0f, -5f);
+            solarMap.mapCamera = cameraObject.AddComponent<Camera>();
+            solarMap.mapCamera.enabled = false;
+            cameraObject.AddComponent<GlobalMapCamera>().mover = mover.transform;
+            solarMap.galaxy = Inactive("Galaxy", map);
+            Star(solarMap.galaxy, "H1", new Vector3(0f, 2f, 0f), "B1", "E1");
+            Star(solarMap.galaxy, "B1", new Vector3(-3f, -1f, 0f), "H1");
+            Star(solarMap.galaxy, "E1", new Vector3(3f, -1f, 0f), "H1");
+            solarMap.system = Inactive("System", map);
+            mover.SetActive(true);
+            cameraObject.SetActive(true);
+            map.SetActive(true);
+        }
+
+        private static void Star(GameObject galaxy, string world, Vector3 position, params string[] nearby)
+        {
+            var star = Inactive(world, galaxy);
+            star.transform.position = position;
+            star.AddComponent<SphereCollider>();
+            var view = star.AddComponent<StarSystemView>();
+            view.world = world;
+            view.nearby = nearby;
+            star.SetActive(true);
+        }
+
+        /// <summary>
+        /// A hangar holds the player's ship (rebuilt from the ship model) and the camera that looks
+        /// at it; the Criptizoid hangar also has the doors the ship enters through.
+        /// </summary>
+        private static void BuildHangar(bool doors)
+        {
+            var ship = Inactive("Ship", null);
+            ship.AddComponent<HangarShip>();
+            var cameraObject = Inactive("Camera", null);
+            cameraObject.transform.position = new Vector3(0f, 3f, -10f);
+            cameraObject.AddComponent<Camera>();
+            var camera = cameraObject.AddComponent<HangarCamera>();
+            camera.target = ship.transform;
+            if (doors)
+            {
+                var angar = Inactive("CriptAngar", null).AddComponent<CriptAngar>();
+                angar.angarCamera = camera;
+                ship.AddComponent<Animator>();
+                angar.ship = ship.AddComponent<CriptAngarShip>();
+                angar.doors = new[] { Door(angar, true), Door(angar, false) };
+                Activate(angar.gameObject);
+            }
+            cameraObject.SetActive(true);
+            ship.SetActive(true);
+        }
+
+        private static CriptAngarDoor Door(CriptAngar angar, bool left)
+        {
+            var door = Inactive(left ? "LeftDoor" : "RightDoor", angar.gameObject);
+            door.AddComponent<Animator>();
+            var component = door.AddComponent<CriptAngarDoor>();
+            component.isLeft = left;
+            return component;
         }
 
         /// <summary>The launcher scene holds the resource hub, the launcher with its loading circle and layout selector, and the exit window.</summary>

@@ -5,6 +5,7 @@ using ExitGames.Client.Photon;
 using ExitGames.Client.Photon.StandIn;
 using Nebula.Login;
 using Nebula.Mmo.Games;
+using Nebula.Mmo.Games.Strategies.Events;
 using ServerClientCommon;
 
 namespace Nebula.Example
@@ -14,11 +15,12 @@ namespace Nebula.Example
     /// answers what the boot needs, built from the request and the addresses started here; the
     /// login server lets in any login whose password has a valid form, with a game ref made from
     /// the login, and answers the users online (its connections) and the credit methods; the
-    /// select-character server keeps each game ref's characters in memory (a new account has none)
-    /// and lists, creates, selects and deletes them as asked, and answers the shop and race requests
-    /// (see Shop). The game server answers only what a caller registers.
+    /// select-character server keeps each game ref's characters (a new account has none) and lists,
+    /// creates, selects and deletes them as asked, and answers the social requests (Social) and the shop and race requests (Shop); the
+    /// game server answers the world's requests from the pilot they name (the characters and worlds
+    /// below); what each character holds is kept and changed by Holds.
     /// </summary>
-    public static class Servers
+    public static partial class Servers
     {
         public const string MasterAddress = "127.0.0.1:5105";
         public const string LoginAddress = "127.0.0.1:5106";
@@ -30,6 +32,25 @@ namespace Nebula.Example
         public static ServerStandIn Login { get; private set; }
         public static ServerStandIn SelectCharacter { get; private set; }
         public static ServerStandIn Game { get; private set; }
+
+        /// <summary>The worlds of the example's galaxy by id, each owned by the race that starts in it.</summary>
+        public static readonly Dictionary<string, Race> Worlds = new Dictionary<string, Race> { { "H1", Race.Humans }, { "B1", Race.Borguzands }, { "E1", Race.Criptizoids } };
+
+        /// <summary>
+        /// The characters the servers share, as GetCharacters lists them ("characterId", "name",
+        /// "race", "workshop", "exp", "icon", "level") with the account's "gameRef".
+        /// </summary>
+        public static readonly List<Hashtable> Characters = new List<Hashtable>();
+
+        /// <summary>The notifications the servers' services left for each game ref, by id (each table as GetNotifications sends it).</summary>
+        public static readonly Dictionary<string, Dictionary<string, Hashtable>> Notifications = new Dictionary<string, Dictionary<string, Hashtable>>();
+
+        /// <summary>The player ship's figures: health, energy and the speed it moves at.</summary>
+        public const float MaxHealth = 1000f, MaxEnergy = 100f, ShipSpeed = 10f;
+
+        /// <summary>The id of the ship the game server last spawned for its player.</summary>
+        private static string ship;
+        private static int notified;
 
         public static void Start()
         {
@@ -48,24 +69,27 @@ namespace Nebula.Example
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.CreateCharacter, request => Find(accounts, request).Create(request));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.SelectCharacter, request => Find(accounts, request).Select(request));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.DeleteCharacter, request => Find(accounts, request).Delete(request));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetNotifications, request => Reply(request, 10, NotificationsOf((string)request.Parameters[(byte)ParameterCode.GameRef])));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.HandleNotification, HandleNotification);
+            Characters.Clear();
+            Notifications.Clear();
+            notified = 0;
+            AnswerWorld();
+            Social.Answer(SelectCharacter, () => Characters);
+            Holds.Clear();
+            Holds.Answer();
             Shop();
         }
 
         /// <summary>
-        /// The select-character server's shop and races: a game ref's store (its credits, no PvP
-        /// points, five listing slots and no listings, with the consumables on sale and the vendor's
-        /// prices), the auction's pages (no listings), the PvP store's offers, the races' points and
+        /// The select-character server's shop and races (the store is the character's, see Holds):
+        /// the auction's pages (no listings), the PvP store's offers, the races' points and
         /// empty commands, and an election whose registration opens in three days, in which the
         /// character is neither a candidate nor a voter.
         /// </summary>
         private static void Shop()
         {
             const byte Result = 136, Status = 148;
-            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetPlayerStore, request => Reply(request, Result, new Hashtable {
-                { "credits", 1000 }, { "pvp_points", 0 }, { "max_slots", 5 }, { "items", new object[0] },
-                { "consumables", new object[] { new Hashtable { { "id", "bomb_fmj" }, { "type", (byte)InventoryObjectType.CONSUMABLE_BOMB_FMJ }, { "count", 5 }, { "price", 100 } } } },
-                { "item_prices", new object[] { new Hashtable { { "type", (byte)InventoryObjectType.Weapon }, { "color", (byte)ObjectColor.NONE }, { "price", 40 } },
-                                                new Hashtable { { "type", (byte)InventoryObjectType.Module }, { "color", (byte)ObjectColor.NONE }, { "price", 60 } } } } }));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetAuctionItems, request => Reply(request, Result, new Hashtable { { "page", request.Parameters[(byte)ParameterCode.Page] }, { "items", new object[0] } }));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetPvpStore, request => Reply(request, Result, new Hashtable { { "items", new object[] {
                 new Hashtable { { "type", "pvp_weapon" }, { "object_type", (byte)InventoryObjectType.Weapon }, { "price", 300 } } } } }));
@@ -94,39 +118,49 @@ namespace Nebula.Example
             var gameRef = (string)request.Parameters[(byte)ParameterCode.GameRef];
             lock (accounts)
             {
-                if (!accounts.TryGetValue(gameRef, out var account)) accounts[gameRef] = account = new Account();
+                if (!accounts.TryGetValue(gameRef, out var account)) accounts[gameRef] = account = new Account(gameRef);
                 return account;
             }
         }
 
-        /// <summary>One account's characters on the select-character server and the selected one.</summary>
+        /// <summary>One account's characters (kept in the shared list under its game ref) and the selected one.</summary>
         private class Account
         {
-            private readonly List<Hashtable> characters = new List<Hashtable>();
+            private readonly string gameRef;
             private string selected = string.Empty;
             private int made;
 
+            public Account(string gameRef)
+            {
+                this.gameRef = gameRef;
+            }
+
+            private List<Hashtable> Mine()
+            {
+                return Characters.Where(c => (string)c["gameRef"] == gameRef).ToList();
+            }
+
             public Hashtable Info()
             {
-                lock (characters) return new Hashtable { { "selectedCharacterId", selected }, { "characters", characters.Cast<object>().ToArray() } };
+                lock (Characters) return new Hashtable { { "selectedCharacterId", selected }, { "characters", Mine().Cast<object>().ToArray() } };
             }
 
             private Hashtable Character(OperationRequest request)
             {
                 var id = (string)request.Parameters[(byte)ParameterCode.CharacterId];
-                return characters.FirstOrDefault(c => (string)c["characterId"] == id);
+                return Mine().FirstOrDefault(c => (string)c["characterId"] == id);
             }
 
             /// <summary>A name already taken is refused with the name; the new character becomes the selected one.</summary>
             public OperationResponse Create(OperationRequest request)
             {
                 var name = (string)request.Parameters[(byte)ParameterCode.Name];
-                lock (characters)
+                lock (Characters)
                 {
-                    if (characters.Any(c => (string)c["name"] == name)) return new OperationResponse { ReturnCode = (short)ReturnCode.DuplicateName, DebugMessage = name };
-                    selected = "character" + ++made;
-                    characters.Add(new Hashtable { { "characterId", selected }, { "name", name }, { "race", request.Parameters[(byte)ParameterCode.Race] },
-                        { "workshop", request.Parameters[(byte)ParameterCode.Workshop] }, { "exp", 0 }, { "icon", request.Parameters[(byte)ParameterCode.Icon] } });
+                    if (Mine().Any(c => (string)c["name"] == name)) return new OperationResponse { ReturnCode = (short)ReturnCode.DuplicateName, DebugMessage = name };
+                    selected = gameRef + "-character" + ++made;
+                    Characters.Add(new Hashtable { { "gameRef", gameRef }, { "characterId", selected }, { "name", name }, { "race", request.Parameters[(byte)ParameterCode.Race] },
+                        { "workshop", request.Parameters[(byte)ParameterCode.Workshop] }, { "exp", 0 }, { "icon", request.Parameters[(byte)ParameterCode.Icon] }, { "level", 1 } });
                 }
                 var response = Reply(request, 5, Info());
                 response.Parameters[150] = name;
@@ -135,7 +169,7 @@ namespace Nebula.Example
 
             public OperationResponse Select(OperationRequest request)
             {
-                lock (characters)
+                lock (Characters)
                 {
                     var character = Character(request);
                     if (character == null) return new OperationResponse { ReturnCode = (short)ReturnCode.Fatal, DebugMessage = "no such character" };
@@ -147,15 +181,51 @@ namespace Nebula.Example
             /// <summary>Deleting the selected character selects the first one left.</summary>
             public OperationResponse Delete(OperationRequest request)
             {
-                lock (characters)
+                lock (Characters)
                 {
                     var character = Character(request);
                     if (character == null) return new OperationResponse { ReturnCode = (short)ReturnCode.Fatal, DebugMessage = "no such character" };
-                    characters.Remove(character);
-                    if ((string)character["characterId"] == selected) selected = characters.Count > 0 ? (string)characters[0]["characterId"] : string.Empty;
+                    Characters.Remove(character);
+                    List<Hashtable> left = Mine();
+                    if ((string)character["characterId"] == selected) selected = left.Count > 0 ? (string)left[0]["characterId"] : string.Empty;
                 }
                 return Reply(request, 5, Info());
             }
+        }
+
+        /// <summary>A service leaves a notification for the game ref: it is kept and the account's list is pushed.</summary>
+        public static void Notify(string gameRef, Hashtable notification)
+        {
+            lock (Notifications)
+            {
+                if (!Notifications.TryGetValue(gameRef, out var mine)) Notifications[gameRef] = mine = new Dictionary<string, Hashtable>();
+                mine["n" + ++notified] = notification;
+            }
+            SelectCharacter.Push(new EventData { Code = (byte)GameEventCodes.UpdateNotifications, Parameters = new ParameterDictionary {
+                { (byte)ParameterKey.Notifications, NotificationsOf(gameRef) } } });
+        }
+
+        private static Hashtable NotificationsOf(string gameRef)
+        {
+            var list = new Hashtable();
+            lock (Notifications)
+            {
+                if (Notifications.TryGetValue(gameRef, out var mine)) foreach (var n in mine) list[n.Key] = n.Value;
+            }
+            return list;
+        }
+
+        /// <summary>Accepting marks the notification handled; refusing removes it.</summary>
+        private static OperationResponse HandleNotification(OperationRequest request)
+        {
+            var id = (string)request.Parameters[(byte)ParameterCode.Id];
+            lock (Notifications)
+            {
+                if (!Notifications.TryGetValue((string)request.Parameters[(byte)ParameterCode.GameRef], out var mine) || !mine.TryGetValue(id, out var n))
+                    return new OperationResponse { ReturnCode = (short)ReturnCode.Fatal, DebugMessage = "no such notification" };
+                if ((bool)request.Parameters[(byte)ParameterCode.Accept]) n["handled"] = true; else mine.Remove(id);
+            }
+            return new OperationResponse();
         }
 
         /// <summary>
@@ -174,6 +244,130 @@ namespace Nebula.Example
                 result = int.Parse(credits);
             }
             return new OperationResponse { Parameters = new ParameterDictionary { { (byte)ParameterCode.Method, method }, { 146, result } } };
+        }
+
+        /// <summary>The game server: each world request names the pilot (game reference and character id).</summary>
+        private static void AnswerWorld()
+        {
+            Game.Answer((byte)GameOperationCode.RequestServerId, request => Reply(request, (byte)ParameterCode.PersistentEntityId, "game"));
+            Game.Answer((byte)GameOperationCode.GetWorlds, request => Reply(request, 123, WorldList()));
+            Game.Answer((byte)GameOperationCode.SetViewDistance, request => new OperationResponse());
+            Game.Answer((byte)GameOperationCode.AttachInterestArea, request =>
+            {
+                GamePilot = Pilot(request);
+                return new OperationResponse { Parameters = new ParameterDictionary {
+                    { (byte)ParameterCode.ZoneId, WorldOf(request) }, { (byte)ParameterCode.JobPriority, (byte)0 } } };
+            });
+            Game.Answer((byte)GameOperationCode.RequestShipModel, request => Reply(request, (byte)ParameterCode.Result, Holds.Of(Pilot(request)).ShipModel()));
+            Game.Answer((byte)GameOperationCode.GetWeapon, request => Reply(request, (byte)ParameterCode.Result, Holds.Of(Pilot(request)).WeaponTable()));
+            Game.Answer((byte)GameOperationCode.SpawnItem, request =>
+            {
+                ship = (string)request.Parameters[(byte)ParameterCode.GameRef];
+                Game.Push(ShipProperties(request));
+                Game.Push(Generic(CustomEventCode.UpdateCombatStats, new Hashtable { { "max_health", MaxHealth }, { "energy", MaxEnergy } }));
+                SpawnWorld(request);
+                return new OperationResponse { Parameters = new ParameterDictionary {
+                    { (byte)ParameterCode.PersistentEntityId, request.Parameters[(byte)ParameterCode.GameRef] }, { (byte)ParameterCode.ItemType, (byte)ItemType.player } } };
+            });
+            Game.Answer((byte)GameOperationCode.EnterWorkshop, request => new OperationResponse());
+            Game.Answer((byte)GameOperationCode.ExitWorkshop, request => new OperationResponse());
+            Game.Answer((byte)GameOperationCode.Respawn, request =>
+            {
+                Game.Push(new EventData { Code = (byte)GameServerEventCode.Generic, Parameters = new ParameterDictionary {
+                    { (byte)ParameterCode.SubCode, (byte)CustomEventCode.Resurrect }, { (byte)ParameterCode.PersistentEntityId, request.Parameters[(byte)ParameterCode.GameRef] },
+                    { (byte)ParameterCode.ItemType, (byte)ItemType.player } } });
+                return new OperationResponse();
+            });
+            AnswerObjects();
+            Actions["Move"] = Actions["Stop"] = MoveOrStop;
+            Actions["ChangeWorld"] = ChangeWorld;
+        }
+
+        /// <summary>Move sets the ship going at its speed and Stop halts it: the server sends the ship's new movement.</summary>
+        private static OperationResponse MoveOrStop(OperationRequest request, string shipId, object[] arguments)
+        {
+            var action = (string)request.Parameters[(byte)ParameterCode.Action];
+            Game.Push(new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary {
+                { (byte)ParameterCode.PersistentEntityId, ship }, { (byte)ParameterCode.ItemType, (byte)ItemType.player },
+                { (byte)ParameterCode.Info, new object[] { new Hashtable { { "id", "ship_movable" }, { "speed", action == "Move" ? ShipSpeed : 0f } } } } } });
+            return null;
+        }
+
+        /// <summary>A generic event of the game server about the player's ship.</summary>
+        private static EventData Generic(CustomEventCode code, Hashtable data)
+        {
+            return new EventData { Code = (byte)GameServerEventCode.Generic, Parameters = new ParameterDictionary {
+                { (byte)ParameterCode.SubCode, (byte)code }, { (byte)ParameterCode.PersistentEntityId, ship }, { (byte)ParameterCode.ItemType, (byte)ItemType.player },
+                { (byte)ParameterCode.Data, data } } };
+        }
+
+        /// <summary>ChangeWorld moves the pilot to a world of the galaxy (refused for an unknown one); the reply names the action.</summary>
+        private static OperationResponse ChangeWorld(OperationRequest request, string shipId, object[] arguments)
+        {
+            var response = Reply(request, (byte)ParameterCode.Action, "ChangeWorld");
+            if (Worlds.ContainsKey((string)arguments[0])) Pilot(request)["world"] = arguments[0];
+            else response.ReturnCode = (short)ReturnCode.Fatal;
+            return response;
+        }
+
+        /// <summary>The character the request acts for.</summary>
+        public static Hashtable Pilot(OperationRequest request)
+        {
+            return Characters.First(c => (string)c["characterId"] == (string)request.Parameters[(byte)ParameterCode.CharacterId]);
+        }
+
+        /// <summary>The world the request's pilot is in: the one it jumped to last, else its race's.</summary>
+        public static string WorldOf(OperationRequest request)
+        {
+            return (string)Pilot(request)["world"] ?? Worlds.First(w => w.Value == RaceOf(request)).Key;
+        }
+
+        /// <summary>The pilot of the game connection (the one its camera was attached for): a container's requests name none.</summary>
+        public static Hashtable GamePilot { get; private set; }
+
+        private static Race RaceOf(OperationRequest request)
+        {
+            return (Race)(byte)Pilot(request)["race"];
+        }
+
+        private static Hashtable WorldList()
+        {
+            var list = new Hashtable();
+            foreach (var world in Worlds)
+            {
+                list[world.Key] = new Hashtable { { "id", world.Key }, { "start_race", (byte)world.Value }, { "current_race", (byte)world.Value }, { "attacked_race", (byte)Race.NONE } };
+            }
+            return list;
+        }
+
+        /// <summary>A module of the pilot's workshop in each slot.</summary>
+        internal static Hashtable ShipModel(Hashtable pilot)
+        {
+            var model = new Hashtable();
+            string[] slots = { "cb", "cm", "df", "dm", "es" };
+            for (int slot = 0; slot < slots.Length; slot++)
+            {
+                model[slots[slot]] = new Hashtable { { "id", slots[slot] + pilot["characterId"] }, { "type", (byte)InventoryObjectType.Module }, { "slot", (byte)slot },
+                    { "workshop", pilot["workshop"] }, { "level", 1 }, { "template", "Ships/" + (Workshop)(byte)pilot["workshop"] + "/" + slots[slot] } };
+            }
+            return model;
+        }
+
+        /// <summary>The spawned ship's components: its pilot, race, health, energy, movement (stopped) and target (none, out of combat).</summary>
+        private static EventData ShipProperties(OperationRequest request)
+        {
+            Hashtable pilot = Pilot(request);
+            var components = new object[] {
+                new Hashtable { { "id", "bot_character" }, { "character_id", pilot["characterId"] }, { "character_name", pilot["name"] }, { "login", Social.LoginOf(pilot) }, { "level", pilot["level"] },
+                    { "workshop", pilot["workshop"] }, { "race", pilot["race"] } },
+                new Hashtable { { "id", "RACE" }, { "race", pilot["race"] } },
+                new Hashtable { { "id", "damagable" }, { "health", MaxHealth }, { "max_health", MaxHealth } },
+                new Hashtable { { "id", "energy" }, { "current_energy", MaxEnergy }, { "max_energy", MaxEnergy } },
+                new Hashtable { { "id", "ship_movable" }, { "speed", 0f } },
+                new Hashtable { { "id", "TARGET" }, { "in_combat", false } } };
+            return new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary {
+                { (byte)ParameterCode.PersistentEntityId, request.Parameters[(byte)ParameterCode.GameRef] }, { (byte)ParameterCode.ItemType, (byte)ItemType.player },
+                { (byte)ParameterCode.Info, components } } };
         }
 
         public static OperationResponse Reply(OperationRequest request, byte key, object value)

@@ -27,6 +27,9 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) => Input.Press(key);
         public static void ReleaseKey(KeyCode key) => Input.Release(key);
+        /// <summary>Moves the mouse to the screen position, and sets an input axis (e.g. "Mouse ScrollWheel") until set again.</summary>
+        public static void MoveMouse(Vector3 position) => Input.mousePosition = position;
+        public static void SetAxis(string axis, float value) => Input.axes[axis] = value;
 
         /// <summary>Presses and releases a key over two frames, as a short key stroke does.</summary>
         public static void TapKey(KeyCode key)
@@ -34,6 +37,15 @@ namespace UnityEngine
             Input.Press(key);
             Frame();
             Input.Release(key);
+            Frame();
+        }
+
+        /// <summary>Touches the screen at a point (pixels, origin bottom-left) and lifts the finger, over two frames, as a tap does.</summary>
+        public static void Tap(Vector2 position)
+        {
+            Input.touchList.Add(new Touch { fingerId = 0, position = position, phase = TouchPhase.Began });
+            Frame();
+            Input.touchList[0] = new Touch { fingerId = 0, position = position, phase = TouchPhase.Ended };
             Frame();
         }
 

@@ -43,15 +43,13 @@ namespace Nebula.Tests
         }
 
         private static ClientInventoryItem Item(InventoryObjectType type, string template, bool bound, int count) => InventoryObjectInfoFactory.GetItem(new Hashtable {
-            { "info", new Hashtable { { "id", "it-" + template }, { "type", (byte)type }, { "template", template }, { "binded", bound } } }, { "count", count } });
+            { "info", new Hashtable { { "id", "it-" + template }, { "type", (byte)type }, { "template", template }, { "color", (byte)ObjectColor.GREEN }, { "binded", bound } } }, { "count", count } });
 
-        /// <summary>Logs in; the server pushes the store with the vendor's prices (weapons 40 each).</summary>
+        /// <summary>Enters the world, where the vendor's prices arrive (green weapons 120 each).</summary>
         private static void Seller()
         {
-            CharacterScreenTests.CharacterScreen(Play(), "seller");
-            Servers.SelectCharacter.Push(new EventData { Code = (byte)Mmo.Games.GameEventCodes.UpdatePlayerStore, Parameters = new ParameterDictionary { { (byte)ParameterKey.Race, new Hashtable {
-                { "credits", 10 }, { "item_prices", new object[] { new Hashtable { { "type", (byte)InventoryObjectType.Weapon }, { "color", (byte)ObjectColor.NONE }, { "price", 40 } } } } } } } });
-            Until(() => GameData.instance.store.credits == 10);
+            EnterWorld();
+            Until(() => GameData.instance.itemPriceCollection.TryGetPrice(Item(InventoryObjectType.Weapon, "WP0001", false, 1).Object, out _));
         }
 
         private static SellView Sell(ClientInventoryItem item)
@@ -68,10 +66,10 @@ namespace Nebula.Tests
         {
             Seller();
             SellView view = Sell(Item(InventoryObjectType.Weapon, "WP0001", false, 3));
-            Assert.Equal("120", view.storePriceText.text);
+            Assert.Equal("360", view.storePriceText.text);
             Assert.NotNull(view.auctionToggle);
             view.selectCountSlider.slider.value = 2;
-            Assert.Equal("80", view.storePriceText.text);
+            Assert.Equal("240", view.storePriceText.text);
             Host.Click(view.transform.Find("StoreView/Sell").gameObject);
             Frames(1);
             var sale = Sent(SelectCharacterOperationCode.SellToNPC);

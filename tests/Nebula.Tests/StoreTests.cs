@@ -146,7 +146,7 @@ namespace Nebula.Tests
                 Servers.SelectCharacter.Push(Generic(SelectCharacterGenericEventSubCode.PlayerPvpPointsUpdated, new Hashtable { { (byte)ParameterKey.PlayerPvpPoints, 150 } }));
                 Servers.SelectCharacter.Push(Generic(SelectCharacterGenericEventSubCode.Bank, new Hashtable { { "max_slots", 20 }, { "items", new object[] {
                     new Hashtable { { "info", new Hashtable { { "id", "el1" }, { "type", (byte)InventoryObjectType.NebulaElement } } }, { "count", 3 } } } } }));
-                Until(() => GameData.instance.bank.MaxSlots == 20);
+                Until(() => added == 250 && GameData.instance.bank.itemList.Count == 1 && GameData.instance.bank.itemList[0].Object.Id == "el1");
                 Assert.Equal(250, added);
                 Assert.Equal((120, 150), (oldPoints, newPoints));
                 Assert.Equal(150, GameData.instance.pvpPoints);

@@ -56,6 +56,8 @@ namespace Common
         LastRace = 214,
         Action = 215,
         Parameters = 216,
-        StrategyType = 217
+        StrategyType = 217,
+        ViewDistance = 218,
+        Size = 219
     }
 }

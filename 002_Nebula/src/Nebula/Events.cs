@@ -104,6 +104,16 @@ namespace Nebula
             if (FriendsUpdated != null) FriendsUpdated();
         }
 
+        public static void EvtFindGuildsReceived()
+        {
+            if (FindGuildsReceived != null) FindGuildsReceived();
+        }
+
+        public static void EvtSearchGroupResultUpdated()
+        {
+            if (SearchGroupResultUpdated != null) SearchGroupResultUpdated();
+        }
+
         public static void EvtNewsReceived(News news)
         {
             if (NewsReceived != null) NewsReceived(news);
@@ -181,6 +191,12 @@ namespace Nebula
             if (PlayerInventoryUpdated != null) PlayerInventoryUpdated();
         }
 
+        /// <summary>The station hold (GameData station) was loaded again.</summary>
+        public static void EvtStationUpdated()
+        {
+            if (StationUpdated != null) StationUpdated();
+        }
+
         public static void EvtCombatStatsUpdated()
         {
             if (CombatStatsUpdated != null) CombatStatsUpdated();
@@ -210,6 +226,18 @@ namespace Nebula
         public static void EvtMapToggled(bool visible)
         {
             if (MapToggled != null) MapToggled(visible);
+        }
+
+        /// <summary>The skill of the skill slot was used, with or without success.</summary>
+        public static void EvtSkillUsed(int index, bool success)
+        {
+            if (SkillUSed != null) SkillUSed(index, success);
+        }
+
+        /// <summary>The player's ship took the target the server set (or lost it).</summary>
+        public static void EvtTargetSetted()
+        {
+            if (TargetSetted != null) TargetSetted();
         }
 
         public static void EvtTargetUpdated(bool hasTarget)

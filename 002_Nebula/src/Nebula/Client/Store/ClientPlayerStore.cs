@@ -6,8 +6,8 @@ namespace Nebula.Client.Store
     /// <summary>
     /// The player's store: credits, PvP points and the listings put up at the auction. Keys:
     /// "credits", "pvp_points", "max_slots" (int), "items" (array of listing tables, see
-    /// StoreItem); with them the shop's offers the client keeps beside the store: "consumables"
-    /// (see ClientConsumables) and "item_prices", the vendor's prices (see ItemPriceCollection).
+    /// StoreItem); with them the shop's consumables on sale, "consumables" (see ClientConsumables),
+    /// which the client keeps beside the store.
     /// </summary>
     public class ClientPlayerStore
     {
@@ -47,11 +47,6 @@ namespace Nebula.Client.Store
             if (consumables != null)
             {
                 GameData.instance.consumables.ParseInfo(consumables);
-            }
-            var prices = info["item_prices"] as object[];
-            if (prices != null)
-            {
-                GameData.instance.itemPriceCollection.ParseInfo(prices);
             }
         }
 

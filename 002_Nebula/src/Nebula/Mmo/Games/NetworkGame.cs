@@ -34,6 +34,11 @@ namespace Nebula.Mmo.Games
             distanceResolver = new ItemActionDistanceResolver();
         }
 
+        static NetworkGame()
+        {
+            Events.UnderConstructChanged += OnUnderConstructChanged;
+        }
+
         public static NetworkGame Instance()
         {
             return MmoEngine.Get != null ? MmoEngine.Get.NebulaGame : null;
@@ -71,21 +76,43 @@ namespace Nebula.Mmo.Games
         /// <summary>The zone (world) the camera is attached to, empty outside the world.</summary>
         public string zoneId { get; private set; }
 
+        /// <summary>The player's ship; in the workshop, the ship kept from the world.</summary>
         public static MyItem player
         {
-            get { return Instance() != null ? Instance().Avatar : null; }
+            get
+            {
+                var game = Instance();
+                if (game == null) return null;
+                return game.Avatar ?? (game.CurrentStrategy == GameState.NebulaGameWorkshopEntered ? GameData.instance.savedPlayer : null);
+            }
         }
 
-        /// <summary>Race of the player's ship, NONE while there is none.</summary>
+        /// <summary>Race of the player's ship; without a ship (menus, workshop) the selected character's, NONE without one.</summary>
         public static Race playerRace
         {
-            get { return player != null ? player.Race : Race.NONE; }
+            get
+            {
+                if (player != null)
+                {
+                    return player.Race;
+                }
+                var pilot = GameData.instance.playerInfo;
+                return pilot != null ? pilot.Race : Race.NONE;
+            }
         }
 
-        /// <summary>Workshop of the player's pilot; the first workshop while there is none.</summary>
+        /// <summary>Workshop of the player's pilot: the ship's character, else the selected character's.</summary>
         public static Workshop playerWorkshop
         {
-            get { return player != null && player.character != null ? player.character.workshop : default(Workshop); }
+            get
+            {
+                if (player != null && player.character != null)
+                {
+                    return player.character.workshop;
+                }
+                var pilot = GameData.instance.playerInfo;
+                return pilot != null ? pilot.HomeWorkshop : default(Workshop);
+            }
         }
 
         public int itemCount
@@ -202,7 +229,8 @@ namespace Nebula.Mmo.Games
         /// <summary>
         /// The server spawned an object: it is kept with a view of its own (the player's ship with a
         /// MyPlayerSpaceObject, a chest with its Chest, any other with a BaseSpaceObject) until the
-        /// server removes it.
+        /// server removes it; a chest asks for its content. Its components, properties, position and
+        /// size follow in its ItemProperties event.
         /// </summary>
         public void OnItemSpawned(byte type, string id)
         {
@@ -215,6 +243,10 @@ namespace Nebula.Mmo.Games
             {
                 item = new MyItem(id, type, this, id, null, 0f, 0);
             }
+            else if (type == (byte)ItemType.player)
+            {
+                item = new ForeignPlayerItem(id, type, this, id, null, 0f, 0);
+            }
             else if (type == (byte)ItemType.bot)
             {
                 item = new NpcItem(id, type, this, id, null, 0f, 0);
@@ -222,6 +254,10 @@ namespace Nebula.Mmo.Games
             else if (type == (byte)ItemType.item || type == (byte)ItemType.wreck)
             {
                 item = new ChestItem(id, type, this, id, null, 0f, 0);
+            }
+            else if (type == (byte)ItemType.asteroid)
+            {
+                item = new AsteroidItem(id, type, this, id, null, 0f, 0);
             }
             else
             {
@@ -238,6 +274,10 @@ namespace Nebula.Mmo.Games
                 view.AddComponent<BaseSpaceObject>();
             }
             item.Create(view);
+            if (item is ChestItem)
+            {
+                RequestContainer(id, type);
+            }
         }
 
         /// <summary>Called every frame by the engine for the objects' own updates.</summary>
@@ -253,13 +293,90 @@ namespace Nebula.Mmo.Games
 
         #region Server events
 
-        /// <summary>The camera was attached to a zone: the player is in that world.</summary>
+        /// <summary>
+        /// The connection is open: the client asks for what the world needs (server id, worlds,
+        /// its camera in the pilot's zone, view distance, ship model, weapon, station hold, vendor
+        /// prices, and of the select-character server the store with its credits).
+        /// </summary>
+        protected override void OnStateChanged(GameState oldState, GameState newState)
+        {
+            if (newState != GameState.NebulaGameConnected)
+            {
+                return;
+            }
+            SendOperation((byte)GameOperationCode.RequestServerId, new Dictionary<byte, object>());
+            GetWorlds();
+            SendOperation((byte)GameOperationCode.AttachInterestArea, Pilot());
+            SendOperation((byte)GameOperationCode.SetViewDistance, new Dictionary<byte, object> { { (byte)ParameterCode.ViewDistance, Engine.userSettings.networkDistance } });
+            SendOperation((byte)GameOperationCode.RequestShipModel, Pilot());
+            SendOperation((byte)GameOperationCode.GetWeapon, Pilot());
+            ExecAction("GetStation");
+            ExecAction("GetItemPrices");
+            Engine.SelectCharacterGame.GetPlayerStore();
+        }
+
+        /// <summary>The account and the selected character, which the game server acts for.</summary>
+        private Dictionary<byte, object> Pilot()
+        {
+            return new Dictionary<byte, object> {
+                { (byte)ParameterCode.GameRef, AvatarId },
+                { (byte)ParameterCode.CharacterId, SelectCharacterGame.selectedCharacterID } };
+        }
+
+        /// <summary>
+        /// The camera was attached to a zone: the player is in that world and its scene (named by the
+        /// zone id) loads; a player who left from a station goes back into the workshop instead.
+        /// </summary>
         public void OnCameraAttached(string newZoneId, byte operationRang)
         {
             zoneId = newZoneId;
             GameData.instance.World.SetName(newZoneId);
-            Engine.startAtStation = false;
+            if (Engine.startAtStation)
+            {
+                EnterWorkshop(WorkshopStrategyType.Defense);
+                return;
+            }
             SetStrategy(GameState.NebulaGameWorldEntered);
+            LoadScenesAlternate.Load(newZoneId);
+        }
+
+        /// <summary>The world scene has loaded: the server spawns the player's ship in it.</summary>
+        public void OnSceneLoaded(string scene)
+        {
+            if (CurrentStrategy == GameState.NebulaGameWorldEntered && scene == zoneId)
+            {
+                SendOperation((byte)GameOperationCode.SpawnItem, Pilot());
+            }
+        }
+
+        /// <summary>The workshop replies switch the state once the server has moved the player.</summary>
+        public override void OnOperationResponse(ExitGames.Client.Photon.OperationResponse response)
+        {
+            base.OnOperationResponse(response);
+            if (response.ReturnCode != 0)
+            {
+                return;
+            }
+            if (response.OperationCode == (byte)GameOperationCode.EnterWorkshop)
+            {
+                // The ship leaves the world (kept as the saved player); the hangar of the pilot's race shows it.
+                Engine.startAtStation = true;
+                ClearItems();
+                SetStrategy(GameState.NebulaGameWorkshopEntered);
+                LoadScenesAlternate.Load(playerRace == Race.Borguzands ? "BAngar" : playerRace == Race.Criptizoids ? "CAngar" : "HAngar");
+            }
+            else if (response.OperationCode == (byte)GameOperationCode.ExitWorkshop)
+            {
+                Engine.startAtStation = false;
+                SetStrategy(GameState.NebulaGameWorldEntered);
+                LoadScenesAlternate.Load(zoneId);
+            }
+            else if (response.OperationCode == (byte)GameOperationCode.ExecAction && (string)response.Parameters[(byte)ParameterCode.Action] == "ChangeWorld")
+            {
+                // The server moved the ship to the other world: the camera leaves this zone and attaches to the new one.
+                OnCameraDetached();
+                SendOperation((byte)GameOperationCode.AttachInterestArea, Pilot());
+            }
         }
 
         /// <summary>The camera left the zone: its objects are forgotten.</summary>
@@ -336,6 +453,25 @@ namespace Nebula.Mmo.Games
             }
         }
 
+        /// <summary>A construction site started or finished: the object's view shows it (its Construct, if it has one).</summary>
+        private static void OnUnderConstructChanged(string id, byte type, bool underConstruct)
+        {
+            Item item;
+            if (Instance() == null || !Instance().TryGetItem(type, id, out item) || !item.View)
+            {
+                return;
+            }
+            var construct = item.View.GetComponentInChildren<Construct>();
+            if (construct && underConstruct)
+            {
+                construct.MakeConstruct();
+            }
+            else if (construct)
+            {
+                construct.MakeUnconstruct();
+            }
+        }
+
         public static void OnInventoryUpdated(NetworkGame game, Hashtable info)
         {
             if (info != null)
@@ -352,23 +488,26 @@ namespace Nebula.Mmo.Games
         /// <summary>Calls a named action of the player's ship on the server.</summary>
         public void ExecAction(string action, params object[] arguments)
         {
-            SendOperation((byte)GameOperationCode.ExecAction, new Dictionary<byte, object> {
-                { (byte)ParameterCode.Action, action },
-                { (byte)ParameterCode.Parameters, arguments } });
+            var parameters = Pilot();
+            parameters[(byte)ParameterCode.Action] = action;
+            parameters[(byte)ParameterCode.Parameters] = arguments;
+            SendOperation((byte)GameOperationCode.ExecAction, parameters);
+        }
+
+        /// <summary>Asks for the galaxy's worlds (owners, attacks, players) for GameData.worlds.</summary>
+        public void GetWorlds()
+        {
+            SendOperation((byte)GameOperationCode.GetWorlds, new Dictionary<byte, object>());
         }
 
         public void EnterWorkshop(WorkshopStrategyType type)
         {
             SendOperation((byte)GameOperationCode.EnterWorkshop, new Dictionary<byte, object> { { (byte)ParameterCode.StrategyType, (byte)type } });
-            Engine.startAtStation = true;
-            SetStrategy(GameState.NebulaGameWorkshopEntered);
         }
 
         public void ExitWorkshop()
         {
             SendOperation((byte)GameOperationCode.ExitWorkshop, new Dictionary<byte, object>());
-            Engine.startAtStation = false;
-            SetStrategy(GameState.NebulaGameWorldEntered);
         }
 
         /// <summary>Takes a stack of the container's content into the ship's cargo.</summary>
@@ -380,9 +519,25 @@ namespace Nebula.Mmo.Games
                 { (byte)ParameterCode.ContentId, itemId } });
         }
 
+        /// <summary>Asks for the content of a chest; the reply fills it.</summary>
+        public void RequestContainer(string containerId, byte containerType)
+        {
+            SendOperation((byte)GameOperationCode.RequestContainer, new Dictionary<byte, object> {
+                { (byte)ParameterCode.ItemId, containerId },
+                { (byte)ParameterCode.ItemType, containerType } });
+        }
+
+        /// <summary>Opens an asteroid to take its ore; the reply fills it with what it holds.</summary>
+        public void MoveAsteroidToInventory(string asteroidId)
+        {
+            SendOperation((byte)GameOperationCode.MoveAsteroidToInventory, new Dictionary<byte, object> {
+                { (byte)ParameterCode.ItemId, asteroidId },
+                { (byte)ParameterCode.ItemType, (byte)ItemType.asteroid } });
+        }
+
         public void Respawn()
         {
-            SendOperation((byte)GameOperationCode.Respawn, new Dictionary<byte, object>());
+            SendOperation((byte)GameOperationCode.Respawn, Pilot());
         }
 
         /// <summary>Leaves the world for another one after the delay (the jump animation).</summary>

@@ -20,6 +20,7 @@ namespace Nebula.Mmo.Items
         private static ItemUIIconResolver sUIIcons;
 
         private readonly string mName;
+        private readonly Dictionary<byte, object> mProperties = new Dictionary<byte, object>();
 
         public Item(string id, byte type, NetworkGame game, string name, object[] inComponents, float size, int subZone)
             : base(inComponents)
@@ -167,6 +168,20 @@ namespace Nebula.Mmo.Items
             this.subZone = subZone;
         }
 
+        public void SetSize(float size)
+        {
+            this.size = size;
+        }
+
+        /// <summary>Keeps the value the server set for the property and tells the item of the change.</summary>
+        public void SetProperty(byte key, object value)
+        {
+            object oldValue;
+            mProperties.TryGetValue(key, out oldValue);
+            mProperties[key] = value;
+            OnPropertySetted(key, oldValue, value);
+        }
+
         public virtual void OnPropertySetted(byte key, object oldValue, object newValue)
         {
         }
@@ -182,10 +197,12 @@ namespace Nebula.Mmo.Items
             }
         }
 
+        /// <summary>The view leaves at once (with its marker) and is destroyed at the end of the frame.</summary>
         public virtual void DestroyView()
         {
             if (View)
             {
+                View.SetActive(false);
                 UnityEngine.Object.Destroy(View);
             }
             View = null;

@@ -5,17 +5,18 @@ using Nebula.Mmo.Items.Components;
 namespace Nebula.Mmo.Items
 {
     /// <summary>
-    /// The player's own ship. It keeps its target and movement state and sends the player's
-    /// movement and target requests to the game server.
+    /// The player's own ship. It keeps its target, tells from the server's movement values
+    /// whether it moves, and sends the player's movement and target requests to the game server.
     /// </summary>
     public class MyItem : Item
     {
         private readonly ClientItemTargetInfo mTarget = ClientItemTargetInfo.Default;
-        private bool mMoving;
+        private readonly AIStateData mAIState;
 
         public MyItem(string id, byte type, NetworkGame game, string name, object[] inComponents, float size, int subZone)
             : base(id, type, game, name, inComponents, size, subZone)
         {
+            mAIState = new AIStateData(this);
         }
 
         public override bool IsMine
@@ -34,18 +35,17 @@ namespace Nebula.Mmo.Items
         /// <summary>True while accelerated flight is on.</summary>
         public bool shiftPressed { get; private set; }
 
-        public bool isShipMoved { get { return mMoving; } }
-        public bool isShipStopped { get { return !mMoving; } }
+        /// <summary>The server's speed of the ship; neither holds before the server sent its movement.</summary>
+        public bool isShipMoved { get { return movable != null && movable.speed > 0f; } }
+        public bool isShipStopped { get { return movable != null && movable.speed <= 0f; } }
 
         public void Move()
         {
-            mMoving = true;
             Game.ExecAction("Move");
         }
 
         public void Stop()
         {
-            mMoving = false;
             Game.ExecAction("Stop");
         }
 
@@ -76,6 +76,12 @@ namespace Nebula.Mmo.Items
         public bool ISeeYou(Item item)
         {
             return item != null && item != this && item.ExistsView && !item.invisible;
+        }
+
+        /// <summary>The server's properties of the ship set its control state (see AIStateData).</summary>
+        public override void OnPropertySetted(byte key, object oldValue, object newValue)
+        {
+            mAIState.ParseProp(key, newValue);
         }
     }
 }

@@ -5,6 +5,7 @@ namespace Nebula.Mmo.Games.Strategies
 {
     /// <summary>
     /// Strategy while the player is in a world: it handles the game server's replies and events.
+    /// The connected state handles the same, since the world's first replies arrive in it.
     /// </summary>
     public class NebulaGameWorldEnteredStrategy : DefaultStrategy
     {
@@ -13,7 +14,12 @@ namespace Nebula.Mmo.Games.Strategies
             AddEventHandler((byte)GameServerEventCode.Generic, new GenericMultiEvent());
             AddEventHandler((byte)GameServerEventCode.Heal, new HealEvent());
             AddEventHandler((byte)GameServerEventCode.InventoryUpdated, new InventoryUpdatedEvent());
+            AddEventHandler((byte)GameServerEventCode.ItemProperties, new ItemPropertiesEvent());
+            AddEventHandler((byte)GameServerEventCode.FireShot, new FireShotEvent());
+            AddEventHandler((byte)GameServerEventCode.SkillUse, new SkillUseEvent());
+            AddEventHandler((byte)GameServerEventCode.PlayerSkills, new PlayerSkillsEvent());
 
+            AddOperationHandler((byte)GameOperationCode.ExecAction, new ExecActionOperation());
             AddOperationHandler((byte)GameOperationCode.AddFromContainer, new AddFromContainerOperation());
             AddOperationHandler((byte)GameOperationCode.AddInterestArea, new AddInterestAreaOperation());
             AddOperationHandler((byte)GameOperationCode.AttachInterestArea, new AttachInterestAreaOperation());
@@ -21,6 +27,7 @@ namespace Nebula.Mmo.Games.Strategies
             AddOperationHandler((byte)GameOperationCode.RemoveInterestArea, new RemoveInterestAreaOperation());
             AddOperationHandler((byte)GameOperationCode.SetViewDistance, new SetViewDistanceOperation());
             AddOperationHandler((byte)GameOperationCode.EnterWorkshop, new EnterWorkshopOperation());
+            AddOperationHandler((byte)GameOperationCode.ExitWorkshop, new BaseOperationHandler());
             AddOperationHandler((byte)GameOperationCode.GetWeapon, new GetWeaponOperation());
             AddOperationHandler((byte)GameOperationCode.GetWorlds, new GetWorldsOperation());
             AddOperationHandler((byte)GameOperationCode.MoveAsteroidToInventory, new MoveAsteroidToInventoryOperation());
