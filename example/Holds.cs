@@ -20,7 +20,7 @@ namespace Nebula.Example
     /// the cargo goes out as its event. Bank slots are priced and passive bonuses cost as the
     /// game's own tables say.
     /// </summary>
-    public class Holds
+    public partial class Holds
     {
         private const int CargoSlots = 20;
         private const int StationSlots = 50;
@@ -28,6 +28,7 @@ namespace Nebula.Example
         private static readonly Dictionary<string, Holds> All = new Dictionary<string, Holds>();
         private static readonly Dictionary<string, List<Hashtable>> Containers = new Dictionary<string, List<Hashtable>>();
 
+        private readonly string id, login;
         private readonly byte race;
         private readonly byte workshop;
         private readonly List<Hashtable> cargo = new List<Hashtable>();
@@ -42,6 +43,8 @@ namespace Nebula.Example
         /// <summary>A new character starts with a few things of each kind: its race's and another race's, fitting and not.</summary>
         private Holds(Hashtable pilot)
         {
+            id = (string)pilot["characterId"];
+            login = ((string)pilot["gameRef"]).Substring("ref-".Length);
             race = (byte)pilot["race"];
             workshop = (byte)pilot["workshop"];
             byte otherRace = (byte)((race + 1) % 3);
@@ -107,8 +110,9 @@ namespace Nebula.Example
                 Holds holds = Of(Servers.Pilot(request));
                 Servers.SelectCharacter.Push(new EventData { Code = (byte)GameEventCodes.Generic, Parameters = new ParameterDictionary {
                     { (byte)ParameterKey.SubCode, (int)SelectCharacterGenericEventSubCode.Bank }, { (byte)ParameterKey.AdditionalData, holds.BankTable() } } });
-                return Servers.Reply(request, 136, holds.Store());
+                lock (All) return Servers.Reply(request, 136, holds.Store());
             });
+            AnswerTrade();
         }
 
         public Hashtable ShipModel()
@@ -139,9 +143,7 @@ namespace Nebula.Example
                         PushStats();
                         break;
                     case "GetItemPrices":
-                        result["prices"] = new object[] {
-                            new Hashtable { { "type", (byte)InventoryObjectType.Material }, { "color", (byte)ObjectColor.NONE }, { "price", 7 } },
-                            new Hashtable { { "type", (byte)InventoryObjectType.Weapon }, { "color", (byte)ObjectColor.GREEN }, { "price", 120 } } };
+                        result["prices"] = VendorPrices.Select(p => (object)Copy(p)).ToArray();
                         break;
                     case "MoveItemFromInventoryToStation":
                         error = Move(cargo, station, StationSlots, (string)args[1], (int)args[2]);
@@ -373,8 +375,8 @@ namespace Nebula.Example
 
         private Hashtable Store()
         {
-            return new Hashtable { { "credits", credits }, { "pvp_points", 10 }, { "max_slots", 10 }, { "items", new object[0] },
-                { "consumables", new object[] { new Hashtable { { "id", "bomb_fmj" }, { "type", (byte)InventoryObjectType.CONSUMABLE_BOMB_FMJ }, { "count", 5 }, { "price", 100 } } } } };
+            return new Hashtable { { "credits", credits }, { "pvp_points", pvpPoints }, { "max_slots", StoreSlots }, { "items", Listings().Select(Listing).ToArray() },
+                { "consumables", Consumables.Select(c => (object)Copy(c)).ToArray() } };
         }
 
         private Hashtable StationTable()

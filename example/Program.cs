@@ -21,6 +21,7 @@ namespace Nebula.Example
             if (at >= 0 && at + 1 < args.Length) frames = int.Parse(args[at + 1]);
 
             Servers.Start();
+            Servers.AddPlanetsAndStores();
             Web.Start();
             Scenes.Register();
             Host.LoadScene(Scenes.Launcher);

@@ -16,7 +16,7 @@ namespace Nebula.Example
     /// login server lets in any login whose password has a valid form, with a game ref made from
     /// the login, and answers the users online (its connections) and the credit methods; the
     /// select-character server keeps each game ref's characters (a new account has none) and lists,
-    /// creates, selects and deletes them as asked, and answers the social requests (Social) and the shop and race requests (Shop); the
+    /// creates, selects and deletes them as asked, and answers the social requests (Social), the trade (Holds) and the race requests (Races); the
     /// game server answers the world's requests from the pilot they name (the characters and worlds
     /// below); what each character holds is kept and changed by Holds.
     /// </summary>
@@ -27,6 +27,7 @@ namespace Nebula.Example
         public const string SelectCharacterAddress = "127.0.0.1:5107";
         public const string GameAddress = "127.0.0.1:5108";
         public const string Version = "1.0.0";
+        public const string GameServerId = "game";
 
         public static ServerStandIn Master { get; private set; }
         public static ServerStandIn Login { get; private set; }
@@ -78,21 +79,17 @@ namespace Nebula.Example
             Social.Answer(SelectCharacter, () => Characters);
             Holds.Clear();
             Holds.Answer();
-            Shop();
+            Races();
         }
 
         /// <summary>
-        /// The select-character server's shop and races (the store is the character's, see Holds):
-        /// the auction's pages (no listings), the PvP store's offers, the races' points and
+        /// The select-character server's races (the trade is the characters', see Holds): the races' points and
         /// empty commands, and an election whose registration opens in three days, in which the
         /// character is neither a candidate nor a voter.
         /// </summary>
-        private static void Shop()
+        private static void Races()
         {
             const byte Result = 136, Status = 148;
-            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetAuctionItems, request => Reply(request, Result, new Hashtable { { "page", request.Parameters[(byte)ParameterCode.Page] }, { "items", new object[0] } }));
-            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetPvpStore, request => Reply(request, Result, new Hashtable { { "items", new object[] {
-                new Hashtable { { "type", "pvp_weapon" }, { "object_type", (byte)InventoryObjectType.Weapon }, { "price", 300 } } } } }));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetRaceCommands, request => Reply(request, Result, new Hashtable()));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetRaceStats, request => Reply(request, Result, new Hashtable { { (int)Race.Humans, 0 }, { (int)Race.Borguzands, 0 }, { (int)Race.Criptizoids, 0 } }));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetElectionInfo, request => Reply(request, Result, new Hashtable { { "registrationStarted", false }, { "votingStarted", false },
@@ -249,7 +246,7 @@ namespace Nebula.Example
         /// <summary>The game server: each world request names the pilot (game reference and character id).</summary>
         private static void AnswerWorld()
         {
-            Game.Answer((byte)GameOperationCode.RequestServerId, request => Reply(request, (byte)ParameterCode.PersistentEntityId, "game"));
+            Game.Answer((byte)GameOperationCode.RequestServerId, request => Reply(request, (byte)ParameterCode.PersistentEntityId, GameServerId));
             Game.Answer((byte)GameOperationCode.GetWorlds, request => Reply(request, 123, WorldList()));
             Game.Answer((byte)GameOperationCode.SetViewDistance, request => new OperationResponse());
             Game.Answer((byte)GameOperationCode.AttachInterestArea, request =>

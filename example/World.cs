@@ -91,6 +91,22 @@ namespace Nebula.Example
             }
         }
 
+        /// <summary>
+        /// A planet (its slots for mining stations, see Holds) and a PvP store station in each
+        /// world; the example's start adds them, a test where it needs them.
+        /// </summary>
+        public static void AddPlanetsAndStores()
+        {
+            foreach (var world in Worlds)
+            {
+                string w = world.Key, race = world.Value.ToString();
+                Objects.Add(new WorldObject { World = w, Id = "planet-" + w, Type = ItemType.bot, Position = new[] { 0f, 0f, 2000f }, Size = 300f,
+                    Components = new[] { Component("BOT", ("sub_type", "Planet")), Component("Planet", ("planet_type", "RocketPlanet")) } });
+                Objects.Add(new WorldObject { World = w, Id = "pvpstore-" + w, Type = ItemType.bot, Position = new[] { -500f, 0f, -400f }, Size = 60f,
+                    Components = new[] { Component("BOT", ("sub_type", "PvpStoreStation")), Component("RACE", ("race", race)) } });
+            }
+        }
+
         /// <summary>Spawns every object of the world the request's pilot is in and tells the pilot its skills.</summary>
         private static void SpawnWorld(OperationRequest request)
         {

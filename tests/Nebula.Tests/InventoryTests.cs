@@ -21,7 +21,7 @@ namespace Nebula.Tests
         private static GameObject View(CanvasPanelType type) => MainCanvas.Get.GetView(type);
 
         /// <summary>The HUD's actions, then the panel hub button: the hub opens on the cargo.</summary>
-        private static InventoryView OpenHub()
+        internal static InventoryView OpenHub()
         {
             if (!MainCanvas.Get.hud.toggle.isOn) Host.Click(MainCanvas.Get.hud.toggle.gameObject);
             Host.Click(MainCanvas.Get.hud.actions.panelHubButton.gameObject);
@@ -34,7 +34,7 @@ namespace Nebula.Tests
         private static bool HasRow(string id) => Find<InventoryView>().content.GetComponentsInChildren<InventoryItemView>().Any(r => r.item.Object.Id == id);
 
         /// <summary>The ship by the world's station taps its marker and enters by the menu over it.</summary>
-        private static void EnterWorkshop()
+        internal static void EnterWorkshop()
         {
             Target(WorldObjectTests.Object(ItemType.station, "station-B1"), new Vector3(0f, 0f, -300f));
             Host.Click(WorldObjectTests.Menu("pie").items[0]);
@@ -45,7 +45,7 @@ namespace Nebula.Tests
         /// Taps the row (first another one when it shows on without being the view's selection, as the newest station row
         /// does): its actions are the inventory's buttons, or in portrait those of the actions panel its toggle opens.
         /// </summary>
-        private static Button[] Actions(string id)
+        internal static Button[] Actions(string id)
         {
             Frames(1);
             var view = Find<InventoryView>();
@@ -62,10 +62,10 @@ namespace Nebula.Tests
         private static string[] Labels(string id) => Actions(id).Select(b => b.GetComponentInChildren<Text>().text).ToArray();
 
         /// <summary>Presses the row's action of that label.</summary>
-        private static void Act(string id, string label) => Host.Click(Actions(id).Single(b => b.GetComponentInChildren<Text>().text == label).gameObject);
+        internal static void Act(string id, string label) => Host.Click(Actions(id).Single(b => b.GetComponentInChildren<Text>().text == label).gameObject);
 
         /// <summary>Taps a tab of the hub; its view replaces the last one.</summary>
-        private static void Tab(System.Func<PanelHubBase, Toggle> tab)
+        internal static void Tab(System.Func<PanelHubBase, Toggle> tab)
         {
             Host.Click(tab(Find<PanelHubBase>()).gameObject);
             Frames(1);
@@ -134,7 +134,7 @@ namespace Nebula.Tests
             Host.Click(splitter.selectButton.gameObject);
         }
 
-        private static void Confirm(string text)
+        internal static void Confirm(string text)
         {
             var box = View(CanvasPanelType.MessageBox).GetComponent<MessageBoxView>();
             Assert.Equal(text, box.contentText.text);

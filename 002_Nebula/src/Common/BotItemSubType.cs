@@ -2,7 +2,8 @@ namespace Common
 {
     /// <summary>
     /// Kinds of bot world objects. ENEMY is the type-name table's spelling of BOT, the hostile ship
-    /// that the icons show as bot_enemy.
+    /// that the icons show as bot_enemy; the target menu's Planet, MiningStation and PvpStoreStation
+    /// are the tables' PLANET, DRILL (a planet slot's station shows the drill sprite) and PVPSTORE.
     /// </summary>
     public enum BotItemSubType
     {
@@ -27,9 +28,9 @@ namespace Common
         Outpost,
         Stronghold,
         CoalitionBuilding,
-        Planet,
-        MiningStation,
-        PvpStoreStation,
-        ENEMY = BOT
+        ENEMY = BOT,
+        Planet = PLANET,
+        MiningStation = DRILL,
+        PvpStoreStation = PVPSTORE
     }
 }
