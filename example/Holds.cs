@@ -62,6 +62,7 @@ namespace Nebula.Example
             Put(cargo, Obj(InventoryObjectType.PersonalBeacon, "beacon1"), 1);
             Put(cargo, Obj(InventoryObjectType.UpgradeBonus, "bonus1"), 1);
             Put(cargo, Obj(InventoryObjectType.FortRank, "fortup1"), 1);
+            Put(cargo, Obj(InventoryObjectType.MiningStation, "station1", "race", (int)race), 1);
             Put(station, Weapon("w-own", workshop, 1, 12f), 1);
             Put(station, Weapon("w-other", otherWorkshop, 1, 14f), 1);
             Put(station, Weapon("w-high", workshop, 10, 30f), 1);
@@ -113,6 +114,7 @@ namespace Nebula.Example
                 lock (All) return Servers.Reply(request, 136, holds.Store());
             });
             AnswerTrade();
+            AnswerMining();
         }
 
         public Hashtable ShipModel()

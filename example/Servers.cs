@@ -82,23 +82,6 @@ namespace Nebula.Example
             Races();
         }
 
-        /// <summary>
-        /// The select-character server's races (the trade is the characters', see Holds): the races' points and
-        /// empty commands, and an election whose registration opens in three days, in which the
-        /// character is neither a candidate nor a voter.
-        /// </summary>
-        private static void Races()
-        {
-            const byte Result = 136, Status = 148;
-            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetRaceCommands, request => Reply(request, Result, new Hashtable()));
-            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetRaceStats, request => Reply(request, Result, new Hashtable { { (int)Race.Humans, 0 }, { (int)Race.Borguzands, 0 }, { (int)Race.Criptizoids, 0 } }));
-            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetElectionInfo, request => Reply(request, Result, new Hashtable { { "registrationStarted", false }, { "votingStarted", false },
-                { "registrationStartTime", CommonUtils.SecondsFrom1970() + 3 * 86400 } }));
-            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetCandidates, request => Reply(request, Result, new Hashtable()));
-            SelectCharacter.Answer((byte)SelectCharacterOperationCode.CheckCandidate, request => Reply(request, Status, false));
-            SelectCharacter.Answer((byte)SelectCharacterOperationCode.CheckVoted, request => Reply(request, Status, false));
-        }
-
         private static OperationResponse LoginAnswer(OperationRequest request)
         {
             var login = (string)request.Parameters[(byte)ParameterCode.Login];

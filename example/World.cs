@@ -101,7 +101,7 @@ namespace Nebula.Example
             {
                 string w = world.Key, race = world.Value.ToString();
                 Objects.Add(new WorldObject { World = w, Id = "planet-" + w, Type = ItemType.bot, Position = new[] { 0f, 0f, 2000f }, Size = 300f,
-                    Components = new[] { Component("BOT", ("sub_type", "Planet")), Component("Planet", ("planet_type", "RocketPlanet")) } });
+                    Components = new[] { Component("BOT", ("sub_type", "Planet")), Component("Planet", ("planet_type", "RocketPlanet"), ("nebula_element", "NE01"), ("max_slots", 3)) } });
                 Objects.Add(new WorldObject { World = w, Id = "pvpstore-" + w, Type = ItemType.bot, Position = new[] { -500f, 0f, -400f }, Size = 60f,
                     Components = new[] { Component("BOT", ("sub_type", "PvpStoreStation")), Component("RACE", ("race", race)) } });
             }

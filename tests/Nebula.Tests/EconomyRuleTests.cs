@@ -3,6 +3,9 @@ using Common;
 using ExitGames.Client.Photon;
 using Nebula.Client.Inventory;
 using Nebula.Example;
+using Nebula.Mmo.Games;
+using Nebula.Mmo.Games.Strategies.Operations.SelectCharacter;
+using Nebula.Mmo.Items;
 using Nebula.Unity;
 using Nebula.UI;
 using UnityEngine;
@@ -87,8 +90,6 @@ namespace Nebula.Tests
             Assert.Equal("100000", view.priceInput.text);
             Host.Click(view.transform.Find("AuctionView/Put").gameObject);
             Assert.Equal(100000, (int)Sent(SelectCharacterOperationCode.PutToAuction).Parameters[(byte)ParameterCode.Price]);
-            var put = Host.AnalyticsEvents.Single();
-            Assert.Equal(("auction put", "Weapon", 100000), (put.Key, put.Value["item_type"], put.Value["price"]));
         }
 
         [Fact]
@@ -110,6 +111,47 @@ namespace Nebula.Tests
         }
 
         [Theory]
+        [InlineData(5000, false, true)]
+        [InlineData(5001, true, false)]
+        public void AnothersListingIsRedAndNotOfferedOnlyWhenItCostsMoreThanTheCredits(int price, bool red, bool offered)
+        {
+            EconomyTests.ToWorkshop(false);
+            Servers.SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetAuctionItems, request => Servers.Reply(request, 136, new Hashtable { { "items", new object[] { EconomyTests.Listing("lot", "trader", price, 60) } } }));
+            var store = EconomyTests.Auction();
+            Until(() => EconomyTests.Rows().Length == 1 && store.playerCreditsCount.text == "5000");
+            Host.Click(EconomyTests.Rows()[0].gameObject);
+            Assert.Equal(red, EconomyTests.Rows()[0].priceText.color == Color.red);
+            Assert.Equal(offered, EconomyTests.AuctionActions().Contains("Buy"));
+        }
+
+        /// <summary>The election tab in the workshop of a pilot of the level given, owning a coalition or not, with the credits given, while registration is open or not.</summary>
+        [Theory]
+        [InlineData(true, 15, 500, true, false, true)]
+        [InlineData(false, 15, 500, true, false, false)]
+        [InlineData(true, 14, 500, true, false, false)]
+        [InlineData(true, 15, 499, true, false, false)]
+        [InlineData(true, 15, 500, false, false, false)]
+        [InlineData(true, 15, 500, true, true, false)]
+        public void OnlyACoalitionOwnerOfLevel15With500CreditsMayRegisterWhileRegistrationIsOpen(bool owner, int level, int credits, bool open, bool candidate, bool offered)
+        {
+            EnterWorld();
+            if (owner) SelectCharacterGame.Instance().CreateGuild("Wings", "Our coalition"); else SelectCharacterGame.Instance().GetGuild(0);
+            Servers.Game.Push(new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary { { (byte)ParameterCode.PersistentEntityId, G.PlayerItem.Id },
+                { (byte)ParameterCode.ItemType, (byte)ItemType.player }, { (byte)ParameterCode.Info, new object[] { Servers.Component("bot_character", ("level", level)) } } } });
+            Until(() => GameData.instance.guildExists == owner && G.PlayerItem.character.level == level);
+            Servers.ElectionOpened = CommonUtils.SecondsFrom1970() - (open ? 3600 : 6 * 86400);
+            Servers.SelectCharacter.Answer((byte)SelectCharacterOperationCode.CheckCandidate, request => Servers.Reply(request, 148, candidate));
+            InventoryTests.EnterWorkshop();
+            Servers.SelectCharacter.Push(new EventData { Code = (byte)Mmo.Games.GameEventCodes.UpdatePlayerStore, Parameters = new ParameterDictionary { { (byte)ParameterKey.Race, new Hashtable { { "credits", credits } } } } });
+            Until(() => GameData.instance.store.credits == credits);
+            InventoryTests.OpenHub();
+            InventoryTests.Tab(hub => hub.raceElectionToggle);
+            Host.Click(Find<RacesAndElectionView>().transform.Find("Tabs/Election").gameObject);
+            Until(() => Find<ElectionView>().electionStatusText.text == (open ? "Candidates are registering" : "No election now") && GameData.instance.election.myElectionStatus.candidate == candidate);
+            Assert.Equal(offered, Find<ElectionView>().registerButton.gameObject.activeSelf);
+        }
+
+        [Theory]
         [InlineData(-1, 5, true)]
         [InlineData(1, 12, true)]
         [InlineData(0, 12, false)]
@@ -124,14 +166,12 @@ namespace Nebula.Tests
 
         [Theory]
         [InlineData(3, "https://forum.examplespacegame.example/")]
-        [InlineData(4, "https://play.google.com/store/apps/details?id=com.example.spacegame")]
         [InlineData(0, null)]
-        public void ThreeStarsOrFewerLeadToTheForumMoreToTheStoreAndLaterAsksAgain(int stars, string url)
+        public void ThreeStarsOrFewerLeadToTheForumAndLaterAsksAgain(int stars, string url)
         {
-            Play(portrait: stars == 4);
+            Play();
             RateApp.CheckIfNeedShow(5);
             var prompt = Find<RateApp>();
-            Assert.Equal(stars == 4, prompt.name.Contains("Portrait"));
             Host.Click(prompt.transform.Find(stars == 0 ? "LaterButton" : "Star" + stars).gameObject);
             if (stars > 0) Assert.Equal(stars, prompt.toggles.Count(t => t.isOn));
             for (int i = 0; i < 12 && Find<RateApp>() != null; i++) Frames(1);

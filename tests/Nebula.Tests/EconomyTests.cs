@@ -4,6 +4,7 @@ using ExitGames.Client.Photon;
 using Nebula.Example;
 using Nebula.Mmo.Games;
 using Nebula.Mmo.Games.Strategies.Operations.SelectCharacter;
+using Nebula.Mmo.Items;
 using Nebula.UI;
 using Nebula.UI.Base;
 using Nebula.UI.Portrait;
@@ -18,12 +19,12 @@ namespace Nebula.Tests
     {
         private static OperationRequest Sent(SelectCharacterOperationCode code) => Servers.SelectCharacter.Received.LastOrDefault(r => r.OperationCode == (byte)code);
 
-        private static Hashtable Listing(string id, string login, int price, long age) => new Hashtable { { "store_item_id", id }, { "login", login }, { "count", 1 }, { "price", price },
+        internal static Hashtable Listing(string id, string login, int price, long age) => new Hashtable { { "store_item_id", id }, { "login", login }, { "count", 1 }, { "price", price },
             { "time", CommonUtils.SecondsFrom1970() - age }, { "object", new Hashtable { { "id", "obj-" + id }, { "type", (byte)InventoryObjectType.Weapon }, { "template", "WP0001" },
                 { "level", 1 }, { "workshop", (byte)Workshop.B_GroundEngineer }, { "color", (byte)ObjectColor.GREEN } } } };
 
         /// <summary>From the start into the workshop, where the hub opens.</summary>
-        private static void ToWorkshop(bool portrait)
+        internal static void ToWorkshop(bool portrait)
         {
             EnterWorld(portrait);
             InventoryTests.EnterWorkshop();
@@ -31,14 +32,14 @@ namespace Nebula.Tests
         }
 
         /// <summary>The hub's auction tab.</summary>
-        private static AuctionStoreView Auction()
+        internal static AuctionStoreView Auction()
         {
             InventoryTests.Tab(hub => hub.auctionToggle);
             Until(() => Find<AuctionStoreView>() != null);
             return Find<AuctionStoreView>();
         }
 
-        private static AuctionItemView[] Rows() => Find<AuctionViewBase>().content.GetComponentsInChildren<AuctionItemView>();
+        internal static AuctionItemView[] Rows() => Find<AuctionViewBase>().content.GetComponentsInChildren<AuctionItemView>();
 
         [Theory]
         [InlineData(false)]
@@ -89,6 +90,10 @@ namespace Nebula.Tests
             Until(() => Servers.SelectCharacter.Received.Count(r => r.OperationCode == (byte)SelectCharacterOperationCode.GetAuctionItems) > pages);
             Assert.Equal(0, (int)Sent(SelectCharacterOperationCode.GetAuctionItems).Parameters[(byte)ParameterCode.Page]);
             Assert.Equal(SelectCharacterOperationCode.GetPlayerStore, (SelectCharacterOperationCode)Servers.SelectCharacter.Received.Last().OperationCode);
+
+            AuctionAction("Filters");
+            Host.Click(MainCanvas.Get.GetView(CanvasPanelType.FiltersView).transform.Find("Reset").gameObject);
+            Assert.Empty((object[])Sent(SelectCharacterOperationCode.GetAuctionItems).Parameters[(byte)ParameterCode.Filters]);
         }
 
         private static SellView Sell(string id)
@@ -142,6 +147,94 @@ namespace Nebula.Tests
             Assert.True(MainCanvas.Get.Exists(CanvasPanelType.WaitView));
             Until(() => MainCanvas.Get.logView.GetComponentsInChildren<Text>().Any(t => t.text.Contains("Purchase completed")) && !MainCanvas.Get.Exists(CanvasPanelType.WaitView));
             Until(() => store.playerCreditsCount.text == "4900");
+        }
+
+        private static EventData Generic(SelectCharacterGenericEventSubCode code, Hashtable data) => new EventData { Code = (byte)GameEventCodes.Generic,
+            Parameters = new ParameterDictionary { { (byte)ParameterKey.SubCode, (int)code }, { (byte)ParameterKey.AdditionalData, data } } };
+
+        private static bool Logged(string text) => MainCanvas.Get.logView.GetComponentsInChildren<Text>().Any(t => t.text == text);
+
+        [Fact]
+        public void TheServersCreditPvpPointAndBankPushesUpdateTheBalancesAndTheLog()
+        {
+            EnterWorld();
+            Until(() => GameData.instance.store.pvpPoints == 10);
+            Servers.SelectCharacter.Push(Generic(SelectCharacterGenericEventSubCode.CreditsReceived, new Hashtable { { (byte)ParameterKey.PlayerCredits, 250 } }));
+            Servers.SelectCharacter.Push(Generic(SelectCharacterGenericEventSubCode.PlayerPvpPointsUpdated, new Hashtable { { (byte)ParameterKey.PlayerPvpPoints, 40 } }));
+            Servers.SelectCharacter.Push(Generic(SelectCharacterGenericEventSubCode.Bank, new Hashtable { { "max_slots", 30 }, { "items", new object[] {
+                new Hashtable { { "info", new Hashtable { { "id", "el1" }, { "type", (byte)InventoryObjectType.NebulaElement } } }, { "count", 3 } } } } }));
+            Until(() => Logged("You receive 250 credits") && Logged("You receive 30 PvP points") && GameData.instance.bank.MaxSlots == 30);
+            Assert.Equal(40, GameData.instance.pvpPoints);
+            Assert.Equal("el1", GameData.instance.bank.itemList.Single().Object.Id);
+        }
+
+        private static Hashtable Member(string login, string name, int exp) => new Hashtable { { "has", true }, { "characterID", "c-" + login }, { "characterName", name },
+            { "login", login }, { "exp", exp }, { "workshop", (int)Workshop.B_GroundEngineer } };
+
+        private static string[] Command(Transform race) => new[] { "Commander", "Admiral1", "Admiral2" }.Select(post => race.Find(post).GetComponent<RaceCommandMemberView>())
+            .Select(m => m.commandStatusText.text + " " + m.nameText.text + " " + m.levelText.text).ToArray();
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheRaceTabShowsEachRacesCommandAndPointsAndTheServersNewCommand(bool portrait)
+        {
+            ToWorkshop(portrait);
+            Servers.SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetRaceCommands, request => Servers.Reply(request, 136, new Hashtable {
+                { (int)Race.Borguzands, new Hashtable { { "commander", Member("ace", "Nova", 3000) } } } }));
+            Servers.SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetRaceStats, request => Servers.Reply(request, 136, new Hashtable {
+                { (int)Race.Humans, 120 }, { (int)Race.Borguzands, 300 }, { (int)Race.Criptizoids, 80 } }));
+            InventoryTests.Tab(hub => hub.raceElectionToggle);
+            Until(() => Find<RaceStatsView>() != null);
+            var races = Find<RaceStatsView>().transform;
+            var borguzands = races.Find("Borguzands");
+            Until(() => borguzands.Find("Stat/Points").GetComponent<Text>().text == "Points: 300");
+            Assert.Equal(new[] { "Commander ace[Nova] lvl 3", "First admiral  ", "Second admiral  " }, Command(borguzands));
+            Assert.Equal(new[] { "Commander  ", "First admiral  ", "Second admiral  " }, Command(races.Find("Humans")));
+            Assert.Equal("Points: 120", races.Find("Humans/Stat/Points").GetComponent<Text>().text);
+
+            Servers.SelectCharacter.Push(Generic(SelectCharacterGenericEventSubCode.CommandsUpdated, new Hashtable {
+                { (int)Race.Borguzands, new Hashtable { { "commander", Member("ace", "Nova", 3000) }, { "firstAdmiral", Member("bo", "Vega", 0) } } } }));
+            Until(() => Command(borguzands)[1] == "First admiral bo[Vega] lvl 1");
+            Servers.SelectCharacter.Push(Generic(SelectCharacterGenericEventSubCode.NewRaceCommanderElected, new Hashtable { { (byte)ParameterKey.RaceCommader, "bo" } }));
+            Until(() => Logged("Borguzands elected new commander bo"));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ACoalitionOwnerOfLevel15RegistersWhileRegistrationIsOpenAndEachPilotVotesOnce(bool portrait)
+        {
+            EnterWorld(portrait);
+            SelectCharacterGame.Instance().CreateGuild("Wings", "Our coalition");
+            Servers.Game.Push(new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary { { (byte)ParameterCode.PersistentEntityId, G.PlayerItem.Id },
+                { (byte)ParameterCode.ItemType, (byte)ItemType.player }, { (byte)ParameterCode.Info, new object[] { Servers.Component("bot_character", ("level", 15)) } } } });
+            Until(() => GameData.instance.guildExists && G.PlayerItem.character.level == 15);
+            int now = CommonUtils.SecondsFrom1970();
+            Servers.ElectionOpened = now - 86400 - 3600;
+            InventoryTests.EnterWorkshop();
+            InventoryTests.OpenHub();
+            InventoryTests.Tab(hub => hub.raceElectionToggle);
+            Host.Click(Find<RacesAndElectionView>().transform.Find("Tabs/Election").gameObject);
+            var election = Find<ElectionView>();
+            Until(() => election.electionStatusText.text == "Candidates are registering" && election.registerButton.gameObject.activeSelf);
+            Assert.Equal("Days to the end of registration: 1", election.timerText.text);
+            Host.Click(election.registerButton.gameObject);
+            Until(() => election.content.GetComponentsInChildren<CandidateView>().Length == 1 && !election.registerButton.gameObject.activeSelf);
+            var candidate = election.content.GetComponentInChildren<CandidateView>();
+            Assert.Equal(("pilot", "0"), (candidate.nameText.text, candidate.voicesText.text));
+            Assert.False(candidate.voteButton.gameObject.activeSelf);
+
+            Servers.ElectionOpened = now - 4 * 86400;
+            int asked = Servers.SelectCharacter.Received.Count(r => r.OperationCode == (byte)SelectCharacterOperationCode.GetElectionInfo);
+            Frames(470);
+            Assert.Equal("Candidates are registering", election.electionStatusText.text);
+            Frames(10);
+            Until(() => election.electionStatusText.text == "Voting is open" && candidate.voteButton.gameObject.activeSelf);
+            Assert.Equal(asked + 1, Servers.SelectCharacter.Received.Count(r => r.OperationCode == (byte)SelectCharacterOperationCode.GetElectionInfo));
+            Host.Click(candidate.voteButton.gameObject);
+            Assert.Equal("id-Ara", Sent(SelectCharacterOperationCode.Vote).Parameters[(byte)ParameterCode.TargetId]);
+            Until(() => candidate.voicesText.text == "1" && !candidate.voteButton.gameObject.activeSelf);
         }
 
         private static StoreItemView[] Listings() => Find<MyStoreViewBase>().content.GetComponentsInChildren<StoreItemView>();
@@ -198,7 +291,7 @@ namespace Nebula.Tests
 
         private static void Press(BaseActions actions, Toggle portrait, string label) => Host.Click(Buttons(actions, portrait).Single(b => b.GetComponentInChildren<Text>().text == label).gameObject);
 
-        private static string[] AuctionActions() => Offered(Find<AuctionActions>(), (Find<AuctionViewBase>() as AuctionViewPortrait)?.actionsToggle);
+        internal static string[] AuctionActions() => Offered(Find<AuctionActions>(), (Find<AuctionViewBase>() as AuctionViewPortrait)?.actionsToggle);
 
         private static void AuctionAction(string label) => Press(Find<AuctionActions>(), (Find<AuctionViewBase>() as AuctionViewPortrait)?.actionsToggle, label);
     }

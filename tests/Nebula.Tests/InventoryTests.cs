@@ -85,7 +85,7 @@ namespace Nebula.Tests
             Assert.Equal(new[] { "Iron ore", "Ore", "5", "7" }, new[] { ore.nameText.text, ore.typeText.text, ore.countText.text, ore.priceText.text });
             Assert.Equal(Color.red, Row("fort1").nameText.color);
             Assert.Equal(Color.white, Row("outpost1").nameText.color);
-            Assert.Equal("10/20", inventory.inventorySpaceText.text);
+            Assert.Equal("11/20", inventory.inventorySpaceText.text);
             Assert.Equal("5000", inventory.creditsCountText.text);
             Host.Click(Find<PanelHubBase>().transform.Find("CloseButton").gameObject);
 

@@ -6,6 +6,7 @@ using Nebula.Mmo.Games;
 using Nebula.Mmo.Games.Strategies.Operations.SelectCharacter;
 using Nebula.Mmo.Items;
 using Nebula.UI;
+using Nebula.UI.Base;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -78,6 +79,63 @@ namespace Nebula.Tests
             Host.Click(rows[1].buyButton.gameObject);
             Assert.True(Logged(MainCanvas.Get.logView.formatter.FormatRPCError(RPCErrorCode.FullInventory)));
             Assert.Equal(sent, Servers.SelectCharacter.Received.Count);
+        }
+
+        private static PlanetSlotView[] Slots() => Find<PlanetScrollView>().content.GetComponentsInChildren<PlanetSlotView>();
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void APlanetsFreeSlotTakesTheRacesStationItemAndAFilledSlotTargetsItsStation(bool portrait)
+        {
+            World(portrait);
+            var planet = WorldObjectTests.Object(ItemType.bot, "planet-B1");
+            Open(planet, new Vector3(0f, 0f, 1600f));
+            Until(() => Find<PlanetScrollView>() != null && Slots().Length == 3);
+            var view = Find<PlanetScrollView>();
+            Assert.Equal(("Argon", "Stations: 0 of 3"), (view.resourceNameText.text, view.slotCountText.text));
+            Assert.Equal(new[] { "Free: place a station" }, Slots().Select(s => s.freeText.text).Distinct());
+
+            Host.Click(Slots()[1].gameObject);
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.PlanetView));
+            var picker = MainCanvas.Get.GetView(CanvasPanelType.UniversalInventoryView).GetComponent<UniversalInventoryViewBase>();
+            Assert.Equal(new[] { "station1" }, picker.content.GetComponentsInChildren<InventoryItemViewBase>().Select(r => r.item.Object.Id));
+            Assert.Equal("Set up", picker.okButton.GetComponentInChildren<Text>().text);
+            Host.Click(picker.okButton.gameObject);
+            var args = (object[])Servers.Game.Received.Last(r => r.OperationCode == (byte)GameOperationCode.ExecAction).Parameters[(byte)ParameterCode.Parameters];
+            Assert.Equal(new object[] { "planet-B1", "station1", 1 }, args);
+            var station = WorldObjectTests.Object(ItemType.bot, "mining-planet-B1-1");
+
+            Open(planet, new Vector3(0f, 0f, 1600f));
+            Until(() => Find<PlanetScrollView>() != null && Slots().Length == 3 && Slots()[1].freeText.text == "");
+            Assert.Equal("Stations: 1 of 3", Find<PlanetScrollView>().slotCountText.text);
+            Assert.Equal(("Borguzands", true), (Slots()[1].raceText.text, Slots()[1].iAmOwnerText.gameObject.activeSelf));
+            Host.Click(Slots()[1].gameObject);
+            Until(() => G.PlayerItem.Target.targetItem == station);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AnOwnStationShowsWhatItMinedAndCollectsItAndItsModelBeamsToTheNearestPlanet(bool portrait)
+        {
+            World(portrait);
+            NetworkGame.Instance().CreateMiningStation("planet-B1", "station1", 0);
+            var station = WorldObjectTests.Object(ItemType.bot, "mining-planet-B1-0");
+            var planet = WorldObjectTests.Object(ItemType.bot, "planet-B1");
+            station.View.AddComponent<Nebula.Unity.MiningStation>();
+            Frames(2);
+            Assert.Equal("MiningLaser(Clone)", Find<Nebula.Unity.MiningLaser>().name);
+            Assert.True(Vector3.Distance((planet.View.transform.position - station.View.transform.position).normalized, station.View.transform.forward) < 0.001f);
+
+            Open(station, new Vector3(400f, 0f, 1550f));
+            var view = MainCanvas.Get.GetView(CanvasPanelType.MiningStationView).GetComponent<MiningStationView>();
+            Until(() => view.collectedText.text == "0 / 100");
+            Assert.Equal(("1000 / 1000", "Argon", "0"), (view.hpText.text, view.elementNameText.text, view.warnOutProgressText.text));
+            Host.Click(view.collectAllButton.gameObject);
+            var collect = Servers.Game.Received.Last(r => r.OperationCode == (byte)GameOperationCode.ExecAction);
+            Assert.Equal(("CollectElementsFromMiningStation", "mining-planet-B1-0"), ((string)collect.Parameters[(byte)ParameterCode.Action], (string)((object[])collect.Parameters[(byte)ParameterCode.Parameters])[0]));
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.MiningStationView));
         }
     }
 }

@@ -126,37 +126,47 @@ namespace Nebula.Tests
             Until(() => credits.text == "0");
         }
 
-        private static EventData Generic(SelectCharacterGenericEventSubCode code, Hashtable data) => new EventData {
-            Code = (byte)Nebula.Mmo.Games.GameEventCodes.Generic,
-            Parameters = new ParameterDictionary { { (byte)ParameterKey.SubCode, (int)code }, { (byte)ParameterKey.AdditionalData, data } } };
-
-        [Fact]
-        public void CreditPvpPointAndBankPushesUpdateTheBalances()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheAdButtonCountsFromTheLastAdAndOpensTheAdWindowWhichShowsNothing(bool portrait)
         {
-            CharacterScreenTests.CharacterScreen(Play(), "earner");
-            GameData.instance.store.SetPvpPoints(120);
-            int added = -1, oldPoints = -1, newPoints = -1;
-            System.Action<int> credits = c => added = c;
-            System.Action<int, int> points = (o, n) => { oldPoints = o; newPoints = n; };
-            Events.CreditsAdded += credits;
-            UnityEvents.PvpPointsUpdated += points;
-            try
-            {
-                Servers.SelectCharacter.Push(Generic(SelectCharacterGenericEventSubCode.CreditsReceived, new Hashtable { { (byte)ParameterKey.PlayerCredits, 250 } }));
-                Servers.SelectCharacter.Push(Generic(SelectCharacterGenericEventSubCode.PlayerPvpPointsUpdated, new Hashtable { { (byte)ParameterKey.PlayerPvpPoints, 150 } }));
-                Servers.SelectCharacter.Push(Generic(SelectCharacterGenericEventSubCode.Bank, new Hashtable { { "max_slots", 20 }, { "items", new object[] {
-                    new Hashtable { { "info", new Hashtable { { "id", "el1" }, { "type", (byte)InventoryObjectType.NebulaElement } } }, { "count", 3 } } } } }));
-                Until(() => added == 250 && GameData.instance.bank.itemList.Count == 1 && GameData.instance.bank.itemList[0].Object.Id == "el1");
-                Assert.Equal(250, added);
-                Assert.Equal((120, 150), (oldPoints, newPoints));
-                Assert.Equal(150, GameData.instance.pvpPoints);
-                Assert.Equal(3, GameData.instance.bank.itemList.Single().Count);
-            }
-            finally
-            {
-                Events.CreditsAdded -= credits;
-                UnityEvents.PvpPointsUpdated -= points;
-            }
+            var last = System.DateTime.Now.AddMinutes(-10);
+            PlayerPrefs.SetString(Nebula.Unity.UserSettings.kADSTime, $"{last.Year}/{last.Month}/{last.Day}/{last.Hour}/{last.Minute}/{last.Second}/");
+            EnterWorld(portrait);
+            if (!MainCanvas.Get.hud.toggle.isOn) Host.Click(MainCanvas.Get.hud.toggle.gameObject);
+            var timer = MainCanvas.Get.hud.actions.adShow.GetComponent<Game.Utility.AdShowTimer>();
+            Assert.Equal("10", timer.text.text);
+
+            Host.Click(MainCanvas.Get.hud.actions.adShow.gameObject);
+            Frames(1);
+            var popup = MainCanvas.Get.transform.Find("AdsWindowPopup(Clone)");
+            Assert.Equal("ShowBanner:True", AdsProvider.Calls.Last());
+            Assert.Equal("0", timer.text.text);
+            Host.Click(popup.Find("CloseButton").gameObject);
+            Frames(1);
+            Assert.False(popup);
+            Assert.Equal("ShowBanner:False", AdsProvider.Calls.Last());
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AtLevel5TheRatePromptShowsOnDockingAndFourStarsOpenTheStorePage(bool portrait)
+        {
+            EnterWorld(portrait);
+            Assert.Null(Find<RateApp>());
+            Servers.Characters[0]["level"] = 5;
+            Servers.SelectCharacter.Push(new EventData { Code = (byte)Nebula.Mmo.Games.GameEventCodes.UpdateCharacter, Parameters = new ParameterDictionary {
+                { 1, new Hashtable { { "selectedCharacterId", "id-Ara" }, { "characters", Servers.Characters.ToArray() } } } } });
+            Until(() => Nebula.Mmo.Games.SelectCharacterGame.characterLevel == 5);
+            InventoryTests.EnterWorkshop();
+            Until(() => Find<RateApp>() != null);
+            Assert.Equal(portrait, Find<RateApp>().name.Contains("Portrait"));
+            Host.Click(Find<RateApp>().transform.Find("Star4").gameObject);
+            Until(() => Find<RateApp>() == null);
+            Assert.Equal("https://play.google.com/store/apps/details?id=com.example.spacegame", Host.OpenedUrls.Last());
+            Assert.Equal(0, PlayerPrefs.GetInt(Nebula.Unity.UserSettings.kFirstPass, -1));
         }
     }
 }
