@@ -136,8 +136,7 @@ namespace Nebula.Tests
         {
             EnterWorld();
             if (owner) SelectCharacterGame.Instance().CreateGuild("Wings", "Our coalition"); else SelectCharacterGame.Instance().GetGuild(0);
-            Servers.Game.Push(new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary { { (byte)ParameterCode.PersistentEntityId, G.PlayerItem.Id },
-                { (byte)ParameterCode.ItemType, (byte)ItemType.player }, { (byte)ParameterCode.Info, new object[] { Servers.Component("bot_character", ("level", level)) } } } });
+            PlanetTests.LevelUp(level);
             Until(() => GameData.instance.guildExists == owner && G.PlayerItem.character.level == level);
             Servers.ElectionOpened = CommonUtils.SecondsFrom1970() - (open ? 3600 : 6 * 86400);
             Servers.SelectCharacter.Answer((byte)SelectCharacterOperationCode.CheckCandidate, request => Servers.Reply(request, 148, candidate));

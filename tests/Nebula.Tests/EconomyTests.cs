@@ -207,8 +207,7 @@ namespace Nebula.Tests
         {
             EnterWorld(portrait);
             SelectCharacterGame.Instance().CreateGuild("Wings", "Our coalition");
-            Servers.Game.Push(new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary { { (byte)ParameterCode.PersistentEntityId, G.PlayerItem.Id },
-                { (byte)ParameterCode.ItemType, (byte)ItemType.player }, { (byte)ParameterCode.Info, new object[] { Servers.Component("bot_character", ("level", 15)) } } } });
+            PlanetTests.LevelUp(15);
             Until(() => GameData.instance.guildExists && G.PlayerItem.character.level == 15);
             int now = CommonUtils.SecondsFrom1970();
             Servers.ElectionOpened = now - 86400 - 3600;

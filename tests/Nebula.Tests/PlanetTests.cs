@@ -34,6 +34,11 @@ namespace Nebula.Tests
             Host.Click(WorldObjectTests.Menu("pie").items[0]);
         }
 
+        /// <summary>The game server tells the pilot's ship its new level.</summary>
+        internal static void LevelUp(int level) => Servers.Game.Push(new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary {
+            { (byte)ParameterCode.PersistentEntityId, G.PlayerItem.Id }, { (byte)ParameterCode.ItemType, (byte)ItemType.player },
+            { (byte)ParameterCode.Info, new object[] { Servers.Component("bot_character", ("level", level)) } } } });
+
         private static bool Logged(string text) => MainCanvas.Get.logView.GetComponentsInChildren<Text>().Any(t => t.text.Contains(text));
 
         [Theory]
@@ -51,8 +56,7 @@ namespace Nebula.Tests
             Assert.Equal("You have 10 PvP points", store.pvpPointsText.text);
             Assert.DoesNotContain(rows, r => r.buyButton.gameObject.activeSelf);
 
-            Servers.Game.Push(new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary { { (byte)ParameterCode.PersistentEntityId, G.PlayerItem.Id },
-                { (byte)ParameterCode.ItemType, (byte)ItemType.player }, { (byte)ParameterCode.Info, new object[] { Servers.Component("bot_character", ("level", 5)) } } } });
+            LevelUp(5);
             Until(() => G.PlayerItem.character.level == 5);
             Host.Click(store.closeButton.gameObject);
             Assert.False(MainCanvas.Get.Exists(CanvasPanelType.PvpStore));
