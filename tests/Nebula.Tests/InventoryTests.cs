@@ -45,7 +45,7 @@ namespace Nebula.Tests
         /// Taps the row (first another one when it shows on without being the view's selection, as the newest station row
         /// does): its actions are the inventory's buttons, or in portrait those of the actions panel its toggle opens.
         /// </summary>
-        internal static Button[] Actions(string id)
+        private static Button[] Actions(string id)
         {
             Frames(1);
             var view = Find<InventoryView>();
