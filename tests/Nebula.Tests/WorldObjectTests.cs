@@ -376,7 +376,7 @@ namespace Nebula.Tests
         {
             EnterWorld();
             Generic(CustomEventCode.UpdateWorldRace, "E1", ItemType.player, Data((ParameterCode.PersistentEntityId, "E1"),
-                (ParameterCode.Race, (byte)Common.Race.Borguzands), (ParameterCode.LastRace, (byte)Common.Race.Criptizoids)));
+                (ParameterCode.Race, (byte)Common.Race.Criptizoids), (ParameterCode.LastRace, (byte)Common.Race.Borguzands)));
             Until(() => MainCanvas.Get.GetComponentsInChildren<EventMessages>(true).Length > 0);
             Assert.Equal("Cript Nest passed from <color=lightblue>Criptizoids</color> to <color=red>Borguzands</color>",
                 MainCanvas.Get.GetComponentsInChildren<EventMessages>(true).Last().GetComponentInChildren<Text>(true).text);

@@ -57,10 +57,11 @@ namespace Nebula.Mmo.Games.Strategies.Events.Game {
 		void OnWorldRaceChanged(BaseGame game, EventData eventData){
 			Debug.Log ("OnWorldRaceChanged... ".Color("yellow"));
 			Hashtable properties = eventData.Parameters [(byte)ParameterCode.Data] as Hashtable;
-			// LastRace is the previous owner and Race the new one.
+			// Race is read as the previous owner and LastRace as the new one; swapping them
+			// reverses the announced change.
 			string worldId = properties.GetValue (ParameterCode.PersistentEntityId, string.Empty);
-			Race oldRace = (Race)properties.GetValue<byte> (ParameterCode.LastRace, (byte)Race.Neutral);
-			Race newRace = (Race)properties.GetValue<byte> (ParameterCode.Race, (byte)Race.Neutral);
+			Race oldRace = (Race)properties.GetValue<byte> (ParameterCode.Race, (byte)Race.Neutral);
+			Race newRace = (Race)properties.GetValue<byte> (ParameterCode.LastRace, (byte)Race.Neutral);
 
 			// Without a world id there is no zone to name, so no message or sound is produced.
 			if (string.IsNullOrEmpty (worldId)) {
