@@ -16,7 +16,7 @@ namespace Nebula.Example
     /// What each character holds, kept in the example's memory: the ship's cargo, the station hold,
     /// the bank, the fitted modules and weapon, the passive bonuses, credits and PvP points. The
     /// game server's actions (ExecAction) and its containers, and the select-character server's
-    /// bank and store operations change them as the requests say; a reply carries what changed and
+    /// bank, store and mail operations change them as the requests say; a reply carries what changed and
     /// the cargo goes out as its event. Bank slots are priced and passive bonuses cost as the
     /// game's own tables say.
     /// </summary>
@@ -68,6 +68,7 @@ namespace Nebula.Example
             Put(station, Scheme("s-short", "CM0002", 4), 1);
             Put(station, Obj(InventoryObjectType.Material, "CM0002"), 1);
             Put(station, Obj(InventoryObjectType.Equipment, "eq1"), 5);
+            Put(station, Obj(InventoryObjectType.Equipment, "eq-bound", "binded", true), 1);
             Put(bank, Obj(InventoryObjectType.Equipment, "eq2"), 2);
             bonuses[1] = new Hashtable { { "type", 1 }, { "tier", 0 }, { "learning", false } };
         }
@@ -197,6 +198,33 @@ namespace Nebula.Example
             }
             if (error != RPCErrorCode.Ok) result = new Hashtable { { (byte)ParameterCode.ErrorCode, (int)error } };
             return new OperationResponse { Parameters = new ParameterDictionary { { (byte)ParameterCode.Action, action }, { (byte)ParameterCode.Result, result } } };
+        }
+
+        /// <summary>
+        /// Mail attachments (id -> count) leave the station hold as stacks keyed by new ids; none
+        /// leaves (null) unless the station holds each unbound at its count.
+        /// </summary>
+        internal Hashtable ToMail(Hashtable items, Func<string> newId)
+        {
+            lock (All)
+            {
+                if (items.Keys.Cast<string>().Any(id => Find(station, id) == null || (bool)Find(station, id)["binded"] || Count(station, id) < (int)items[id])) return null;
+                var attachments = new Hashtable();
+                foreach (string id in items.Keys) attachments[newId()] = Stack(Copy(Take(station, id, (int)items[id])), (int)items[id]);
+                return attachments;
+            }
+        }
+
+        /// <summary>A mail attachment's stack goes into the station hold; a new stack needs a free slot.</summary>
+        internal bool FromMail(Hashtable stack)
+        {
+            lock (All)
+            {
+                var info = (Hashtable)stack["info"];
+                if (Find(station, (string)info["id"]) == null && station.Count >= StationSlots) return false;
+                Put(station, info, (int)stack["count"]);
+                return true;
+            }
         }
 
         private RPCErrorCode EquipWeapon(string id)

@@ -16,9 +16,10 @@ namespace Nebula.Example
     /// also pushes it), coalitions, groups, friends, and chat messages pushed back as chat events. A
     /// request names its pilot by game reference and character id; the login is the one the
     /// example's login server made the game reference from ("ref-" + login), and the pilot's
-    /// name, race, workshop and experience come from the server's characters. The example keeps
-    /// no station, so a mail carries its text only. Statuses and tables go under the keys the
-    /// client's reply handlers read (136 table, 146 status, 148 result, 7 mails).
+    /// name, race, workshop and experience come from the server's characters; a mail's
+    /// attachments leave the sender's station hold and go to the taker's (Holds). Statuses and
+    /// tables go under the keys the client's reply handlers read (136 table, 146 status, 148
+    /// result, 7 mails).
     /// </summary>
     public class Social
     {
@@ -45,6 +46,7 @@ namespace Nebula.Example
                 { SelectCharacterOperationCode.SendChatMessage, social.Chat },
                 { SelectCharacterOperationCode.GetMails, r => Servers.Reply(r, 7, social.Box(Login(r))) },
                 { SelectCharacterOperationCode.CreateMailMessage, social.Write },
+                { SelectCharacterOperationCode.MoveAttachmentToStation, social.TakeAttachment },
                 { SelectCharacterOperationCode.DeleteMailMessage, r => { social.Box(Login(r)).Remove(Get<string>(r, ParameterCode.Id)); return new OperationResponse(); } },
                 { SelectCharacterOperationCode.ResetMailMessageCount, r => { social.unread[Login(r)] = 0; return new OperationResponse(); } },
                 { SelectCharacterOperationCode.GetGuild, r => Servers.Reply(r, 136, social.GuildOf(Me(r)) ?? new Hashtable()) },
@@ -143,13 +145,15 @@ namespace Nebula.Example
             return box;
         }
 
-        /// <summary>The mail lands in the receiver's box, from the sender's login.</summary>
+        /// <summary>The mail lands in the receiver's box, from the sender's login, with the items attached from the sender's station hold (or is refused).</summary>
         private OperationResponse Write(OperationRequest request)
         {
             string receiver = Get<string>(request, ParameterCode.Login);
+            Hashtable attachments = Holds.Of(Character(Me(request))).ToMail(Get<Hashtable>(request, ParameterCode.Items) ?? new Hashtable(), () => "attachment" + ++made);
+            if (attachments == null) return Servers.Reply(request, 148, false);
             unread[receiver] = unread.TryGetValue(receiver, out int count) ? count + 1 : 1;
             Box(receiver)["mail" + ++made] = new Hashtable { { "sender", Login(request) }, { "title", Get<string>(request, ParameterCode.Title) },
-                { "body", Get<string>(request, ParameterCode.Body) }, { "time", DateTimeOffset.UtcNow.ToUnixTimeSeconds() } };
+                { "body", Get<string>(request, ParameterCode.Body) }, { "time", DateTimeOffset.UtcNow.ToUnixTimeSeconds() }, { "attachments", attachments } };
             if (receiver == Login(request))
             {
                 server.Push(new EventData { Code = (byte)GameEventCodes.Generic, Parameters = new ParameterDictionary {
@@ -157,6 +161,16 @@ namespace Nebula.Example
                     { (byte)ParameterKey.AdditionalData, new Hashtable { { (byte)ParameterKey.MessageCountNew, unread[receiver] } } } } });
             }
             return Servers.Reply(request, 148, true);
+        }
+
+        /// <summary>The attachment leaves the pilot's mail for the pilot's station hold when it has room.</summary>
+        private OperationResponse TakeAttachment(OperationRequest request)
+        {
+            var attachments = (Box(Login(request))[Get<string>(request, ParameterCode.Id)] as Hashtable)?["attachments"] as Hashtable;
+            var stack = attachments?[Get<string>(request, ParameterCode.ItemId)] as Hashtable;
+            bool taken = stack != null && Holds.Of(Character(Me(request))).FromMail(stack);
+            if (taken) attachments.Remove(Get<string>(request, ParameterCode.ItemId));
+            return Servers.Reply(request, 148, taken);
         }
 
         private Hashtable GuildOf(string characterId)

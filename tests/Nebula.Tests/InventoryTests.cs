@@ -62,7 +62,7 @@ namespace Nebula.Tests
         private static string[] Labels(string id) => Actions(id).Select(b => b.GetComponentInChildren<Text>().text).ToArray();
 
         /// <summary>Presses the row's action of that label.</summary>
-        private static void Act(string id, string label) => Host.Click(Actions(id).Single(b => b.GetComponentInChildren<Text>().text == label).gameObject);
+        internal static void Act(string id, string label) => Host.Click(Actions(id).Single(b => b.GetComponentInChildren<Text>().text == label).gameObject);
 
         /// <summary>Taps a tab of the hub; its view replaces the last one.</summary>
         private static void Tab(System.Func<PanelHubBase, Toggle> tab)
@@ -141,7 +141,7 @@ namespace Nebula.Tests
             Host.Click(box.okButton.gameObject);
         }
 
-        private static string Count(string id) => HasRow(id) ? Row(id).countText.text : null;
+        internal static string Count(string id) => HasRow(id) ? Row(id).countText.text : null;
 
         [Theory]
         [InlineData(false)]

@@ -7,6 +7,7 @@ using Nebula.Mmo.Games;
 using Nebula.Mmo.Games.Strategies.Operations.SelectCharacter;
 using Nebula.Resources;
 using Nebula.UI;
+using Nebula.UI.Base;
 using ServerClientCommon;
 using UnityEngine;
 using UnityEngine.UI;
@@ -135,6 +136,19 @@ namespace Nebula.Tests
             Assert.Equal("pilot", Sent(Code.SendChatMessage, ParameterKey.ChatMessageSourceLogin));
             Assert.Equal(string.Empty, chat.Find("Window/Input").GetComponent<InputField>().text);
             Until(() => Text(chat, "Window/Messages").EndsWith("(Whisper) [Ara]: buying\n"));
+
+            Host.Click(chat.Find("Window/LinkItem").gameObject);
+            var picker = View<UniversalInventoryViewBase>(CanvasPanelType.UniversalInventoryView);
+            Frames(1);
+            Assert.Equal("Link", picker.okButton.GetComponentInChildren<Text>().text);
+            Host.Click(picker.content.GetComponentsInChildren<InventoryItemView>().Single(r => r.item.Object.Id == "CM0002").gameObject);
+            Host.Click(picker.okButton.gameObject);
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.UniversalInventoryView));
+            Type(chat.Find("Window/Input"), "for sale");
+            Host.Click(chat.Find("Window/Send").gameObject);
+            var link = ((Hashtable[])Sent(Code.SendChatMessage, ParameterKey.ChatMessageLinks)).Single();
+            Assert.Equal(("CM0002", InventoryObjectType.Material.ToString(), "Titanium ore"), (link["id"], link["type"], link["name"]));
+            Until(() => Text(chat, "Window/Messages").EndsWith("(Whisper) [Ara]: for sale <Titanium ore>\n"));
         }
 
         private static Hashtable Mail(string sender, string title, string body, Hashtable attachments) =>
@@ -200,25 +214,66 @@ namespace Nebula.Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void AWrittenMailGoesToTheLoginAndItsSendingClearsTheForm(bool portrait)
+        public void AWrittenMailGoesToTheLoginWithTheStationItemsAttachedAndItsSendingClearsTheForm(bool portrait)
         {
             World(portrait);
             Station();
             var write = OpenTab("Mail").Find("WriteMail");
             Host.Click(Hub().Find("Background").GetChild(0).Find("Tabs/WriteMail").gameObject);
-            Type(write.Find("Login"), "borg");
+            Type(write.Find("Login"), "pilot");
             Type(write.Find("Title"), "Trade");
             Type(write.Find("Body"), "Meet me at B1");
+            UniversalInventoryViewBase Attach(int slot, string id)
+            {
+                Host.Click(write.Find("Attachments").GetChild(slot).gameObject);
+                var picker = View<UniversalInventoryViewBase>(CanvasPanelType.UniversalInventoryView);
+                Frames(1);
+                Host.Click(picker.content.GetComponentsInChildren<InventoryItemView>().Single(r => r.item.Object.Id == id).gameObject);
+                return picker;
+            }
+            string[] Offered(UniversalInventoryViewBase picker) => picker.content.GetComponentsInChildren<InventoryItemView>().Select(r => r.item.Object.Id).OrderBy(i => i).ToArray();
+            var first = Attach(0, "eq1");
+            Assert.Equal(new[] { "CM0002", "eq1", "m-cm", "s-ok", "s-short", "w-high", "w-other", "w-own" }, Offered(first));
+            first.countSlider.slider.value = 3;
+            Host.Click(first.okButton.gameObject);
+            Assert.Equal("3", Text(write, "Attachments/Slot0/Count"));
+            var second = Attach(1, "CM0002");
+            Assert.DoesNotContain("eq1", Offered(second));
+            Host.Click(second.okButton.gameObject);
             if (portrait) Act(Actions(true, write.Find("Actions")), "Send");
             else Host.Click(write.Find("Send").gameObject);
-            Assert.Equal("borg", Sent(Code.CreateMailMessage, ParameterCode.Login));
+            Assert.Equal("pilot", Sent(Code.CreateMailMessage, ParameterCode.Login));
             Assert.Equal("Trade", Sent(Code.CreateMailMessage, ParameterCode.Title));
             Assert.Equal("Meet me at B1", Sent(Code.CreateMailMessage, ParameterCode.Body));
             Assert.Equal((byte)InventoryType.Station, Sent(Code.CreateMailMessage, ParameterCode.InventoryType));
-            Assert.Empty((Hashtable)Sent(Code.CreateMailMessage, ParameterCode.Items));
+            var items = (Hashtable)Sent(Code.CreateMailMessage, ParameterCode.Items);
+            Assert.Equal((3, 1, 2), (items["eq1"], items["CM0002"], items.Count));
             Until(() => write.Find("Title").GetComponent<InputField>().text == string.Empty);
             Assert.Equal(string.Empty, write.Find("Body").GetComponent<InputField>().text);
-            Assert.Equal("borg", write.Find("Login").GetComponent<InputField>().text);
+            Assert.Equal(string.Empty, Text(write, "Attachments/Slot0/Count"));
+            Assert.Equal("pilot", write.Find("Login").GetComponent<InputField>().text);
+
+            // The mail to oneself brings the items; the ore taken goes back to the station hold, which the next station reply shows.
+            Transform mail = write.parent;
+            Host.Click(mail.Find("Tabs/MailBox").gameObject);
+            Until(() => mail.Find("MailBox/Messages").childCount == 1);
+            Host.Click(mail.Find("MailBox/Messages").GetChild(0).gameObject);
+            Transform detail = mail.Find("MailBox/Detail");
+            if (portrait)
+            {
+                Act(Actions(true, mail.Find("MailBox/Actions")), "Read");
+                detail = MainCanvas.Get.GetView(CanvasPanelType.PortraitMailMessageDetailView).transform;
+            }
+            Assert.Equal(new[] { "1", "3" }, Texts(detail.Find("Attachments"), "Count"));
+            Host.Click(Row(detail.Find("Attachments"), "Name", "Titanium ore").gameObject);
+            Act(Actions(portrait, detail.Find("Actions")), "Take attachment");
+            Until(() => detail.Find("Attachments").childCount == 1);
+            if (portrait) Host.Click(detail.Find("Close").gameObject);
+            OpenTab("Inventory");
+            InventoryTests.Act("patch1", "To station");
+            OpenTab("Station");
+            Until(() => InventoryTests.Count("patch1") == "1" && InventoryTests.Count("w-own") != null);
+            Assert.Equal(("2", "1"), (InventoryTests.Count("eq1"), InventoryTests.Count("CM0002")));
         }
 
         [Fact]
