@@ -9,9 +9,10 @@ namespace Nebula.Resources
     /// </summary>
     public static class ColorCache
     {
-        private static readonly Color sHumans = new Color(0.24f, 0.59f, 1f);
-        private static readonly Color sBorguzands = new Color(0.86f, 0.27f, 0.2f);
-        private static readonly Color sCriptizoids = new Color(0.38f, 0.84f, 0.24f);
+        // The race colours the map, the events and the descriptions give: green, red and light blue.
+        private static readonly Color sHumans = Color.green;
+        private static readonly Color sBorguzands = Color.red;
+        private static readonly Color sCriptizoids = new Color(15f / 255f, 169f / 255f, 219f / 255f);
         private static readonly Color sCommander = new Color(0.99f, 0.59f, 0.11f);
         private static readonly Color sAdmiral = new Color(0.97f, 0.87f, 0.15f);
 
