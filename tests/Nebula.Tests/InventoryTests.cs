@@ -141,7 +141,7 @@ namespace Nebula.Tests
             Host.Click(box.okButton.gameObject);
         }
 
-        private static string Count(string id) => HasRow(id) ? Row(id).countText.text : null;
+        internal static string Count(string id) => HasRow(id) ? Row(id).countText.text : null;
 
         [Theory]
         [InlineData(false)]
