@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Nebula.Tests
 {
-    /// <summary>The store scene, the web character list, the in-app store and the server's balance pushes, reached from the character screen.</summary>
+    /// <summary>The store scene, the web character list and the in-app store, reached from the character screen; the ad button and the rate prompt in the world.</summary>
     public class StoreTests : HostTest
     {
         /// <summary>Logs in as the named pilot and presses the character screen's store button: the store scene opens.</summary>
