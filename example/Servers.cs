@@ -16,7 +16,7 @@ namespace Nebula.Example
     /// login server lets in any login whose password has a valid form, with a game ref made from
     /// the login, and answers the users online (its connections) and the credit methods; the
     /// select-character server keeps each game ref's characters (a new account has none) and lists,
-    /// creates, selects and deletes them as asked, and answers the social requests (Social); the
+    /// creates, selects and deletes them as asked, and answers the social requests (Social), the trade (Holds) and the race requests (Races); the
     /// game server answers the world's requests from the pilot they name (the characters and worlds
     /// below); what each character holds is kept and changed by Holds.
     /// </summary>
@@ -27,6 +27,7 @@ namespace Nebula.Example
         public const string SelectCharacterAddress = "127.0.0.1:5107";
         public const string GameAddress = "127.0.0.1:5108";
         public const string Version = "1.0.0";
+        public const string GameServerId = "game";
 
         public static ServerStandIn Master { get; private set; }
         public static ServerStandIn Login { get; private set; }
@@ -78,6 +79,7 @@ namespace Nebula.Example
             Social.Answer(SelectCharacter, () => Characters);
             Holds.Clear();
             Holds.Answer();
+            Races();
         }
 
         private static OperationResponse LoginAnswer(OperationRequest request)
@@ -227,7 +229,7 @@ namespace Nebula.Example
         /// <summary>The game server: each world request names the pilot (game reference and character id).</summary>
         private static void AnswerWorld()
         {
-            Game.Answer((byte)GameOperationCode.RequestServerId, request => Reply(request, (byte)ParameterCode.PersistentEntityId, "game"));
+            Game.Answer((byte)GameOperationCode.RequestServerId, request => Reply(request, (byte)ParameterCode.PersistentEntityId, GameServerId));
             Game.Answer((byte)GameOperationCode.GetWorlds, request => Reply(request, 123, WorldList()));
             Game.Answer((byte)GameOperationCode.SetViewDistance, request => new OperationResponse());
             Game.Answer((byte)GameOperationCode.AttachInterestArea, request =>
