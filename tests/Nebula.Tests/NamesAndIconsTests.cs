@@ -209,14 +209,9 @@ namespace Nebula.Tests
     /// <summary>Names, icons and agro colours as the world shows them, from the start into the world.</summary>
     public class WorldNamesAndIconsTests : HostTest
     {
-        private static Item Object(ItemType type, string id)
-        {
-            Until(() => G.Game.HasItem((byte)type, id));
-            G.Game.TryGetItem((byte)type, id, out var item);
-            return item;
-        }
+        private static Item Object(ItemType type, string id) => WorldObjectTests.Object(type, id);
 
-        private static ScreenObjectView Marker(Item item) => item.View.GetComponent<BaseSpaceObject>().ScreenView;
+        private static ScreenObjectView Marker(Item item) => WorldObjectTests.Marker(item);
 
         /// <summary>A pilot bot of B1 of the fraction, aiming at the ship given (or none).</summary>
         private static void Pilot(string id, FractionType fraction, string targetId = "") => Example.Servers.Objects.Add(new Example.Servers.WorldObject { World = "B1", Id = id,
