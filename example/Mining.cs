@@ -106,7 +106,8 @@ namespace Nebula.Example
                 var station = new Servers.WorldObject { World = planet.World, Id = "mining-" + planetId + "-" + slot, Type = ItemType.bot, Size = 20f,
                     Position = new[] { planet.Position[0] + 400f * (slot + 1), planet.Position[1], planet.Position[2] - 400f },
                     Components = new[] { Servers.Component("BOT", ("sub_type", "MiningStation")), Servers.Component("RACE", ("race", race)),
-                        Servers.Component("MiningStation", ("owned_player_id", ship)), Servers.Component("damagable", ("health", 1000f), ("max_health", 1000f)) } };
+                        Servers.Component("MiningStation", ("owned_player_id", ship)), Servers.Component("damagable", ("health", 1000f), ("max_health", 1000f)),
+                        Servers.Component("MODEL", ("model", "Prefabs/Models/MiningStation")) } };
                 Stations.Add(new Mine { o = station, planet = planetId, slot = slot, since = System.DateTime.UtcNow });
                 Servers.Objects.Add(station);
                 Servers.Spawn(station);

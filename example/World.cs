@@ -55,7 +55,8 @@ namespace Nebula.Example
 
         /// <summary>
         /// Each world holds an asteroid near the spawn point, a hostile bot, a station and a
-        /// teleport (its sub-zone 1) of the world's race, and another pilot's ship of that race.
+        /// teleport (its sub-zone 1) of the world's race, and another pilot's ship of that race;
+        /// the objects other than ships name their model (the station one for each race).
         /// </summary>
         private static void AnswerObjects()
         {
@@ -76,15 +77,17 @@ namespace Nebula.Example
             {
                 string w = world.Key, race = world.Value.ToString();
                 Objects.Add(new WorldObject { World = w, Id = "asteroid-" + w, Type = ItemType.asteroid, Position = new[] { 0f, 0f, 60f }, Size = 10f,
-                    Components = new[] { Component("asteroid", ("data_id", "AST01")), Component("damagable", ("health", 100f), ("max_health", 100f)) } });
+                    Components = new[] { Component("asteroid", ("data_id", "AST01")), Component("damagable", ("health", 100f), ("max_health", 100f)),
+                        Component("MODEL", ("model", "Prefabs/Models/Asteroid")) } });
                 Objects.Add(new WorldObject { World = w, Id = "bot-" + w, Type = ItemType.bot, Position = new[] { 0f, 0f, 500f }, Size = 20f,
                     Components = new[] { Component("BOT", ("sub_type", "BOT")), Component("bot_character", ("level", 2), ("fraction", "VK"), ("race", "NONE")),
                         Component("damagable", ("health", 400f), ("max_health", 400f)), Component("bot_ship", ("model", "bot")),
                         Component("SHIP_WEAPON", ("optimal_distance", 250f), ("difficulty", "normal")), Component("TARGET", ("in_combat", false)) } });
                 Objects.Add(new WorldObject { World = w, Id = "station-" + w, Type = ItemType.station, Position = new[] { 0f, 0f, -400f }, Size = 150f,
-                    Components = new[] { Component("RACE", ("race", race)) } });
+                    Components = new[] { Component("RACE", ("race", race)), Component("MODEL", ("model", "Prefabs/Models/Station"),
+                        ("h", "Prefabs/Models/StationH"), ("b", "Prefabs/Models/StationB"), ("c", "Prefabs/Models/StationC")) } });
                 Objects.Add(new WorldObject { World = w, Id = "teleport-" + w, Type = ItemType.teleport, Position = new[] { 5000f, 0f, 0f }, Size = 50f,
-                    Components = new[] { Component("RACE", ("race", race)), Component("SUB_ZONE", ("subzone_id", 1)) } });
+                    Components = new[] { Component("RACE", ("race", race)), Component("SUB_ZONE", ("subzone_id", 1)), Component("MODEL", ("model", "Prefabs/Models/Teleport")) } });
                 Objects.Add(new WorldObject { World = w, Id = "wing-" + w, Type = ItemType.player, Position = new[] { 100f, 0f, 100f }, Size = 5f,
                     Components = new[] { Component("bot_character", ("character_id", "wing-" + w), ("character_name", "Wing"), ("login", "wing"), ("level", 3), ("race", race)),
                         Component("RACE", ("race", race)), Component("damagable", ("health", 800f), ("max_health", 1000f)), Component("bot_ship", ("model", "wing")) } });
@@ -101,9 +104,10 @@ namespace Nebula.Example
             {
                 string w = world.Key, race = world.Value.ToString();
                 Objects.Add(new WorldObject { World = w, Id = "planet-" + w, Type = ItemType.bot, Position = new[] { 0f, 0f, 2000f }, Size = 300f,
-                    Components = new[] { Component("BOT", ("sub_type", "Planet")), Component("Planet", ("planet_type", "RocketPlanet"), ("nebula_element", "NE01"), ("max_slots", 3)) } });
+                    Components = new[] { Component("BOT", ("sub_type", "Planet")), Component("Planet", ("planet_type", "RocketPlanet"), ("nebula_element", "NE01"), ("max_slots", 3)),
+                        Component("MODEL", ("model", "Prefabs/Models/Planet")) } });
                 Objects.Add(new WorldObject { World = w, Id = "pvpstore-" + w, Type = ItemType.bot, Position = new[] { -500f, 0f, -400f }, Size = 60f,
-                    Components = new[] { Component("BOT", ("sub_type", "PvpStoreStation")), Component("RACE", ("race", race)) } });
+                    Components = new[] { Component("BOT", ("sub_type", "PvpStoreStation")), Component("RACE", ("race", race)), Component("MODEL", ("model", "Prefabs/Models/PvpStore")) } });
             }
         }
 

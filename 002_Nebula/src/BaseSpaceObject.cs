@@ -24,6 +24,9 @@ public class BaseSpaceObject : MonoBehaviour
     /// <summary>The marker that follows the object on the screen panel.</summary>
     public ScreenObjectView ScreenView { get; private set; }
 
+    /// <summary>The model shown under the view, or null before the object's model is known.</summary>
+    public GameObject Model { get; private set; }
+
     public virtual void Initialize(NetworkGame game, Item item)
     {
         Game = game;
@@ -74,6 +77,19 @@ public class BaseSpaceObject : MonoBehaviour
         {
             Destroy(ScreenView.gameObject);
         }
+    }
+
+    /// <summary>Shows the model prefab of the path under the view in place of the model shown before (an empty object when the prefab is missing).</summary>
+    public void SetModel(string path)
+    {
+        if (Model)
+        {
+            Model.SetActive(false);
+            Destroy(Model);
+        }
+        GameObject prefab = NRes.Get.prefabs.Get(path);
+        Model = prefab != null ? (GameObject)Instantiate(prefab) : new GameObject(path);
+        Model.transform.SetParent(transform, false);
     }
 
     /// <summary>Keeps a running skill effect under its name; a second one of the name replaces the first.</summary>

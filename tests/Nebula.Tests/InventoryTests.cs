@@ -9,7 +9,6 @@ using Nebula.Mmo.Items;
 using Nebula.UI;
 using Nebula.UI.Base;
 using Nebula.UI.Portrait;
-using Nebula.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -273,20 +272,15 @@ namespace Nebula.Tests
         }
 
         /// <summary>
-        /// A fortification of the pilot's race out of the ship's range, targeted by the ship; its view is a construction site
-        /// as its model makes it (a Construct over a part with a construction material).
+        /// A fortification of the pilot's race out of the ship's range, targeted by the ship; its model is a construction site
+        /// (a Construct over a part with a construction material).
         /// </summary>
         private static MeshRenderer Fortification()
         {
-            var fort = Spawn(ItemType.bot, "fort-b", new[] { 0f, 0f, 1000f }, Servers.Component("OUTPOST"), Servers.Component("RACE", ("race", (byte)Race.Borguzands)));
-            fort.View.AddComponent<Construct>();
-            var part = new GameObject("Hull");
-            part.transform.SetParent(fort.View.transform, false);
-            var renderer = part.AddComponent<MeshRenderer>();
-            renderer.material.name = "Hull";
-            part.AddComponent<ConstructableObject>().constructMaterial = new Material(renderer.material) { name = "Site" };
+            var fort = Spawn(ItemType.bot, "fort-b", new[] { 0f, 0f, 1000f }, Servers.Component("OUTPOST"), Servers.Component("RACE", ("race", (byte)Race.Borguzands)),
+                Servers.Component("MODEL", ("model", "Prefabs/Models/Fortification")));
             Target(fort);
-            return renderer;
+            return fort.View.GetComponentInChildren<MeshRenderer>();
         }
 
         private static string LastActionName() => (string)LastAction().Parameters[(byte)ParameterCode.Action];

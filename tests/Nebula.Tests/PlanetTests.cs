@@ -127,10 +127,9 @@ namespace Nebula.Tests
             NetworkGame.Instance().CreateMiningStation("planet-B1", "station1", 0);
             var station = WorldObjectTests.Object(ItemType.bot, "mining-planet-B1-0");
             var planet = WorldObjectTests.Object(ItemType.bot, "planet-B1");
-            station.View.AddComponent<Nebula.Unity.MiningStation>();
             Frames(2);
             Assert.Equal("MiningLaser(Clone)", Find<Nebula.Unity.MiningLaser>().name);
-            Assert.True(Vector3.Distance((planet.View.transform.position - station.View.transform.position).normalized, station.View.transform.forward) < 0.001f);
+            Assert.True(Vector3.Distance((planet.View.transform.position - station.View.transform.position).normalized, station.Component.Model.transform.forward) < 0.001f);
 
             Open(station, new Vector3(400f, 0f, 1550f));
             var view = MainCanvas.Get.GetView(CanvasPanelType.MiningStationView).GetComponent<MiningStationView>();

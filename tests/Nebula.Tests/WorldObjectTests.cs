@@ -317,6 +317,7 @@ namespace Nebula.Tests
             var ship = PlayCharacter();
             var bot = Object(ItemType.bot, "bot-B1");
             var wing = Object(ItemType.player, "wing-B1");
+            var station = Object(ItemType.station, "station-B1");
             Object(ItemType.bot, "mine");
             var raised = new System.Collections.Generic.List<string>();
             Nebula.Events.ModelChanged += (id, type, model) => raised.Add("model " + id + " " + model);
@@ -356,7 +357,8 @@ namespace Nebula.Tests
             Assert.Equal(850f, wing.damagable.health);
 
             Generic(CustomEventCode.UpdateCombatStats, ship.Id, ItemType.player, new ExitGames.Client.Photon.Hashtable { { "max_health", 1200f } });
-            Generic(CustomEventCode.ModelUpdated, bot.Id, ItemType.bot, "bot2");
+            Assert.Equal("StationB(Clone)", station.Component.Model.name);
+            Generic(CustomEventCode.ModelUpdated, station.Id, ItemType.station, "Prefabs/Models/Station");
             Generic(CustomEventCode.UnderConstructUpdated, bot.Id, ItemType.bot, true);
             Servers.Game.Push(new ExitGames.Client.Photon.EventData { Code = (byte)GameServerEventCode.InventoryUpdated,
                 Parameters = new ExitGames.Client.Photon.ParameterDictionary { { (byte)ParameterCode.Data, new ExitGames.Client.Photon.Hashtable() } } });
@@ -365,7 +367,8 @@ namespace Nebula.Tests
                 { (byte)ParameterCode.Data, new ExitGames.Client.Photon.Hashtable { { (byte)PS.Control, (byte)2 } } } } });
             Generic(CustomEventCode.ReceiveExp, ship.Id, ItemType.player, Data((ParameterCode.ExpCount, 50)));
             Frames(1);
-            Assert.Equal(new[] { "stats 1200", "model bot-B1 bot2", "construct bot-B1 True", "inventory" }, raised);
+            Assert.Equal(new[] { "stats 1200", "model station-B1 Prefabs/Models/Station", "construct bot-B1 True", "inventory" }, raised);
+            Assert.Equal(new[] { "Station(Clone)" }, station.View.GetComponentsInChildren<Transform>().Skip(1).Select(t => t.name));
             Assert.Equal((PlayerState)2, G.PlayerComponent.controlState);
             string exp = MainCanvas.Get.logView.formatter.FormatExp(50);
             Assert.Contains(MainCanvas.Get.logView.GetComponentsInChildren<Text>(), t => t.text == exp);

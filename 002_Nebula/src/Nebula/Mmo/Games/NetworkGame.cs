@@ -37,6 +37,7 @@ namespace Nebula.Mmo.Games
         static NetworkGame()
         {
             Events.UnderConstructChanged += OnUnderConstructChanged;
+            Events.ModelChanged += OnModelChanged;
         }
 
         public static NetworkGame Instance()
@@ -450,6 +451,16 @@ namespace Nebula.Mmo.Games
             if (info != null)
             {
                 game.Engine.GameData.ship.ShipModel.ParseInfo(info);
+            }
+        }
+
+        /// <summary>An object's model changed: its view shows the new model in place of the old one.</summary>
+        private static void OnModelChanged(string id, byte type, string model)
+        {
+            Item item;
+            if (Instance() != null && Instance().TryGetItem(type, id, out item) && item.Component)
+            {
+                item.Component.SetModel(model);
             }
         }
 

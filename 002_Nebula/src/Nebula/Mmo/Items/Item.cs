@@ -130,6 +130,7 @@ namespace Nebula.Mmo.Items
         public MmoTargetComponent target { get { return GetMmoComponent<MmoTargetComponent>(); } }
         public MmoWeaponComponent weapon { get { return GetMmoComponent<MmoWeaponComponent>(); } }
         public MmoShipComponent ship { get { return GetMmoComponent<MmoShipComponent>(); } }
+        public MmoModelComponent model { get { return GetMmoComponent<MmoModelComponent>(); } }
 
         /// <summary>The race of the raceable component, else of the character, else NONE.</summary>
         public Race Race

@@ -34,6 +34,7 @@ namespace Nebula.Mmo.Items.Components
                 case ComponentID.MAIN_OTPOST: return new MmoMainOutpostComponent();
                 case ComponentID.OUTPOST: return new MmoOutpostComponent();
                 case ComponentID.MiningStation: return new MmoMiningStationComponent();
+                case ComponentID.MODEL: return new MmoModelComponent();
                 case ComponentID.PLANET_OBJECT:
                 case ComponentID.Planet: return new MmoPlanetComponent();
                 case ComponentID.RACE: return new MmoRaceableComponent();

@@ -7,7 +7,8 @@ namespace Nebula.Mmo.Games.Strategies.Events.Game
 {
     /// <summary>
     /// The server tells what an object is made of: PersistentEntityId and ItemType name the object,
-    /// Info holds its component tables (see MmoItem), Data its properties (key byte, value),
+    /// Info holds its component tables (see MmoItem; the first model component puts the model under
+    /// the view, later changes come as ModelUpdated), Data its properties (key byte, value),
     /// Position (x, y, z floats) where its view is and Size its radius. An object the client does
     /// not know is skipped.
     /// </summary>
@@ -24,6 +25,10 @@ namespace Nebula.Mmo.Games.Strategies.Events.Game
             if (components != null)
             {
                 item.SetComponents(components);
+                if (item.model != null && item.Component && !item.Component.Model)
+                {
+                    item.Component.SetModel(item.model.Model(item.Race));
+                }
             }
             var properties = Properties(eventData);
             if (properties != null)
