@@ -2,7 +2,9 @@
 // scripts. Only example/ and tests/ call it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace UnityEngine
 {
@@ -66,6 +68,22 @@ namespace UnityEngine
             ExecuteEvents.Execute<IPointerClickHandler>(pressed, h => h.OnPointerClick(data));
             return true;
         }
+
+        /// <summary>Types text for the next frame (Input.inputString; '\b' deletes a character): the focused InputField takes it.</summary>
+        public static void Type(string text) => Input.inputString += text;
+
+        /// <summary>Selects the next (back: the previous) active interactable Selectable in hierarchy order, cycling, as keyboard navigation does.</summary>
+        public static void Navigate(bool back = false)
+        {
+            var all = Runtime.SceneObjects().Where(o => o.transform.parent == null)
+                .SelectMany(o => o.GetComponentsInChildren<Selectable>()).Where(s => s.isActiveAndEnabled && s.IsInteractable()).ToList();
+            if (all.Count == 0) return;
+            int at = all.FindIndex(s => s.gameObject == EventSystem.current.currentSelectedGameObject);
+            all[at < 0 ? (back ? all.Count - 1 : 0) : (at + (back ? all.Count - 1 : 1)) % all.Count].Select();
+        }
+
+        /// <summary>Submits the selected object, as Enter does: a click on it (a Button runs onClick, a Toggle flips, an InputField takes focus).</summary>
+        public static bool Submit() => Click(EventSystem.current.currentSelectedGameObject);
 
         /// <summary>Presses the OnGUI button of that label in the next frame's GUI pass and runs the frame; returns whether a button of the label was drawn.</summary>
         public static bool PressButton(string label)

@@ -30,6 +30,8 @@ namespace UnityEngine
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; internal set; }
+        /// <summary>The characters typed this frame; '\b' is a backspace.</summary>
+        public static string inputString { get; internal set; } = "";
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
@@ -56,6 +58,7 @@ namespace UnityEngine
         {
             down.Clear();
             up.Clear();
+            inputString = "";
             touchList.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
         }
 

@@ -1,5 +1,6 @@
 // Engine stand-in: InputField holds its text (filtered by its validation and limit), raises its events, and is
-// focused while selected. Nothing is drawn; the text is shown in textComponent when one is set.
+// focused while selected, taking the text typed (Input.inputString). Nothing is drawn; the text is shown in
+// textComponent when one is set.
 using System;
 using System.Text;
 using UnityEngine.Events;
@@ -58,6 +59,13 @@ namespace UnityEngine.UI
         public override void OnDeselect(BaseEventData eventData) => DeactivateInputField();
         public virtual void OnPointerClick(PointerEventData eventData) => ActivateInputField();
         private void OnDisable() => DeactivateInputField();
+
+        /// <summary>While focused, the characters typed this frame (Input.inputString) go into the text; a backspace deletes the last one.</summary>
+        private void LateUpdate()
+        {
+            if (!focused) return;
+            foreach (char c in Input.inputString) text = c == '\b' ? textValue.Substring(0, Math.Max(0, textValue.Length - 1)) : textValue + c;
+        }
 
         private string Filter(string s)
         {
