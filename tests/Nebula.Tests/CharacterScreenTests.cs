@@ -122,9 +122,9 @@ namespace Nebula.Tests
 
             name = CreateSteps(0, 0);
             name.nameInputField.text = "Ara";
-            Host.Click(name.createButton.gameObject);
-            Frames(3);
+            string log = DeveloperComponentsTests.Logged(() => { Host.Click(name.createButton.gameObject); Frames(3); });
             Assert.Equal("The name Ara is taken", name.errorText.text);
+            Assert.DoesNotContain("Exception", log);
             Assert.True(MainCanvas.Get.Exists(CanvasPanelType.InputCharacterName));
             Assert.False(MainCanvas.Get.Exists(CanvasPanelType.WaitView));
         }

@@ -16,7 +16,7 @@ namespace Nebula.Tests
     {
         private static T Placed<T>(string name, params Type[] with) where T : Component => new GameObject(name, with).AddComponent<T>();
 
-        private static string Logged(Action run)
+        internal static string Logged(Action run)
         {
             var log = new StringWriter();
             TextWriter console = Console.Out;
