@@ -14,7 +14,8 @@ namespace Nebula.Example
     /// The host's server stand-ins on loopback: master, login, select-character and game. The master
     /// answers what the boot needs, built from the request and the addresses started here; the
     /// login server lets in any login whose password has a valid form, with a game ref made from
-    /// the login, and answers the users online (its connections) and the credit methods; the
+    /// the login, registers new logins (kept with password and e-mail) and recovers them by e-mail,
+    /// and answers the users online (its connections) and the credit methods; the
     /// select-character server keeps each game ref's characters (a new account has none) and lists,
     /// creates, selects and deletes them as asked, and answers the social requests (Social), the trade (Holds) and the race requests (Races); the
     /// game server answers the world's requests from the pilot they name (the characters and worlds
@@ -65,6 +66,9 @@ namespace Nebula.Example
             Login.Answer((byte)LoginOperationCode.Login, LoginAnswer);
             Login.Answer((byte)LoginOperationCode.GetUserOnline, request => Reply(request, 127, Login.Connections));
             Login.Answer((byte)LoginOperationCode.InvokeMethod, InvokeMethod);
+            var users = new Dictionary<string, (string password, string email)>();
+            Login.Answer((byte)LoginOperationCode.RegisterUser, request => RegisterUser(users, request));
+            Login.Answer((byte)LoginOperationCode.RecoverUser, request => RecoverUser(users, request));
             var accounts = new Dictionary<string, Account>();
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetCharacters, request => Reply(request, 5, Find(accounts, request).Info()));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.CreateCharacter, request => Find(accounts, request).Create(request));
@@ -91,6 +95,31 @@ namespace Nebula.Example
                 : !form.IsPasswordCharactersValid(password) ? LoginReturnCode.ERR_INVALID_PASSWORD_CHAR : LoginReturnCode.OK;
             return new OperationResponse { Parameters = new ParameterDictionary {
                 { 148, (int)code }, { 144, login }, { 149, "ref-" + login }, { 135, (byte)LoginMethod.server } } };
+        }
+
+        /// <summary>A new login is kept with its password and e-mail and answered with its game ref; a login already kept is refused.</summary>
+        private static OperationResponse RegisterUser(Dictionary<string, (string password, string email)> users, OperationRequest request)
+        {
+            var login = (string)request.Parameters[(byte)ParameterCode.Login];
+            LoginReturnCode code = LoginReturnCode.ERR_DUPLICATE_USERINFO;
+            lock (users)
+            {
+                if (!users.ContainsKey(login))
+                {
+                    users[login] = ((string)request.Parameters[(byte)ParameterCode.Password], (string)request.Parameters[(byte)ParameterCode.Email]);
+                    code = LoginReturnCode.OK;
+                }
+            }
+            return new OperationResponse { Parameters = new ParameterDictionary { { 148, (int)code }, { 144, login }, { 149, "ref-" + login } } };
+        }
+
+        /// <summary>A recovery is done for an e-mail of a kept account; for any other e-mail no user is found.</summary>
+        private static OperationResponse RecoverUser(Dictionary<string, (string password, string email)> users, OperationRequest request)
+        {
+            var email = (string)request.Parameters[(byte)ParameterCode.Email];
+            bool known;
+            lock (users) known = users.Values.Any(u => u.email == email);
+            return new OperationResponse { Parameters = new ParameterDictionary { { 148, (int)(known ? LoginReturnCode.OK : LoginReturnCode.ERR_EMAIL_USER_NOT_FOUND) } } };
         }
 
         private static Account Find(Dictionary<string, Account> accounts, OperationRequest request)

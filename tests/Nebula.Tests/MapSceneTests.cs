@@ -67,18 +67,28 @@ namespace Nebula.Tests
     
         private static T Panel<T>(CanvasPanelType type) where T : Component => MainCanvas.Get.GetView(type)?.GetComponentInChildren<T>();
 
+        /// <summary>From the login panel: opens the register panel, fills it in for the login and e-mail and sends it.</summary>
+        private static RegisterView Register(LoginView login, string name, string email)
+        {
+            Host.Click(login.registerButton.gameObject);
+            Frames(1);
+            var view = Panel<RegisterView>(CanvasPanelType.RegisterView);
+            Type(view.loginInput, name);
+            Type(view.passwordInput, "secret1");
+            Type(view.againPasswordInput, "secret1");
+            Type(view.emailInput, email);
+            Host.Click(view.createAccauntButton.gameObject);
+            Frames(3);
+            return view;
+        }
+
         [Fact]
-        public void RegisteringChecksEachFieldThenSendsAndReturnsToLogin()
+        public void RegisteringChecksEachFieldThenCreatesTheLoginOnceAndReturnsToLogin()
         {
             Host.Click(Play().registerButton.gameObject);
             Frames(1);
             var view = Panel<RegisterView>(CanvasPanelType.RegisterView);
             Assert.Null(Find<LoginView>());
-            LoginReturnCode answer = LoginReturnCode.ERR_DUPLICATE_USERINFO;
-            Servers.Login.Answer((byte)LoginOperationCode.RegisterUser, request => new OperationResponse
-            {
-                Parameters = new ParameterDictionary { { 148, (int)answer }, { 144, request.Parameters[144] }, { 149, "ref" } }
-            });
 
             var cases = new[]
             {
@@ -104,47 +114,45 @@ namespace Nebula.Tests
             Host.Click(view.createAccauntButton.gameObject);
             Frames(3);
             Assert.Equal("a@b.cd", Sent(LoginOperationCode.RegisterUser).Single().Parameters[147]);
-            Assert.Equal(NRes.Get.strings.Get("LOGIN_ALREADY_EXISTS"), view.errorText.text);
-            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.WaitView));
-
-            answer = LoginReturnCode.OK;
-            Host.Click(view.createAccauntButton.gameObject);
-            Frames(3);
             var box = Panel<MessageBoxView>(CanvasPanelType.MessageBox);
             Assert.Equal("Your account is created", box.contentText.text);
             Host.Click(box.okButton.gameObject);
             Frames(1);
             Assert.False(MainCanvas.Get.Exists(CanvasPanelType.RegisterView));
-            Assert.NotNull(Find<LoginView>());
+
+            view = Register(Find<LoginView>(), "pilot", "other@b.cd");
+            Assert.Equal(NRes.Get.strings.Get("LOGIN_ALREADY_EXISTS"), view.errorText.text);
+            Assert.False(MainCanvas.Get.Exists(CanvasPanelType.WaitView));
         }
 
         [Fact]
-        public void RecoveringChecksTheEmailAndShowsEachReplyCode()
+        public void RecoveringChecksTheEmailAndIsDoneOnlyForARegisteredOne()
         {
             Host.Click(Play().restoreButton.gameObject);
             var view = Panel<RestoreAccauntView>(CanvasPanelType.RestoreAccauntView);
-            LoginReturnCode answer = LoginReturnCode.ERR_EMAIL_USER_NOT_FOUND;
-            Servers.Login.Answer((byte)LoginOperationCode.RecoverUser, request => new OperationResponse { Parameters = new ParameterDictionary { { 148, (int)answer } } });
-
             Type(view.emailInput, "nobody");
             Host.Click(view.sendButton.gameObject);
             Assert.Equal("The e-mail is not valid", view.errorText.text);
             Assert.Empty(Sent(LoginOperationCode.RecoverUser));
 
             Type(view.emailInput, "pilot@mail.example");
-            foreach (var (code, text) in new[] { (LoginReturnCode.ERR_EMAIL_USER_NOT_FOUND, "No account has this e-mail"), (LoginReturnCode.ERR_INVALID_EMAIL, "The e-mail is not valid"), (LoginReturnCode.ERR_DUPLICATE_USERINFO, "Error: ERR_DUPLICATE_USERINFO") })
-            {
-                answer = code;
-                Host.Click(view.sendButton.gameObject);
-                Frames(3);
-                Assert.Equal(text, view.errorText.text);
-            }
-            Assert.Equal(3, Sent(LoginOperationCode.RecoverUser).Length);
-
-            answer = LoginReturnCode.OK;
             Host.Click(view.sendButton.gameObject);
             Frames(3);
+            Assert.Equal("No account has this e-mail", view.errorText.text);
+            Host.Click(view.closeButton.gameObject);
+            Frames(1);
+
+            Register(Find<LoginView>(), "pilot", "pilot@mail.example");
             Host.Click(Panel<MessageBoxView>(CanvasPanelType.MessageBox).okButton.gameObject);
+            Frames(1);
+            Host.Click(Find<LoginView>().restoreButton.gameObject);
+            view = Panel<RestoreAccauntView>(CanvasPanelType.RestoreAccauntView);
+            Type(view.emailInput, "pilot@mail.example");
+            Host.Click(view.sendButton.gameObject);
+            Frames(3);
+            var box = Panel<MessageBoxView>(CanvasPanelType.MessageBox);
+            Assert.Equal("The account data is sent to your e-mail", box.contentText.text);
+            Host.Click(box.okButton.gameObject);
             Frames(1);
             Assert.NotNull(Find<LoginView>());
         }
