@@ -74,11 +74,10 @@ namespace Nebula.Tests
             Assert.Empty(view.content.GetComponentsInChildren<CharacterView>());
         }
 
-        /// <summary>Opens the in-app store on the character screen as its caller would.</summary>
+        /// <summary>The in-app store the store scene shows.</summary>
         private static InapView InapStore(string login, bool portrait)
         {
-            CharacterScreenTests.CharacterScreen(Play(portrait), login);
-            MainCanvas.Get.Show(CanvasPanelType.InapView);
+            Store(login, portrait);
             return MainCanvas.Get.GetView(CanvasPanelType.InapView).GetComponent<InapView>();
         }
 

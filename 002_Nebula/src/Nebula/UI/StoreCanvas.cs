@@ -36,6 +36,7 @@ namespace Nebula.UI
                 );
             }
             Create(StorePanelType.Store);
+            MainCanvas.Get.Show(CanvasPanelType.InapView);
         }
 
         /// <summary>
