@@ -69,11 +69,11 @@ namespace Nebula.Example
             var users = new Dictionary<string, (string password, string email)>();
             Login.Answer((byte)LoginOperationCode.RegisterUser, request => RegisterUser(users, request));
             Login.Answer((byte)LoginOperationCode.RecoverUser, request => RecoverUser(users, request));
-            var accounts = new Dictionary<string, Account>();
-            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetCharacters, request => Reply(request, 5, Find(accounts, request).Info()));
-            SelectCharacter.Answer((byte)SelectCharacterOperationCode.CreateCharacter, request => Find(accounts, request).Create(request));
-            SelectCharacter.Answer((byte)SelectCharacterOperationCode.SelectCharacter, request => Find(accounts, request).Select(request));
-            SelectCharacter.Answer((byte)SelectCharacterOperationCode.DeleteCharacter, request => Find(accounts, request).Delete(request));
+            accounts.Clear();
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetCharacters, request => Reply(request, 5, Find(request).Info()));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.CreateCharacter, request => Find(request).Create(request));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.SelectCharacter, request => Find(request).Select(request));
+            SelectCharacter.Answer((byte)SelectCharacterOperationCode.DeleteCharacter, request => Find(request).Delete(request));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetNotifications, request => Reply(request, 10, NotificationsOf((string)request.Parameters[(byte)ParameterCode.GameRef])));
             SelectCharacter.Answer((byte)SelectCharacterOperationCode.HandleNotification, HandleNotification);
             Characters.Clear();
@@ -122,9 +122,15 @@ namespace Nebula.Example
             return new OperationResponse { Parameters = new ParameterDictionary { { 148, (int)(known ? LoginReturnCode.OK : LoginReturnCode.ERR_EMAIL_USER_NOT_FOUND) } } };
         }
 
-        private static Account Find(Dictionary<string, Account> accounts, OperationRequest request)
+        private static readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
+
+        /// <summary>The account's characters and selected one, as the select-character server lists them (the web backend's character list).</summary>
+        public static Hashtable CharactersOf(string gameRef) => Find(gameRef).Info();
+
+        private static Account Find(OperationRequest request) => Find((string)request.Parameters[(byte)ParameterCode.GameRef]);
+
+        private static Account Find(string gameRef)
         {
-            var gameRef = (string)request.Parameters[(byte)ParameterCode.GameRef];
             lock (accounts)
             {
                 if (!accounts.TryGetValue(gameRef, out var account)) accounts[gameRef] = account = new Account(gameRef);

@@ -3,7 +3,8 @@ using WebBackend;
 namespace Nebula.Example
 {
     /// <summary>
-    /// The host's web backend stand-in on loopback, with the game's fixed web hosts pointed at it.
+    /// The host's web backend stand-in on loopback, with the game's fixed web hosts pointed at it and
+    /// the select-character server's characters as its character list.
     /// </summary>
     public static class Web
     {
@@ -13,6 +14,7 @@ namespace Nebula.Example
         public static WebBackendStandIn Start()
         {
             if (Backend == null) Backend = WebBackendStandIn.Start();
+            Backend.Characters = Servers.CharactersOf;
             WebBackendStandIn.MapGameHosts(Backend.BaseAddress);
             Backend.ClearRequests();
             return Backend;

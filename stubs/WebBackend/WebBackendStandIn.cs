@@ -1,7 +1,8 @@
 // Stand-in for the game's web backend (news, first-run check, character list, premium credits): a small
 // loopback HTTP server that the example and the tests start. It answers from the request and its own data
-// files (Data/ in this folder, copied to WebBackendData/ beside the program), with no game rules, and records
-// every request it gets. The game's fixed hosts are pointed at it through NEBULA_WEB_HOSTS (MapGameHosts).
+// files (Data/ in this folder, copied to WebBackendData/ beside the program), the character list from the
+// source the host hands it, with no game rules, and records every request it gets. The game's fixed hosts
+// are pointed at it through NEBULA_WEB_HOSTS (MapGameHosts).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -71,8 +72,8 @@ namespace WebBackend
             set => firstRun = value;
         }
 
-        /// <summary>The text /get_characters.php answers for each game ref ("default" for the others); from Data/characters.json.</summary>
-        public ConcurrentDictionary<string, string> Characters { get; } = new ConcurrentDictionary<string, string>();
+        /// <summary>The account's characters for a game ref, which /get_characters.php answers as JSON; the host sets it (unset: no such page).</summary>
+        public Func<string, object> Characters { get; set; }
 
         /// <summary>The text /get_credits.php answers for each game ref ("default" for the others); from Data/credits.json.</summary>
         public ConcurrentDictionary<string, string> Credits { get; } = new ConcurrentDictionary<string, string>();
@@ -119,7 +120,6 @@ namespace WebBackend
                 foreach (var language in news.RootElement.EnumerateObject())
                     newsByLanguage[language.Name] = "{\"posts\":" + language.Value.GetRawText() + "}";
             }
-            LoadTexts("characters.json", Characters);
             LoadTexts("credits.json", Credits);
         }
 
@@ -189,8 +189,9 @@ namespace WebBackend
                 case "/checkFirstRun.php":
                     AnswerText(context.Response, FirstRun ? "true" : "false", "text/plain");
                     return;
-                case "/get_characters.php":
-                    AnswerText(context.Response, ForGameRef(Characters, form), "text/plain");
+                case "/get_characters.php" when Characters != null:
+                    form.TryGetValue("game_ref", out string gameRef);
+                    AnswerText(context.Response, JsonSerializer.Serialize(Characters(gameRef)), "application/json");
                     return;
                 case "/get_credits.php":
                     AnswerText(context.Response, ForGameRef(Credits, form), "text/plain");

@@ -19,6 +19,11 @@ namespace Nebula.Tests
         private static StoreCanvas Store(string login, bool portrait = false)
         {
             CharacterScreenTests.CharacterScreen(Play(portrait), login);
+            return OpenStore();
+        }
+
+        private static StoreCanvas OpenStore()
+        {
             Host.Click(Find<GameTimeView>().storeButton.gameObject);
             Until(() => Application.loadedLevelName == Scenes.Store && Find<PassesView>() != null);
             return StoreCanvas.Get;
@@ -39,12 +44,16 @@ namespace Nebula.Tests
         }
 
         [Fact]
-        public void TheWebCharacterListShowsTheRowsPreselectsTheServersChoiceAndHandsOnThePick()
+        public void TheWebCharacterListShowsTheAccountsCharactersPreselectsTheServersChoiceAndHandsOnThePick()
         {
-            StoreCanvas store = Store("shopper");
-            Web.Backend.Characters["ref-shopper"] = "{\"selectedCharacterId\":\"c2\",\"characters\":[" +
-                "{\"characterId\":\"c1\",\"name\":\"Orion\",\"race\":\"Humans\",\"workshop\":\"H_Star\",\"exp\":0,\"icon\":1}," +
-                "{\"characterId\":\"c2\",\"name\":\"Vega\",\"race\":\"Borguzands\",\"workshop\":\"B_GroundEngineer\",\"exp\":1000,\"icon\":3}]}";
+            LoginView login = Play();
+            foreach (var (id, name, race, workshop, exp) in new[] { ("c1", "Orion", Race.Humans, Workshop.H_Star, 0), ("c2", "Vega", Race.Borguzands, Workshop.B_GroundEngineer, 1000) })
+                Servers.Characters.Add(new Hashtable { { "gameRef", "ref-shopper" }, { "characterId", id }, { "name", name }, { "race", (byte)race }, { "workshop", (byte)workshop }, { "exp", exp }, { "icon", 1 }, { "level", 1 } });
+            SelectCharacterView screen = CharacterScreenTests.CharacterScreen(login, "shopper");
+            Until(() => screen.content.GetComponentsInChildren<CharacterView>().Length == 2);
+            Host.Click(screen.content.GetComponentsInChildren<CharacterView>()[1].gameObject);
+            Until(() => Nebula.Mmo.Games.SelectCharacterGame.selectedCharacterID == "c2");
+            StoreCanvas store = OpenStore();
             string picked = null;
             var view = store.Create(StoreCanvas.StorePanelType.CharacterSelection,
                 new CharacterSelectionView.Data { selectAction = c => picked = c.CharacterId }).GetComponent<CharacterSelectionView>();
