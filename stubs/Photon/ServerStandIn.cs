@@ -66,12 +66,13 @@ namespace ExitGames.Client.Photon.StandIn
             lock (sync) answers[operationCode] = answer;
         }
 
-        [ThreadStatic] static List<object> answering;
+        /// <summary>What is pushed or sent while a server answers, with the server it is sent on.</summary>
+        [ThreadStatic] static List<KeyValuePair<ServerStandIn, object>> answering;
 
         /// <summary>Sends an event to every connected peer; one pushed while answering goes after the reply, as a server sends it.</summary>
         public void Push(EventData ev)
         {
-            if (answering != null) { answering.Add(ev); return; }
+            if (answering != null) { answering.Add(new KeyValuePair<ServerStandIn, object>(this, ev)); return; }
             foreach (var peer in Peers()) peer.DeliverEvent(ev);
         }
 
@@ -82,7 +83,7 @@ namespace ExitGames.Client.Photon.StandIn
         /// </summary>
         public void Reply(OperationResponse response)
         {
-            if (answering != null) { answering.Add(response); return; }
+            if (answering != null) { answering.Add(new KeyValuePair<ServerStandIn, object>(this, response)); return; }
             foreach (var peer in Peers()) peer.DeliverResponse(response);
         }
 
@@ -132,7 +133,7 @@ namespace ExitGames.Client.Photon.StandIn
                 received.Add(request);
                 answers.TryGetValue(request.OperationCode, out answer);
             }
-            var pushed = answering = new List<object>();
+            var pushed = answering = new List<KeyValuePair<ServerStandIn, object>>();
             OperationResponse response;
             try { response = answer?.Invoke(request); }
             finally { answering = null; }
@@ -143,8 +144,8 @@ namespace ExitGames.Client.Photon.StandIn
             }
             foreach (var sent in pushed)
             {
-                if (sent is EventData ev) Push(ev);
-                else Reply((OperationResponse)sent);
+                if (sent.Value is EventData ev) sent.Key.Push(ev);
+                else sent.Key.Reply((OperationResponse)sent.Value);
             }
         }
 

@@ -146,7 +146,7 @@ namespace Nebula.Tests
             Assert.Equal("bomb_fmj", Sent(SelectCharacterOperationCode.BuyConsumableItem).Parameters[(byte)ParameterCode.ItemId]);
             Assert.True(MainCanvas.Get.Exists(CanvasPanelType.WaitView));
             Until(() => MainCanvas.Get.logView.GetComponentsInChildren<Text>().Any(t => t.text.Contains("Purchase completed")) && !MainCanvas.Get.Exists(CanvasPanelType.WaitView));
-            Until(() => store.playerCreditsCount.text == "4900");
+            Until(() => store.playerCreditsCount.text == "4900" && GameData.instance.inventory.ItemCount(InventoryObjectType.CONSUMABLE_BOMB_FMJ, "bomb_fmj") == 5);
         }
 
         private static EventData Generic(SelectCharacterGenericEventSubCode code, Hashtable data) => new EventData { Code = (byte)GameEventCodes.Generic,

@@ -68,7 +68,8 @@ namespace Nebula.Tests
             Assert.False(rows[0].buyButton.gameObject.activeSelf);
             Host.Click(rows[1].buyButton.gameObject);
             Assert.Equal("pvp_cm", Servers.SelectCharacter.Received.Last().Parameters[(byte)ParameterCode.ItemId]);
-            Until(() => store.pvpPointsText.text == "You have 5 PvP points" && MainCanvas.Get.transform.Find("NotificationMessage(Clone)") != null);
+            Until(() => store.pvpPointsText.text == "You have 5 PvP points" && MainCanvas.Get.transform.Find("NotificationMessage(Clone)") != null
+                && GameData.instance.inventory.ItemCount(InventoryObjectType.Module, "pvp-m5") == 1);
             Assert.Equal("<color=lightblue>Purchase completed</color>", MainCanvas.Get.transform.Find("NotificationMessage(Clone)").GetComponentInChildren<Text>().text);
 
             Servers.SelectCharacter.Answer((byte)SelectCharacterOperationCode.BuyPVPItem, request => Servers.Reply(request, 148, (int)RPCErrorCode.PvpShopItemDontExists));
