@@ -16,8 +16,8 @@ namespace Nebula.Example
     /// What each character holds, kept in the example's memory: the ship's cargo, the station hold,
     /// the bank, the fitted modules and weapon, the passive bonuses, credits and PvP points. The
     /// game server's actions (ExecAction) and its containers, and the select-character server's
-    /// bank, store and mail operations change them as the requests say; a reply carries what changed and
-    /// the cargo goes out as its event. Bank slots are priced and passive bonuses cost as the
+    /// bank, store and mail operations change them as the requests say; a reply carries what changed,
+    /// the cargo goes out as its event and the station, changed by another server, as its reply. Bank slots are priced and passive bonuses cost as the
     /// game's own tables say.
     /// </summary>
     public partial class Holds
@@ -215,6 +215,7 @@ namespace Nebula.Example
                 if (items.Keys.Cast<string>().Any(id => Find(station, id) == null || (bool)Find(station, id)["binded"] || Count(station, id) < (int)items[id])) return null;
                 var attachments = new Hashtable();
                 foreach (string id in items.Keys) attachments[newId()] = Stack(Copy(Take(station, id, (int)items[id])), (int)items[id]);
+                PushStation();
                 return attachments;
             }
         }
@@ -227,6 +228,7 @@ namespace Nebula.Example
                 var info = (Hashtable)stack["info"];
                 if (Find(station, (string)info["id"]) == null && station.Count >= StationSlots) return false;
                 Put(station, info, (int)stack["count"]);
+                PushStation();
                 return true;
             }
         }
@@ -417,6 +419,13 @@ namespace Nebula.Example
         private Hashtable BankTable()
         {
             return Hold(bank, bankSlots);
+        }
+
+        /// <summary>The station hold changed by another server's request: the game server sends it as a GetStation reply nobody asked for.</summary>
+        private void PushStation()
+        {
+            Servers.Game.Reply(new OperationResponse { OperationCode = (byte)GameOperationCode.ExecAction, Parameters = new ParameterDictionary {
+                { (byte)ParameterCode.Action, "GetStation" }, { (byte)ParameterCode.Result, new Hashtable { { "station", StationTable() } } } } });
         }
 
         private void PushCargo()

@@ -14,7 +14,7 @@ namespace Nebula.Example
     /// character's store (credits, PvP points, its listings, the consumables on sale), sales to
     /// the vendor at the game server's prices, consumables for credits and the PvP store's offers
     /// for PvP points. A reply says whether the request passed (148); what changed follows as the
-    /// cargo's event or is asked for again by the client.
+    /// cargo's event or the station's reply, or is asked for again by the client.
     /// </summary>
     public partial class Holds
     {
@@ -100,6 +100,7 @@ namespace Nebula.Example
                 credits -= (int)lot["price"];
                 if (All.TryGetValue((string)lot["character"], out var seller)) seller.credits += (int)lot["price"];
                 Put(station, (Hashtable)lot["object"], (int)lot["count"]);
+                PushStation();
                 return Passed(request, true);
             }
         }
@@ -117,7 +118,7 @@ namespace Nebula.Example
                 if (info == null || (bool)info["binded"] || price < 1 || price > 100000 || Count(from, itemId) < count || Listings().Count() >= StoreSlots) return Passed(request, false);
                 Take(from, itemId, count);
                 List(login, id, info, count, price, 0);
-                PushCargo();
+                if (from == station) PushStation(); else PushCargo();
                 return Passed(request, true);
             }
         }
@@ -136,6 +137,7 @@ namespace Nebula.Example
                 if (lot == null || (string)lot["character"] != id) return Passed(request, false);
                 Auction.Remove(lot);
                 Put(station, (Hashtable)lot["object"], (int)lot["count"]);
+                PushStation();
                 return Passed(request, true);
             }
         }
@@ -165,7 +167,7 @@ namespace Nebula.Example
                 if ((string)request.Parameters[(byte)ParameterCode.ServerId] != Servers.GameServerId || price == null || Count(from, itemId) < count) return Passed(request, false);
                 Take(from, itemId, count);
                 credits += (int)price["price"] * count;
-                PushCargo();
+                if (from == station) PushStation(); else PushCargo();
                 return Passed(request, true);
             }
         }

@@ -116,7 +116,7 @@ namespace Nebula.Tests
             var sale = Sent(SelectCharacterOperationCode.SellToNPC).Parameters;
             Assert.Equal(("w-own", 1, (byte)InventoryType.Station, Servers.GameServerId), ((string)sale[(byte)ParameterCode.ItemId], (int)sale[(byte)ParameterCode.Count],
                 (byte)sale[(byte)ParameterCode.InventoryType], (string)sale[(byte)ParameterCode.ServerId]));
-            Until(() => GameData.instance.store.credits == 5120);
+            Until(() => GameData.instance.store.credits == 5120 && InventoryTests.Count("w-own") == null);
 
             sell = Sell("w-other");
             Host.Click(sell.auctionToggle.gameObject);
@@ -124,7 +124,7 @@ namespace Nebula.Tests
             Host.Click(sell.transform.Find("AuctionView/Put").gameObject);
             Assert.Equal(300, (int)Sent(SelectCharacterOperationCode.PutToAuction).Parameters[(byte)ParameterCode.Price]);
             Assert.Equal(("auction put", "Weapon", 300), (Host.AnalyticsEvents.Last().Key, Host.AnalyticsEvents.Last().Value["item_type"], Host.AnalyticsEvents.Last().Value["price"]));
-            Until(() => GameData.instance.store.storeItems.Values.Any(l => (string)l.objectInfo["id"] == "w-other" && l.price == 300));
+            Until(() => GameData.instance.store.storeItems.Values.Any(l => (string)l.objectInfo["id"] == "w-other" && l.price == 300) && InventoryTests.Count("w-other") == null);
         }
 
         [Theory]

@@ -253,7 +253,7 @@ namespace Nebula.Tests
             Assert.Equal(string.Empty, Text(write, "Attachments/Slot0/Count"));
             Assert.Equal("pilot", write.Find("Login").GetComponent<InputField>().text);
 
-            // The mail to oneself brings the items; the ore taken goes back to the station hold, which the next station reply shows.
+            // The mail to oneself brings the items; the ore taken goes back to the station hold, which the game server sends.
             Transform mail = write.parent;
             Host.Click(mail.Find("Tabs/MailBox").gameObject);
             Until(() => mail.Find("MailBox/Messages").childCount == 1);
@@ -269,11 +269,8 @@ namespace Nebula.Tests
             Act(Actions(portrait, detail.Find("Actions")), "Take attachment");
             Until(() => detail.Find("Attachments").childCount == 1);
             if (portrait) Host.Click(detail.Find("Close").gameObject);
-            OpenTab("Inventory");
-            InventoryTests.Act("patch1", "To station");
             OpenTab("Station");
-            Until(() => InventoryTests.Count("patch1") == "1" && InventoryTests.Count("w-own") != null);
-            Assert.Equal(("2", "1"), (InventoryTests.Count("eq1"), InventoryTests.Count("CM0002")));
+            Until(() => InventoryTests.Count("eq1") == "2" && InventoryTests.Count("CM0002") == "1");
         }
 
         [Fact]
