@@ -307,18 +307,19 @@ namespace Nebula.Example
             return table;
         }
 
-        /// <summary>A chest's content (a new chest holds some ore and a weapon): one object table per stack, keyed by id, with the chest's id (135) and type (126).</summary>
+        /// <summary>
+        /// A chest's content (a new chest holds two ore and a weapon), one item a stack, as the client counts each object
+        /// table of the reply as one item; with the chest's id (135) and type (126).
+        /// </summary>
         private static OperationResponse RequestContainer(OperationRequest request)
         {
             var id = (string)request.Parameters[(byte)ParameterCode.ItemId];
             var result = new Hashtable { { 135, id }, { 126, request.Parameters[(byte)ParameterCode.ItemType] } };
             lock (All)
             {
-                foreach (var stack in Content(id, Stack(Obj(InventoryObjectType.Material, "CM0002"), 2), Stack(Weapon("w-loot", (byte)Workshop.H_Star, 1, 9f), 1)))
-                {
-                    var info = (Hashtable)stack["info"];
-                    result[(string)info["id"]] = Copy(info);
-                }
+                List<Hashtable> content = Content(id, Stack(Obj(InventoryObjectType.Material, "CM0002"), 1), Stack(Obj(InventoryObjectType.Material, "CM0002"), 1),
+                    Stack(Weapon("w-loot", (byte)Workshop.H_Star, 1, 9f), 1));
+                for (int i = 0; i < content.Count; i++) result["item" + i] = Copy((Hashtable)content[i]["info"]);
             }
             return Servers.Reply(request, (byte)ParameterCode.Result, result);
         }

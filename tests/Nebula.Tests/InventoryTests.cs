@@ -337,18 +337,18 @@ namespace Nebula.Tests
         {
             EnterWorld(portrait);
             Collect(Spawn(ItemType.Chest, "chest1", new[] { 30f, 0f, 0f }));
-            Until(() => Loot().Length == 2);
-            var ore = Loot().Single(r => r.item.Object.Id == "CM0002");
-            Assert.Equal(new[] { "Titanium ore", "ore" }, new[] { ore.nameText.text, ore.typeText.text });
+            Until(() => Loot().Length == 3);
+            var ore = Loot().First(r => r.item.Object.Id == "CM0002");
+            Assert.Equal(new[] { "Titanium ore", "ore", "1" }, new[] { ore.nameText.text, ore.typeText.text, ore.countText.text });
             Host.Click(ore.gameObject);
             Assert.Equal("CM0002", Servers.Game.Received.Last().Parameters[(byte)ParameterCode.ContentId]);
-            Until(() => Loot().Length == 1 && GameData.instance.inventory.ItemCount(InventoryObjectType.Material, "CM0002") == 2);
+            Until(() => Loot().Length == 2 && GameData.instance.inventory.ItemCount(InventoryObjectType.Material, "CM0002") == 1);
 
             Servers.Game.Answer((byte)GameOperationCode.AddFromContainer, request => Servers.Reply(request, (byte)ParameterCode.Result,
                 new Hashtable { { (byte)ParameterCode.ErrorCode, (int)RPCErrorCode.TOO_FAR } }));
             Host.Click(Loot()[0].gameObject);
             Until(() => Logged("The target is too far"));
-            Assert.Single(Loot());
+            Assert.Equal(2, Loot().Length);
             Holds.Answer();
 
             Collect(WorldObjectTests.Object(ItemType.asteroid, "asteroid-B1"));
