@@ -10,7 +10,7 @@ namespace Nebula.Example
 {
     /// <summary>
     /// The select-character server's trade with what a character holds: the auction's listings
-    /// (shared by every character, ten a page, newest first; a trader's two to start with), each
+    /// (shared by every character, ten a page of those the filters pass, newest first; a trader's two to start with), each
     /// character's store (credits, PvP points, its listings, the consumables on sale), sales to
     /// the vendor at the game server's prices, consumables for credits and the PvP store's offers
     /// for PvP points. A reply says whether the request passed (148); what changed follows as the
@@ -45,7 +45,8 @@ namespace Nebula.Example
             List("trader", "trader-1", Weapon("auc-w", (byte)Workshop.H_Star, 2, 15f), 1, 250, 2 * 86400);
             List("trader", "trader-1", Obj(InventoryObjectType.Material, "CM0002"), 4, 40, 3600);
             var sc = Servers.SelectCharacter;
-            sc.Answer((byte)SelectCharacterOperationCode.GetAuctionItems, request => Servers.Reply(request, 136, Page((int)request.Parameters[(byte)ParameterCode.Page])));
+            sc.Answer((byte)SelectCharacterOperationCode.GetAuctionItems, request => Servers.Reply(request, 136,
+                Page((int)request.Parameters[(byte)ParameterCode.Page], (object[])request.Parameters[(byte)ParameterCode.Filters])));
             sc.Answer((byte)SelectCharacterOperationCode.BuyProduct, request => Of(Servers.Pilot(request)).Buy(request));
             sc.Answer((byte)SelectCharacterOperationCode.PutToAuction, request => Of(Servers.Pilot(request)).Put(request));
             sc.Answer((byte)SelectCharacterOperationCode.RemoveProduct, request => Of(Servers.Pilot(request)).Unlist(request));
@@ -62,9 +63,27 @@ namespace Nebula.Example
                 { "count", count }, { "price", price }, { "time", CommonUtils.SecondsFrom1970() - age } });
         }
 
-        private static Hashtable Page(int page)
+        private static Hashtable Page(int page, object[] filters)
         {
-            lock (All) return new Hashtable { { "page", page }, { "items", Auction.OrderByDescending(l => (long)l["time"]).Skip(page * PageSize).Take(PageSize).Select(Listing).ToArray() } };
+            lock (All) return new Hashtable { { "page", page }, { "items", Auction.Where(l => Passes(l, filters.Cast<Hashtable>()))
+                .OrderByDescending(l => (long)l["time"]).Skip(page * PageSize).Take(PageSize).Select(Listing).ToArray() } };
+        }
+
+        /// <summary>A listing passes when it meets one filter of each kind set; an object type filter's number is the object's kind (the filter toggles give weapons 0, modules 1).</summary>
+        private static bool Passes(Hashtable lot, IEnumerable<Hashtable> filters)
+        {
+            var info = (Hashtable)lot["object"];
+            return filters.GroupBy(f => (byte)f["type"]).All(kind => kind.Any(f =>
+            {
+                switch ((AuctionFilterType)kind.Key)
+                {
+                    case AuctionFilterType.ObjectType: return (byte)info["type"] == (byte)f["object_type"];
+                    case AuctionFilterType.Color: return (byte)info["color"] == (byte)f["color"];
+                    case AuctionFilterType.Workshop: return Equals(info["workshop"], f["workshop"]);
+                    case AuctionFilterType.Price: return (int)lot["price"] >= (int)f["min_price"] && (int)lot["price"] <= (int)f["max_price"];
+                    default: return info["level"] is int level && level >= (int)f["min_level"] && level <= (int)f["max_level"];
+                }
+            }));
         }
 
         private static object Listing(Hashtable lot)

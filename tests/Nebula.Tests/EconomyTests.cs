@@ -47,10 +47,29 @@ namespace Nebula.Tests
         public void TheAuctionListsItsPageNewestFirstAndBuysAnothersAffordableListing(bool portrait)
         {
             ToWorkshop(portrait);
+            var store = Auction();
+            Until(() => Rows().Length == 2);
+            AuctionAction("Filters");
+            var filters = MainCanvas.Get.GetView(CanvasPanelType.FiltersView).transform;
+            foreach (var filter in new[] { "Types/Weapons", "Colors/Green", "Workshops/Star" }) Host.Click(filters.Find(filter).gameObject);
+            filters.Find("Price/Min").GetComponent<InputField>().text = "10";
+            filters.Find("Price/Max").GetComponent<InputField>().text = "500";
+            filters.Find("Level/Min").GetComponent<InputField>().text = "1";
+            filters.Find("Level/Max").GetComponent<InputField>().text = "5";
+            Host.Click(filters.Find("Apply").gameObject);
+            var asked = Sent(SelectCharacterOperationCode.GetAuctionItems).Parameters;
+            Assert.Equal(0, (int)asked[(byte)ParameterCode.Page]);
+            Assert.Equal(new[] { "color=" + (byte)ObjectColor.GREEN, "max_level=5;min_level=1", "max_price=500;min_price=10", "object_type=0", "workshop=" + (byte)Workshop.H_Star },
+                ((object[])asked[(byte)ParameterCode.Filters]).Cast<Hashtable>().Select(f => string.Join(";", f.Keys.Cast<string>().Where(k => k != "type").OrderBy(k => k).Select(k => k + "=" + f[k]))).OrderBy(f => f));
+            Until(() => Rows().Length == 1 && Rows()[0].item.storeItemId == "lot1");
+
             Servers.SelectCharacter.Answer((byte)SelectCharacterOperationCode.BuyProduct, request => Servers.Reply(request, 148, true));
             Servers.SelectCharacter.Answer((byte)SelectCharacterOperationCode.GetAuctionItems, request => Servers.Reply(request, 136, new Hashtable { { "items", (int)request.Parameters[(byte)ParameterCode.Page] > 0 ? new object[0]
                 : new object[] { Listing("old", "trader", 100, 3 * 86400 + 60), Listing("mine", "pilot", 50, 60), Listing("dear", "trader", 99999, 86400 + 60) } } }));
-            var store = Auction();
+            AuctionAction("Next");
+            Until(() => Rows().Length == 0);
+            Assert.Equal(1, (int)Sent(SelectCharacterOperationCode.GetAuctionItems).Parameters[(byte)ParameterCode.Page]);
+            AuctionAction("Back");
             Until(() => Rows().Length == 3);
             var rows = Rows();
             Assert.Equal(new[] { "mine", "dear", "old" }, rows.Select(r => r.item.storeItemId));
@@ -59,24 +78,6 @@ namespace Nebula.Tests
             Assert.Equal(Color.red, rows[1].priceText.color);
             Assert.NotEqual(Color.red, rows[2].priceText.color);
             Until(() => store.playerCreditsCount.text == "5000");
-
-            AuctionAction("Filters");
-            var filters = MainCanvas.Get.GetView(CanvasPanelType.FiltersView).transform;
-            foreach (var filter in new[] { "Types/Weapons", "Colors/Green", "Workshops/GroundEngineer" }) Host.Click(filters.Find(filter).gameObject);
-            filters.Find("Price/Min").GetComponent<InputField>().text = "10";
-            filters.Find("Price/Max").GetComponent<InputField>().text = "500";
-            filters.Find("Level/Min").GetComponent<InputField>().text = "1";
-            filters.Find("Level/Max").GetComponent<InputField>().text = "5";
-            Host.Click(filters.Find("Apply").gameObject);
-            var asked = Sent(SelectCharacterOperationCode.GetAuctionItems).Parameters;
-            Assert.Equal(0, (int)asked[(byte)ParameterCode.Page]);
-            Assert.Equal(new[] { "color=" + (byte)ObjectColor.GREEN, "max_level=5;min_level=1", "max_price=500;min_price=10", "object_type=0", "workshop=" + (byte)Workshop.B_GroundEngineer },
-                ((object[])asked[(byte)ParameterCode.Filters]).Cast<Hashtable>().Select(f => string.Join(";", f.Keys.Cast<string>().Where(k => k != "type").OrderBy(k => k).Select(k => k + "=" + f[k]))).OrderBy(f => f));
-            AuctionAction("Next");
-            Until(() => Rows().Length == 0);
-            Assert.Equal(1, (int)Sent(SelectCharacterOperationCode.GetAuctionItems).Parameters[(byte)ParameterCode.Page]);
-            AuctionAction("Back");
-            Until(() => Rows().Length == 3);
 
             Host.Click(Rows()[0].gameObject);
             Assert.DoesNotContain("Buy", AuctionActions());
