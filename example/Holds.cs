@@ -16,8 +16,8 @@ namespace Nebula.Example
     /// What each character holds, kept in the example's memory: the ship's cargo, the station hold,
     /// the bank, the fitted modules and weapon, the passive bonuses, credits and PvP points. The
     /// game server's actions (ExecAction) and its containers, and the select-character server's
-    /// bank, store and mail operations change them as the requests say; a reply carries what changed and
-    /// the cargo goes out as its event. Bank slots are priced and passive bonuses cost as the
+    /// bank, store and mail operations change them as the requests say; a reply carries what changed,
+    /// the cargo goes out as its event and the station, changed by another server, as its reply. Bank slots are priced and passive bonuses cost as the
     /// game's own tables say.
     /// </summary>
     public partial class Holds
@@ -215,6 +215,7 @@ namespace Nebula.Example
                 if (items.Keys.Cast<string>().Any(id => Find(station, id) == null || (bool)Find(station, id)["binded"] || Count(station, id) < (int)items[id])) return null;
                 var attachments = new Hashtable();
                 foreach (string id in items.Keys) attachments[newId()] = Stack(Copy(Take(station, id, (int)items[id])), (int)items[id]);
+                PushStation();
                 return attachments;
             }
         }
@@ -227,6 +228,7 @@ namespace Nebula.Example
                 var info = (Hashtable)stack["info"];
                 if (Find(station, (string)info["id"]) == null && station.Count >= StationSlots) return false;
                 Put(station, info, (int)stack["count"]);
+                PushStation();
                 return true;
             }
         }
@@ -305,18 +307,19 @@ namespace Nebula.Example
             return table;
         }
 
-        /// <summary>A chest's content (a new chest holds some ore and a weapon): one object table per stack, keyed by id, with the chest's id (135) and type (126).</summary>
+        /// <summary>
+        /// A chest's content (a new chest holds two ore and a weapon), one item a stack, as the client counts each object
+        /// table of the reply as one item; with the chest's id (135) and type (126).
+        /// </summary>
         private static OperationResponse RequestContainer(OperationRequest request)
         {
             var id = (string)request.Parameters[(byte)ParameterCode.ItemId];
             var result = new Hashtable { { 135, id }, { 126, request.Parameters[(byte)ParameterCode.ItemType] } };
             lock (All)
             {
-                foreach (var stack in Content(id, Stack(Obj(InventoryObjectType.Material, "CM0002"), 2), Stack(Weapon("w-loot", (byte)Workshop.H_Star, 1, 9f), 1)))
-                {
-                    var info = (Hashtable)stack["info"];
-                    result[(string)info["id"]] = Copy(info);
-                }
+                List<Hashtable> content = Content(id, Stack(Obj(InventoryObjectType.Material, "CM0002"), 1), Stack(Obj(InventoryObjectType.Material, "CM0002"), 1),
+                    Stack(Weapon("w-loot", (byte)Workshop.H_Star, 1, 9f), 1));
+                for (int i = 0; i < content.Count; i++) result["item" + i] = Copy((Hashtable)content[i]["info"]);
             }
             return Servers.Reply(request, (byte)ParameterCode.Result, result);
         }
@@ -417,6 +420,13 @@ namespace Nebula.Example
         private Hashtable BankTable()
         {
             return Hold(bank, bankSlots);
+        }
+
+        /// <summary>The station hold changed by another server's request: the game server sends it as a GetStation reply nobody asked for.</summary>
+        private void PushStation()
+        {
+            Servers.Game.Reply(new OperationResponse { OperationCode = (byte)GameOperationCode.ExecAction, Parameters = new ParameterDictionary {
+                { (byte)ParameterCode.Action, "GetStation" }, { (byte)ParameterCode.Result, new Hashtable { { "station", StationTable() } } } } });
         }
 
         private void PushCargo()
