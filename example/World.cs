@@ -75,7 +75,7 @@ namespace Nebula.Example
             });
             foreach (var world in Worlds)
             {
-                string w = world.Key, race = world.Value.ToString();
+                string w = world.Key, race = CommonUtils.RaceName(world.Value);
                 Objects.Add(new WorldObject { World = w, Id = "asteroid-" + w, Type = ItemType.asteroid, Position = new[] { 0f, 0f, 60f }, Size = 10f,
                     Components = new[] { Component("asteroid", ("data_id", "AST01")), Component("damagable", ("health", 100f), ("max_health", 100f)),
                         Component("MODEL", ("model", "Prefabs/Models/Asteroid")) } });
@@ -102,7 +102,7 @@ namespace Nebula.Example
         {
             foreach (var world in Worlds)
             {
-                string w = world.Key, race = world.Value.ToString();
+                string w = world.Key, race = CommonUtils.RaceName(world.Value);
                 Objects.Add(new WorldObject { World = w, Id = "planet-" + w, Type = ItemType.bot, Position = new[] { 0f, 0f, 2000f }, Size = 300f,
                     Components = new[] { Component("BOT", ("sub_type", "Planet")), Component("Planet", ("planet_type", "RocketPlanet"), ("nebula_element", "NE01"), ("max_slots", 3)),
                         Component("MODEL", ("model", "Prefabs/Models/Planet")) } });
