@@ -1,9 +1,10 @@
 namespace Common
 {
     /// <summary>
-    /// Kinds of bot world objects. ENEMY is the type-name table's spelling of BOT, the hostile ship
-    /// that the icons show as bot_enemy; the target menu's Planet, MiningStation and PvpStoreStation
-    /// are the tables' PLANET, DRILL (a planet slot's station shows the drill sprite) and PVPSTORE.
+    /// Kinds of bot world objects. ENEMY (the type-name table's) and NPC_MOB (the death
+    /// explosions') are other spellings of BOT, the hostile ship that the icons show as bot_enemy;
+    /// the target menu's Planet, MiningStation and PvpStoreStation are the tables' PLANET, DRILL (a
+    /// planet slot's station shows the drill sprite) and PVPSTORE.
     /// </summary>
     public enum BotItemSubType
     {
@@ -19,7 +20,6 @@ namespace Common
         PLANET,
         PVPSTORE,
         PIRATE_STATION,
-        NPC_MOB,
         NPC_BOSS,
         XG_MOB,
         XG_BOSS,
@@ -29,6 +29,7 @@ namespace Common
         Stronghold,
         CoalitionBuilding,
         ENEMY = BOT,
+        NPC_MOB = BOT,
         Planet = PLANET,
         MiningStation = DRILL,
         PvpStoreStation = PVPSTORE
