@@ -159,8 +159,16 @@ public class MmoEngine : Singleton<MmoEngine>
         }
     }
 
+    /// <summary>The account's characters arrived; when the selected one reached a new level, its ship in the world plays the level-up effect.</summary>
     public void OnPlayerCharactersReceived(ClientPlayerCharactersContainer characters)
     {
+        ClientPlayerCharacter before = GameData.playerInfo;
         SelectCharacterGame.PlayerCharacters = characters;
+        ClientPlayerCharacter after = GameData.playerInfo;
+        if (before != null && after != null && before.CharacterId == after.CharacterId && G.PlayerComponent
+            && NRes.Get.raw.Leveling.LevelForExp(after.Exp) > NRes.Get.raw.Leveling.LevelForExp(before.Exp))
+        {
+            G.PlayerComponent.PlayLevelUp();
+        }
     }
 }

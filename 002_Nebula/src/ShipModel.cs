@@ -9,9 +9,9 @@ using UnityEngine;
 public class ShipModel : MonoBehaviour
 {
     /// <summary>
-    /// Builds a ship: one child per slot from the slot's prefab path (an empty object when the
-    /// prefab is missing). With fireModules each module gets a ShipModule; with markSlots each
-    /// gets a PlayerModuleType naming its slot.
+    /// Builds a ship: one child per slot from the slot's prefab path (an object with a blank
+    /// renderer, which the effects tint, when the prefab is missing). With fireModules each module
+    /// gets a ShipModule; with markSlots each gets a PlayerModuleType naming its slot.
     /// </summary>
     public static GameObject Init(Dictionary<ShipModelSlotType, string> slots, bool fireModules, bool markSlots)
     {
@@ -20,7 +20,7 @@ public class ShipModel : MonoBehaviour
         foreach (var slot in slots)
         {
             GameObject prefab = NRes.Get != null ? NRes.Get.prefabs.Get(slot.Value) : null;
-            GameObject module = prefab != null ? (GameObject)Instantiate(prefab) : new GameObject(slot.Value);
+            GameObject module = prefab != null ? (GameObject)Instantiate(prefab) : new GameObject(slot.Value, typeof(MeshRenderer));
             module.transform.SetParent(ship.transform, false);
             if (fireModules && module.GetComponent<ShipModule>() == null)
             {

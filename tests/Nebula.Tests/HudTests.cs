@@ -83,6 +83,8 @@ namespace Nebula.Tests
             Servers.Characters[0]["exp"] = 1500;
             Servers.SelectCharacter.Push(new EventData { Code = (byte)GameEventCodes.UpdateCharacter, Parameters = new ParameterDictionary {
                 { 1, new Hashtable { { "selectedCharacterId", "id-Ara" }, { "characters", Servers.Characters.ToArray() } } } } });
+            Until(() => G.PlayerComponent.GetComponentInChildren<LvlEffect>() != null);
+            Assert.All(G.PlayerItem.GetShipModel().GetModules().Cast<ShipModule>(), module => Assert.Single(module.GetComponent<Renderer>().materials));
             Until(() => info.hpText.text == "600/1000");
             Assert.Equal("40/100", info.energyText.text);
             Until(() => info.levelText.text == "2");

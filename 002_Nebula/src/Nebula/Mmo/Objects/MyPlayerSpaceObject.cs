@@ -87,6 +87,15 @@ namespace Nebula.Mmo.Objects
             transform.position = position;
         }
 
+        /// <summary>The player reached a new level: the ship's modules glow with the level-up effect for its time.</summary>
+        public void PlayLevelUp()
+        {
+            var effect = (GameObject)Instantiate(NRes.Get.prefabsEffects.Get("Effects/LvlEffect"));
+            effect.transform.SetParent(ThisItem.GetShipModel().transform, false);
+            var lvlEffect = effect.GetComponent<LvlEffect>();
+            lvlEffect.Init(ThisItem, lvlEffect.GetTimer());
+        }
+
         /// <summary>Moves the ship ahead along its heading, e.g. before a jump to another system.</summary>
         public void JumpForward(float distance)
         {
