@@ -289,6 +289,13 @@ namespace Nebula.Tests
             Assert.Equal(asteroid.View.transform.position, GameObject.Find("Explosion_5(Clone)").transform.position);
             Assert.False(asteroid.View.activeSelf);
             Assert.False(Marker(asteroid).gameObject.activeSelf);
+            // A hostile bot (NPC_MOB is BOT's other spelling) has its marker and explodes when killed.
+            var mob = new Servers.WorldObject { World = "B1", Id = "mob", Type = ItemType.bot, Position = new[] { 0f, 0f, 300f }, Size = 10f,
+                Components = new[] { Servers.Component("BOT", ("sub_type", "NPC_MOB")), Servers.Component("damagable", ("health", 100f), ("max_health", 100f)) } };
+            Servers.Objects.Add(mob);
+            Servers.Spawn(mob);
+            UseSkill(Object(ItemType.bot, "mob"), 0);
+            Until(() => UnityEngine.Object.FindObjectsOfType<Transform>().Any(t => t.name == "Explosion_5(Clone)" && t.position == new Vector3(0f, 0f, 300f)));
 
             Servers.Game.Push(Servers.ObjectEvent(GameServerEventCode.Generic, bot.Id, (byte)ItemType.bot, new ExitGames.Client.Photon.Hashtable {
                 { (byte)ParameterCode.Position, new[] { 100f, 0f, 500f } }, { (byte)ParameterCode.JumpId, 7 } }, CustomEventCode.JumpToPosition));
@@ -391,7 +398,7 @@ namespace Nebula.Tests
         {
             EnterWorld();
             Item Target(ItemType type, params ExitGames.Client.Photon.Hashtable[] components) => new Item("t", (byte)type, G.Game, "t", components, 20f, 0);
-            ExitGames.Client.Photon.Hashtable Race(Race race) => Servers.Component("RACE", ("race", race.ToString()));
+            ExitGames.Client.Photon.Hashtable Race(Race race) => Servers.Component("RACE", ("race", CommonUtils.RaceName(race)));
             ExitGames.Client.Photon.Hashtable Bot(string subType) => Servers.Component("BOT", ("sub_type", subType));
             var cases = new (Item target, float distance, int actions)[]
             {
@@ -415,19 +422,21 @@ namespace Nebula.Tests
             Assert.All(cases, c => Assert.Equal((c.distance, c.actions), (ContextMenuButton.GetActionDistance(c.target), ContextMenuButton.GetActionCount(c.target))));
         }
 
-        [Fact]
-        public void TheServerSpawnsTheWorldsObjectsWithTheirData()
+        [Theory]
+        [InlineData(Race.Borguzands, Workshop.B_GroundEngineer, "B1")]
+        [InlineData(Race.Criptizoids, Workshop.C_WaveLaser, "E1")]
+        public void TheServerSpawnsTheWorldsObjectsWithTheirData(Race race, Workshop workshop, string world)
         {
-            EnterWorld();
-            var bot = (NpcItem)Object(ItemType.bot, "bot-B1");
+            EnterWorld(race: race, workshop: workshop);
+            var bot = (NpcItem)Object(ItemType.bot, "bot-" + world);
             Assert.Equal(BotItemSubType.BOT, bot.SubType);
             Assert.Equal(new Vector3(0, 0, 500), bot.View.transform.position);
             Assert.Equal(400f, bot.damagable.health);
-            var station = Object(ItemType.station, "station-B1");
+            var station = Object(ItemType.station, "station-" + world);
             Assert.Equal(150f, station.size);
-            Assert.Equal(Race.Borguzands, station.Race);
-            Assert.IsType<ForeignPlayerItem>(Object(ItemType.player, "wing-B1"));
-            Assert.False(G.Game.HasItem((byte)ItemType.bot, "bot-E1"));
+            Assert.Equal(race, station.Race);
+            Assert.Equal(race, Assert.IsType<ForeignPlayerItem>(Object(ItemType.player, "wing-" + world)).Race);
+            Assert.False(G.Game.HasItem((byte)ItemType.bot, "bot-H1"));
         }
     }
 }
