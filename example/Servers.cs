@@ -243,6 +243,7 @@ namespace Nebula.Example
             Game.Answer((byte)GameOperationCode.SpawnItem, request =>
             {
                 ship = (string)request.Parameters[(byte)ParameterCode.GameRef];
+                Halt();
                 Game.Push(ShipProperties(request));
                 Game.Push(Generic(CustomEventCode.UpdateCombatStats, new Hashtable { { "max_health", MaxHealth }, { "energy", MaxEnergy } }));
                 SpawnWorld(request);
@@ -260,16 +261,81 @@ namespace Nebula.Example
             });
             AnswerObjects();
             Actions["Move"] = Actions["Stop"] = MoveOrStop;
+            Actions["SetDirection"] = SetDirection;
             Actions["ChangeWorld"] = ChangeWorld;
+            Halt();
         }
 
-        /// <summary>Move sets the ship going at its speed and Stop halts it: the server sends the ship's new movement.</summary>
+        /// <summary>The time between two positions the server sends of a moving ship, in milliseconds.</summary>
+        private const int MoveStep = 100;
+
+        /// <summary>Where the server has the player's ship, the direction it flies to (ahead at spawn) and its speed; the flight sends its positions.</summary>
+        private static readonly object flight = new object();
+        private static float[] position = new float[3], direction = { 0f, 0f, 1f };
+        private static float speed;
+        private static System.Threading.Timer mover;
+        private static int flights;
+        private static readonly System.Diagnostics.Stopwatch flown = new System.Diagnostics.Stopwatch();
+
+        /// <summary>The ship stands at the spawn point heading ahead (+z), as a new ship's view does.</summary>
+        private static void Halt()
+        {
+            lock (flight)
+            {
+                Fly(0f);
+                Place(new float[3]);
+                direction = new[] { 0f, 0f, 1f };
+            }
+        }
+
+        /// <summary>The ship is put at the position (e.g. a jump's target) and flies on from there.</summary>
+        private static void Place(float[] at)
+        {
+            lock (flight) position = (float[])at.Clone();
+        }
+
+        /// <summary>The ship flies at the speed from where it is (none stops it): while it moves, the server sends its position each step.</summary>
+        private static void Fly(float newSpeed)
+        {
+            lock (flight)
+            {
+                mover?.Dispose();
+                int flightId = ++flights;
+                speed = newSpeed;
+                if (speed <= 0f) return;
+                ServerStandIn server = Game;
+                flown.Restart();
+                mover = new System.Threading.Timer(state =>
+                {
+                    lock (flight)
+                    {
+                        if (flightId != flights) return;
+                        float step = speed * (float)flown.Elapsed.TotalSeconds;
+                        flown.Restart();
+                        for (int i = 0; i < 3; i++) position[i] += direction[i] * step;
+                        server.Push(Generic(CustomEventCode.SetPosition, new Hashtable { { (byte)ParameterCode.Position, (float[])position.Clone() } }));
+                    }
+                }, null, MoveStep, MoveStep);
+            }
+        }
+
+        /// <summary>Move sets the ship going at its speed along its direction and Stop halts it: the server sends the ship's new movement.</summary>
         private static OperationResponse MoveOrStop(OperationRequest request, string shipId, object[] arguments)
         {
-            var action = (string)request.Parameters[(byte)ParameterCode.Action];
+            float newSpeed = (string)request.Parameters[(byte)ParameterCode.Action] == "Move" ? ShipSpeed : 0f;
+            Fly(newSpeed);
             Game.Push(new EventData { Code = (byte)GameServerEventCode.ItemProperties, Parameters = new ParameterDictionary {
                 { (byte)ParameterCode.PersistentEntityId, ship }, { (byte)ParameterCode.ItemType, (byte)ItemType.player },
-                { (byte)ParameterCode.Info, new object[] { new Hashtable { { "id", "ship_movable" }, { "speed", action == "Move" ? ShipSpeed : 0f } } } } } });
+                { (byte)ParameterCode.Info, new object[] { new Hashtable { { "id", "ship_movable" }, { "speed", newSpeed } } } } } });
+            return null;
+        }
+
+        /// <summary>The ship turns to the direction given (x, y, z): it flies that way from now on.</summary>
+        private static OperationResponse SetDirection(OperationRequest request, string shipId, object[] arguments)
+        {
+            var to = (float[])arguments[0];
+            float length = (float)System.Math.Sqrt(to[0] * to[0] + to[1] * to[1] + to[2] * to[2]);
+            if (length > 0f) lock (flight) direction = new[] { to[0] / length, to[1] / length, to[2] / length };
             return null;
         }
 

@@ -191,10 +191,11 @@ namespace Nebula.Example
             }
         }
 
-        /// <summary>The ship teleports to a mining station of the pilot's world; without one the jump fails with OBJECT_NOT_FOUND.</summary>
+        /// <summary>The ship teleports to a mining station of the pilot's world, where it stands; without one the jump fails with OBJECT_NOT_FOUND.</summary>
         private static OperationResponse RequestTeleportJump(OperationRequest request, string ship, object[] args)
         {
             var station = Objects.FirstOrDefault(o => o.World == spawnedWorld && o.Components.Any(c => (string)c["id"] == "MiningStation"));
+            if (station != null) Place(station.Position);
             Game.Push(ObjectEvent(GameServerEventCode.Generic, ship, (byte)ItemType.player, new Hashtable {
                 { (byte)ParameterCode.ReturnCode, (int)(station != null ? RPCErrorCode.Ok : RPCErrorCode.OBJECT_NOT_FOUND) },
                 { (byte)ParameterCode.PersistentEntityId, station != null ? station.Id : string.Empty } }, CustomEventCode.TeleportationJump));

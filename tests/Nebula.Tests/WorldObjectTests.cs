@@ -155,7 +155,9 @@ namespace Nebula.Tests
         public void InRangeOfATargetTheMenuOffersItsActionsEachSendingItsRequest(string layout)
         {
             PlayerPrefs.SetInt(UserSettings.kPieMenuEnabled, layout == "pie" ? 1 : 0);
-            var ship = EnterWorld(layout == "portrait");
+            ToCharacterScreen(layout == "portrait");
+            Servers.Objects.Single(o => o.Id == "station-B1").Position = new[] { 0f, 0f, -180f };
+            var ship = PlayCharacter();
             var teleport = Object(ItemType.teleport, "teleport-B1");
             var station = Object(ItemType.station, "station-B1");
             Frames(2);
@@ -171,16 +173,25 @@ namespace Nebula.Tests
             string error = log.formatter.FormatRPCError(RPCErrorCode.OBJECT_NOT_FOUND);
             Until(() => log.GetComponentsInChildren<Text>().Any(t => t.text == error));
 
+            // The station behind the ship: its row in the object list targets it and turns the camera to it, a tap on its marker flies there.
             if (!MainCanvas.Get.hud.toggle.isOn) Host.Click(MainCanvas.Get.hud.toggle.gameObject);
-            Host.Click(Marker(station).gameObject);
+            Host.Click(MainCanvas.Get.hud.GetComponentInChildren<GameActions>().objectListButton.gameObject);
+            var list = Panel<ObjectTypeList>(CanvasPanelType.ObjectListPanel);
+            Frames(1);
+            Host.Click(list.typeViews[3].gameObject);
+            Frames(1);
+            Host.Click(list.objectList.GetComponentsInChildren<ObjectListDataView>().Single(r => r.distanceText.text == "180 a.u.").gameObject);
             Until(() => G.PlayerItem.Target.TargetId == "station-B1");
             Frames(24);
             Assert.False(MainCanvas.Get.Exists(CanvasPanelType.PieMenu));
             Assert.False(ContextMenuButton.Get.contextMenuButton.interactable);
-            ship.View.transform.position = new Vector3(0f, 0f, -300f);
+            Host.Click(Marker(station).gameObject);
             menu = Menu(layout);
+            Assert.InRange(Vector3.Distance(ship.View.transform.position, station.View.transform.position), 100f, 150f);
             if (layout == "list")
             {
+                Host.TapKey(KeyCode.S);
+                Until(() => ship.isShipStopped);
                 ship.View.transform.position = Vector3.zero;
                 Frames(17);
                 Assert.False(menu.gameObject.activeSelf);
