@@ -75,7 +75,7 @@ namespace Nebula.Example
             });
             foreach (var world in Worlds)
             {
-                string w = world.Key, race = world.Value.ToString();
+                string w = world.Key, race = CommonUtils.RaceName(world.Value);
                 Objects.Add(new WorldObject { World = w, Id = "asteroid-" + w, Type = ItemType.asteroid, Position = new[] { 0f, 0f, 60f }, Size = 10f,
                     Components = new[] { Component("asteroid", ("data_id", "AST01")), Component("damagable", ("health", 100f), ("max_health", 100f)),
                         Component("MODEL", ("model", "Prefabs/Models/Asteroid")) } });
@@ -102,7 +102,7 @@ namespace Nebula.Example
         {
             foreach (var world in Worlds)
             {
-                string w = world.Key, race = world.Value.ToString();
+                string w = world.Key, race = CommonUtils.RaceName(world.Value);
                 Objects.Add(new WorldObject { World = w, Id = "planet-" + w, Type = ItemType.bot, Position = new[] { 0f, 0f, 2000f }, Size = 300f,
                     Components = new[] { Component("BOT", ("sub_type", "Planet")), Component("Planet", ("planet_type", "RocketPlanet"), ("nebula_element", "NE01"), ("max_slots", 3)),
                         Component("MODEL", ("model", "Prefabs/Models/Planet")) } });
@@ -191,10 +191,11 @@ namespace Nebula.Example
             }
         }
 
-        /// <summary>The ship teleports to a mining station of the pilot's world; without one the jump fails with OBJECT_NOT_FOUND.</summary>
+        /// <summary>The ship teleports to a mining station of the pilot's world, where it stands; without one the jump fails with OBJECT_NOT_FOUND.</summary>
         private static OperationResponse RequestTeleportJump(OperationRequest request, string ship, object[] args)
         {
             var station = Objects.FirstOrDefault(o => o.World == spawnedWorld && o.Components.Any(c => (string)c["id"] == "MiningStation"));
+            if (station != null) Place(station.Position);
             Game.Push(ObjectEvent(GameServerEventCode.Generic, ship, (byte)ItemType.player, new Hashtable {
                 { (byte)ParameterCode.ReturnCode, (int)(station != null ? RPCErrorCode.Ok : RPCErrorCode.OBJECT_NOT_FOUND) },
                 { (byte)ParameterCode.PersistentEntityId, station != null ? station.Id : string.Empty } }, CustomEventCode.TeleportationJump));
