@@ -271,6 +271,22 @@ namespace Nebula.Tests
         }
 
         [Fact]
+        public void ACriptizoidsLaserHitsItsTargetAndEndsLeavingTheShip()
+        {
+            var ship = EnterWorld(false, Race.Criptizoids, Workshop.C_LaserEmpire);
+            var bot = Object(ItemType.bot, "bot-E1");
+            Until(() => SkillSlot(0).skill != null);
+
+            UseSkill(bot, 0);
+            Until(() => Find<LaserPhase>() != null);
+            Until(() => Find<LaserPhase>() == null);
+            Assert.Equal(("100.0", Color.white), (LastNumberOver(bot).text, LastNumberOver(bot).color));
+            Frames(8);
+            Assert.Null(GameObject.Find("000003EE(Clone)"));
+            Assert.NotNull(ship.GetShipModel());
+        }
+
+        [Fact]
         public void MissilesFlyToTheirTargetAndExplodeAKilledObjectExplodesByItsKindAndAJumpGateOpensTwoSeconds()
         {
             var ship = EnterWorld();
