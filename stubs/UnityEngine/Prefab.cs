@@ -3,7 +3,7 @@
 //     <Component type="Full.Type.Name" field="value" .../>   value: literal, path in the prefab ("Panel/Close"), or res:Path/To/Asset
 //     <Component type="..."><Field name="list"><Item>value</Item></Field>
 //                           <Field name="onClick"><Listener target="path" component="Type" method="Name" arg=".."/></Field></Component>
-//     <Component type="..."><Field name="pair" key="Key" value="Value"/></Component>   a serializable class's fields
+//     <Component type="..."><Field name="pair" key="Key" value="Value"/></Component>   a serializable class's fields (in a list: <Item key=".." .../>)
 //     <GameObject name="Child">...</GameObject>
 //   </GameObject>
 // The prefab is an asset: it is not in the scene until it is instantiated.
@@ -111,7 +111,8 @@ namespace UnityEngine
                 return value;
             }
             Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-            var items = fe.Elements("Item").Select(i => Convert(i.Value, element, root)).ToList();
+            // An item with attributes is a serializable class or struct given by its fields.
+            var items = fe.Elements("Item").Select(i => i.HasAttributes ? ConvertElement(i, element, root) : Convert(i.Value, element, root)).ToList();
             if (type.IsArray)
             {
                 var array = Array.CreateInstance(element, items.Count);

@@ -95,6 +95,15 @@ namespace Nebula.Tests
             Assert.Equal("Ships/B_GroundEngineer/cm", GameData.instance.ship.ShipModel.SlotPrefabs()[ShipModelSlotType.MID]);
             var distance = Servers.Game.Received.Single(r => r.OperationCode == (byte)GameOperationCode.SetViewDistance);
             Assert.Equal(MmoEngine.Get.userSettings.networkDistance, distance.Parameters[(byte)ParameterCode.ViewDistance]);
+            float Lod() => Find<LODHandler>().GetComponent<LODGroup>().GetLODs()[0].screenRelativeTransitionHeight;
+            Until(() => Find<LODHandler>() && Lod() == MmoEngine.Get.userSettings.lodScreenHeight);
+            MainCanvas.Get.Show(CanvasPanelType.UserSettings);
+            Host.Click(Panel<UserSettingsView>(CanvasPanelType.UserSettings).performanceToggle.gameObject);
+            Panel<PerformanceSettingTab>(CanvasPanelType.UserSettings).networkDistanceSlider.value = 0.5f;
+            Panel<PerformanceSettingTab>(CanvasPanelType.UserSettings).LODSlider.value = 1f;
+            ClickChild(CanvasPanelType.UserSettings, "ApplyButton");
+            Assert.Equal(5005f, Servers.Game.Received.Last(r => r.OperationCode == (byte)GameOperationCode.SetViewDistance).Parameters[(byte)ParameterCode.ViewDistance]);
+            Assert.Equal(MmoEngine.Get.userSettings.lodScreenHeight, Lod());
 
             Servers.Game.Answer((byte)GameOperationCode.EnterWorkshop, request => new OperationResponse { ReturnCode = 1 });
             G.Game.EnterWorkshop(WorkshopStrategyType.Defense);

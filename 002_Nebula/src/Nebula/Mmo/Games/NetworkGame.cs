@@ -38,6 +38,7 @@ namespace Nebula.Mmo.Games
         {
             Events.UnderConstructChanged += OnUnderConstructChanged;
             Events.ModelChanged += OnModelChanged;
+            Events.SettingChanged += OnSettingChanged;
         }
 
         public static NetworkGame Instance()
@@ -461,6 +462,15 @@ namespace Nebula.Mmo.Games
             if (Instance() != null && Instance().TryGetItem(type, id, out item) && item.Component)
             {
                 item.Component.SetModel(model);
+            }
+        }
+
+        /// <summary>A view distance set in the world's settings goes to the game server, as the one of the connect.</summary>
+        private static void OnSettingChanged(string key, float value)
+        {
+            if (key == UserSettings.kNetworkDistance && Instance() != null && Instance().CurrentStrategy == GameState.NebulaGameWorldEntered)
+            {
+                Instance().SendOperation((byte)GameOperationCode.SetViewDistance, new Dictionary<byte, object> { { (byte)ParameterCode.ViewDistance, value } });
             }
         }
 
