@@ -41,7 +41,7 @@ namespace Nebula.Example
         /// <summary>
         /// A world scene (named by its zone id) holds the game camera, which the player orbits and
         /// whose far plane follows the camera-distance setting, the space backdrop's camera, the
-        /// manager of the explosions of killed objects and the map.
+        /// manager of the explosions of killed objects, the scrolling debris field and the map.
         /// </summary>
         private static void BuildWorld()
         {
@@ -52,6 +52,9 @@ namespace Nebula.Example
             cameraObject.SetActive(true);
             new GameObject("SpaceScene").AddComponent<SU_SpaceSceneCamera>();
             new GameObject("ExplosionManager").AddComponent<ExplosionManager>();
+            var debris = Inactive("Debris", null);
+            debris.AddComponent<Nebula.Effects.Debris>().debrisPrefab = UnityEngine.Resources.Load<GameObject>("Prefabs/Models/Debris");
+            debris.SetActive(true);
             BuildStarMap();
         }
 
@@ -140,7 +143,7 @@ namespace Nebula.Example
 
         /// <summary>
         /// The MAP scene holds the engine (pointed at the master server stand-in, with the scene
-        /// loader, the keyboard, the pop-up messages, the analytics and the developer's debug view, kept with it), the audio controller and the main canvas. Each object's fields are set before
+        /// loader, the keyboard, the pop-up messages, the analytics and the developer's debug view, kept with it), the audio controller, the menu's drifting ship and the main canvas. Each object's fields are set before
         /// it wakes, as a scene file sets them.
         /// </summary>
         private static void BuildMap()
@@ -160,6 +163,10 @@ namespace Nebula.Example
             audio.menuMusicSource = Inactive("MenuMusic", audioObject).AddComponent<AudioSource>();
             audio.uiSource = Inactive("UI", audioObject).AddComponent<AudioSource>();
             Activate(audioObject);
+            var loginShip = Inactive("LoginShip", null);
+            loginShip.AddComponent<Rigidbody>();
+            loginShip.AddComponent<LoginShipBot>();
+            loginShip.SetActive(true);
             BuildMainCanvas();
         }
 

@@ -17,6 +17,7 @@ namespace UnityEngine
 
         public bool HasProperty(string name) => properties.ContainsKey(name);
         public void SetFloat(string name, float value) => properties[name] = value;
+        public float GetFloat(string name) => properties.TryGetValue(name, out var v) && v is float f ? f : 0f;
         public void SetColor(string name, Color value) => properties[name] = value;
         public Color GetColor(string name) => properties.TryGetValue(name, out var v) && v is Color c ? c : new Color(0, 0, 0, 0);
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
@@ -49,6 +50,7 @@ namespace UnityEngine
         private Vector3[] positions = new Vector3[2];
         public void SetVertexCount(int count) => System.Array.Resize(ref positions, count);
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
+        public Vector3 GetPosition(int index) => positions[index];
     }
 
     public sealed partial class Camera : Behaviour

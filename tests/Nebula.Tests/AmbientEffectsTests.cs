@@ -1,4 +1,6 @@
 using Nebula.Effects;
+using Nebula.Example;
+using Nebula.Unity;
 using UnityEngine;
 using Xunit;
 
@@ -45,6 +47,40 @@ namespace Nebula.Tests
             Frames(1);
             Assert.True(light.enabled);
             Assert.Equal(1f - 3f * Step, light.intensity, 4);
+        }
+
+        [Fact]
+        public void TheMenuShipTurnsAndSpeedsUpTowardPointsNearTheCentre()
+        {
+            Play();
+            var ship = Find<LoginShipBot>();
+            Frames(4);
+            Assert.InRange(ship.GetComponent<Rigidbody>().velocity.magnitude, 0.1f, 10f);
+            Assert.NotEqual(Quaternion.identity, ship.transform.rotation);
+        }
+
+        [Fact]
+        public void TheWorldsDebrisScrollsTheAsteroidSpinsTheShipShowsItsHeadingAndAShieldScrolls()
+        {
+            ToCharacterScreen();
+            Servers.Skills = new[] { (0x45D, 2f, false, 0f) };
+            var ship = PlayCharacter();
+            var piece = Find<Debris>().transform.GetChild(0);
+            var asteroid = WorldObjectTests.Object(Common.ItemType.asteroid, "asteroid-B1").View.GetComponentInChildren<RotateAroundLocalZ>().transform;
+            Vector3 at = piece.position;
+            Quaternion turned = asteroid.localRotation;
+            Frames(8);
+            Assert.Equal(at.z - 1f, piece.position.z, 3);
+            Assert.Equal(1f, Quaternion.Angle(turned, asteroid.localRotation), 2);
+            var heading = ship.View.GetComponentInChildren<PlayerRotator>().GetComponent<LineRenderer>();
+            Assert.Equal(ship.View.transform.position + ship.View.transform.forward * 30f, heading.GetPosition(1));
+
+            WorldObjectTests.UseSkill(null, 0);
+            Until(() => ship.View.GetComponentInChildren<Shield2>() != null);
+            var shield = ship.View.GetComponentInChildren<Shield2>().GetComponent<Renderer>().material;
+            float offset = shield.GetFloat("_Offset");
+            Frames(2);
+            Assert.Equal(offset + 0.125f, shield.GetFloat("_Offset"), 3);
         }
 
         [Fact]

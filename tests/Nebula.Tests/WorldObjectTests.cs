@@ -230,10 +230,10 @@ namespace Nebula.Tests
             Assert.Contains(MainCanvas.Get.logView.GetComponentsInChildren<Text>(), t => t.text == low);
         }
 
-        private static SkillButton SkillSlot(int index) => MainCanvas.Get.GetView(CanvasPanelType.ControlHUDView).GetComponentsInChildren<SkillButton>().Single(b => b.skillIndex == index);
+        internal static SkillButton SkillSlot(int index) => MainCanvas.Get.GetView(CanvasPanelType.ControlHUDView).GetComponentsInChildren<SkillButton>().Single(b => b.skillIndex == index);
 
         /// <summary>Targets the object by its marker and uses the skill of the slot once the button takes it.</summary>
-        private static void UseSkill(Item target, int slot)
+        internal static void UseSkill(Item target, int slot)
         {
             if (target != null && G.PlayerItem.Target.TargetId != target.Id)
             {

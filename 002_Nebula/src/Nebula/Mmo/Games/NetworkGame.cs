@@ -230,7 +230,7 @@ namespace Nebula.Mmo.Games
 
         /// <summary>
         /// The server spawned an object: it is kept with a view of its own (the player's ship with a
-        /// MyPlayerSpaceObject, a chest with its Chest, any other with a BaseSpaceObject) until the
+        /// MyPlayerSpaceObject and its heading line, a chest with its Chest, any other with a BaseSpaceObject) until the
         /// server removes it; a chest asks for its content. Its components, properties, position and
         /// size follow in its ItemProperties event.
         /// </summary>
@@ -270,6 +270,7 @@ namespace Nebula.Mmo.Games
             if (item is MyItem)
             {
                 view.AddComponent<MyPlayerSpaceObject>();
+                new GameObject("Heading", typeof(LineRenderer), typeof(PlayerRotator)).transform.SetParent(view.transform, false);
             }
             else if (!(item is ChestItem))
             {
