@@ -82,6 +82,8 @@ namespace Nebula.Tests
             Until(() => HasRow("CM0001"));
             var ore = Row("CM0001");
             Assert.Equal(new[] { "Iron ore", "Ore", "5", "7" }, new[] { ore.nameText.text, ore.typeText.text, ore.countText.text, ore.priceText.text });
+            Assert.Equal(new[] { "CM0001", "Fortification upgrade", "Mining station" }, new[] { ore.iconImage.overrideSprite.name, Row("fortup1").typeText.text, Row("station1").typeText.text });
+            Assert.All(inventory.content.GetComponentsInChildren<InventoryItemView>(), row => Assert.NotNull(row.iconImage.overrideSprite));
             Assert.Equal(Color.red, Row("fort1").nameText.color);
             Assert.Equal(Color.white, Row("outpost1").nameText.color);
             Assert.Equal("11/20", inventory.inventorySpaceText.text);

@@ -145,10 +145,23 @@ namespace Nebula.Resources
             return SpriteColor(info.MyColor());
         }
 
-        /// <summary>An item's icon by its kind and id, e.g. Icons/Items/Module/&lt;id&gt;.</summary>
+        /// <summary>
+        /// An item's icon: an ore's and a nebula element's by their id, as the craft and planet
+        /// views show them; any other item's by its kind (its id is the object's own), e.g.
+        /// Icons/Items/Weapon.
+        /// </summary>
         public Sprite SpriteForItem(IInventoryObjectInfo info)
         {
-            return info == null ? TransparentSprite() : GetObject("Icons/Items/" + info.Type + "/" + info.Id);
+            if (info == null)
+            {
+                return TransparentSprite();
+            }
+            switch (info.Type)
+            {
+                case InventoryObjectType.Material: return OreSprite(info.Id);
+                case InventoryObjectType.NebulaElement: return GetNebulaElementIcon(info.Id);
+                default: return GetObject("Icons/Items/" + info.Type);
+            }
         }
     }
 }
