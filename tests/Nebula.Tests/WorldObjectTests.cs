@@ -241,10 +241,10 @@ namespace Nebula.Tests
             Assert.Contains(MainCanvas.Get.logView.GetComponentsInChildren<Text>(), t => t.text == low);
         }
 
-        private static SkillButton SkillSlot(int index) => MainCanvas.Get.GetView(CanvasPanelType.ControlHUDView).GetComponentsInChildren<SkillButton>().Single(b => b.skillIndex == index);
+        internal static SkillButton SkillSlot(int index) => MainCanvas.Get.GetView(CanvasPanelType.ControlHUDView).GetComponentsInChildren<SkillButton>().Single(b => b.skillIndex == index);
 
         /// <summary>Targets the object by its marker and uses the skill of the slot once the button takes it.</summary>
-        private static void UseSkill(Item target, int slot)
+        internal static void UseSkill(Item target, int slot)
         {
             if (target != null && G.PlayerItem.Target.TargetId != target.Id)
             {
@@ -279,6 +279,22 @@ namespace Nebula.Tests
             Assert.Equal(("100.0", Color.white), (LastNumberOver(bot).text, LastNumberOver(bot).color));
             Assert.NotNull(GameObject.Find("bulletExplosionPoison(Clone)"));
             Assert.Equal(300f, bot.damagable.health);
+        }
+
+        [Fact]
+        public void ACriptizoidsLaserHitsItsTargetAndEndsLeavingTheShip()
+        {
+            var ship = EnterWorld(false, Race.Criptizoids, Workshop.C_LaserEmpire);
+            var bot = Object(ItemType.bot, "bot-E1");
+            Until(() => SkillSlot(0).skill != null);
+
+            UseSkill(bot, 0);
+            Until(() => Find<LaserPhase>() != null);
+            Until(() => Find<LaserPhase>() == null);
+            Assert.Equal(("100.0", Color.white), (LastNumberOver(bot).text, LastNumberOver(bot).color));
+            Frames(8);
+            Assert.Null(GameObject.Find("000003EE(Clone)"));
+            Assert.NotNull(ship.GetShipModel());
         }
 
         [Fact]

@@ -38,6 +38,7 @@ namespace Nebula.Mmo.Games
         {
             Events.UnderConstructChanged += OnUnderConstructChanged;
             Events.ModelChanged += OnModelChanged;
+            Events.SettingChanged += OnSettingChanged;
         }
 
         public static NetworkGame Instance()
@@ -229,7 +230,7 @@ namespace Nebula.Mmo.Games
 
         /// <summary>
         /// The server spawned an object: it is kept with a view of its own (the player's ship with a
-        /// MyPlayerSpaceObject, a chest with its Chest, any other with a BaseSpaceObject) until the
+        /// MyPlayerSpaceObject and its heading line, a chest with its Chest, any other with a BaseSpaceObject) until the
         /// server removes it; a chest asks for its content. Its components, properties, position and
         /// size follow in its ItemProperties event.
         /// </summary>
@@ -269,6 +270,7 @@ namespace Nebula.Mmo.Games
             if (item is MyItem)
             {
                 view.AddComponent<MyPlayerSpaceObject>();
+                new GameObject("Heading", typeof(LineRenderer), typeof(PlayerRotator)).transform.SetParent(view.transform, false);
             }
             else if (!(item is ChestItem))
             {
@@ -461,6 +463,15 @@ namespace Nebula.Mmo.Games
             if (Instance() != null && Instance().TryGetItem(type, id, out item) && item.Component)
             {
                 item.Component.SetModel(model);
+            }
+        }
+
+        /// <summary>A view distance set in the world's settings goes to the game server, as the one of the connect.</summary>
+        private static void OnSettingChanged(string key, float value)
+        {
+            if (key == UserSettings.kNetworkDistance && Instance() != null && Instance().CurrentStrategy == GameState.NebulaGameWorldEntered)
+            {
+                Instance().SendOperation((byte)GameOperationCode.SetViewDistance, new Dictionary<byte, object> { { (byte)ParameterCode.ViewDistance, value } });
             }
         }
 
