@@ -1,8 +1,8 @@
 // Stand-in for the game's Photon servers (master, login, select-character, game). It holds no game
 // rules and no data: it accepts connects at the address it was started on, records every operation,
-// answers only with what the caller registered for an operation code, can push events and replies
-// nobody asked for (the game server's spawns), and drop connections. It lives in-process: PhotonPeer
-// finds it by the exact address string.
+// answers only with what the caller registered for an operation code, can push events (to every
+// connection or to chosen ones) and replies nobody asked for (the game server's spawns), and drop
+// connections. It lives in-process: PhotonPeer finds it by the exact address string.
 using System;
 using System.Collections.Generic;
 
@@ -67,12 +67,23 @@ namespace ExitGames.Client.Photon.StandIn
         }
 
         [ThreadStatic] static List<object> answering;
+        [ThreadStatic] static PhotonPeer sender;
+
+        /// <summary>The connection whose operation is being answered on this thread (null outside an answer), to push to it later.</summary>
+        public static PhotonPeer Sender => sender;
 
         /// <summary>Sends an event to every connected peer; one pushed while answering goes after the reply, as a server sends it.</summary>
         public void Push(EventData ev)
         {
             if (answering != null) { answering.Add(ev); return; }
             foreach (var peer in Peers()) peer.DeliverEvent(ev);
+        }
+
+        /// <summary>Sends an event to those of the given connections still connected here; one pushed while answering goes after the reply.</summary>
+        public void Push(EventData ev, ICollection<PhotonPeer> to)
+        {
+            if (answering != null) { answering.Add((Action)(() => Push(ev, to))); return; }
+            foreach (var peer in Peers()) if (to.Contains(peer)) peer.DeliverEvent(ev);
         }
 
         /// <summary>
@@ -133,9 +144,10 @@ namespace ExitGames.Client.Photon.StandIn
                 answers.TryGetValue(request.OperationCode, out answer);
             }
             var pushed = answering = new List<object>();
+            sender = peer;
             OperationResponse response;
             try { response = answer?.Invoke(request); }
-            finally { answering = null; }
+            finally { answering = null; sender = null; }
             if (response != null)
             {
                 response.OperationCode = request.OperationCode;
@@ -144,6 +156,7 @@ namespace ExitGames.Client.Photon.StandIn
             foreach (var sent in pushed)
             {
                 if (sent is EventData ev) Push(ev);
+                else if (sent is Action send) send();
                 else Reply((OperationResponse)sent);
             }
         }

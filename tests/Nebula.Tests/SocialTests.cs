@@ -552,10 +552,12 @@ namespace Nebula.Tests
         }
 
         [Fact]
-        public void TheTargetMenuWhispersToTheOtherPilotAndInvitesItToTheGroupTheCoalitionAndTheFriends()
+        public void TheTargetMenuWhispersToTheOtherPilotAndInvitesItToTheGroupTheCoalitionAndTheFriendsAndTheGroupEmptiesOnLeaving()
         {
             PlayerPrefs.SetInt(Nebula.Unity.UserSettings.kPieMenuEnabled, 0);
-            EnterWorld();
+            ToCharacterScreen();
+            Servers.Characters.Add(Table("gameRef", "ref-wing", "characterId", "wing-B1", "name", "Wing", "race", (byte)Race.Borguzands, "workshop", (byte)Workshop.B_GroundEngineer, "exp", 0, "icon", 1, "level", 3));
+            PlayCharacter();
             Until(() => G.Game.HasItem((byte)ItemType.player, "wing-B1"));
             G.Game.TryGetItem((byte)ItemType.player, "wing-B1", out var wing);
             Frames(2);
@@ -579,6 +581,14 @@ namespace Nebula.Tests
             Assert.Equal(("wing-B1", "wing"), (Sent(Code.InviteFriend, ParameterCode.TargetId), Sent(Code.InviteFriend, ParameterCode.Login)));
             Host.Click(Menu()[2]);
             Assert.Equal("Wing", Text(MainCanvas.Get.GetView(CanvasPanelType.ChatView).transform, "Window/Receiver"));
+            Host.Click(MainCanvas.Get.hud.GetComponentInChildren<GameActions>().groupButton.gameObject);
+            Transform my = MainCanvas.Get.GetView(CanvasPanelType.Group).transform.Find("My");
+            Transform[] rows() => Enumerable.Range(0, 4).Select(i => my.Find("Member" + i)).Where(m => m.gameObject.activeSelf).ToArray();
+            Until(() => rows().Select(m => Text(m, "Name")).SequenceEqual(new[] { "pilot", "wing" }));
+            Host.Click(rows()[0].Find("ActionsToggle").gameObject);
+            Act(rows()[0].Find("Menu"), "Leave group");
+            Frames(3);
+            Assert.Empty(rows());
         }
     }
 }
