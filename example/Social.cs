@@ -30,7 +30,6 @@ namespace Nebula.Example
         private readonly Dictionary<string, Hashtable> guilds = new Dictionary<string, Hashtable>();
         private readonly Dictionary<string, Hashtable> groups = new Dictionary<string, Hashtable>();
         private readonly Dictionary<string, HashSet<string>> friends = new Dictionary<string, HashSet<string>>();
-        private readonly Dictionary<string, PhotonPeer> connections = new Dictionary<string, PhotonPeer>();
         private int made;
 
         private Social(ServerStandIn server, Func<IEnumerable<Hashtable>> characters)
@@ -77,14 +76,7 @@ namespace Nebula.Example
             foreach (var answer in answers)
             {
                 var call = answer.Value;
-                server.Answer((byte)answer.Key, request =>
-                {
-                    lock (social)
-                    {
-                        if (Me(request) != null) social.connections[Me(request)] = ServerStandIn.Sender;
-                        return call(request);
-                    }
-                });
+                server.Answer((byte)answer.Key, request => { lock (social) return call(request); });
             }
         }
 
@@ -283,8 +275,8 @@ namespace Nebula.Example
         /// <summary>
         /// A group action, done when allowed on the group (by default the pilot's own); the answer
         /// is the pilot's group after it (empty when in none), and the group's players (at the
-        /// connection their last social request came on) get it as a group update, or its removal
-        /// when it is gone.
+        /// connection their last request came on) get it as a group update, or its removal when it
+        /// is gone.
         /// </summary>
         private OperationResponse Group(OperationRequest request, Func<Hashtable, bool> allowed, Action<Hashtable> change, Hashtable group = null)
         {
@@ -293,7 +285,7 @@ namespace Nebula.Example
             change(group);
             if (groups.ContainsValue(group))
             {
-                var members = ((Hashtable)group["members"]).Keys.Cast<string>().Where(connections.ContainsKey).Select(id => connections[id]).ToList();
+                var members = ((Hashtable)group["members"]).Keys.Cast<string>().Select(id => server.ConnectionOf((byte)ParameterCode.CharacterId, id)).ToList();
                 server.Push(new EventData { Code = (byte)GameEventCodes.GroupUpdate, Parameters = new ParameterDictionary { { (byte)ParameterKey.GroupID, group } } }, members);
             }
             else

@@ -15,6 +15,7 @@ namespace ExitGames.Client.Photon.StandIn
         readonly object sync = new object();
         readonly Dictionary<byte, Func<OperationRequest, OperationResponse>> answers = new Dictionary<byte, Func<OperationRequest, OperationResponse>>();
         readonly List<OperationRequest> received = new List<OperationRequest>();
+        readonly List<PhotonPeer> senders = new List<PhotonPeer>();
         readonly List<PhotonPeer> peers = new List<PhotonPeer>();
 
         ServerStandIn(string address)
@@ -28,6 +29,16 @@ namespace ExitGames.Client.Photon.StandIn
         public IReadOnlyList<OperationRequest> Received
         {
             get { lock (sync) return received.ToArray(); }
+        }
+
+        /// <summary>The connection that last sent an operation with this value under this parameter key, while it stays connected (else null).</summary>
+        public PhotonPeer ConnectionOf(byte key, object value)
+        {
+            lock (sync)
+            {
+                int i = received.FindLastIndex(r => r.Parameters != null && r.Parameters.TryGetValue(key, out var sent) && Equals(sent, value));
+                return i >= 0 && peers.Contains(senders[i]) ? senders[i] : null;
+            }
         }
 
         /// <summary>How many peers are connected now.</summary>
@@ -67,10 +78,6 @@ namespace ExitGames.Client.Photon.StandIn
         }
 
         [ThreadStatic] static List<object> answering;
-        [ThreadStatic] static PhotonPeer sender;
-
-        /// <summary>The connection whose operation is being answered on this thread (null outside an answer), to push to it later.</summary>
-        public static PhotonPeer Sender => sender;
 
         /// <summary>Sends an event to every connected peer; one pushed while answering goes after the reply, as a server sends it.</summary>
         public void Push(EventData ev)
@@ -141,13 +148,13 @@ namespace ExitGames.Client.Photon.StandIn
             lock (sync)
             {
                 received.Add(request);
+                senders.Add(peer);
                 answers.TryGetValue(request.OperationCode, out answer);
             }
             var pushed = answering = new List<object>();
-            sender = peer;
             OperationResponse response;
             try { response = answer?.Invoke(request); }
-            finally { answering = null; sender = null; }
+            finally { answering = null; }
             if (response != null)
             {
                 response.OperationCode = request.OperationCode;
