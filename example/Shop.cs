@@ -185,6 +185,12 @@ namespace Nebula.Example
             }
         }
 
+        /// <summary>A race's points: the PvP points its pilots hold.</summary>
+        public static int RacePoints(Race race)
+        {
+            return Servers.Characters.Where(c => (byte)c["race"] == (byte)race).Sum(c => Of(c).pvpPoints);
+        }
+
         /// <summary>A PvP store offer for its points, into a cargo with a free slot; the new points and the purchase's status follow as events.</summary>
         private OperationResponse BuyPvp(OperationRequest request)
         {
@@ -206,7 +212,7 @@ namespace Nebula.Example
             }
         }
 
-        private static EventData Generic(SelectCharacterGenericEventSubCode code, Hashtable data)
+        internal static EventData Generic(SelectCharacterGenericEventSubCode code, Hashtable data)
         {
             return new EventData { Code = (byte)GameEventCodes.Generic, Parameters = new ParameterDictionary {
                 { (byte)ParameterKey.SubCode, (int)code }, { (byte)ParameterKey.AdditionalData, data } } };

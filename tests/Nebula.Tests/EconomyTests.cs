@@ -203,7 +203,7 @@ namespace Nebula.Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void ACoalitionOwnerOfLevel15RegistersWhileRegistrationIsOpenAndEachPilotVotesOnce(bool portrait)
+        public void ACoalitionOwnerOfLevel15RegistersWhileRegistrationIsOpenEachPilotVotesOnceAndTheWinnerCommandsWhenVotingCloses(bool portrait)
         {
             EnterWorld(portrait);
             SelectCharacterGame.Instance().CreateGuild("Wings", "Our coalition");
@@ -234,6 +234,12 @@ namespace Nebula.Tests
             Host.Click(candidate.voteButton.gameObject);
             Assert.Equal("id-Ara", Sent(SelectCharacterOperationCode.Vote).Parameters[(byte)ParameterCode.TargetId]);
             Until(() => candidate.voicesText.text == "1" && !candidate.voteButton.gameObject.activeSelf);
+
+            Servers.ElectionOpened = now - 6 * 86400;
+            Host.Click(Find<RacesAndElectionView>().transform.Find("Tabs/RaceStats").gameObject);
+            var borguzands = Find<RaceStatsView>().transform.Find("Borguzands");
+            Until(() => Command(borguzands)[0] == "Commander pilot[Ara] lvl 1" && Logged("Borguzands elected new commander pilot"));
+            Assert.Equal(("Points: 10", "Points: 0"), (borguzands.Find("Stat/Points").GetComponent<Text>().text, Find<RaceStatsView>().transform.Find("Humans/Stat/Points").GetComponent<Text>().text));
         }
 
         private static StoreItemView[] Listings() => Find<MyStoreViewBase>().content.GetComponentsInChildren<StoreItemView>();
