@@ -54,7 +54,7 @@ namespace Nebula.Tests
                 Host.Click(Row(id).gameObject);
             }
             if (!(view is InventoryViewPortrait portrait)) return view.actions.buttons.Where(b => b.gameObject.activeInHierarchy).ToArray();
-            if (!portrait.actionsToggle.isOn) Host.Click(portrait.actionsToggle.gameObject);
+            if (!portrait.actionsToggle.isOn && !MainCanvas.Get.Exists(CanvasPanelType.PortraitHudActionsView)) Host.Click(portrait.actionsToggle.gameObject);
             return View(CanvasPanelType.PortraitHudActionsView).GetComponent<HudActionsView>().buttons.Where(b => b.gameObject.activeInHierarchy).ToArray();
         }
 
@@ -227,6 +227,7 @@ namespace Nebula.Tests
             EnterWorld(portrait);
             EnterWorkshop();
             OpenHub();
+            Assert.Contains("To station", Labels("kit1"));
             Tab(hub => hub.stationToggle);
             Until(() => HasRow("w-own"));
             Act("w-high", "Equip");

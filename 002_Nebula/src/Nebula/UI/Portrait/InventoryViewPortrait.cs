@@ -17,6 +17,8 @@ namespace Nebula.UI.Portrait
         public override void OnEnable()
         {
             base.OnEnable();
+            // An actions panel still open acts on the view shown before (another tab's): it closes.
+            MainCanvas.Get.Destroy(CanvasPanelType.PortraitHudActionsView);
             CanvasUIManager.PanelVisibilityChanged += CanvasUIManager_PanelVisibilityChanged;
             actionsToggle.SetSingleListener((bool isOn) =>
             {
