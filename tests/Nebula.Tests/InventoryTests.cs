@@ -42,7 +42,7 @@ namespace Nebula.Tests
 
         /// <summary>
         /// Taps the row (first another one when it shows on without being the view's selection, as the newest station row
-        /// does): its actions are the inventory's buttons, or in portrait those of the actions panel its toggle opens.
+        /// does): its actions are the inventory's buttons, or in portrait those of the actions panel shown (its toggle opens it when none is).
         /// </summary>
         private static Button[] Actions(string id)
         {
