@@ -274,8 +274,9 @@ namespace Nebula.Example
 
         /// <summary>
         /// A group action, done when allowed on the group (by default the pilot's own); the answer
-        /// is the pilot's group after it (empty when in none), and the group's players get it as a
-        /// group update, or its removal when it is gone.
+        /// is the pilot's group after it (empty when in none), and the group's players (at the
+        /// connection their last request came on) get it as a group update, or its removal when it
+        /// is gone.
         /// </summary>
         private OperationResponse Group(OperationRequest request, Func<Hashtable, bool> allowed, Action<Hashtable> change, Hashtable group = null)
         {
@@ -284,7 +285,8 @@ namespace Nebula.Example
             change(group);
             if (groups.ContainsValue(group))
             {
-                server.Push(new EventData { Code = (byte)GameEventCodes.GroupUpdate, Parameters = new ParameterDictionary { { (byte)ParameterKey.GroupID, group } } });
+                var members = ((Hashtable)group["members"]).Keys.Cast<string>().Select(id => server.ConnectionOf((byte)ParameterCode.CharacterId, id)).ToList();
+                server.Push(new EventData { Code = (byte)GameEventCodes.GroupUpdate, Parameters = new ParameterDictionary { { (byte)ParameterKey.GroupID, group } } }, members);
             }
             else
             {

@@ -1,8 +1,8 @@
 // Stand-in for the game's Photon servers (master, login, select-character, game). It holds no game
 // rules and no data: it accepts connects at the address it was started on, records every operation,
-// answers only with what the caller registered for an operation code, can push events and replies
-// nobody asked for (the game server's spawns), and drop connections. It lives in-process: PhotonPeer
-// finds it by the exact address string.
+// answers only with what the caller registered for an operation code, can push events (to every
+// connection or to chosen ones) and replies nobody asked for (the game server's spawns), and drop
+// connections. It lives in-process: PhotonPeer finds it by the exact address string.
 using System;
 using System.Collections.Generic;
 
@@ -15,6 +15,7 @@ namespace ExitGames.Client.Photon.StandIn
         readonly object sync = new object();
         readonly Dictionary<byte, Func<OperationRequest, OperationResponse>> answers = new Dictionary<byte, Func<OperationRequest, OperationResponse>>();
         readonly List<OperationRequest> received = new List<OperationRequest>();
+        readonly List<PhotonPeer> senders = new List<PhotonPeer>();
         readonly List<PhotonPeer> peers = new List<PhotonPeer>();
 
         ServerStandIn(string address)
@@ -28,6 +29,16 @@ namespace ExitGames.Client.Photon.StandIn
         public IReadOnlyList<OperationRequest> Received
         {
             get { lock (sync) return received.ToArray(); }
+        }
+
+        /// <summary>The connection that last sent an operation with this value under this parameter key, while it stays connected (else null).</summary>
+        public PhotonPeer ConnectionOf(byte key, object value)
+        {
+            lock (sync)
+            {
+                int i = received.FindLastIndex(r => r.Parameters != null && r.Parameters.TryGetValue(key, out var sent) && Equals(sent, value));
+                return i >= 0 && peers.Contains(senders[i]) ? senders[i] : null;
+            }
         }
 
         /// <summary>How many peers are connected now.</summary>
@@ -74,6 +85,13 @@ namespace ExitGames.Client.Photon.StandIn
         {
             if (answering != null) { answering.Add(new KeyValuePair<ServerStandIn, object>(this, ev)); return; }
             foreach (var peer in Peers()) peer.DeliverEvent(ev);
+        }
+
+        /// <summary>Sends an event to those of the given connections still connected here; one pushed while answering goes after the reply.</summary>
+        public void Push(EventData ev, ICollection<PhotonPeer> to)
+        {
+            if (answering != null) { answering.Add(new KeyValuePair<ServerStandIn, object>(this, (Action)(() => Push(ev, to)))); return; }
+            foreach (var peer in Peers()) if (to.Contains(peer)) peer.DeliverEvent(ev);
         }
 
         /// <summary>
@@ -131,6 +149,7 @@ namespace ExitGames.Client.Photon.StandIn
             lock (sync)
             {
                 received.Add(request);
+                senders.Add(peer);
                 answers.TryGetValue(request.OperationCode, out answer);
             }
             var pushed = answering = new List<KeyValuePair<ServerStandIn, object>>();
@@ -145,6 +164,7 @@ namespace ExitGames.Client.Photon.StandIn
             foreach (var sent in pushed)
             {
                 if (sent.Value is EventData ev) sent.Key.Push(ev);
+                else if (sent.Value is Action send) send();
                 else sent.Key.Reply((OperationResponse)sent.Value);
             }
         }

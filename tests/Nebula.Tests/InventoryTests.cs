@@ -42,7 +42,7 @@ namespace Nebula.Tests
 
         /// <summary>
         /// Taps the row (first another one when it shows on without being the view's selection, as the newest station row
-        /// does): its actions are the inventory's buttons, or in portrait those of the actions panel its toggle opens.
+        /// does): its actions are the inventory's buttons, or in portrait those of the actions panel shown (its toggle opens it when none is).
         /// </summary>
         private static Button[] Actions(string id)
         {
@@ -54,7 +54,7 @@ namespace Nebula.Tests
                 Host.Click(Row(id).gameObject);
             }
             if (!(view is InventoryViewPortrait portrait)) return view.actions.buttons.Where(b => b.gameObject.activeInHierarchy).ToArray();
-            if (!portrait.actionsToggle.isOn) Host.Click(portrait.actionsToggle.gameObject);
+            if (!portrait.actionsToggle.isOn && !MainCanvas.Get.Exists(CanvasPanelType.PortraitHudActionsView)) Host.Click(portrait.actionsToggle.gameObject);
             return View(CanvasPanelType.PortraitHudActionsView).GetComponent<HudActionsView>().buttons.Where(b => b.gameObject.activeInHierarchy).ToArray();
         }
 
@@ -229,6 +229,7 @@ namespace Nebula.Tests
             EnterWorld(portrait);
             EnterWorkshop();
             OpenHub();
+            Assert.Contains("To station", Labels("kit1"));
             Tab(hub => hub.stationToggle);
             Until(() => HasRow("w-own"));
             Act("w-high", "Equip");
