@@ -73,6 +73,22 @@ namespace Nebula.Tests
             Until(() => MmoEngine.Get.NebulaGame.CurrentStrategy == GameState.NebulaGameConnected);
         }
 
+        private static string Labels(params Component[] buttons) => string.Join("|", buttons.Select(b => b.GetComponentInChildren<Text>().text));
+
+        /// <summary>The login panel's and the character screen's buttons are labelled in the layout and in the stored language (what the settings' switch stores).</summary>
+        [Theory]
+        [InlineData(false, "en", "Log in|Register|Recover", "Create|Delete|Play")]
+        [InlineData(true, "en", "Log in|Register|Recover", "Create|Delete|Play")]
+        [InlineData(true, "ru", "Войти|Регистрация|Восстановить", "Создать|Удалить|Играть")]
+        public void TheLoginPanelsAndTheCharacterScreensButtonsAreLabelled(bool portrait, string language, string loginLabels, string screenLabels)
+        {
+            PlayerPrefs.SetString(Nebula.Unity.UserSettings.kLanguage, language);
+            LoginView login = Play(portrait);
+            Assert.Equal(loginLabels, Labels(login.loginButton, login.registerButton, login.restoreButton));
+            var screen = CharacterScreen(login);
+            Assert.Equal(screenLabels, Labels(screen.createButton, screen.deleteButton, screen.playButton));
+        }
+
         /// <summary>Goes from the character screen through race and workshop to the name panel.</summary>
         private static InputCharacterNameView CreateSteps(int race, int workshop)
         {
