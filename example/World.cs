@@ -149,7 +149,8 @@ namespace Nebula.Example
 
         /// <summary>
         /// The skill of the button is used; one that needs a target fails without one. A weapon
-        /// skill's shot hits the target, which loses the damage (and is killed at no health) and,
+        /// skill's shot hits the target, which loses the damage (and is killed at no health, its killer gaining
+        /// experience) and,
         /// when it has no race, takes the ship as its target and fires back.
         /// </summary>
         private static OperationResponse RequestUseSkill(OperationRequest request, string ship, object[] args)
@@ -180,6 +181,7 @@ namespace Nebula.Example
             {
                 Objects.Remove(target);
                 Game.Push(ObjectEvent(GameServerEventCode.Generic, target.Id, (byte)target.Type, null, CustomEventCode.WasKilled));
+                if (sourceType == (byte)ItemType.player) Reward((float)damagable["max_health"]);
             }
             else if (sourceType == (byte)ItemType.player && !target.Components.Any(c => (string)c["id"] == "RACE"))
             {
@@ -189,6 +191,16 @@ namespace Nebula.Example
                 Game.Push(ObjectEvent(GameServerEventCode.FireShot, target.Id, (byte)target.Type, new Hashtable { { "skill_id", -1 }, { "target_id", source },
                     { "target_type", sourceType }, { "damage", damage / 10f }, { "is_hitted", true }, { "is_critical", false }, { "is_hit_allowed", true } }));
             }
+        }
+
+        /// <summary>The pilot who killed an object gains its max health as experience: the game server tells the gain, the select-character server the account's characters with the pilot's new experience.</summary>
+        private static void Reward(float exp)
+        {
+            GamePilot["exp"] = (int)GamePilot["exp"] + (int)exp;
+            Game.Push(Generic(CustomEventCode.ReceiveExp, new Hashtable { { (byte)ParameterCode.ExpCount, (int)exp } }));
+            Hashtable characters = CharactersOf((string)GamePilot["gameRef"]);
+            characters["selectedCharacterId"] = GamePilot["characterId"];
+            SelectCharacter.Push(new EventData { Code = (byte)GameEventCodes.UpdateCharacter, Parameters = new ParameterDictionary { { 1, characters } } });
         }
 
         /// <summary>The ship teleports to a mining station of the pilot's world, where it stands; without one the jump fails with OBJECT_NOT_FOUND.</summary>

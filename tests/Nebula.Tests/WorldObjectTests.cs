@@ -316,13 +316,15 @@ namespace Nebula.Tests
             Assert.Equal(asteroid.View.transform.position, GameObject.Find("Explosion_5(Clone)").transform.position);
             Assert.False(asteroid.View.activeSelf);
             Assert.False(Marker(asteroid).gameObject.activeSelf);
-            // A hostile bot (NPC_MOB is BOT's other spelling) has its marker and explodes when killed.
+            // A hostile bot (NPC_MOB is BOT's other spelling) has its marker and explodes when killed; its max health in experience levels the pilot up.
             var mob = new Servers.WorldObject { World = "B1", Id = "mob", Type = ItemType.bot, Position = new[] { 0f, 0f, 300f }, Size = 10f,
-                Components = new[] { Servers.Component("BOT", ("sub_type", "NPC_MOB")), Servers.Component("damagable", ("health", 100f), ("max_health", 100f)) } };
+                Components = new[] { Servers.Component("BOT", ("sub_type", "NPC_MOB")), Servers.Component("damagable", ("health", 100f), ("max_health", 1000f)) } };
             Servers.Objects.Add(mob);
             Servers.Spawn(mob);
             UseSkill(Object(ItemType.bot, "mob"), 0);
             Until(() => UnityEngine.Object.FindObjectsOfType<Transform>().Any(t => t.name == "Explosion_5(Clone)" && t.position == new Vector3(0f, 0f, 300f)));
+            Until(() => ship.View.GetComponentInChildren<LvlEffect>() != null);
+            Assert.Equal(2, NRes.Get.raw.Leveling.LevelForExp(GameData.instance.playerInfo.Exp));
 
             Servers.Game.Push(Servers.ObjectEvent(GameServerEventCode.Generic, bot.Id, (byte)ItemType.bot, new ExitGames.Client.Photon.Hashtable {
                 { (byte)ParameterCode.Position, new[] { 100f, 0f, 500f } }, { (byte)ParameterCode.JumpId, 7 } }, CustomEventCode.JumpToPosition));

@@ -9,7 +9,7 @@ namespace Nebula.Server.Components
     public class ServerRaceableComponent : ServerComponent
     {
         /// <summary>
-        /// Exported by enum name, so renaming Race members changes the XML.
+        /// Exported by the race's name (its stable spelling among the enum's), so renaming Race members changes the XML.
         /// </summary>
         public Common.Race race;
 
@@ -24,7 +24,7 @@ namespace Nebula.Server.Components
         public override XElement ToXElement()
         {
             var xml = base.ToXElement();
-            xml.SetAttributeValue("race", race.ToString());
+            xml.SetAttributeValue("race", Common.CommonUtils.RaceName(race));
             return xml;
         }
     }
