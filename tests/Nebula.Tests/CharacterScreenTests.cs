@@ -75,16 +75,16 @@ namespace Nebula.Tests
 
         private static string Labels(params Component[] buttons) => string.Join("|", buttons.Select(b => b.GetComponentInChildren<Text>().text));
 
-        /// <summary>The login panel's and the character screen's buttons are labelled in the layout and in the stored language (what the settings' switch stores).</summary>
+        /// <summary>The login panel's fields are captioned, its and the character screen's buttons labelled in the layout and in the stored language (what the settings' switch stores).</summary>
         [Theory]
-        [InlineData(false, "en", "Log in|Register|Recover", "Create|Delete|Play")]
-        [InlineData(true, "en", "Log in|Register|Recover", "Create|Delete|Play")]
-        [InlineData(true, "ru", "Войти|Регистрация|Восстановить", "Создать|Удалить|Играть")]
+        [InlineData(false, "en", "Login|Password|Log in|Register|Recover", "Create|Delete|Play")]
+        [InlineData(true, "en", "Login|Password|Log in|Register|Recover", "Create|Delete|Play")]
+        [InlineData(true, "ru", "Логин|Пароль|Войти|Регистрация|Восстановить", "Создать|Удалить|Играть")]
         public void TheLoginPanelsAndTheCharacterScreensButtonsAreLabelled(bool portrait, string language, string loginLabels, string screenLabels)
         {
             PlayerPrefs.SetString(Nebula.Unity.UserSettings.kLanguage, language);
             LoginView login = Play(portrait);
-            Assert.Equal(loginLabels, Labels(login.loginButton, login.registerButton, login.restoreButton));
+            Assert.Equal(loginLabels, Labels(login.transform.Find("LoginLabel"), login.transform.Find("PasswordLabel"), login.loginButton, login.registerButton, login.restoreButton));
             var screen = CharacterScreen(login);
             Assert.Equal(screenLabels, Labels(screen.createButton, screen.deleteButton, screen.playButton));
         }
