@@ -1,3 +1,4 @@
+using System.Collections;
 using Game.Space;
 using Nebula;
 using Nebula.Client;
@@ -135,10 +136,31 @@ public class MmoEngine : Singleton<MmoEngine>
         NebulaGame.Connect(game.Address, game.application);
     }
 
-    /// <summary>A loaded world scene gets the player's ship.</summary>
+    /// <summary>A loaded world scene gets the player's ship; MAP loaded again (a layout or language change) starts over at the login.</summary>
     void OnLevelWasLoaded(int level)
     {
+        if (Application.loadedLevelName == "MAP" && servers != null)
+        {
+            StartCoroutine(StartOver());
+        }
         NebulaGame.OnSceneLoaded(Application.loadedLevelName);
+    }
+
+    /// <summary>Closes every game's connection and, once the master's is closed, connects it again as Start does.</summary>
+    IEnumerator StartOver()
+    {
+        servers = null;
+        MasterGame.Disconnect();
+        LoginGame.Disconnect();
+        SelectCharacterGame.Disconnect();
+        NebulaGame.Disconnect();
+        NebulaGame.ClearItems();
+        ActiveGame = GameType.Login;
+        while (MasterGame.CurrentStrategy != GameState.MasterDisconnected)
+        {
+            yield return null;
+        }
+        Start();
     }
 
     /// <summary>Leaves the world for the character screen: the game server connection closes and its objects go.</summary>

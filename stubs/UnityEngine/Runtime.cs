@@ -286,6 +286,8 @@ namespace UnityEngine
             Application.loadedLevelName = name;
             if (index >= 0) scenes[index].Value();
             else Debug.LogError("Scene '" + name + "' couldn't be loaded: the host registered no builder for it");
+            // What the scene's objects destroyed in their Awake is gone at the end of the loading frame, before their Start.
+            RunDestroys();
             if (pendingOperation != null) { pendingOperation.isDone = true; pendingOperation = null; }
             foreach (var c in objects.ToArray().SelectMany(o => o.components.ToArray()).Where(c => c.enabledState)) Send(c, "OnLevelWasLoaded", index);
         }

@@ -198,7 +198,7 @@ namespace Nebula.Tests
         private static void ClickChild(Component view, string path) => Host.Click(view.transform.Find(path).gameObject);
 
         [Fact]
-        public void SettingsDialogAppliesAndRevertsEachTabAndALayoutChangeReloadsTheMap()
+        public void SettingsDialogAppliesAndRevertsEachTab()
         {
             Play();
             MainCanvas.Get.Show(CanvasPanelType.UserSettings);
@@ -238,22 +238,6 @@ namespace Nebula.Tests
             {
                 Events.SettingChanged -= onChanged;
             }
-
-            MainCanvas canvas = MainCanvas.Get;
-            Host.Click(view.uiToggle.gameObject);
-            var ui = view.GetComponentInChildren<UISettingsTab>();
-            ui.isPortraitModeToggle.isOn = true;
-            ui.languageToggles[1].GetComponent<Toggle>().isOn = true;
-            ClickChild(view, "ApplyButton");
-            var box = Panel<MessageBoxView>(CanvasPanelType.MessageBox);
-            Assert.Equal("The game restarts to apply the setting. Go on?", box.contentText.text);
-            Host.Click(box.okButton.gameObject);
-            Frames(3);
-            Assert.Equal(1, PlayerPrefs.GetInt(UserSettings.kIsPortraitMode));
-            Assert.Equal("ru", PlayerPrefs.GetString(UserSettings.kLanguage));
-            Assert.Equal(Scenes.Map, Application.loadedLevelName);
-            Assert.NotSame(canvas, MainCanvas.Get);
-            Assert.Equal("ОК", NRes.Get.strings.Get("OK"));
         }
 
         [Fact]

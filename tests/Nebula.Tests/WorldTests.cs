@@ -207,5 +207,28 @@ namespace Nebula.Tests
             Until(() => audio.menuMusicSource.isPlaying);
             Assert.False(audio.musicSource.isPlaying);
         }
+
+        [Fact]
+        public void ALayoutAndLanguageChangeInTheWorldStartsOverAtTheLoginPanel()
+        {
+            EnterWorld(portrait: true);
+            Host.TapKey(KeyCode.Escape);
+            ClickChild(CanvasPanelType.SelectSettings, "OptionsButton");
+            var settings = Panel<UserSettingsView>(CanvasPanelType.UserSettings);
+            Host.Click(settings.uiToggle.gameObject);
+            var ui = settings.GetComponentInChildren<UISettingsTab>();
+            ui.isPortraitModeToggle.isOn = false;
+            ui.languageToggles[1].GetComponent<Toggle>().isOn = true;
+            ClickChild(CanvasPanelType.UserSettings, "ApplyButton");
+            var box = Panel<MessageBoxView>(CanvasPanelType.MessageBox);
+            Assert.Equal("The game restarts to apply the setting. Go on?", box.contentText.text);
+            Host.Click(box.okButton.gameObject);
+
+            Until(() => Application.loadedLevelName == Scenes.Map && Find<LoginView>() != null);
+            Assert.Equal("LoginView", MainCanvas.Get.GetView(CanvasPanelType.LoginView).name.Replace("(Clone)", ""));
+            Assert.Equal("ОК", NRes.Get.strings.Get("OK"));
+            Assert.Equal(GameType.Login, MmoEngine.Get.ActiveGame);
+            Assert.Equal(GameState.NebulaGameDisconnected, State);
+        }
     }
 }

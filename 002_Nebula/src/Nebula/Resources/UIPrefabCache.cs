@@ -49,9 +49,12 @@ namespace Nebula.Resources
             return mMisc.TryGetValue(key, out prefab) ? prefab : null;
         }
 
+        /// <summary>Forgets the prefabs of the layout in use (a layout change): the next canvas manager registers its own.</summary>
         public void ClearMisc()
         {
             mMisc.Clear();
+            mPanels.Clear();
+            mHubViews.Clear();
         }
     }
 }
