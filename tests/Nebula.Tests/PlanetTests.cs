@@ -129,6 +129,7 @@ namespace Nebula.Tests
             var planet = WorldObjectTests.Object(ItemType.bot, "planet-B1");
             Frames(2);
             Assert.Equal("MiningLaser(Clone)", Find<Nebula.Unity.MiningLaser>().name);
+            Assert.Equal("BorguzandsCreateStructure", Find<AudioControloller>().effectSource.clip.name);
             Assert.True(Vector3.Distance((planet.View.transform.position - station.View.transform.position).normalized, station.Component.Model.transform.forward) < 0.001f);
 
             Open(station, new Vector3(400f, 0f, 1550f));

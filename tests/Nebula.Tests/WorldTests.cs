@@ -187,7 +187,7 @@ namespace Nebula.Tests
             ToCharacterScreen();
             var audio = Find<AudioControloller>();
             Until(() => audio.menuMusicSource.isPlaying);
-            Assert.Equal("MenuBorguzands", audio.menuMusicSource.clip.name);
+            Assert.Equal("MenuNONE", audio.menuMusicSource.clip.name);
 
             PlayCharacter();
             Assert.False(audio.menuMusicSource.isPlaying);
@@ -199,12 +199,15 @@ namespace Nebula.Tests
             var settings = Panel<UserSettingsView>(CanvasPanelType.UserSettings);
             Host.Click(settings.audioToggle.gameObject);
             settings.GetComponentInChildren<AudioSettingTab>().musicVolumeSlider.value = 0.25f;
+            settings.GetComponentInChildren<AudioSettingTab>().soundVolumeSlider.value = 0.5f;
             ClickChild(CanvasPanelType.UserSettings, "ApplyButton");
             Assert.Equal(0.25f, audio.musicSource.volume);
             Assert.Equal(0.25f, audio.menuMusicSource.volume);
+            Assert.Equal(0.5f, audio.effectSource.volume);
 
             MmoEngine.Get.ExitMenu();
             Until(() => audio.menuMusicSource.isPlaying);
+            Assert.Equal("MenuBorguzands", audio.menuMusicSource.clip.name);
             Assert.False(audio.musicSource.isPlaying);
         }
 

@@ -269,6 +269,8 @@ namespace Nebula.Mmo.Games
             if (item is MyItem)
             {
                 view.AddComponent<MyPlayerSpaceObject>();
+                // The ship's effect source, which the audio controller looks up by its PlayerAudio.
+                new GameObject("PlayerAudio", typeof(AudioSource), typeof(PlayerAudio)).transform.SetParent(view.transform, false);
             }
             else if (!(item is ChestItem))
             {
