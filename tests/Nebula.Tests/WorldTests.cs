@@ -196,7 +196,7 @@ namespace Nebula.Tests
             ToCharacterScreen();
             var audio = Find<AudioControloller>();
             Until(() => audio.menuMusicSource.isPlaying);
-            Assert.Equal("MenuBorguzands", audio.menuMusicSource.clip.name);
+            Assert.Equal("MenuNONE", audio.menuMusicSource.clip.name);
 
             PlayCharacter();
             Assert.False(audio.menuMusicSource.isPlaying);
@@ -208,13 +208,39 @@ namespace Nebula.Tests
             var settings = Panel<UserSettingsView>(CanvasPanelType.UserSettings);
             Host.Click(settings.audioToggle.gameObject);
             settings.GetComponentInChildren<AudioSettingTab>().musicVolumeSlider.value = 0.25f;
+            settings.GetComponentInChildren<AudioSettingTab>().soundVolumeSlider.value = 0.5f;
             ClickChild(CanvasPanelType.UserSettings, "ApplyButton");
             Assert.Equal(0.25f, audio.musicSource.volume);
             Assert.Equal(0.25f, audio.menuMusicSource.volume);
+            Assert.Equal(0.5f, audio.effectSource.volume);
 
             MmoEngine.Get.ExitMenu();
             Until(() => audio.menuMusicSource.isPlaying);
+            Assert.Equal("MenuBorguzands", audio.menuMusicSource.clip.name);
             Assert.False(audio.musicSource.isPlaying);
+        }
+
+        [Fact]
+        public void ALayoutAndLanguageChangeInTheWorldStartsOverAtTheLoginPanel()
+        {
+            EnterWorld(portrait: true);
+            Host.TapKey(KeyCode.Escape);
+            ClickChild(CanvasPanelType.SelectSettings, "OptionsButton");
+            var settings = Panel<UserSettingsView>(CanvasPanelType.UserSettings);
+            Host.Click(settings.uiToggle.gameObject);
+            var ui = settings.GetComponentInChildren<UISettingsTab>();
+            ui.isPortraitModeToggle.isOn = false;
+            ui.languageToggles[1].GetComponent<Toggle>().isOn = true;
+            ClickChild(CanvasPanelType.UserSettings, "ApplyButton");
+            var box = Panel<MessageBoxView>(CanvasPanelType.MessageBox);
+            Assert.Equal("The game restarts to apply the setting. Go on?", box.contentText.text);
+            Host.Click(box.okButton.gameObject);
+
+            Until(() => Application.loadedLevelName == Scenes.Map && Find<LoginView>() != null);
+            Assert.Equal("LoginView", MainCanvas.Get.GetView(CanvasPanelType.LoginView).name.Replace("(Clone)", ""));
+            Assert.Equal("ОК", NRes.Get.strings.Get("OK"));
+            Assert.Equal(GameType.Login, MmoEngine.Get.ActiveGame);
+            Assert.Equal(GameState.NebulaGameDisconnected, State);
         }
     }
 }

@@ -271,6 +271,8 @@ namespace Nebula.Mmo.Games
             {
                 view.AddComponent<MyPlayerSpaceObject>();
                 new GameObject("Heading", typeof(LineRenderer), typeof(PlayerRotator)).transform.SetParent(view.transform, false);
+                // The ship's effect source, which the audio controller looks up by its PlayerAudio.
+                new GameObject("PlayerAudio", typeof(AudioSource), typeof(PlayerAudio)).transform.SetParent(view.transform, false);
             }
             else if (!(item is ChestItem))
             {
