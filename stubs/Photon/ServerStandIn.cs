@@ -77,20 +77,20 @@ namespace ExitGames.Client.Photon.StandIn
             lock (sync) answers[operationCode] = answer;
         }
 
-        /// <summary>What is pushed or sent while a server answers, with the server it is sent on.</summary>
-        [ThreadStatic] static List<KeyValuePair<ServerStandIn, object>> answering;
+        /// <summary>What is pushed or sent while a server answers, each through the server it was made on.</summary>
+        [ThreadStatic] static List<Action> answering;
 
         /// <summary>Sends an event to every connected peer; one pushed while answering goes after the reply, as a server sends it.</summary>
         public void Push(EventData ev)
         {
-            if (answering != null) { answering.Add(new KeyValuePair<ServerStandIn, object>(this, ev)); return; }
+            if (answering != null) { answering.Add(() => Push(ev)); return; }
             foreach (var peer in Peers()) peer.DeliverEvent(ev);
         }
 
         /// <summary>Sends an event to those of the given connections still connected here; one pushed while answering goes after the reply.</summary>
         public void Push(EventData ev, ICollection<PhotonPeer> to)
         {
-            if (answering != null) { answering.Add(new KeyValuePair<ServerStandIn, object>(this, (Action)(() => Push(ev, to)))); return; }
+            if (answering != null) { answering.Add(() => Push(ev, to)); return; }
             foreach (var peer in Peers()) if (to.Contains(peer)) peer.DeliverEvent(ev);
         }
 
@@ -101,7 +101,7 @@ namespace ExitGames.Client.Photon.StandIn
         /// </summary>
         public void Reply(OperationResponse response)
         {
-            if (answering != null) { answering.Add(new KeyValuePair<ServerStandIn, object>(this, response)); return; }
+            if (answering != null) { answering.Add(() => Reply(response)); return; }
             foreach (var peer in Peers()) peer.DeliverResponse(response);
         }
 
@@ -152,7 +152,7 @@ namespace ExitGames.Client.Photon.StandIn
                 senders.Add(peer);
                 answers.TryGetValue(request.OperationCode, out answer);
             }
-            var pushed = answering = new List<KeyValuePair<ServerStandIn, object>>();
+            var pushed = answering = new List<Action>();
             OperationResponse response;
             try { response = answer?.Invoke(request); }
             finally { answering = null; }
@@ -161,12 +161,7 @@ namespace ExitGames.Client.Photon.StandIn
                 response.OperationCode = request.OperationCode;
                 peer.DeliverResponse(response);
             }
-            foreach (var sent in pushed)
-            {
-                if (sent.Value is EventData ev) sent.Key.Push(ev);
-                else if (sent.Value is Action send) send();
-                else sent.Key.Reply((OperationResponse)sent.Value);
-            }
+            foreach (var send in pushed) send();
         }
 
         List<PhotonPeer> Peers()
