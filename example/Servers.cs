@@ -97,16 +97,18 @@ namespace Nebula.Example
                 { 148, (int)code }, { 144, login }, { 149, "ref-" + login }, { 135, (byte)LoginMethod.server } } };
         }
 
-        /// <summary>A new login is kept with its password and e-mail and answered with its game ref; a login already kept is refused.</summary>
+        /// <summary>A new login is kept with its password and e-mail and answered with its game ref; a login or an e-mail already kept is refused.</summary>
         private static OperationResponse RegisterUser(Dictionary<string, (string password, string email)> users, OperationRequest request)
         {
             var login = (string)request.Parameters[(byte)ParameterCode.Login];
             LoginReturnCode code = LoginReturnCode.ERR_DUPLICATE_USERINFO;
             lock (users)
             {
-                if (!users.ContainsKey(login))
+                var email = (string)request.Parameters[(byte)ParameterCode.Email];
+                if (!users.ContainsKey(login) && users.Values.Any(u => u.email == email)) code = LoginReturnCode.ERR_EMAIL_DUPLICATE;
+                else if (!users.ContainsKey(login))
                 {
-                    users[login] = ((string)request.Parameters[(byte)ParameterCode.Password], (string)request.Parameters[(byte)ParameterCode.Email]);
+                    users[login] = ((string)request.Parameters[(byte)ParameterCode.Password], email);
                     code = LoginReturnCode.OK;
                 }
             }

@@ -276,17 +276,20 @@ namespace Nebula.Example
         /// A group action, done when allowed on the group (by default the pilot's own); the answer
         /// is the pilot's group after it (empty when in none), and the group's players (at the
         /// connection their last request came on) get it as a group update, or its removal when it
-        /// is gone.
+        /// is gone; pilots taken out of it (kicked or leaving) get its removal.
         /// </summary>
         private OperationResponse Group(OperationRequest request, Func<Hashtable, bool> allowed, Action<Hashtable> change, Hashtable group = null)
         {
             group = group ?? GroupOf(Me(request));
             if (!allowed(group)) return new OperationResponse { ReturnCode = (short)ReturnCode.Fatal, DebugMessage = "not allowed" };
+            var before = ((Hashtable)group["members"]).Keys.Cast<string>().ToList();
             change(group);
+            var members = (Hashtable)group["members"];
+            List<PhotonPeer> At(IEnumerable<string> ids) => ids.Select(id => server.ConnectionOf((byte)ParameterCode.CharacterId, id)).ToList();
             if (groups.ContainsValue(group))
             {
-                var members = ((Hashtable)group["members"]).Keys.Cast<string>().Select(id => server.ConnectionOf((byte)ParameterCode.CharacterId, id)).ToList();
-                server.Push(new EventData { Code = (byte)GameEventCodes.GroupUpdate, Parameters = new ParameterDictionary { { (byte)ParameterKey.GroupID, group } } }, members);
+                server.Push(new EventData { Code = (byte)GameEventCodes.GroupUpdate, Parameters = new ParameterDictionary { { (byte)ParameterKey.GroupID, group } } }, At(members.Keys.Cast<string>()));
+                server.Push(new EventData { Code = (byte)GameEventCodes.GroupRemoved, Parameters = new ParameterDictionary { { (byte)ParameterKey.GroupID, group["id"] } } }, At(before.Where(id => !members.ContainsKey(id))));
             }
             else
             {

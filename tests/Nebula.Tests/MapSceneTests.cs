@@ -123,6 +123,11 @@ namespace Nebula.Tests
             view = Register(Find<LoginView>(), "pilot", "other@b.cd");
             Assert.Equal(NRes.Get.strings.Get("LOGIN_ALREADY_EXISTS"), view.errorText.text);
             Assert.False(MainCanvas.Get.Exists(CanvasPanelType.WaitView));
+            Type(view.loginInput, "another");
+            Type(view.emailInput, "a@b.cd");
+            Host.Click(view.createAccauntButton.gameObject);
+            Frames(3);
+            Assert.Equal(NRes.Get.strings.Get("MAIL_DUPLICATE_ERR"), view.errorText.text);
         }
 
         [Fact]

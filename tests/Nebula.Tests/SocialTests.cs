@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Common;
 using ExitGames.Client.Photon;
@@ -549,7 +550,7 @@ namespace Nebula.Tests
         }
 
         [Fact]
-        public void TheTargetMenuWhispersToTheOtherPilotAndInvitesItToTheGroupTheCoalitionAndTheFriendsAndTheGroupEmptiesOnLeaving()
+        public void TheTargetMenuWhispersToTheOtherPilotAndInvitesItToTheGroupTheCoalitionAndTheFriendsAndTheGroupEmptiesOnLeavingOrBeingKicked()
         {
             PlayerPrefs.SetInt(Nebula.Unity.UserSettings.kPieMenuEnabled, 0);
             ToCharacterScreen();
@@ -582,10 +583,32 @@ namespace Nebula.Tests
             Transform my = MainCanvas.Get.GetView(CanvasPanelType.Group).transform.Find("My");
             Transform[] rows() => Enumerable.Range(0, 4).Select(i => my.Find("Member" + i)).Where(m => m.gameObject.activeSelf).ToArray();
             Until(() => rows().Select(m => Text(m, "Name")).SequenceEqual(new[] { "pilot", "wing" }));
-            Host.Click(rows()[0].Find("ActionsToggle").gameObject);
-            Act(rows()[0].Find("Menu"), "Leave group");
+            Host.Click(rows()[1].Find("ActionsToggle").gameObject);
+            Act(rows()[1].Find("Menu"), "Make leader");
+            Until(() => rows()[1].Find("Leader").gameObject.activeSelf);
+            var wingClient = new PhotonPeer(new OtherPilot(), ConnectionProtocol.Udp);
+            wingClient.Connect(Servers.SelectCharacterAddress, "Nebula");
+            wingClient.Service();
+            void AsWing(Code code) => wingClient.OpCustom((byte)code, new Dictionary<byte, object> { { (byte)ParameterCode.CharacterId, "wing-B1" }, { (byte)ParameterCode.TargetId, "id-Ara" } }, true);
+            AsWing(Code.KickFromGroup);
+            Until(() => rows().Length == 0);
+
+            AsWing(Code.InviteToGroup);
+            Until(() => rows().Length == 2);
+            Transform mine = rows().Single(m => Text(m, "Name") == "pilot");
+            Host.Click(mine.Find("ActionsToggle").gameObject);
+            Act(mine.Find("Menu"), "Leave group");
             Frames(3);
             Assert.Empty(rows());
+        }
+
+        /// <summary>Another pilot's client, whose answers are not read.</summary>
+        private sealed class OtherPilot : IPhotonPeerListener
+        {
+            public void DebugReturn(DebugLevel level, string message) { }
+            public void OnOperationResponse(OperationResponse operationResponse) { }
+            public void OnStatusChanged(StatusCode statusCode) { }
+            public void OnEvent(EventData eventData) { }
         }
     }
 }
