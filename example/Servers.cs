@@ -105,11 +105,14 @@ namespace Nebula.Example
             lock (users)
             {
                 var email = (string)request.Parameters[(byte)ParameterCode.Email];
-                if (!users.ContainsKey(login) && users.Values.Any(u => u.email == email)) code = LoginReturnCode.ERR_EMAIL_DUPLICATE;
-                else if (!users.ContainsKey(login))
+                if (!users.ContainsKey(login))
                 {
-                    users[login] = ((string)request.Parameters[(byte)ParameterCode.Password], email);
-                    code = LoginReturnCode.OK;
+                    if (users.Values.Any(u => u.email == email)) code = LoginReturnCode.ERR_EMAIL_DUPLICATE;
+                    else
+                    {
+                        users[login] = ((string)request.Parameters[(byte)ParameterCode.Password], email);
+                        code = LoginReturnCode.OK;
+                    }
                 }
             }
             return new OperationResponse { Parameters = new ParameterDictionary { { 148, (int)code }, { 144, login }, { 149, "ref-" + login } } };

@@ -286,14 +286,15 @@ namespace Nebula.Example
             change(group);
             var members = (Hashtable)group["members"];
             List<PhotonPeer> At(IEnumerable<string> ids) => ids.Select(id => server.ConnectionOf((byte)ParameterCode.CharacterId, id)).ToList();
+            var removed = new EventData { Code = (byte)GameEventCodes.GroupRemoved, Parameters = new ParameterDictionary { { (byte)ParameterKey.GroupID, group["id"] } } };
             if (groups.ContainsValue(group))
             {
                 server.Push(new EventData { Code = (byte)GameEventCodes.GroupUpdate, Parameters = new ParameterDictionary { { (byte)ParameterKey.GroupID, group } } }, At(members.Keys.Cast<string>()));
-                server.Push(new EventData { Code = (byte)GameEventCodes.GroupRemoved, Parameters = new ParameterDictionary { { (byte)ParameterKey.GroupID, group["id"] } } }, At(before.Where(id => !members.ContainsKey(id))));
+                server.Push(removed, At(before.Where(id => !members.ContainsKey(id))));
             }
             else
             {
-                server.Push(new EventData { Code = (byte)GameEventCodes.GroupRemoved, Parameters = new ParameterDictionary { { (byte)ParameterKey.GroupID, group["id"] } } });
+                server.Push(removed);
             }
             return Servers.Reply(request, 136, GroupOf(Me(request)) ?? new Hashtable());
         }
