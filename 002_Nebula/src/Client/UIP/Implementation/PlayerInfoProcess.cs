@@ -164,9 +164,12 @@ namespace Client.UIP.Implementation
                     }
 
                     //Обновление информации об уровне игрока
-                    playerInfo.Level = NRes.Get.raw.Leveling.LevelForExp(GameData.instance.playerInfo.Exp);
-                    float expProgress = NRes.Get.raw.Leveling.LevelProgress(GameData.instance.playerInfo.Exp);
-                    playerInfo.ProgressExp = expProgress;
+                    if(GameData.instance.playerInfo != null)
+                    {
+                        playerInfo.Level = NRes.Get.raw.Leveling.LevelForExp(GameData.instance.playerInfo.Exp);
+                        float expProgress = NRes.Get.raw.Leveling.LevelProgress(GameData.instance.playerInfo.Exp);
+                        playerInfo.ProgressExp = expProgress;
+                    }
                 }
             }
             // Each pass starts a new coroutine after the wait instead of looping inside this one.
