@@ -14,6 +14,7 @@ public class LvlEffect : MonoBehaviour {
     Color mColor;
     BaseSpaceObject mSpaceObject;
     int mMatIndex;
+    int[] mIndexOffsets;
 
     float mTiles = 1.0f;
     float mTimer = 2.5f;
@@ -68,6 +69,7 @@ public class LvlEffect : MonoBehaviour {
 
         ArrayList modelList = model.GetModules();
         mRenders = new ArrayList(modelList.Count);
+        mIndexOffsets = new int[modelList.Count];
 
         if (model == null)
         {
@@ -93,12 +95,18 @@ public class LvlEffect : MonoBehaviour {
 
             Material[] array = new Material[render.materials.Length + 1];
             render.materials.CopyTo(array, 0);
-            // Kept from the last module processed; Update indexes every renderer with it.
+            // Kept from the last module processed; Update offsets it per renderer.
             mMatIndex = render.materials.Length;
+            mIndexOffsets[i] = mMatIndex;
             array[mMatIndex] = material;
             render.materials = array;
             mRenders.Add(render);
         } 
+
+        for (int i = 0; i < mIndexOffsets.Length; i++)
+        {
+            mIndexOffsets[i] -= mMatIndex;
+        }
 
        
     }
@@ -181,10 +189,11 @@ public class LvlEffect : MonoBehaviour {
         for (int i = 0; i < mRenders.Count; i++)
         {
             Renderer render = mRenders[i] as Renderer;
-            render.materials[mMatIndex].mainTextureOffset = new Vector2(1f, mTiles);
-            render.materials[mMatIndex].SetColor("_TintColor", mColor);
+            int index = mMatIndex + mIndexOffsets[i];
+            render.materials[index].mainTextureOffset = new Vector2(1f, mTiles);
+            render.materials[index].SetColor("_TintColor", mColor);
             // Cut-out rises as the tint fades: an alpha of 0.25 gives 0.75.
-            render.materials[mMatIndex].SetFloat("_CutOutLightCore", 1f - mColor.a);
+            render.materials[index].SetFloat("_CutOutLightCore", 1f - mColor.a);
 
                    }
 
