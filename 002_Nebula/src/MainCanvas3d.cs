@@ -41,7 +41,9 @@ public class MainCanvas3d : MonoBehaviour {
     public static Vector3 GetPointFromWorldToScreen(Vector3 pos) {
         
         if (mThisObj == null) {
-            Get();
+            if (Get() == null) {
+                return Vector3.zero;
+            }
         }
         // Dividing by scaleFactor turns screen pixels into canvas units; at scale 2 a 1000-pixel x
         // becomes 500.
