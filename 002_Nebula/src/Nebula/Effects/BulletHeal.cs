@@ -96,7 +96,7 @@ namespace Nebula.Effects
                         {
                             // Segments are taken from the end of the list, which is the end
                             // nearest the target.
-                            int j = effectContainer.Count - 1 - i;
+                            int j = effectContainer.Count - 1;
                             if (j < 0)
                             {
                                 break;
