@@ -101,7 +101,7 @@ namespace Nebula.Effects
 			var baseObject = targ.GetComponent<BaseSpaceObject>();
 			var smallShieldEffect = baseObject.GetSkillFromList("SmallShield");
 			var shieldEffect = baseObject.GetSkillFromList("Shield");
-			if(mIsMiss || mHitIsAllow)
+			if(mIsMiss || !mHitIsAllow)
 				return;
 			if(smallShieldEffect != null && shieldEffect != null)
 			{
