@@ -81,7 +81,7 @@ namespace Nebula.Effects
             BaseSpaceObject obj = targ.GetComponent<BaseSpaceObject>();
             object s1 = obj.GetSkillFromList("SmallShield");
             object s2 = obj.GetSkillFromList("Shield");
-            if (mIsMiss || mHitIsAllow) return;
+            if (mIsMiss || !mHitIsAllow) return;
             if (s1 != null && s2 != null)
             {
                 mTargetBuf = new ShieldEffect[2];
