@@ -70,10 +70,16 @@ namespace Nebula.Resources
             foreach (XElement element in xDocument.Element("strings").Elements("string"))
             {
                 // Each string element needs a key attribute and one named after the current
-                // language; a missing one throws NullReferenceException, which the
-                // ArgumentException catches do not handle.
-                string key = element.Attribute("key").Value;
-                string val = element.Attribute(language).Value;
+                // language; an entry missing either is logged and skipped.
+                XAttribute keyAttribute = element.Attribute("key");
+                XAttribute valAttribute = element.Attribute(language);
+                if (keyAttribute == null || valAttribute == null)
+                {
+                    Debug.LogError("MISSING STRING ATTRIBUTE, LANGUAGE = " + language);
+                    continue;
+                }
+                string key = keyAttribute.Value;
+                string val = valAttribute.Value;
 
                 // Within one file the first entry for a key wins; later ones are only logged.
                 if (!strings.ContainsKey(key))
