@@ -22,8 +22,8 @@ namespace Nebula.Server.Components
         {
             var componentElement = base.ToXElement();
             // Both values are written with two decimals, e.g. a radius of 2.5 becomes "2.50".
-            componentElement.SetAttributeValue("cooldown", cooldown.ToString("F2"));
-            componentElement.SetAttributeValue("radius", radius.ToString("F2"));
+            componentElement.SetAttributeValue("cooldown", cooldown.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
+            componentElement.SetAttributeValue("radius", radius.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
             return componentElement;
         }
     }

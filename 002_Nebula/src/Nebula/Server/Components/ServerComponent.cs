@@ -19,7 +19,7 @@ namespace Nebula.Server.Components
         public static string FormatVector(Vector3 pos)
         {
             // One decimal per axis, comma-separated, e.g. (1.2, 0, -3) gives "1.2,0.0,-3.0".
-            return string.Format("{0:F1},{1:F1},{2:F1}", pos.x, pos.y, pos.z);
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:F1},{1:F1},{2:F1}", pos.x, pos.y, pos.z);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Nebula.Server.Components
             XElement xml = base.ToXElement();
 
             // Written with two decimals, so 150 becomes "150.00".
-            xml.SetAttributeValue("additional_hp", additionalHP.ToString("F2"));
+            xml.SetAttributeValue("additional_hp", additionalHP.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
             return xml;
         }
     }

@@ -23,7 +23,7 @@ namespace Nebula.Server.Components
         {
             XElement xml = base.ToXElement();
             // Written with two decimals, for example 30 becomes "30.00".
-            xml.SetAttributeValue("interval", interval.ToString("F2"));
+            xml.SetAttributeValue("interval", interval.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
             return xml;
         }
     }

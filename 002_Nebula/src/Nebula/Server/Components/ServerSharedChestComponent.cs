@@ -29,8 +29,8 @@ namespace Nebula.Server.Components
         public override XElement ToXElement()
         {
             XElement xml = base.ToXElement();
-            xml.SetAttributeValue("duration", duration.ToString("F2"));
-            xml.SetAttributeValue("update_drop_list_interval", updateDropListInterval.ToString("F2"));
+            xml.SetAttributeValue("duration", duration.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
+            xml.SetAttributeValue("update_drop_list_interval", updateDropListInterval.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
             xml.SetAttributeValue("drop_list", dropList.ToString());
             return xml;
         }

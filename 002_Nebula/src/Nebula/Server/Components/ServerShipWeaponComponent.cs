@@ -33,7 +33,7 @@ namespace Nebula.Server.Components
         {
             var xml = base.ToXElement();
             xml.SetAttributeValue("difficulty", difficulty.ToString());
-            xml.SetAttributeValue("cooldown", cooldown.ToString("F2"));
+            xml.SetAttributeValue("cooldown", cooldown.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
             return xml;
         }
     }

@@ -27,7 +27,7 @@ namespace Nebula.Server.Components
         {
             var xml = base.ToXElement();
             xml.SetAttributeValue("sub_type", ComponentSubType.SIMPLE_MOVABLE.ToString());
-            xml.SetAttributeValue("speed", speed.ToString("F2"));
+            xml.SetAttributeValue("speed", speed.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
             return xml;
         }
     }
