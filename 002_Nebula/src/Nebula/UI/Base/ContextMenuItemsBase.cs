@@ -451,7 +451,8 @@ namespace Nebula.UI.Base
                     okButtonText = this.ResourceString("OK"),
                     okAction = (selectedInventoryItem, count) => 
                     {
-                        NetworkGame.Instance().ApplyUpgradeToOutpost(item.Id, selectedInventoryItem.Object.Id);
+                        if(selectedInventoryItem != null)
+                            NetworkGame.Instance().ApplyUpgradeToOutpost(item.Id, selectedInventoryItem.Object.Id);
                     }
                 };
                 MainCanvas.Get.Show(CanvasPanelType.UniversalInventoryView, data);
