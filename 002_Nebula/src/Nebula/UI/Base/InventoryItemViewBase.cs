@@ -209,6 +209,10 @@ namespace Nebula.UI.Base
             if (mItem == null)
                 return;
 
+            iconImage.color = Color.white;
+            nameText.color = Utils.ItemColor(mItem.Object.MyColor());
+            SetLevelText(mItem);
+
             if (player == null)
                 return;
 
