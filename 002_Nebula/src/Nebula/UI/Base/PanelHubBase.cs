@@ -121,10 +121,14 @@ namespace Nebula.UI.Base
             raceElectionToggle.SetSingleListener(OnRaceElectionToggle);
 
             inventoryToggle.Select();
+            bool inventoryWasOn = inventoryToggle.isOn;
             inventoryToggle.isOn = true;
-            // Shows the inventory view directly as well as setting the toggle, because the
-            // toggle's own callback skips Show when mToggleType already says Inventory.
-            Show(ViewType.Inventory);
+            // Shows the inventory view directly when the toggle was already on, because setting
+            // it then fires no callback; otherwise the toggle's callback has built the view.
+            if (inventoryWasOn)
+            {
+                Show(ViewType.Inventory);
+            }
         }
 
         /// <summary>
