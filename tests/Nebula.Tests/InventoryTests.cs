@@ -544,7 +544,7 @@ namespace Nebula.Tests
             Assert.Equal(new[] { iconRed, nameRed, levelRed }, new[] { row.iconImage.color == Color.red, row.nameText.color == Color.red, row.levelText.color == Color.red });
         }
 
-        /// <summary>A stack of up to three moves or goes one at a time; a larger one asks the splitter for the count, 1 to the stack.</summary>
+        /// <summary>A stack of up to three moves or goes one at a time; a larger one asks the splitter for the count, 1 to the stack, and moves that stack even when another row is selected meanwhile.</summary>
         [Theory]
         [InlineData(InventoryType.Ship, "To station", 3)]
         [InlineData(InventoryType.Ship, "To station", 4)]
@@ -566,16 +566,18 @@ namespace Nebula.Tests
                 Servers.SelectCharacter.Push(new EventData { Code = (byte)GameEventCodes.Generic, Parameters = new ParameterDictionary {
                     { (byte)ParameterKey.SubCode, (int)SelectCharacterGenericEventSubCode.Bank }, { (byte)ParameterKey.AdditionalData, Hold(stack) } } });
             }
-            else PushCargo(stack);
+            else PushCargo(stack, new Hashtable { { "id", "y" }, { "type", (byte)InventoryObjectType.RepairKit }, { "count", 9 } });
             Until(() => Count("x") == count.ToString());
             int sent = Servers.Game.Received.Count + Servers.SelectCharacter.Received.Count;
             Act("x", label);
             if (label == "Delete" && hold == InventoryType.Ship) Confirm("Delete the item?");
             Assert.Equal(count > 3, MainCanvas.Get.Exists(CanvasPanelType.SplitterView));
+            if (count > 3 && hold == InventoryType.Ship) Host.Click(Row("y").gameObject);
             if (count > 3) Split(count, 2);
             Assert.Equal(sent + 1, Servers.Game.Received.Count + Servers.SelectCharacter.Received.Count);
             object moved = hold == InventoryType.Bank ? Servers.SelectCharacter.Received.Last().Parameters[(byte)ParameterCode.Count] : Args(LastAction()).Last();
             Assert.Equal(count > 3 ? 2 : 1, moved);
+            if (hold == InventoryType.Ship) Assert.Equal("x", Args(LastAction())[^2]);
         }
     }
 }

@@ -210,6 +210,7 @@ namespace Nebula.UI
             {
                 // The selection may have been cleared while the dialog was open; in that case
                 // nothing is destroyed.
+                var selected = source.selected;
                 if (source.selected != null)
                 {
 
@@ -219,8 +220,8 @@ namespace Nebula.UI
                     if (source.selected.Count <= 3)
                         NRPC.DestroyInventoryItem(source.currentType, source.selected.Object.Type, source.selected.Object.Id, 1);
                     else
-                        SplitterView.Create(1, source.selected.Count, cnt =>
-                            NRPC.DestroyInventoryItem(source.currentType, source.selected.Object.Type, source.selected.Object.Id, cnt)
+                        SplitterView.Create(1, selected.Count, cnt =>
+                            NRPC.DestroyInventoryItem(source.currentType, selected.Object.Type, selected.Object.Id, cnt)
                         );
                 }
             }, mStrResNo, () =>

@@ -686,8 +686,8 @@ namespace Nebula.UI
 								// Stacks of three or fewer move one unit per click without asking.
 								// Larger stacks open a splitter from 1 to Count. For example,
 								// Count 3 moves 1, and Count 4 offers 1..4. Count is read from the
-								// item captured when the button was built, but the id and type are
-								// read from the selection at click time.
+								// item captured when the button was built, but for a single unit the
+								// id and type are read from the selection at click time.
 								if (item.Count <= 3)
 								{
 									NRPC.MoveItemFromInventoryToStation(inventory.selected.Object.Type, inventory.selected.Object.Id, 1);
@@ -695,7 +695,7 @@ namespace Nebula.UI
 								else
 								{
 									SplitterView.Create(1, item.Count, delegate(int cnt) {
-										NRPC.MoveItemFromInventoryToStation(inventory.selected.Object.Type, inventory.selected.Object.Id, cnt);									
+										NRPC.MoveItemFromInventoryToStation(item.Object.Type, item.Object.Id, cnt);									
 									});
 								}
 						});
@@ -713,7 +713,7 @@ namespace Nebula.UI
 								else
 								{
 									SplitterView.Create(1, item.Count, delegate(int cnt) {
-										NRPC.MoveItemFromStationToInventory(inventory.selected.Object.Type, inventory.selected.Object.Id, cnt);									
+										NRPC.MoveItemFromStationToInventory(item.Object.Type, item.Object.Id, cnt);									
 									});
 								}
 	                        });

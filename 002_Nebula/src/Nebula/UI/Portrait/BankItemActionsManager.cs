@@ -58,9 +58,10 @@ namespace Nebula.UI.Portrait
                     {
                         // The amount is sent only when the splitter calls back, but the actions
                         // panel below is destroyed straight away in either branch.
-                        SplitterView.Create(1, inventory.selected.Count, (int cnt) =>
+                        var selected = inventory.selected;
+                        SplitterView.Create(1, selected.Count, (int cnt) =>
                         {
-                            SelectCharacterGame.Instance().MoveBankToStation(inventory.selected.Object.Id, cnt);
+                            SelectCharacterGame.Instance().MoveBankToStation(selected.Object.Id, cnt);
                         });
                     }
 
@@ -79,9 +80,10 @@ namespace Nebula.UI.Portrait
                     }
                     else
                     {
-                        SplitterView.Create(1, inventory.selected.Count, (int cnt) =>
+                        var selected = inventory.selected;
+                        SplitterView.Create(1, selected.Count, (int cnt) =>
                         {
-                            SelectCharacterGame.Instance().RemoveBankItem(inventory.selected.Object.Id, cnt);
+                            SelectCharacterGame.Instance().RemoveBankItem(selected.Object.Id, cnt);
                         });
                     }
 

@@ -143,9 +143,10 @@ namespace Nebula.UI.Portrait
                 }
                 else
                 {
-                    SplitterView.Create(1, inventory.selected.Count, (int cnt) =>
+                    var selected = inventory.selected;
+                    SplitterView.Create(1, selected.Count, (int cnt) =>
                     {
-                        NRPC.MoveItemFromInventoryToStation(inventory.selected.Object.Type, inventory.selected.Object.Id, cnt);
+                        NRPC.MoveItemFromInventoryToStation(selected.Object.Type, selected.Object.Id, cnt);
                     });
                 }
 
@@ -163,9 +164,10 @@ namespace Nebula.UI.Portrait
                 }
                 else
                 {
-                    SplitterView.Create(1, inventory.selected.Count, (int cnt) =>
+                    var selected = inventory.selected;
+                    SplitterView.Create(1, selected.Count, (int cnt) =>
                     {
-                        NRPC.MoveItemFromStationToInventory(inventory.selected.Object.Type, inventory.selected.Object.Id, cnt);
+                        NRPC.MoveItemFromStationToInventory(selected.Object.Type, selected.Object.Id, cnt);
                     });
                 }
 
@@ -187,9 +189,10 @@ namespace Nebula.UI.Portrait
                 }
                 else
                 {
-                    SplitterView.Create(1, inventory.selected.Count, (int cnt) =>
+                    var selected = inventory.selected;
+                    SplitterView.Create(1, selected.Count, (int cnt) =>
                     {
-                        SelectCharacterGame.Instance().MoveStationToBank(inventory.selected.Object.Id, cnt);
+                        SelectCharacterGame.Instance().MoveStationToBank(selected.Object.Id, cnt);
                     });
                 }
 
