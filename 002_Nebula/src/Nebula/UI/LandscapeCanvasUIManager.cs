@@ -113,7 +113,7 @@ namespace Nebula.UI
                 mUIPfbs= new UIPrefabPath[]
                 {
                     new UIPrefabPath() { panelType = CanvasPanelType.PanelHub, path = "Prefabs/UI/PanelHub" }, // PanelHub
-                    new UIPrefabPath() { path = "Prefabs/UI/LoginView" }, // Login View
+                    new UIPrefabPath() { panelType = CanvasPanelType.LoginView, path = "Prefabs/UI/LoginView" }, // Login View
                     new UIPrefabPath() { panelType = CanvasPanelType.SelectCharacterView, path = "Prefabs/UI/Select_Character_View" }, // Select character view
                     new UIPrefabPath() { panelType = CanvasPanelType.SelectRaceView, path = "Prefabs/UI/Select_Race_View" }, // Select race view
                     new UIPrefabPath() { panelType = CanvasPanelType.SelectWorkshopView, path = "Prefabs/UI/Select_Workshop_View" }, // Select workshop view
