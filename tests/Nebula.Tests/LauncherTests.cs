@@ -84,6 +84,8 @@ namespace Nebula.Tests
             Thread.Sleep(50);
             Frames(4);
             Assert.Equal(2, web.Requests.Count(r => r.Path == "/images/blank.png"));
+            Host.Click(posts[0].gameObject);
+            Assert.Null(news.selectedPostImage.overrideSprite);
         }
 
         [Fact]

@@ -94,6 +94,7 @@ namespace Nebula.UI
         public void OnPostClicked(Nebula.Client.News.PostEntry post)
         {
             SelectPost(post);
+            selectedPostImage.overrideSprite = null;
 
             if (mCachedSprites.ContainsKey(post.postID))
                 selectedPostImage.overrideSprite = mCachedSprites[post.postID];
