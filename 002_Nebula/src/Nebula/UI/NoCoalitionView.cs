@@ -28,6 +28,7 @@ namespace Nebula.UI
 			else
 			{
 				createCoalitionButton.transform.parent.gameObject.ActivateSelf() ;
+				createCoalitionButton.gameObject.ActivateSelf() ;
 			}
 		}
 	}
