@@ -225,6 +225,7 @@ public class PassiveBonusView : MonoBehaviour
 			learnNextTierButton.DeactivateSelf();
 			return true;
 		}
+		learnNextTierButton.ActivateSelf();
 		return false;
 	}
 }
