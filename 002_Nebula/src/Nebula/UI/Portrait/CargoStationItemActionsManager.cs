@@ -43,8 +43,7 @@ namespace Nebula.UI.Portrait
                 return;
             }
 
-            // Unlike the space variant, the default case leaves the buttons untouched, so an
-            // unknown type keeps whatever the earlier setup showed.
+            // The default case deactivates the buttons, so an unknown type shows no actions.
             switch (inventory.selected.Object.Type)
             {
                 case InventoryObjectType.FUEL:
@@ -229,6 +228,7 @@ namespace Nebula.UI.Portrait
                     }
                 default:
                     {
+                        DeactivateFrom(0);
                         break;
                     }
             }
