@@ -149,7 +149,7 @@ namespace Nebula.UI
                         new UIPrefabPath () { panelType = CanvasPanelType.SelectCharacterView, path =  "Prefabs/UI/Portrait/Select_Character_ViewPortrait"},
                         new UIPrefabPath () { panelType = CanvasPanelType.SelectRaceView, path = "Prefabs/UI/Portrait/Select_Race_ViewPortrait"},
                         new UIPrefabPath () { panelType = CanvasPanelType.SelectWorkshopView, path = "Prefabs/UI/Portrait/Select_Workshop_ViewPortrait"},
-                        new UIPrefabPath () { path = "Prefabs/UI/Portrait/LoginViewPortrait"},
+                        new UIPrefabPath () { panelType = CanvasPanelType.LoginView, path = "Prefabs/UI/Portrait/LoginViewPortrait"},
                         new UIPrefabPath () { panelType = CanvasPanelType.BuffsView, path = "Prefabs/UI/Portrait/Buffs_ViewPortrait" },
                         new UIPrefabPath () { panelType = CanvasPanelType.SchemeCraftView, path = "Prefabs/UI/Portrait/CraftViewPortrait"},
                         new UIPrefabPath () { panelType = CanvasPanelType.ActionProgressView, path = "Prefabs/UI/Action_Progress_View" },
