@@ -331,7 +331,9 @@ namespace Nebula.UI
                     mAgroTimer = 1;
                     if (mImage != null)
                     {
-                        mImage.color = ItemUtils.AgroColor(mThisItem);
+                        Color agroColor = ItemUtils.AgroColor(mThisItem);
+                        agroColor.a = mImage.color.a;
+                        mImage.color = agroColor;
                     }
                 }
             }
