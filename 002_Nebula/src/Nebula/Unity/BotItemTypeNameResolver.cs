@@ -83,16 +83,20 @@ namespace Nebula.Unity
                 }
                 if (mmoBotComponent.botSubType.HasValue)
                 {
-                    // Indexing throws KeyNotFoundException for a subtype missing from the map, so
-                    // any new BotItemSubType needs an entry in the constructor.
-                    return mNames[mmoBotComponent.botSubType.Value]();
+                    // A subtype missing from the map yields an empty string, so any new
+                    // BotItemSubType needs an entry in the constructor to get a name.
+                    Func<string> name;
+                    if (mNames.TryGetValue(mmoBotComponent.botSubType.Value, out name))
+                    {
+                        return name();
+                    }
                 }
                 return string.Empty;
             }
             if (item is NpcItem)
             {
-                // NpcItem subtypes go through the same map and fail the same way on an unmapped
-                // value.
+                // NpcItem subtypes go through the same map; indexing throws KeyNotFoundException
+                // on an unmapped value.
                 return mNames[(item as NpcItem).SubType]();
             }
             return string.Empty;
