@@ -95,7 +95,7 @@ namespace Nebula.Unity
 					return distance - this.Resolve(target);
 
 				case Common.ItemType.player:
-					if (target.raceable.race != player.raceable.race)
+					if (target.raceable == null || player.raceable == null || target.raceable.race != player.raceable.race)
 					{
 						// Enemy players only need to be within weapon optimal distance.
 						return distance - GameData.instance.ship.Weapon.optimalDistance;
