@@ -201,7 +201,7 @@ namespace Nebula.Unity
         {
             LoadResources();
             // Codes with their own colour are handled first; the rest use the table in red, and
-            // any other code gives an empty string.
+            // any code without a table entry gives an empty string.
             switch (error)
             {
                 case RPCErrorCode.TOO_FAR:
@@ -249,7 +249,7 @@ namespace Nebula.Unity
                 case RPCErrorCode.TARGET_BEACON_SLOTS_IS_FULL:
                     return GetError(error);
                 default:
-                    return string.Empty;
+                    return GetError(error);
             }
         }
 
