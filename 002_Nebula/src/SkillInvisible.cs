@@ -21,6 +21,7 @@ public class SkillInvisible : MonoBehaviour {
     Color mColor;
     BaseSpaceObject mSpaceObject;
     int mMatIndex;
+    int[] mMatOffsets;
 
     float mTiles = 1.0f;
     float mTimer = 2.0f;
@@ -71,6 +72,7 @@ public class SkillInvisible : MonoBehaviour {
         ArrayList modelList = model.GetModules();
         mRenders = new ArrayList(modelList.Count);
         mOldMaterials = new ArrayList(modelList.Count);
+        mMatOffsets = new int[modelList.Count];
 
         if (model == null)
         {
@@ -99,9 +101,15 @@ public class SkillInvisible : MonoBehaviour {
             mMatIndex = render.materials.Length;
             array[mMatIndex] = material;
             render.materials = array;
+            mMatOffsets[i] = mMatIndex;
 
             mRenders.Add(render);
 
+        }
+
+        for (int i = 0; i < mMatOffsets.Length; i++)
+        {
+            mMatOffsets[i] -= mMatIndex;
         }
 
        
@@ -206,7 +214,7 @@ public class SkillInvisible : MonoBehaviour {
                             // original slot 0 is saved, and the last slot is dropped. For example,
                             // [A, B, overlay] becomes [overlay, B] with A saved.
                             Material[] array = new Material[render.materials.Length - 1];
-                            array[0] = render.materials[mMatIndex];
+                            array[0] = render.materials[mMatIndex + mMatOffsets[i]];
                             for (int t = 1; t < render.materials.Length - 1; t++)
                             {
                                 array[t] = render.materials[t];
@@ -246,8 +254,9 @@ public class SkillInvisible : MonoBehaviour {
         {
             Renderer render = mRenders[i] as Renderer;
 
-            render.materials[mMatIndex].SetColor("_Color", mColor);
-            render.materials[mMatIndex].SetFloat("_FPOW", mFresnel);
+            int index = mOldMaterials.Count == 0 ? mMatIndex + mMatOffsets[i] : mMatIndex;
+            render.materials[index].SetColor("_Color", mColor);
+            render.materials[index].SetFloat("_FPOW", mFresnel);
 
         }
 
