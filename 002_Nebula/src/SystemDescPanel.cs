@@ -67,7 +67,7 @@ public class SystemDescPanel : MonoBehaviour
         // Needs a MainCanvas in the scene. SetParent keeps the world transform, so scale and
         // position are reset afterwards to sit at the canvas centre.
         instacomp.transform.SetParent(FindObjectOfType<MainCanvas>().transform);
-        instacomp.transform.localScale = Vector2.one;
+        instacomp.transform.localScale = Vector3.one;
         instacomp.transform.localPosition = Vector3.zero;
         return instacomp;
     }
