@@ -24,28 +24,28 @@ public class MyTools
 	/// </summary>
 	public static void RecalcMaterialIndexes(int index, BaseSpaceObject mSpaceObject, object thisClass)
 	{
-		var skillFromList = mSpaceObject.GetSkillFromList("LvlEffect");
-		var skillFromList2 = mSpaceObject.GetSkillFromList("SkillHeal");
-		var skillFromList3 = mSpaceObject.GetSkillFromList("SkillInvise");
-		if (skillFromList != null && skillFromList != thisClass)
+		var lvlEffectSkill = mSpaceObject.GetSkillFromList("LvlEffect");
+		var healSkill = mSpaceObject.GetSkillFromList("SkillHeal");
+		var inviseSkill = mSpaceObject.GetSkillFromList("SkillInvise");
+		if (lvlEffectSkill != null && lvlEffectSkill != thisClass)
 		{
-			var lvlEffect = skillFromList as LvlEffect;
+			var lvlEffect = lvlEffectSkill as LvlEffect;
 			if (lvlEffect.GetMatIndex() > index)
 			{
 				lvlEffect.SetMatIndex(lvlEffect.GetMatIndex() - 1);
 			}
 		}
-		if (skillFromList2 != null && skillFromList2 != thisClass)
+		if (healSkill != null && healSkill != thisClass)
 		{
-			var healEffect = skillFromList2 as HealEffect;
+			var healEffect = healSkill as HealEffect;
 			if (healEffect.GetMatIndex() > index)
 			{
 				healEffect.SetMatIndex(healEffect.GetMatIndex() - 1);
 			}
 		}
-		if (skillFromList3 != null && skillFromList3 != thisClass)
+		if (inviseSkill != null && inviseSkill != thisClass)
 		{
-			var skillInvisible = skillFromList3 as SkillInvisible;
+			var skillInvisible = inviseSkill as SkillInvisible;
 			if (skillInvisible.GetMatIndex() > index)
 			{
 				skillInvisible.SetMatIndex(skillInvisible.GetMatIndex() - 1);
@@ -61,12 +61,12 @@ public class MyTools
 	{
 		// 57.29578 converts radians to degrees. Negative angles are wrapped into 0..360; for
 		// example, -90 becomes 270.
-		float num = Mathf.Atan2(end.y - start.y, end.x - start.x) * 57.29578f;
-		if (0f > num)
+		float angle = Mathf.Atan2(end.y - start.y, end.x - start.x) * 57.29578f;
+		if (0f > angle)
 		{
-			num += 360f;
+			angle += 360f;
 		}
-		return num;
+		return angle;
 	}
 
 	private static CanvasGroup GetCanvasGroup(GameObject obj)
@@ -91,10 +91,10 @@ public class MyTools
 	{
 		var raycastResult = hits[index];
 		var gameObject = raycastResult.gameObject;
-		var gameObject2 = gameObject.transform.parent.gameObject;
-		if (gameObject2 != null)
+		var parent = gameObject.transform.parent.gameObject;
+		if (parent != null)
 		{
-			if (gameObject2.name == "RaycastExeption")
+			if (parent.name == "RaycastExeption")
 			{
 				index--;
 				if (index >= 0 && index < hits.Count)
@@ -390,7 +390,7 @@ public class MyTools
 			{
 				AddDamageMassage(component, isSplash.GetDamage(), true, false, isSplash.GetCrit());
 			}
-			GameObject gameObject = null;
+			GameObject splashRing = null;
 			if (isSplash != null)
 			{
 				string path = "Effects/BulletExplosionSplashSmall";
@@ -398,86 +398,86 @@ public class MyTools
 				{
 					path = "Effects/BulletExplosionSplash";
 				}
-				gameObject = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get(path), pos, rot) as GameObject;
-				gameObject.AddComponent<TimedObjectDestructorManual>().DestroyWithDelay(2f);
+				splashRing = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get(path), pos, rot) as GameObject;
+				splashRing.AddComponent<TimedObjectDestructorManual>().DestroyWithDelay(2f);
 			}
 			for (int i = 0; i < num; i++)
 			{
-				string text = string.Empty;
+				string suffix = string.Empty;
 				pos = targ.transform.position + bound;
 				if (isSplash != null)
 				{
-					float num2 = 3f;
+					float radius = 3f;
 					// Random.Range is given ints, so whole numbers come out. These are then passed
 					// to Cos and Sin as radians, not degrees, which scatters each blast about 3
 					// units from the center.
-					float num3 = UnityEngine.Random.Range(-90, 90);
-					float num4 = UnityEngine.Random.Range(-180, 180);
-					float num5 = num2 * Mathf.Cos(num3) * Mathf.Cos(num4);
-					float num6 = num2 * Mathf.Cos(num3) * Mathf.Sin(num4);
-					float num7 = num2 * Mathf.Sin(num3);
-					pos += new Vector3(num5, num6, num7);
-					text = "_mini";
+					float elevation = UnityEngine.Random.Range(-90, 90);
+					float azimuth = UnityEngine.Random.Range(-180, 180);
+					float offsetX = radius * Mathf.Cos(elevation) * Mathf.Cos(azimuth);
+					float offsetY = radius * Mathf.Cos(elevation) * Mathf.Sin(azimuth);
+					float offsetZ = radius * Mathf.Sin(elevation);
+					pos += new Vector3(offsetX, offsetY, offsetZ);
+					suffix = "_mini";
 				}
-				GameObject gameObject2;
+				GameObject explosion;
 				if (type == BulletType.explosion_mini)
 				{
-					gameObject2 = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/BulletExplosion3"), pos, rot) as GameObject;
+					explosion = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/BulletExplosion3"), pos, rot) as GameObject;
 					PlayExplosionOnMyPlayer(skillProperties, Race.Terran);
 				}
 				else if (type == BulletType.explosion)
 				{
-					gameObject2 = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/BulletExplosion" + text), pos, rot) as GameObject;
+					explosion = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/BulletExplosion" + suffix), pos, rot) as GameObject;
 					PlayExplosionOnMyPlayer(skillProperties, Race.Terran);
 				}
 				else if (type == BulletType.explosion_big)
 				{
-					gameObject2 = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/BulletExplosion2"), pos, rot) as GameObject;
+					explosion = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/BulletExplosion2"), pos, rot) as GameObject;
 					PlayExplosionOnMyPlayer(skillProperties, Race.Terran);
 				}
 				else if (type == BulletType.magnito)
 				{
-					gameObject2 = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/BulletExplosionElectro" + text), pos, rot) as GameObject;
+					explosion = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/BulletExplosionElectro" + suffix), pos, rot) as GameObject;
 					PlayExplosionOnMyPlayer(skillProperties, Race.Mecha);
 				}
 				else if (type == BulletType.gravi)
 				{
-					gameObject2 = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/BulletExplosionGravi" + text), pos, rot) as GameObject;
+					explosion = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/BulletExplosionGravi" + suffix), pos, rot) as GameObject;
 					PlayExplosionOnMyPlayer(skillProperties, Race.Mecha);
 				}
 				else if (type == BulletType.gravi_big)
 				{
-					gameObject2 = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/BulletExplosionGravi2"), pos, rot) as GameObject;
+					explosion = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/BulletExplosionGravi2"), pos, rot) as GameObject;
 					PlayExplosionOnMyPlayer(skillProperties, Race.Mecha);
 				}
 				else if (type == BulletType.poison)
 				{
-					gameObject2 = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/bulletExplosionPoison" + text), pos, rot) as GameObject;
+					explosion = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/bulletExplosionPoison" + suffix), pos, rot) as GameObject;
 					PlayExplosionOnMyPlayer(skillProperties, Race.Insectoid);
 				}
 				else if (type == BulletType.poison2)
 				{
-					gameObject2 = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/bulletExplosionPoison2" + text), pos, rot) as GameObject;
+					explosion = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/bulletExplosionPoison2" + suffix), pos, rot) as GameObject;
 					PlayExplosionOnMyPlayer(skillProperties, Race.Insectoid);
 				}
 				else
 				{
-					gameObject2 = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/BulletExplosion" + text), pos, rot) as GameObject;
+					explosion = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get("Effects/BulletExplosion" + suffix), pos, rot) as GameObject;
 					PlayExplosionOnMyPlayer(skillProperties, Race.Terran);
 				}
 				// Parenting keeps the effects moving with the target, and pos is set again after
 				// the parent change.
 				if (parentToTarg)
 				{
-					gameObject2.transform.parent = targ.transform;
-					gameObject2.transform.position = pos;
-					if (gameObject != null)
+					explosion.transform.parent = targ.transform;
+					explosion.transform.position = pos;
+					if (splashRing != null)
 					{
-						gameObject.transform.parent = targ.transform;
-						gameObject.transform.position = pos;
+						splashRing.transform.parent = targ.transform;
+						splashRing.transform.position = pos;
 					}
 				}
-				gameObject2.AddComponent<TimedObjectDestructorManual>().DestroyWithDelay(3.5f);
+				explosion.AddComponent<TimedObjectDestructorManual>().DestroyWithDelay(3.5f);
 			}
 		}
 	}
