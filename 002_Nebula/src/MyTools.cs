@@ -59,9 +59,9 @@ public class MyTools
 	
 	public static float Angle(Vector3 start, Vector3 end)
 	{
-		// 57.29578 converts radians to degrees. Negative angles are wrapped into 0..360; for
+		// Mathf.Rad2Deg converts radians to degrees. Negative angles are wrapped into 0..360; for
 		// example, -90 becomes 270.
-		float angle = Mathf.Atan2(end.y - start.y, end.x - start.x) * 57.29578f;
+		float angle = Mathf.Atan2(end.y - start.y, end.x - start.x) * Mathf.Rad2Deg;
 		if (0f > angle)
 		{
 			angle += 360f;
