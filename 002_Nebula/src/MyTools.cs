@@ -384,7 +384,6 @@ public class MyTools
 			// Negating only the raw z component of the quaternion mirrors the rotation without
 			// renormalizing it.
 			rot.z *= -1f;
-			int num = _iteration;
 			BaseSpaceObject component = targ.GetComponent<BaseSpaceObject>();
 			if (showMsg && isSplash != null && isSplash.GetShomMsg() && component != null)
 			{
@@ -401,7 +400,7 @@ public class MyTools
 				splashRing = UnityEngine.Object.Instantiate(Singleton<NRes>.Get.prefabsEffects.Get(path), pos, rot) as GameObject;
 				splashRing.AddComponent<TimedObjectDestructorManual>().DestroyWithDelay(2f);
 			}
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < _iteration; i++)
 			{
 				string suffix = string.Empty;
 				pos = targ.transform.position + bound;
