@@ -32,13 +32,13 @@ public class LoadScenesAlternate : MonoBehaviour
 
 	public static void Load(string scene)
 	{
-		string text = scene;
+		string firstScene = scene;
 		// An empty queue means no transition is running, so the loading scene goes first and the
 		// requested scene follows it.
 		if (queuedScenes.Count == 0)
 		{
 			queuedScenes.Add((object)"LoadScene");
-			text = "LoadScene";
+			firstScene = "LoadScene";
 		}
 		queuedScenes.Add((object)scene);
 		// During a running transition the scene is only appended; OnLevelWasLoaded loads it after
@@ -47,7 +47,7 @@ public class LoadScenesAlternate : MonoBehaviour
 		{
 			loadingStarted = true;
 			LoadScenes.CreateLoadingScreen();
-			Application.LoadLevelAsync(text);
+			Application.LoadLevelAsync(firstScene);
 		}
 	}
 
@@ -56,18 +56,18 @@ public class LoadScenesAlternate : MonoBehaviour
 	/// </summary>
 	private void RemoveSceneFromQueue(string scene)
 	{
-		int num = -1;
+		int index = -1;
 		for (int i = 0; i < queuedScenes.Count; i++)
 		{
 			if (queuedScenes[i].ToString() == scene)
 			{
-				num = i;
+				index = i;
 				break;
 			}
 		}
-		if (num >= 0)
+		if (index >= 0)
 		{
-			queuedScenes.RemoveAt(num);
+			queuedScenes.RemoveAt(index);
 		}
 	}
 
@@ -111,8 +111,8 @@ public class LoadScenesAlternate : MonoBehaviour
 		{
 			Debug.Log((object)"start unloading resources.....".Color("red"));
 			Singleton<NRes>.Get.Clear();
-			AsyncOperation async = Resources.UnloadUnusedAssets();
-			while (!async.isDone)
+			AsyncOperation unloadOperation = Resources.UnloadUnusedAssets();
+			while (!unloadOperation.isDone)
 			{
 				yield return (object)new WaitForEndOfFrame();
 			}
@@ -120,8 +120,8 @@ public class LoadScenesAlternate : MonoBehaviour
 		// The entry stays queued here; OnLevelWasLoaded removes it when this load completes.
 		string scene = queuedScenes[0].ToString();
 		Debug.Log((object)("load " + scene));
-		AsyncOperation async2 = Application.LoadLevelAsync(scene);
-		while (!async2.isDone)
+		AsyncOperation loadOperation = Application.LoadLevelAsync(scene);
+		while (!loadOperation.isDone)
 		{
 			yield return (object)new WaitForEndOfFrame();
 		}
