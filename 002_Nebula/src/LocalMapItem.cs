@@ -211,15 +211,15 @@ public class LocalMapItem:MonoBehaviour
                 else
                 {
 
-                    // Other item types, and type 0 without a character, fall through to "unknown".
-                    if (item.Type == 0)
+                    // Other item types, and a player without a character, fall through to "unknown".
+                    if (item.Type == (byte)Common.ItemType.player)
                     {
                         if (item.character != null)
                             return item.character.login;
                     }
-                    else if (item.Type == 6)
+                    else if (item.Type == (byte)Common.ItemType.teleport)
                         return item.Name;
-                    else if (item.Type == 7)
+                    else if (item.Type == (byte)Common.ItemType.station)
                         return item.Name;
                 }
             }
