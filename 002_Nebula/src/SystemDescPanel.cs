@@ -58,18 +58,18 @@ public class SystemDescPanel : MonoBehaviour
 
     public static SystemDescPanel Setup(string sId)
     {
-        var instaprefab = Resources.Load("Prefabs/UI/Zone_Desc_View") as GameObject;
-        SystemDescPanel instacomp = GameObject.Instantiate(instaprefab).GetComponent<SystemDescPanel>();
+        var prefab = Resources.Load("Prefabs/UI/Zone_Desc_View") as GameObject;
+        SystemDescPanel panel = GameObject.Instantiate(prefab).GetComponent<SystemDescPanel>();
         // sId must exist both as a location in the raw resources and as a world in GameData.
-        instacomp.Init(Singleton<NRes>.Get.raw.GetLocation(sId).name, GameData.instance.worlds.GetWorld(sId).underAttack,Singleton<NRes>.Get.raw.GetLocation(sId).level.ToString()
+        panel.Init(Singleton<NRes>.Get.raw.GetLocation(sId).name, GameData.instance.worlds.GetWorld(sId).underAttack,Singleton<NRes>.Get.raw.GetLocation(sId).level.ToString()
             ,Common.CommonUtils.RaceName(GameData.instance.worlds.GetWorld(sId).currentRace), Common.CommonUtils.RaceName(GameData.instance.worlds.GetWorld(sId).attackedRace)
             , " description coming soon");
         // Needs a MainCanvas in the scene. SetParent keeps the world transform, so scale and
         // position are reset afterwards to sit at the canvas centre.
-        instacomp.transform.SetParent(FindObjectOfType<MainCanvas>().transform);
-        instacomp.transform.localScale = Vector3.one;
-        instacomp.transform.localPosition = Vector3.zero;
-        return instacomp;
+        panel.transform.SetParent(FindObjectOfType<MainCanvas>().transform);
+        panel.transform.localScale = Vector3.one;
+        panel.transform.localPosition = Vector3.zero;
+        return panel;
     }
 
     public void Close()
