@@ -1618,25 +1618,25 @@ public class PlayerSkillList
         GameObject effectCore = Game.Space.Singleton<NRes>.Get.prefabsEffects.Get("Effects/SkillShield");
 
         var effectInstance = GameObject.Instantiate(effectCore, itm.transform.position, itm.transform.rotation) as GameObject;
-        ShieldEffect headEffect1 = effectInstance.GetComponentInChildren<ShieldEffect>();
+        ShieldEffect shieldEffect = effectInstance.GetComponentInChildren<ShieldEffect>();
         if (item.Race == Common.Race.Humans)
         {
-            headEffect1.Init(7f, new Color(0.3f, 0.5f, 1f, 0.0f));
+            shieldEffect.Init(7f, new Color(0.3f, 0.5f, 1f, 0.0f));
         }
         else if (item.Race == Common.Race.Borguzands)
         {
-            headEffect1.Init(7f, new Color(0.3f, 0.5f, 1f, 0.0f));
+            shieldEffect.Init(7f, new Color(0.3f, 0.5f, 1f, 0.0f));
 
         }
         else
         {
-            headEffect1.Init(7f, new Color(1f, 0.5f, 0.3f, 0.0f));
+            shieldEffect.Init(7f, new Color(1f, 0.5f, 0.3f, 0.0f));
         }
 
         effectInstance.transform.parent = itm.gameObject.transform;
         BaseSpaceObject baseClass = itm.GetComponent<BaseSpaceObject>();
         effectInstance.name = "SmallShield";
-        baseClass.AddSkillToList("SmallShield", headEffect1);
+        baseClass.AddSkillToList("SmallShield", shieldEffect);
 
         effectInstance.AddComponent<TimedObjectDestructorManual>().DestroyWithDelay(12);
 
@@ -1938,11 +1938,11 @@ public class PlayerSkillList
     /// </summary>
     static object Skill51(Item item, object skillProperties)
     {
-        float perc = item.Game.Avatar.GetMaxHealth() * 20f / 8f / 100f;
+        float healPerTick = item.Game.Avatar.GetMaxHealth() * 20f / 8f / 100f;
 
-        float perc2 = item.Game.Avatar.GetMaxHealth() * 15f / 100f;
-        SkillHealSelf(item, perc2);
-        SkillHealSelfTimes(item, perc, 8);
+        float instantHeal = item.Game.Avatar.GetMaxHealth() * 15f / 100f;
+        SkillHealSelf(item, instantHeal);
+        SkillHealSelfTimes(item, healPerTick, 8);
         return null;
     }
 
