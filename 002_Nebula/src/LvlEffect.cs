@@ -93,13 +93,13 @@ public class LvlEffect : MonoBehaviour {
             }
 
 
-            Material[] array = new Material[render.materials.Length + 1];
-            render.materials.CopyTo(array, 0);
+            Material[] materials = new Material[render.materials.Length + 1];
+            render.materials.CopyTo(materials, 0);
             // Kept from the last module processed; Update offsets it per renderer.
             mMatIndex = render.materials.Length;
             mIndexOffsets[i] = mMatIndex;
-            array[mMatIndex] = material;
-            render.materials = array;
+            materials[mMatIndex] = material;
+            render.materials = materials;
             mRenders.Add(render);
         } 
 
@@ -128,14 +128,14 @@ public class LvlEffect : MonoBehaviour {
 
           
             // Drops the last material slot, which is where Init put the overlay.
-            Material[] array = new Material[render.materials.Length - 1];
+            Material[] materials = new Material[render.materials.Length - 1];
 
             for (int t = 0; t < render.materials.Length - 1; t++)
             {
-                array[t] = render.materials[t];
+                materials[t] = render.materials[t];
             }
             
-                render.materials = array;
+                render.materials = materials;
 
 
         }

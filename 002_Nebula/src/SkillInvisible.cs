@@ -96,11 +96,11 @@ public class SkillInvisible : MonoBehaviour {
             }
 
 
-            Material[] array = new Material[render.materials.Length + 1];
-            render.materials.CopyTo(array, 0);
+            Material[] materials = new Material[render.materials.Length + 1];
+            render.materials.CopyTo(materials, 0);
             mMatIndex = render.materials.Length;
-            array[mMatIndex] = material;
-            render.materials = array;
+            materials[mMatIndex] = material;
+            render.materials = materials;
             mMatOffsets[i] = mMatIndex;
 
             mRenders.Add(render);
@@ -131,28 +131,28 @@ public class SkillInvisible : MonoBehaviour {
             // slot 0 gets back the saved material for this renderer, matched by index i.
             if (mOldMaterials.Count == 0)
             {
-                Material[] array = new Material[render.materials.Length - 1];
+                Material[] materials = new Material[render.materials.Length - 1];
 
                 for (int t = 0; t < render.materials.Length - 1; t++)
                 {
-                    array[t] = render.materials[t];
+                    materials[t] = render.materials[t];
                 }
                 
-                render.materials = array;
+                render.materials = materials;
 
                 MyTools.RecalcMaterialIndexes(mMatIndex, mSpaceObject, this);
 
             }
             else
             {
-                Material[] array = new Material[render.materials.Length];
+                Material[] materials = new Material[render.materials.Length];
 
                 for (int j = 1; j < render.materials.Length; j++)
                 {
-                    array[j] = render.materials[j];
+                    materials[j] = render.materials[j];
                 }
-                array[0] = mOldMaterials[i] as Material;
-                render.materials = array;
+                materials[0] = mOldMaterials[i] as Material;
+                render.materials = materials;
             }
 
 
@@ -213,15 +213,15 @@ public class SkillInvisible : MonoBehaviour {
                             // The new array is one slot shorter: the overlay goes into slot 0, the
                             // original slot 0 is saved, and the last slot is dropped. For example,
                             // [A, B, overlay] becomes [overlay, B] with A saved.
-                            Material[] array = new Material[render.materials.Length - 1];
-                            array[0] = render.materials[mMatIndex + mMatOffsets[i]];
+                            Material[] materials = new Material[render.materials.Length - 1];
+                            materials[0] = render.materials[mMatIndex + mMatOffsets[i]];
                             for (int t = 1; t < render.materials.Length - 1; t++)
                             {
-                                array[t] = render.materials[t];
+                                materials[t] = render.materials[t];
                             }
 
                             mOldMaterials.Add(render.materials[0]);
-                            render.materials = array;
+                            render.materials = materials;
 
                         }
 
