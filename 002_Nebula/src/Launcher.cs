@@ -148,7 +148,7 @@ public class Launcher : MonoBehaviour, IPhotonPeerListener {
 	public void OnStatusChanged(StatusCode statusCode)
 	{
 		// Login sends the same language string as the news request.
-		if((int)statusCode == 1024) {
+		if(statusCode == StatusCode.Connect) {
 			var code = Common.OperationCode.Login;
 			var parameters = new Dictionary<byte, object>();
 			parameters.Add((byte)ParameterCode.Language, lang);
