@@ -352,8 +352,8 @@ public class AudioControloller : Game.Space.Singleton<AudioControloller>, Nebula
 		// The cooldown starts only when a source exists to play on.
 		mEffectTimer = effectCooldown;
 
-		var clipp = NRes.Get.audioc.Effect (race, effectType);
-		effectSource.clip = clipp;
+		var clip = NRes.Get.audioc.Effect (race, effectType);
+		effectSource.clip = clip;
 		effectSource.time = 0;
 		mLastPlayingEffect = effectType;
 		effectSource.Play();
@@ -378,8 +378,8 @@ public class AudioControloller : Game.Space.Singleton<AudioControloller>, Nebula
 
 		mEffectTimer = effectCooldown;
 
-		var clipp = NRes.Get.audioc.Effect (race, effectType);
-		effectSource.clip = clipp;
+		var clip = NRes.Get.audioc.Effect (race, effectType);
+		effectSource.clip = clip;
 		effectSource.time = 0;
 		mLastPlayingEffect = effectType;
 		effectSource.Play();
