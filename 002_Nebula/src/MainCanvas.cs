@@ -72,13 +72,13 @@ public class MainCanvas : Singleton<MainCanvas>, IUICanvas, IManagedSingleton {
     }
 
     void CreateContextTips() {
-        GameObject tipsView = null;
+        GameObject tipsPrefab = null;
         if(UserSettings.instance.isPortaitMode) {
-            tipsView = NRes.Get.prefabs.Get("Prefabs/UI/Portrait/ContextTipsPortrait");
+            tipsPrefab = NRes.Get.prefabs.Get("Prefabs/UI/Portrait/ContextTipsPortrait");
         } else {
-            tipsView = NRes.Get.prefabs.Get("Prefabs/UI/ContextTips");
+            tipsPrefab = NRes.Get.prefabs.Get("Prefabs/UI/ContextTips");
         }
-        GameObject view = GameObject.Instantiate(tipsView) as GameObject;
+        GameObject view = GameObject.Instantiate(tipsPrefab) as GameObject;
         view.transform.SetParent(mAdditionalCanvasView.transform, false);
     }
     static List<int> ignoredUIObjects = new List<int>();
@@ -203,7 +203,7 @@ public class MainCanvas : Singleton<MainCanvas>, IUICanvas, IManagedSingleton {
         // Opening the map clears the target and hides combat and chat panels; closing it restores
         // chat, player info and the control HUD.
         if (MmoEngine.Get.ActiveGame == GameType.Game) {
-			GameObject hudBnt = null;
+			GameObject controlHud = null;
 			if (NetworkGame.Instance().CurrentStrategy == GameState.NebulaGameWorldEntered) {
                 if(visible){
                     //если цель была - удалим
@@ -213,10 +213,10 @@ public class MainCanvas : Singleton<MainCanvas>, IUICanvas, IManagedSingleton {
                     // Touch input is turned off while the map is open and back on when it closes.
                     InputManager.mTouchsIsActive = false;
 					Destroy(CanvasPanelType.PieMenu);
-					hudBnt = null;
-					hudBnt = GetView(CanvasPanelType.ControlHUDView);
-					if(hudBnt != null) {
-						hudBnt.SetActive(false);
+					controlHud = null;
+					controlHud = GetView(CanvasPanelType.ControlHUDView);
+					if(controlHud != null) {
+						controlHud.SetActive(false);
 					}
                     Destroy(CanvasPanelType.TargetObjectView);
                     Destroy(CanvasPanelType.ChatView);
@@ -227,10 +227,10 @@ public class MainCanvas : Singleton<MainCanvas>, IUICanvas, IManagedSingleton {
                     InputManager.mTouchsIsActive = true;
                     Show(CanvasPanelType.ChatView);
                     Show(CanvasPanelType.PlayerInfo);
-					hudBnt = null;
-					hudBnt = GetView(CanvasPanelType.ControlHUDView);
-					if(hudBnt != null) {
-						hudBnt.SetActive(true);
+					controlHud = null;
+					controlHud = GetView(CanvasPanelType.ControlHUDView);
+					if(controlHud != null) {
+						controlHud.SetActive(true);
 					}                    
                 }
             }
