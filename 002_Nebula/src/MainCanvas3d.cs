@@ -30,10 +30,10 @@ public class MainCanvas3d : MonoBehaviour {
     public static Vector3 RecalcToHalfScreenSize(Vector3 pos) {
         float height = mLastSize.y;
         float width = mLastSize.x;
-        float scrWidthP2 = width / 2.0f;
-        float scrHeightP2 = height / 2.0f;
-        pos.x -= scrWidthP2;
-        pos.y -= scrHeightP2;
+        float halfWidth = width / 2.0f;
+        float halfHeight = height / 2.0f;
+        pos.x -= halfWidth;
+        pos.y -= halfHeight;
         pos.z = 0;
         return pos;
     }
@@ -48,9 +48,9 @@ public class MainCanvas3d : MonoBehaviour {
         // Dividing by scaleFactor turns screen pixels into canvas units; at scale 2 a 1000-pixel x
         // becomes 500.
         float scale = 1.0f / mCanvas.scaleFactor;
-        Vector3 sp = Camera.main.WorldToScreenPoint(pos) * scale;
-        sp = RecalcToHalfScreenSize(sp);
-        return sp;
+        Vector3 screenPoint = Camera.main.WorldToScreenPoint(pos) * scale;
+        screenPoint = RecalcToHalfScreenSize(screenPoint);
+        return screenPoint;
     }
 
     /// <summary>
@@ -62,26 +62,26 @@ public class MainCanvas3d : MonoBehaviour {
         float screenH = Screen.height * scale;
         float screenW = Screen.width  * scale;
 
-        float screenWidthP2 = screenW / 2.0f;
-        float screenHeightP2 = screenH / 2.0f;
+        float halfScreenWidth = screenW / 2.0f;
+        float halfScreenHeight = screenH / 2.0f;
 
         bool[] res = new bool[2];
         //left border
-        if(orthoP.x < -screenWidthP2 + width) {
-            orthoP.x = -screenWidthP2 + width;
+        if(orthoP.x < -halfScreenWidth + width) {
+            orthoP.x = -halfScreenWidth + width;
         } else 
 //right border
-        if(orthoP.x >= screenWidthP2 - width) {
-            orthoP.x = screenWidthP2 - width;
+        if(orthoP.x >= halfScreenWidth - width) {
+            orthoP.x = halfScreenWidth - width;
         } else {
             res[0] = true;
         }
 
-        if(orthoP.y < -screenHeightP2 + height) {
-            orthoP.y = -screenHeightP2 + height;
+        if(orthoP.y < -halfScreenHeight + height) {
+            orthoP.y = -halfScreenHeight + height;
         } else 
-        if(orthoP.y >= screenHeightP2 - height) {
-            orthoP.y = screenHeightP2 - height;
+        if(orthoP.y >= halfScreenHeight - height) {
+            orthoP.y = halfScreenHeight - height;
         } else {
             res[1] = true;
         }
