@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class LoginShipBot : UnityEngine.MonoBehaviour
 {
-	private Rigidbody _rg;
+	private Rigidbody _rigidbody;
 
 	public Vector3 _derection;
 
@@ -14,11 +14,11 @@ public class LoginShipBot : UnityEngine.MonoBehaviour
 
 	private void Update()
 	{
-		if (_rg == null)
+		if (_rigidbody == null)
 		{
-			_rg = GetComponent<Rigidbody>();
+			_rigidbody = GetComponent<Rigidbody>();
 		}
-		if (!(bool)_rg)
+		if (!(bool)_rigidbody)
 		{
 			return;
 		}
@@ -31,8 +31,8 @@ public class LoginShipBot : UnityEngine.MonoBehaviour
 		base.transform.rotation = Quaternion.RotateTowards(from: base.transform.rotation, to: Quaternion.LookRotation(_derection - base.transform.position), maxDegreesDelta: maneuverability);
 		// Thrust against drag of half the velocity per second levels off at twice speed, 10 by
 		// default.
-		_rg.velocity += base.transform.forward * speed * Time.deltaTime;
-		_rg.velocity -= _rg.velocity / 2f * Time.deltaTime;
+		_rigidbody.velocity += base.transform.forward * speed * Time.deltaTime;
+		_rigidbody.velocity -= _rigidbody.velocity / 2f * Time.deltaTime;
 	}
 
 	public LoginShipBot()
