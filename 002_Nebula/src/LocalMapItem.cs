@@ -47,19 +47,19 @@ public class LocalMapItem:MonoBehaviour
         get { return this.transform.position + Vector3.up * 3; }
     }
 
-    private Color mSsavedIconColor = Color.white;
+    private Color mSavedIconColor = Color.white;
 
     private void SetSelectedColor()
     {
         // Unselect restores whatever colour the last Select saved; before any Select it restores
         // white.
-        mSsavedIconColor = GetComponent<Renderer>().material.color;
+        mSavedIconColor = GetComponent<Renderer>().material.color;
         GetComponent<Renderer>().material.color = Color.yellow;
     }
 
     private void UnsetSelectedColor()
     {
-        GetComponent<Renderer>().material.color = mSsavedIconColor;
+        GetComponent<Renderer>().material.color = mSavedIconColor;
     }
 
     public void Select()
