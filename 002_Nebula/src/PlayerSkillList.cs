@@ -594,10 +594,10 @@ public class PlayerSkillList
     {
         Item targetItem = null;
         string targetId = ((SkillUseEventInfo)skillProperties).targetID;
-        byte targetType = (byte)(int)((SkillUseEventInfo)skillProperties).targetType;
+        byte targetType = ((SkillUseEventInfo)skillProperties).targetType;
         if (!CheckIfSkillIsSuccess(targetType, targetId, out targetItem)) return null;
 
-        float dmg = ((float)((SkillUseEventInfo)skillProperties).GetInfoValue(ServerClientCommon.SPC.P_X2)) / div;
+        float dmg = ((SkillUseEventInfo)skillProperties).GetInfoValue(ServerClientCommon.SPC.P_X2) / div;
         TransUnion trans = GetFireTransform(item, targetItem.View.transform.position);
 
         if (targetItem.View)
@@ -642,10 +642,10 @@ public class PlayerSkillList
     {
         Item targetItem = null;
         string targetId = ((SkillUseEventInfo)skillProperties).targetID;
-        byte targetType = (byte)(int)((SkillUseEventInfo)skillProperties).targetType;
+        byte targetType = ((SkillUseEventInfo)skillProperties).targetType;
         if (!CheckIfSkillIsSuccess(targetType, targetId, out targetItem)) return null;
 
-        float dmg = ((float)((SkillUseEventInfo)skillProperties).GetInfoValue(ServerClientCommon.SPC.P_X2)) / div;
+        float dmg = ((SkillUseEventInfo)skillProperties).GetInfoValue(ServerClientCommon.SPC.P_X2) / div;
 
         GameObject targetObj = targetItem.View;
 
@@ -1152,7 +1152,7 @@ public class PlayerSkillList
         if (!((SkillUseEventInfo)skillProperties).isSuccess) return null;
         Item targetItem;
         string targetId = ((SkillUseEventInfo)skillProperties).targetID;
-        byte targetType = (byte)(int)((SkillUseEventInfo)skillProperties).targetType;
+        byte targetType = ((SkillUseEventInfo)skillProperties).targetType;
         if (!CheckIfSkillIsSuccess(targetType, targetId, out targetItem)) return null;
 
         GameObject prefabEffect = Game.Space.Singleton<NRes>.Get.prefabsEffects.Get("Effects/SkillDebuff");
@@ -1799,7 +1799,7 @@ public class PlayerSkillList
     {
         Item targetItem;
         string targetId = ((SkillUseEventInfo)skillProperties).targetID;
-        byte targetType = (byte)(int)((SkillUseEventInfo)skillProperties).targetType;
+        byte targetType = ((SkillUseEventInfo)skillProperties).targetType;
         if (!CheckIfSkillIsSuccess(targetType, targetId, out targetItem)) return null;
 
         float value = Common.CommonExtensions.GetValue<float>(((SkillUseEventInfo)skillProperties).data.inputs, "time", 0f);
@@ -1829,7 +1829,7 @@ public class PlayerSkillList
         GameObject targetObj = null;
         Item targetItem;
         string targetId = ((SkillUseEventInfo)skillProperties).targetID;
-        byte targetType = (byte)(int)((SkillUseEventInfo)skillProperties).targetType;
+        byte targetType = ((SkillUseEventInfo)skillProperties).targetType;
         if (!CheckIfSkillIsSuccess(targetType, targetId, out targetItem)) return null;
 
         targetObj = targetItem.View;
@@ -1872,7 +1872,7 @@ public class PlayerSkillList
         HealShotEventInfo t = ((HealShotEventInfo)skillProperties);
         Item targetItem;
         string targetId = ((HealShotEventInfo)skillProperties).targetID;
-        byte targetType = (byte)(int)((HealShotEventInfo)skillProperties).targetType;
+        byte targetType = ((HealShotEventInfo)skillProperties).targetType;
         if (!CheckIfSkillIsSuccess(targetType, targetId, out targetItem)) return null;
 
         TransUnion trans = GetFireTransform(item, targetItem.View.transform.position);
@@ -2096,7 +2096,7 @@ public class PlayerSkillList
         if (!tmp.isSuccess) return null;
         Item targetItem;
         string targetId = ((SkillUseEventInfo)skillProperties).targetID;
-        byte targetType = (byte)(int)((SkillUseEventInfo)skillProperties).targetType;
+        byte targetType = ((SkillUseEventInfo)skillProperties).targetType;
         if (!CheckIfSkillIsSuccess(targetType, targetId, out targetItem)) return null;
 
         GameObject effectInstance = GameObject.Instantiate(NRes.Get.prefabsEffects.Get("Effects/Skill43e"), item.View.transform.position, item.View.transform.rotation) as GameObject;
@@ -2117,7 +2117,7 @@ public class PlayerSkillList
         if (!tmp.isSuccess) return null;
         Item targetItem;
         string targetId = ((SkillUseEventInfo)skillProperties).targetID;
-        byte targetType = (byte)(int)((SkillUseEventInfo)skillProperties).targetType;
+        byte targetType = ((SkillUseEventInfo)skillProperties).targetType;
         if (!CheckIfSkillIsSuccess(targetType, targetId, out targetItem)) return null;
 
         GameObject effectInstance = GameObject.Instantiate(NRes.Get.prefabsEffects.Get("Effects/Skill43F"), item.View.transform.position, item.View.transform.rotation) as GameObject;
@@ -2148,7 +2148,7 @@ public class PlayerSkillList
     {
         Item targetItem;
         string targetId = ((FireShotEventInfo)skillProperties).targetID;
-        byte targetType = (byte)(int)((FireShotEventInfo)skillProperties).targetType;
+        byte targetType = ((FireShotEventInfo)skillProperties).targetType;
         if (!CheckIfSkillIsSuccess(targetType, targetId, out targetItem)) return null;
 
         Skill10(item, skillProperties);
@@ -2297,7 +2297,7 @@ public class PlayerSkillList
         if (!tmp.isSuccess) return null;
         Item targetItem;
         string targetId = ((SkillUseEventInfo)skillProperties).targetID;
-        byte targetType = (byte)(int)((SkillUseEventInfo)skillProperties).targetType;
+        byte targetType = ((SkillUseEventInfo)skillProperties).targetType;
         if (!CheckIfSkillIsSuccess(targetType, targetId, out targetItem)) return null;
 
         GameObject prefabEffect = Game.Space.Singleton<NRes>.Get.prefabsEffects.Get("Effects/SkillDebuff");
@@ -2373,7 +2373,7 @@ public class PlayerSkillList
         if (!tmp.isSuccess) return null;
         Item targetItem;
         string targetId = ((SkillUseEventInfo)skillProperties).targetID;
-        byte targetType = (byte)(int)((SkillUseEventInfo)skillProperties).targetType;
+        byte targetType = ((SkillUseEventInfo)skillProperties).targetType;
         if (!CheckIfSkillIsSuccess(targetType, targetId, out targetItem)) return null;
 
         BaseSpaceObject baseClass = targetItem.View.GetComponent<BaseSpaceObject>();
@@ -2385,7 +2385,7 @@ public class PlayerSkillList
 
         Bheal.transform.parent = item.View.transform;
 
-        float val = ((float)((SkillUseEventInfo)skillProperties).GetInfoValue(ServerClientCommon.SPC.P_X2));
+        float val = ((SkillUseEventInfo)skillProperties).GetInfoValue(ServerClientCommon.SPC.P_X2);
         float perc = val * 25f / 100;
 
         MyTools.SplashDamage splash = new MyTools.SplashDamage(6f, perc, false, false);
@@ -2409,7 +2409,7 @@ public class PlayerSkillList
         Skill55(item, skillProperties);
         Item targetItem;
         string targetId = ((FireShotEventInfo)skillProperties).targetID;
-        byte targetType = (byte)(int)((FireShotEventInfo)skillProperties).targetType;
+        byte targetType = ((FireShotEventInfo)skillProperties).targetType;
         if (!CheckIfSkillIsSuccess(targetType, targetId, out targetItem)) return null;
 
         Vector3 mid = (item.View.transform.position + targetItem.View.transform.position) / 2;
@@ -2433,7 +2433,7 @@ public class PlayerSkillList
         {
             Item targetItem;
             string targetId = ((SkillUseEventInfo)skillProperties).targetID;
-            byte targetType = (byte)(int)((SkillUseEventInfo)skillProperties).targetType;
+            byte targetType = ((SkillUseEventInfo)skillProperties).targetType;
             if (!CheckIfSkillIsSuccess(targetType, targetId, out targetItem)) return null;
 
             GameObject itm = (GameObject)GameObject.Instantiate(Game.Space.Singleton<NRes>.Get.prefabsEffects.Get("Effects/Skill41d"), targetItem.View.transform.position, targetItem.View.transform.rotation);
@@ -2809,10 +2809,10 @@ public class PlayerSkillList
     {
         Item targetItem = null;
         string targetId = ((SkillUseEventInfo)skillProperties).targetID;
-        byte targetType = (byte)(int)((SkillUseEventInfo)skillProperties).targetType;
+        byte targetType = ((SkillUseEventInfo)skillProperties).targetType;
         if (!CheckIfSkillIsSuccess(targetType, targetId, out targetItem)) return null;
 
-        float val = ((float)((SkillUseEventInfo)skillProperties).GetInfoValue(ServerClientCommon.SPC.P_X2));
+        float val = ((SkillUseEventInfo)skillProperties).GetInfoValue(ServerClientCommon.SPC.P_X2);
 
         BaseSpaceObject baseClass = item.View.GetComponent<BaseSpaceObject>();
 
@@ -2988,7 +2988,7 @@ public class PlayerSkillList
     static bool ParseSkillParam(FireShotEventInfo skillProperties, out Item targetItem)
     {
         string targetId = skillProperties.targetID;
-        byte targetType = (byte)(int)skillProperties.targetType;
+        byte targetType = skillProperties.targetType;
 
         bool itemExist = CheckIfSkillIsSuccess(targetType, targetId, out targetItem);
         return itemExist;
