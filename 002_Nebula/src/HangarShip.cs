@@ -33,14 +33,14 @@ public class HangarShip : Singleton<HangarShip> {
             Destroy(transform.GetChild(i).gameObject);
         }
 
-        var p = ShipModel.Init(slots, false, true);
+        var model = ShipModel.Init(slots, false, true);
 
-        p.transform.parent        = transform;
-        p.transform.localPosition = Vector3.zero;
-        p.transform.localScale    = Vector3.one;
-        p.transform.localRotation = Quaternion.identity;
+        model.transform.parent        = transform;
+        model.transform.localPosition = Vector3.zero;
+        model.transform.localScale    = Vector3.one;
+        model.transform.localRotation = Quaternion.identity;
 
-        var modules = p.GetComponentsInChildren<PlayerModuleType>();
+        var modules = model.GetComponentsInChildren<PlayerModuleType>();
 		foreach (PlayerModuleType module in modules)
 		{
 			module.gameObject.AddComponent<StationShipModule>().slotType = module.SlotType;	
@@ -58,9 +58,9 @@ public class HangarShip : Singleton<HangarShip> {
 	        }
 	        else if (Input.GetMouseButton(0))
 	        {
-	            Vector3 d = Input.mousePosition - oldPos;
+	            Vector3 drag = Input.mousePosition - oldPos;
 	            // With speed 20, a 10 pixel drag at 60 fps turns the ship about 3.3 degrees.
-	            transform.eulerAngles -= new Vector3(0, d.x * Time.deltaTime * speed, 0);
+	            transform.eulerAngles -= new Vector3(0, drag.x * Time.deltaTime * speed, 0);
 	            oldPos = Input.mousePosition;
 	        }
 	
