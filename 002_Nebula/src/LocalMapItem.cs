@@ -47,19 +47,19 @@ public class LocalMapItem:MonoBehaviour
         get { return this.transform.position + Vector3.up * 3; }
     }
 
-    private Color mSsavedIconColor = Color.white;
+    private Color mSavedIconColor = Color.white;
 
     private void SetSelectedColor()
     {
         // Unselect restores whatever colour the last Select saved; before any Select it restores
         // white.
-        mSsavedIconColor = GetComponent<Renderer>().material.color;
+        mSavedIconColor = GetComponent<Renderer>().material.color;
         GetComponent<Renderer>().material.color = Color.yellow;
     }
 
     private void UnsetSelectedColor()
     {
-        GetComponent<Renderer>().material.color = mSsavedIconColor;
+        GetComponent<Renderer>().material.color = mSavedIconColor;
     }
 
     public void Select()
@@ -211,15 +211,15 @@ public class LocalMapItem:MonoBehaviour
                 else
                 {
 
-                    // Other item types, and type 0 without a character, fall through to "unknown".
-                    if (item.Type == 0)
+                    // Other item types, and a player without a character, fall through to "unknown".
+                    if (item.Type == (byte)Common.ItemType.player)
                     {
                         if (item.character != null)
                             return item.character.login;
                     }
-                    else if (item.Type == 6)
+                    else if (item.Type == (byte)Common.ItemType.teleport)
                         return item.Name;
-                    else if (item.Type == 7)
+                    else if (item.Type == (byte)Common.ItemType.station)
                         return item.Name;
                 }
             }
