@@ -42,24 +42,24 @@ namespace Nebula
                 return Color.white;
             }
 
-            var i = G.PlayerItem;
-            if (i == null)
+            var player = G.PlayerItem;
+            if (player == null)
             {
                 return Color.white;
             }
 
-            if (i.character == null)
+            if (player.character == null)
             {
                 return Color.white;
             }
 
-            var relationShow = NRes.Get.raw.fractions.RelationFor(item.character.fraction).RelationTo(i.character.fraction);
-            switch (relationShow)
+            var relation = NRes.Get.raw.fractions.RelationFor(item.character.fraction).RelationTo(player.character.fraction);
+            switch (relation)
             {
                 case Common.FractionRelation.Enemy: return Color.red;
                 case Common.FractionRelation.Ally: return Color.white;
                 // Neutral targets turn red only while they target the player.
-                case Common.FractionRelation.Any: return item.target != null && item.target.targetID == i.Id ? Color.red : Color.yellow; // draw yellow if its not our mob
+                case Common.FractionRelation.Any: return item.target != null && item.target.targetID == player.Id ? Color.red : Color.yellow; // draw yellow if its not our mob
             }
 
             return Color.white;
