@@ -21,7 +21,7 @@ namespace Nebula
             {
                 return;
             }
-            canvas.mLoadingScene = (GameObject)Object.Instantiate(prefab);
+            canvas.mLoadingScene = Object.Instantiate(prefab);
             canvas.mLoadingScene.transform.SetParent(canvas.transform, false);
             canvas.mLoadingScene.transform.SetAsLastSibling();
         }

@@ -90,7 +90,7 @@ namespace Nebula.Mmo.Objects
         /// <summary>The player reached a new level: the ship's modules glow with the level-up effect for its time.</summary>
         public void PlayLevelUp()
         {
-            var effect = (GameObject)Instantiate(NRes.Get.prefabsEffects.Get("Effects/LvlEffect"));
+            var effect = Instantiate(NRes.Get.prefabsEffects.Get("Effects/LvlEffect"));
             effect.transform.SetParent(ThisItem.GetShipModel().transform, false);
             var lvlEffect = effect.GetComponent<LvlEffect>();
             lvlEffect.Init(ThisItem, lvlEffect.GetTimer());

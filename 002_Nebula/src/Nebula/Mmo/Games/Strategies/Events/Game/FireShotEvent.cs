@@ -28,7 +28,7 @@ namespace Nebula.Mmo.Games.Strategies.Events.Game
                 Item target;
                 if (((NetworkGame)game).TryGetItem(shot.targetType, shot.targetID, out target) && target.View)
                 {
-                    var missile = (GameObject)Object.Instantiate(NRes.Get.prefabsEffects.Get("Effects/Missile"), source.View.transform.position, source.View.transform.rotation);
+                    var missile = Object.Instantiate(NRes.Get.prefabsEffects.Get("Effects/Missile"), source.View.transform.position, source.View.transform.rotation);
                     missile.GetComponent<BMissile>().SetTarget(source.View.transform, target.View.transform);
                 }
             }
