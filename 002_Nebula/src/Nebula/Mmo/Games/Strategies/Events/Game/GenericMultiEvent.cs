@@ -105,7 +105,7 @@ namespace Nebula.Mmo.Games.Strategies.Events.Game {
 			Hashtable properties = eventData.Parameters [(byte)ParameterCode.Data] as Hashtable;
 			if (properties != null) {
 				HealDron healDron = new HealDron (id, itemType, properties);
-				(NetworkGame.Instance () as NetworkGame).OnHealDron (healDron);
+				NetworkGame.Instance ().OnHealDron (healDron);
 			} else {
 				Debug.Log ("CustomEventCode.HealDron: dron info is null".Color("purple"));
 			}
@@ -119,7 +119,7 @@ namespace Nebula.Mmo.Games.Strategies.Events.Game {
 			Hashtable properties = eventData.Parameters [(byte)ParameterCode.Data] as Hashtable;
 			if (properties != null) {
 				DamageDron dmgDron = new DamageDron (id, itemType, properties);
-				(NetworkGame.Instance () as NetworkGame).OnDamageDron (dmgDron);
+				NetworkGame.Instance ().OnDamageDron (dmgDron);
 			} else {
 				Debug.Log ("CustomEventCode.DamageDron: dron inso is null".Color("purple"));
 			}
