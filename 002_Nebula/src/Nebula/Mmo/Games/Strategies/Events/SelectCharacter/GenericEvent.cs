@@ -83,7 +83,7 @@ namespace Nebula.Mmo.Games.Strategies.Events.SelectCharacter
             }
         }
 
-        void OnPvpPointsUpdate(BaseGame response, ExitGames.Client.Photon.EventData eventData)
+        void OnPvpPointsUpdate(BaseGame game, ExitGames.Client.Photon.EventData eventData)
         {
             Hashtable hash = eventData.Parameters[(byte)Common.ParameterKey.AdditionalData] as Hashtable;
             if (hash != null) {
@@ -185,8 +185,8 @@ namespace Nebula.Mmo.Games.Strategies.Events.SelectCharacter
         {
             var hash = eventData.Parameters[(byte)ParameterKey.AdditionalData] as Hashtable;
             // A missing flag reads as false.
-            var qried = hash.GetValue<bool>((byte)ParameterKey.DirectPurchaseRunning, false);
-            Nebula.Events.EvtConsumablePurchased(qried);
+            var directPurchaseRunning = hash.GetValue<bool>((byte)ParameterKey.DirectPurchaseRunning, false);
+            Nebula.Events.EvtConsumablePurchased(directPurchaseRunning);
         }
 
         void OnCreditsReceived(BaseGame game, EventData eventData)
@@ -206,11 +206,11 @@ namespace Nebula.Mmo.Games.Strategies.Events.SelectCharacter
         }
 
         void OnFriendsUpdate(BaseGame game, EventData eventData) {
-            ExitGames.Client.Photon.Hashtable eventUnique = eventData.Parameters[(byte)Common.ParameterKey.AdditionalData] as ExitGames.Client.Photon.Hashtable;
-			if(eventUnique != null) {
-                GameData.instance.friends.ParseInfo(eventUnique);
+            ExitGames.Client.Photon.Hashtable hash = eventData.Parameters[(byte)Common.ParameterKey.AdditionalData] as ExitGames.Client.Photon.Hashtable;
+			if(hash != null) {
+                GameData.instance.friends.ParseInfo(hash);
 				Debug.Log(string.Format("Update friends received").Color("yellow"));
-				Debug.Log(string.Format("friends count received = {0}",eventUnique.Count).Color("green"));
+				Debug.Log(string.Format("friends count received = {0}",hash.Count).Color("green"));
 			} else {
 				Debug.Log("update friend hash is null...something wrong".Color("purple"));
 			}
@@ -223,9 +223,9 @@ namespace Nebula.Mmo.Games.Strategies.Events.SelectCharacter
 		/// Replaces the select-character game's character list. No event is raised here.
 		/// </summary>
 		void OnCharactersUpdate(BaseGame game, EventData eventData) {
-			ExitGames.Client.Photon.Hashtable eventUnique = eventData.Parameters[(byte)Common.ParameterKey.AdditionalData] as ExitGames.Client.Photon.Hashtable;
-			if(eventUnique != null) {
-				SelectCharacterGame.Instance().PlayerCharacters.ParseInfo(eventUnique);
+			ExitGames.Client.Photon.Hashtable hash = eventData.Parameters[(byte)Common.ParameterKey.AdditionalData] as ExitGames.Client.Photon.Hashtable;
+			if(hash != null) {
+				SelectCharacterGame.Instance().PlayerCharacters.ParseInfo(hash);
 				Debug.Log(string.Format("Update characters received").Color("white"));
 			} else {
 				Debug.Log("update character hash is null...again wrong...".Color("purple"));
