@@ -31,30 +31,30 @@ namespace Nebula.Mmo.Games.Strategies.Events.SelectCharacter
             var TargetLogin = (String)eventData.Parameters[(byte)ParameterKey.ChatMessageTargetLogin];
             var TargetCharId = (String)eventData.Parameters[(byte)ParameterKey.ChatMessageTargetCharacterId];
             // The group arrives as a boxed int and is converted to ChatGroup.
-            var chatgrp = (Common.ChatGroup)(Int32)eventData.Parameters[(byte)ParameterKey.ChatMessageGroup];
+            var group = (Common.ChatGroup)(Int32)eventData.Parameters[(byte)ParameterKey.ChatMessageGroup];
             var Message = (String)eventData.Parameters[(byte)ParameterKey.ChatMessageMessage];
             var ChatLinkObjects = (object[])eventData.Parameters[(byte)ParameterKey.ChatMessageLinks];
             // The sender name is optional. A null or non-string value becomes an empty name.
             var SourceName = eventData.Parameters[(byte)ParameterKey.CharacterName] as string;
             if (SourceName == null) SourceName = string.Empty;
 
-            var CppChatLinkObjects = new List<ChatLinkedObject>();
+            var linkedObjects = new List<ChatLinkedObject>();
             // With no links the message still gets a list, empty rather than null.
             if (ChatLinkObjects != null)
             {
                 foreach(var hash in ChatLinkObjects)
                 {
-                    var cppLinkObj = new ChatLinkedObject();
+                    var linkedObject = new ChatLinkedObject();
                     // Each element is expected to be a Hashtable. Any other element reaches
                     // ParseInfo as null.
-                    cppLinkObj.ParseInfo(hash as Hashtable);
-                    CppChatLinkObjects.Add(cppLinkObj);
+                    linkedObject.ParseInfo(hash as Hashtable);
+                    linkedObjects.Add(linkedObject);
                 }
             }
             ChatMessage msg = new ChatMessage
             {
-                chatGroup = chatgrp,
-                links = CppChatLinkObjects,
+                chatGroup = group,
+                links = linkedObjects,
                 message = Message,
                 messageID = MessageId,
                 sourceCharacterID = SourceCharId,
