@@ -23,7 +23,7 @@ namespace Nebula.Mmo.Games.Strategies.Operations.Login
 
 		public override void Handle(BaseGame game, OperationResponse response)
 		{
-			string method = (string) response.Parameters[(byte)139];
+			string method = (string) response.Parameters[(byte)ParameterCode.Method];
 
 			// Replies for names with no handler are ignored.
 			if (mHandlers.ContainsKey(method))

@@ -26,19 +26,19 @@ namespace Nebula.Mmo.Games.Strategies.Operations.Login
                 return;
 		    }
 		    
-            var loginCode = (LoginReturnCode)(int)response.Parameters[(byte)148];
-		    string login = (string)response.Parameters[(byte)144];
-			var serverId = (string)response.Parameters[(byte)149];
+            var loginCode = (LoginReturnCode)(int)response.Parameters[(byte)ParameterCode.LoginReturnCode];
+		    string login = (string)response.Parameters[(byte)ParameterCode.Login];
+			var serverId = (string)response.Parameters[(byte)ParameterCode.GameRef];
 			// Social ids are optional and become empty strings, so LoggedUser is never given null
 			// for them.
-			var facebookId = response.Parameters[(byte)19] as string;
+			var facebookId = response.Parameters[(byte)ParameterCode.FacebookId] as string;
 			if (facebookId == null)
 				facebookId = string.Empty;
-			var vkontakteId = response.Parameters[(byte)20] as string;
+			var vkontakteId = response.Parameters[(byte)ParameterCode.VkontakteId] as string;
 			if (vkontakteId == null)
 				vkontakteId = string.Empty;
-			// Parameter 135 is unboxed as a byte before it becomes a LoginMethod.
-			var wasInvited = (Common.LoginMethod)(byte)response.Parameters[(byte)135];
+			// The LoginMethod parameter is unboxed as a byte before it becomes a LoginMethod.
+			var wasInvited = (Common.LoginMethod)(byte)response.Parameters[(byte)ParameterCode.LoginMethod];
 		    var cachedUser = new LoggedUser();
 			cachedUser.SetLogin(login);
 		    cachedUser.SetGameRef(serverId);

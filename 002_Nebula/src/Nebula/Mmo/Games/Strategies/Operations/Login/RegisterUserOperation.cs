@@ -16,13 +16,13 @@ namespace Nebula.Mmo.Games.Strategies.Operations.Login
 
 		public override void Handle(BaseGame game, ExitGames.Client.Photon.OperationResponse response)
 		{
-		    // Only successful replies raise the event, and the login code from 148 is passed on
+		    // Only successful replies raise the event, and the login code from LoginReturnCode is passed on
 		    // unchanged.
 		    if (CheckSuccess(game, response))
 			{
-                var code = (LoginReturnCode)(int)response.Parameters[(byte)148];
-                string login = (string)response.Parameters[(byte)144];
-			    string gameRef = (string) response.Parameters[(byte)149];
+                var code = (LoginReturnCode)(int)response.Parameters[(byte)ParameterCode.LoginReturnCode];
+                string login = (string)response.Parameters[(byte)ParameterCode.Login];
+			    string gameRef = (string) response.Parameters[(byte)ParameterCode.GameRef];
                 UnityEvents.EvtUserRegistered(code, login, gameRef);
 			}
 		}

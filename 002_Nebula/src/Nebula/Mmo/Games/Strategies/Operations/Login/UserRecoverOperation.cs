@@ -14,10 +14,10 @@ namespace Nebula.Mmo.Games.Strategies.Operations.Login
 
 		public override void Handle(BaseGame game, ExitGames.Client.Photon.OperationResponse response)
 		{
-		    // Only successful replies raise the event, carrying the login code from parameter 148.
+		    // Only successful replies raise the event, carrying the login code from parameter LoginReturnCode.
 		    if (CheckSuccess(game, response))
 		    {
-                var code = (LoginReturnCode)(int)response.Parameters[(byte)148];
+                var code = (LoginReturnCode)(int)response.Parameters[(byte)ParameterCode.LoginReturnCode];
                 UnityEvents.EvtUserRecoverResponse(code);
 		    }
 		}
