@@ -21,8 +21,8 @@ namespace Nebula.Mmo.Games.Strategies.Operations.Game
 		private void HandleEventItemSpawned(NetworkGame game, IDictionary eventData)
 		{
 			// The type must be a boxed byte or the cast throws before the item is spawned.
-			byte type = (byte)eventData[(byte)96];
-			string id = (string)eventData[(byte)95];
+			byte type = (byte)eventData[(byte)ParameterCode.ItemType];
+			string id = (string)eventData[(byte)ParameterCode.PersistentEntityId];
 
 			// The item is registered before the log line formats its type.
 			game.OnItemSpawned(type, id);
