@@ -28,7 +28,7 @@ namespace Nebula.Mmo.Games.Strategies.Operations.Login
 		    
             var loginCode = (LoginReturnCode)(int)response.Parameters[(byte)ParameterCode.LoginReturnCode];
 		    string login = (string)response.Parameters[(byte)ParameterCode.Login];
-			var serverId = (string)response.Parameters[(byte)ParameterCode.GameRef];
+			var gameRef = (string)response.Parameters[(byte)ParameterCode.GameRef];
 			// Social ids are optional and become empty strings, so LoggedUser is never given null
 			// for them.
 			var facebookId = response.Parameters[(byte)ParameterCode.FacebookId] as string;
@@ -38,15 +38,15 @@ namespace Nebula.Mmo.Games.Strategies.Operations.Login
 			if (vkontakteId == null)
 				vkontakteId = string.Empty;
 			// The LoginMethod parameter is unboxed as a byte before it becomes a LoginMethod.
-			var wasInvited = (Common.LoginMethod)(byte)response.Parameters[(byte)ParameterCode.LoginMethod];
-		    var cachedUser = new LoggedUser();
-			cachedUser.SetLogin(login);
-		    cachedUser.SetGameRef(serverId);
-			cachedUser.SetMethod(wasInvited);
-			cachedUser.SetFacebookId(facebookId);
-			cachedUser.SetVkontakteId(vkontakteId);
+			var method = (Common.LoginMethod)(byte)response.Parameters[(byte)ParameterCode.LoginMethod];
+		    var user = new LoggedUser();
+			user.SetLogin(login);
+		    user.SetGameRef(gameRef);
+			user.SetMethod(method);
+			user.SetFacebookId(facebookId);
+			user.SetVkontakteId(vkontakteId);
             // Fires before the diagnostic logging below, so a failure there cannot hold it back.
-            UnityEvents.EvtLoginResponse(cachedUser, loginCode);
+            UnityEvents.EvtLoginResponse(user, loginCode);
 
             Debug.Log(string.Format("login operation with code = {0}", loginCode).Color("blue"));
 
