@@ -31,8 +31,8 @@ namespace Nebula.Mmo.Games.Strategies.Operations.Game
             // The reply must carry a Result hashtable holding an ErrorCode, because otherwise the
             // lookup below throws.
             ExitGames.Client.Photon.Hashtable result = response.Parameters[(byte)ParameterCode.Result] as ExitGames.Client.Photon.Hashtable;
-            RPCErrorCode ec = (RPCErrorCode)result[(byte)ParameterCode.ErrorCode];
-            if (ec == RPCErrorCode.OK)
+            RPCErrorCode error = (RPCErrorCode)result[(byte)ParameterCode.ErrorCode];
+            if (error == RPCErrorCode.OK)
             {
                 Debug.Log("AddFromContainerOperation: error code OK".Color("silver"));
 
@@ -96,11 +96,11 @@ namespace Nebula.Mmo.Games.Strategies.Operations.Game
             }
             else
             {
-                string err = global::Game.Space.Singleton<MainCanvas>.Get.logView.formatter.FormatRPCError(ec);
+                string text = global::Game.Space.Singleton<MainCanvas>.Get.logView.formatter.FormatRPCError(error);
                 // An empty formatted message means nothing is added to the log view.
-                if (!string.IsNullOrEmpty(err))
+                if (!string.IsNullOrEmpty(text))
                 {
-                    global::Game.Space.Singleton<MainCanvas>.Get.logView.Add(err);
+                    global::Game.Space.Singleton<MainCanvas>.Get.logView.Add(text);
                 }
             }
         }

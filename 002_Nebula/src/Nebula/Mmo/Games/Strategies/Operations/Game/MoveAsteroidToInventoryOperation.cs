@@ -59,10 +59,10 @@ namespace Nebula.Mmo.Games.Strategies.Operations.Game
 				else
 				{
 					// Errors reach the log view only when the formatter produces non-empty text.
-					var value = MainCanvas.Get.logView.formatter.FormatRPCError(rpcError);
+					var text = MainCanvas.Get.logView.formatter.FormatRPCError(rpcError);
 
-					if (!string.IsNullOrEmpty(value))
-						MainCanvas.Get.logView.Add(value);
+					if (!string.IsNullOrEmpty(text))
+						MainCanvas.Get.logView.Add(text);
 				}
 					
 			}

@@ -17,20 +17,20 @@ namespace Nebula.Mmo.Games.Strategies.Operations.SelectCharacter
 			{
 				// Key 148 holds an RPCErrorCode, so a successful reply can still carry a refused
 				// purchase.
-				var start = (RPCErrorCode) (int) response.Parameters[(byte)148];
+				var error = (RPCErrorCode) (int) response.Parameters[(byte)148];
 
-				if (start == RPCErrorCode.Ok)
+				if (error == RPCErrorCode.Ok)
 				{
 					Debug.Log("purchase pvp item started successfully".Color("green"));
 				}
 				else
 				{
-					Debug.Log(string.Format("purchase pvp item error = {0}", start).Color("red"));
+					Debug.Log(string.Format("purchase pvp item error = {0}", error).Color("red"));
 
 					// Only the missing-item error reaches the player; other errors go only to the
 					// debug log.
-					if (start == RPCErrorCode.PvpShopItemDontExists)
-						MainCanvas.Get.logView.Add(MainCanvas.Get.logView.formatter.FormatRPCError(start));
+					if (error == RPCErrorCode.PvpShopItemDontExists)
+						MainCanvas.Get.logView.Add(MainCanvas.Get.logView.formatter.FormatRPCError(error));
 				}	
 			}
 		}
