@@ -57,9 +57,9 @@ namespace Nebula.Mmo.Items
         /// list hides the children and destroys the UI; otherwise the children are shown and the UI
         /// is created.
         /// </summary>
-        public void SetItems(List<ClientInventoryItem> initems)
+        public void SetItems(List<ClientInventoryItem> newItems)
         {
-            items = initems;
+            items = newItems;
             Debug.Log(("Chest.SetItems(): "+items.Count).Color("silver"));
             if (items.Count == 0)
             {
@@ -123,8 +123,8 @@ namespace Nebula.Mmo.Items
         /// </summary>
         public override bool CheckIconVisibility()
         {
-            bool b = base.CheckIconVisibility();
-            return b && items != null && items.Count > 0;
+            bool visible = base.CheckIconVisibility();
+            return visible && items != null && items.Count > 0;
         }
 
         string IInventoryItemsSource.Id => Id;
