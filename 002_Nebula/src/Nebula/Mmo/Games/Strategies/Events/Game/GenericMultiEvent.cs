@@ -217,13 +217,13 @@ namespace Nebula.Mmo.Games.Strategies.Events.Game {
 			}
 				
 			string gameId = properties.GetValue (ParameterCode.PersistentEntityId, string.Empty);
-			Item newBase;
+			Item destination;
 			// The destination is looked up only as a mining station; if it is unknown or has no
 			// view, no jump event fires.
-			if (NetworkGame.Instance ().TryGetItem ((byte)ItemType.MiningStation, gameId, out newBase)) {
+			if (NetworkGame.Instance ().TryGetItem ((byte)ItemType.MiningStation, gameId, out destination)) {
 				// The implicit bool test on a Unity object is also false for a destroyed object.
-				if (newBase.View) {
-					Nebula.Events.EvtTeleportJump (gameId, newBase.View.transform.position);
+				if (destination.View) {
+					Nebula.Events.EvtTeleportJump (gameId, destination.View.transform.position);
 				}
 			}
 				
