@@ -105,7 +105,7 @@ namespace Nebula.Mmo.Games.Strategies.Events.Game {
 			Hashtable properties = eventData.Parameters [(byte)ParameterCode.Data] as Hashtable;
 			if (properties != null) {
 				HealDron healDron = new HealDron (id, itemType, properties);
-				(NetworkGame.Instance () as NetworkGame).OnHealDron (healDron);
+				NetworkGame.Instance ().OnHealDron (healDron);
 			} else {
 				Debug.Log ("CustomEventCode.HealDron: dron info is null".Color("purple"));
 			}
@@ -119,7 +119,7 @@ namespace Nebula.Mmo.Games.Strategies.Events.Game {
 			Hashtable properties = eventData.Parameters [(byte)ParameterCode.Data] as Hashtable;
 			if (properties != null) {
 				DamageDron dmgDron = new DamageDron (id, itemType, properties);
-				(NetworkGame.Instance () as NetworkGame).OnDamageDron (dmgDron);
+				NetworkGame.Instance ().OnDamageDron (dmgDron);
 			} else {
 				Debug.Log ("CustomEventCode.DamageDron: dron inso is null".Color("purple"));
 			}
@@ -217,13 +217,13 @@ namespace Nebula.Mmo.Games.Strategies.Events.Game {
 			}
 				
 			string gameId = properties.GetValue (ParameterCode.PersistentEntityId, string.Empty);
-			Item newBase;
+			Item destination;
 			// The destination is looked up only as a mining station; if it is unknown or has no
 			// view, no jump event fires.
-			if (NetworkGame.Instance ().TryGetItem ((byte)ItemType.MiningStation, gameId, out newBase)) {
+			if (NetworkGame.Instance ().TryGetItem ((byte)ItemType.MiningStation, gameId, out destination)) {
 				// The implicit bool test on a Unity object is also false for a destroyed object.
-				if (newBase.View) {
-					Nebula.Events.EvtTeleportJump (gameId, newBase.View.transform.position);
+				if (destination.View) {
+					Nebula.Events.EvtTeleportJump (gameId, destination.View.transform.position);
 				}
 			}
 				
