@@ -14,11 +14,11 @@ namespace Nebula.UI
         /// <summary>
         /// Stays null until the first read of uiPrefabs, then holds the array built there.
         /// </summary>
-        private UIPrefabPath[] mUIPfbs;
+        private UIPrefabPath[] mUIPrefabs;
         /// <summary>
         /// Stays null until the first read of panelHubPrefabs, then holds the array built there.
         /// </summary>
-        private PanelHubPrefabPath[] mPnlHbPrfbs;
+        private PanelHubPrefabPath[] mPanelHubPrefabs;
 
         public LandscapeCanvasUIManager(IUICanvas canvas) : base(canvas)
         {
@@ -109,8 +109,8 @@ namespace Nebula.UI
         {
             get
             {
-                if(mUIPfbs ==null)
-                mUIPfbs= new UIPrefabPath[]
+                if(mUIPrefabs ==null)
+                mUIPrefabs= new UIPrefabPath[]
                 {
                     new UIPrefabPath() { panelType = CanvasPanelType.PanelHub, path = "Prefabs/UI/PanelHub" }, // PanelHub
                     new UIPrefabPath() { panelType = CanvasPanelType.LoginView, path = "Prefabs/UI/LoginView" }, // Login View
@@ -160,7 +160,7 @@ namespace Nebula.UI
                     new UIPrefabPath() { panelType = CanvasPanelType.CharacterSelection, path = "Prefabs/UI/CharacterSelection" },
                     new UIPrefabPath() { panelType = CanvasPanelType.InapView, path = "Prefabs/UI/InapView" },
                 };
-                return mUIPfbs;
+                return mUIPrefabs;
             }
         }
 
@@ -172,8 +172,8 @@ namespace Nebula.UI
         {
             get
             {
-                if (mPnlHbPrfbs == null)
-                    mPnlHbPrfbs= new PanelHubPrefabPath[] 
+                if (mPanelHubPrefabs == null)
+                    mPanelHubPrefabs= new PanelHubPrefabPath[] 
                 {
                     new PanelHubPrefabPath() { path = "Prefabs/UI/Hub/inventory" }, // item inventory
                     new PanelHubPrefabPath() { viewType = PanelHubBase.ViewType.Auction, path = "Prefabs/UI/Hub/auction" }, // market
@@ -184,7 +184,7 @@ namespace Nebula.UI
                     new PanelHubPrefabPath() { viewType = PanelHubBase.ViewType.Friends, path = "Prefabs/UI/Hub/friends" }, // friends
                     new PanelHubPrefabPath() { viewType = PanelHubBase.ViewType.RaceStats, path = "Prefabs/UI/Hub/race" } // race
                 };
-                return mPnlHbPrfbs;
+                return mPanelHubPrefabs;
             }
         }
     }

@@ -14,11 +14,11 @@ namespace Nebula.UI
         /// <summary>
         /// Cache behind uiPrefabs. It stays null until that property is first read.
         /// </summary>
-        UIPrefabPath[] mUIPfbs;
+        UIPrefabPath[] mUIPrefabs;
         /// <summary>
         /// Cache behind panelHubPrefabs. It stays null until that property is first read.
         /// </summary>
-        PanelHubPrefabPath[] mPnlHbPrfbs;
+        PanelHubPrefabPath[] mPanelHubPrefabs;
 
         #region ctor
 
@@ -126,15 +126,15 @@ namespace Nebula.UI
          }
 
         /// <summary>
-        /// Built lazily on the first read and cached in mUIPfbs, so every later read returns the
+        /// Built lazily on the first read and cached in mUIPrefabs, so every later read returns the
         /// same array instance. Changing an element therefore changes what all callers see.
         /// </summary>
         public override UIPrefabPath[] uiPrefabs {
             get {
                 // The null check is the only guard, with no locking. Two threads reading this for
                 // the first time at once could each build an array, and the last one written wins.
-                if (mUIPfbs == null) {
-                    mUIPfbs = new UIPrefabPath[] {
+                if (mUIPrefabs == null) {
+                    mUIPrefabs = new UIPrefabPath[] {
                         new UIPrefabPath () { panelType = CanvasPanelType.PortraitContextMenuItems, path = "Prefabs/UI/Portrait/Context_Menu_ViewPortrait"},
                         new UIPrefabPath () { panelType = CanvasPanelType.PanelHub, path = "Prefabs/UI/Portrait/PanelHubPortrait" },
                         new UIPrefabPath () { panelType = CanvasPanelType.PortraitHudActionsView, path = "Prefabs/UI/Portrait/HudActionsView" },
@@ -188,7 +188,7 @@ namespace Nebula.UI
                 }
                 // After the first call this is always the cached array, so edits to the
                 // initializer above have no effect until a new manager is built.
-                return mUIPfbs;
+                return mUIPrefabs;
             }
         }
 
@@ -200,8 +200,8 @@ namespace Nebula.UI
             get {
                 // Same lazy, unlocked caching as uiPrefabs. The array is built once and then
                 // shared by reference.
-                if (mPnlHbPrfbs == null) {
-                    mPnlHbPrfbs = new PanelHubPrefabPath[] {
+                if (mPanelHubPrefabs == null) {
+                    mPanelHubPrefabs = new PanelHubPrefabPath[] {
                         new PanelHubPrefabPath (){  path = "Prefabs/UI/Portrait/Hub/inventory_portrait" },
                         new PanelHubPrefabPath () {  viewType = PanelHubBase.ViewType.Auction, path = "Prefabs/UI/Portrait/Hub/auction_portrait"},
                         new PanelHubPrefabPath () {  viewType = PanelHubBase.ViewType.Mailbox, path = "Prefabs/UI/Portrait/Hub/mail_portrait"},
@@ -215,7 +215,7 @@ namespace Nebula.UI
                 
                 // After the first call this is always the cached array, and its entries keep the
                 // order listed above.
-                return mPnlHbPrfbs;
+                return mPanelHubPrefabs;
             }
         }
         
