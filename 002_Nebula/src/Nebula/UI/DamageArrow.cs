@@ -17,9 +17,9 @@ namespace Nebula.UI {
 		}
 
 		public static float Angle(Vector3 start, Vector3 end) {
-			// 57.29578 converts radians to degrees, and negative angles are shifted into [0, 360);
+			// Mathf.Rad2Deg converts radians to degrees, and negative angles are shifted into [0, 360);
 			// for example, (0,-1) gives -90, which is returned as 270.
-			float angle = (Mathf.Atan2(end.y - start.y, end.x - start.x)) * 57.29578f;
+			float angle = (Mathf.Atan2(end.y - start.y, end.x - start.x)) * Mathf.Rad2Deg;
 			if(0.0f > angle) {
 				angle += 360.0f;
 			}
