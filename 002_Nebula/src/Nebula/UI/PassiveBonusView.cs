@@ -190,7 +190,7 @@ public class PassiveBonusView : MonoBehaviour
 		
 		float progress = Mathf.Clamp01(1.0f - overrideData.progress);
 		float seconds = progress * (overrideData.learnEndTime - overrideData.learnStartTime);
-		remainTimeText.text = GetTimeString((float)seconds);
+		remainTimeText.text = GetTimeString(seconds);
 	}
 	
 	void OverrideButton()
