@@ -354,7 +354,7 @@ namespace Nebula.UI
 				maxHealth = float.MaxValue;
 
 			// Clamped so health above the maximum still fills at most fully, e.g. 120/100 gives 1.
-			float health = Mathf.Clamp01(mCurrentHP / (float)maxHealth);
+			float health = Mathf.Clamp01(mCurrentHP / maxHealth);
 
 			objectHealth.text = string.Format("{0}/{1}", (int)mCurrentHP, (int)maxHealth);
 
