@@ -41,11 +41,11 @@ namespace Nebula.UI
 					string zoneId = h.GetValue<string>(85, string.Empty);
 					
 					var zone = NRes.Get.raw.ZoneForId(zoneId);
-					var str2 = NRes.Get.strings.Get(zone.DisplayName());
+					var zoneName = NRes.Get.strings.Get(zone.DisplayName());
 					
 					// The notification text is a resource key whose localized format takes the
 					// zone display name as its only argument.
-					return string.Format(NRes.Get.strings.Get(str), str2);
+					return string.Format(NRes.Get.strings.Get(str), zoneName);
 				}
 			case NotificationSubType.PurchaseSuccessAlert:
 				{
