@@ -26,7 +26,7 @@ namespace Nebula.UI
         public Text levelText;
         public Text skillStatus;
 
-        private string mStrResLevelShot;
+        private string mStrResLevelShort;
         private string mStrInstalled;
         private string mStrUnlocked;
         private string mStrLocked;
@@ -35,8 +35,8 @@ namespace Nebula.UI
         {
             // All four strings load together, gated on the first. An empty level_short therefore
             // reloads them on every enable.
-            if (string.IsNullOrEmpty(mStrResLevelShot)) {
-                mStrResLevelShot = this.ResourceString("level_short");
+            if (string.IsNullOrEmpty(mStrResLevelShort)) {
+                mStrResLevelShort = this.ResourceString("level_short");
 				mStrInstalled = this.ResourceString("installed");
 				mStrLocked = this.ResourceString("locked");
 				mStrUnlocked = this.ResourceString("unlocked");
@@ -112,7 +112,7 @@ namespace Nebula.UI
                     skillStatus.text = mStrLocked;
                     break;
             }
-            levelText.text = String.Format(mStrResLevelShot, level);
+            levelText.text = String.Format(mStrResLevelShort, level);
             levelText.color = drawColor;
             skillStatus.color = drawColor;
             skillIcon.color = drawColor;
@@ -125,7 +125,7 @@ namespace Nebula.UI
             var drawColor = Color.green;
             // An empty cell's level shows green once reached and red above the player's level.
             if (playerLevel < level) { drawColor = Color.red; }
-            levelText.text = String.Format(mStrResLevelShot, level);
+            levelText.text = String.Format(mStrResLevelShort, level);
             levelText.color = drawColor;
             skillStatus.text = String.Empty;
             skillIcon.overrideSprite = Game.Space.Singleton<global::NRes>.Get.sprites.TransparentSprite();
