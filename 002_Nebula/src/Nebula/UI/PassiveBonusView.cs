@@ -166,10 +166,10 @@ public class PassiveBonusView : MonoBehaviour
 	{
 		if (overrideData != null)
 		{
-			int more = initData.CountElementsForTier(overrideData.tier + 1);
-			int less = countItemsInInventory;
-			elementsForNextTier.text = String.Format("{0} / {1}",less,more);
-			if (less >= more)
+			int needed = initData.CountElementsForTier(overrideData.tier + 1);
+			int owned = countItemsInInventory;
+			elementsForNextTier.text = String.Format("{0} / {1}",owned,needed);
+			if (owned >= needed)
 				elementsForNextTier.color = Color.green;
 			else
 				elementsForNextTier.color = Color.red;
@@ -200,11 +200,11 @@ public class PassiveBonusView : MonoBehaviour
 			return;
 		}
 	
-		int more = initData.CountElementsForTier(overrideData.tier + 1);
-		int less = countItemsInInventory;
+		int needed = initData.CountElementsForTier(overrideData.tier + 1);
+		int owned = countItemsInInventory;
 		// Learning one tier at a time: the button stays off while learning runs or once tier 100
 		// is reached, even when enough elements are held.
-		if (less >= more && overrideData.learningStarted == false)
+		if (owned >= needed && overrideData.learningStarted == false)
 		{
 			if (overrideData.tier < 100)
 				learnNextTierButton.interactable = true;
