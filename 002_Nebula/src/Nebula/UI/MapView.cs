@@ -214,8 +214,8 @@ namespace Nebula.UI
 			
 			// Set by JumpAllowed to say whether the target counts as the player's race system. It
 			// only chooses the warning text.
-			bool mySysAssetCount = false;
-			bool jumpIsAllowed = JumpAllowed(serverInfo, out mySysAssetCount);
+			bool isMyRaceSystem = false;
+			bool jumpIsAllowed = JumpAllowed(serverInfo, out isMyRaceSystem);
 			if (jumpIsAllowed)
 			{
 				if (!jumpButton.gameObject.activeSelf)
@@ -234,7 +234,7 @@ namespace Nebula.UI
 			// Warning to displayed ------------------------------
 			if (jumpIsAllowed)
 			{
-				if (mySysAssetCount)
+				if (isMyRaceSystem)
 				{
 					jumpWarningLabel.text = mResourceStrings.String("friend_system_warning", "friend_system_warning");
 				}
@@ -253,7 +253,7 @@ namespace Nebula.UI
 				}
 				else
 				{
-					if (mySysAssetCount)
+					if (isMyRaceSystem)
 					{
 						if (serverInfo.worldType == WorldType.Child)
 						{
