@@ -297,13 +297,13 @@ namespace Nebula.UI
 
         private void RemoveCandidateView(CommanderCandidate candidate)
         {
-            var ixx = mViews.FindIndex((v) => {
+            var index = mViews.FindIndex((v) => {
                 return v.IsSame(candidate);
             });
 
-            if (ixx >= 0) {
-                var view = mViews[ixx];
-                mViews.RemoveAt(ixx);
+            if (index >= 0) {
+                var view = mViews[index];
+                mViews.RemoveAt(index);
                 Destroy(view.gameObject);
             }
         }
