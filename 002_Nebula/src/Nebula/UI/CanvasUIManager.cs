@@ -47,16 +47,16 @@ namespace Nebula.UI
             }
 
             int index = -1;
-            int refValue = -1;
+            int highestSiblingIndex = -1;
 
             for(int i=0; i < viewList.Count; ++i)
             {
                 var itemIndex = viewList[i].transform.GetSiblingIndex();
                 // Strict comparison, so on equal sibling indexes the first one found in dictionary
                 // order wins.
-                if(itemIndex > refValue) 
+                if(itemIndex > highestSiblingIndex) 
                 {
-                    refValue = itemIndex;
+                    highestSiblingIndex = itemIndex;
                     index = i;
                 }
             }
