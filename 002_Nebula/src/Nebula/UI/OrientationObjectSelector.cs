@@ -13,10 +13,10 @@ namespace Nebula.UI
 		/// </summary>
 		void OnEnable()
 		{
-			var ushared = Unity.UserSettings.instance;
-			if(ushared != null)
+			var userSettings = Unity.UserSettings.instance;
+			if(userSettings != null)
 			{
-				if(ushared.isPortaitMode)
+				if(userSettings.isPortaitMode)
 				{
 					// The other set is hidden before the matching one is shown.
 					foreach(var o in landscapeObjects)
