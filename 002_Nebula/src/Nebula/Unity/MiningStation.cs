@@ -151,17 +151,17 @@ namespace Nebula.Unity
 		{
 			var list = new System.Collections.Generic.List<Item>();
 			var source = NetworkGame.Instance().FindItems(ComponentID.Planet);
-			float num = float.MaxValue;
+			float nearestDistance = float.MaxValue;
 			foreach (var item in source)
 			{
 				// Items without a view are skipped, because the distance and the later beam need a
 				// transform.
 				if (item.Value.view != null)
 				{
-					float num2 = Vector3.Distance(transform.position, item.Value.view.transform.position);
-					if (num2 < num)
+					float distance = Vector3.Distance(transform.position, item.Value.view.transform.position);
+					if (distance < nearestDistance)
 					{
-						num = num2;
+						nearestDistance = distance;
 						mPlanetItem = item.Value;
 					}
 				}
