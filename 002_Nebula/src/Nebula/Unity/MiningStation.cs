@@ -61,16 +61,16 @@ namespace Nebula.Unity
 		private void PlanetLaserInit()
 		{
 			var obj = Instantiate(Singleton<NRes>.Get.prefabs.Get("Effects/MiningLaser")) as GameObject;
-			BulletHeal2 componentInChildren = obj.GetComponentInChildren<BulletHeal2>();
-			if (componentInChildren != null)
+			BulletHeal2 pulseBeam = obj.GetComponentInChildren<BulletHeal2>();
+			if (pulseBeam != null)
 			{
 				// Only the BulletHeal2 child is moved onto the station; the rest of the spawned
 				// prefab stays at its spawn point.
-				componentInChildren.transform.SetParent(base.gameObject.transform);
-				componentInChildren.transform.localPosition = Vector3.zero;
-				componentInChildren.transform.localRotation = Quaternion.identity;
-				componentInChildren.Init(mPlanetItem.View, base.gameObject, 0f, 0f, 0.5f);
-				componentInChildren.SetLoop();
+				pulseBeam.transform.SetParent(base.gameObject.transform);
+				pulseBeam.transform.localPosition = Vector3.zero;
+				pulseBeam.transform.localRotation = Quaternion.identity;
+				pulseBeam.Init(mPlanetItem.View, base.gameObject, 0f, 0f, 0.5f);
+				pulseBeam.SetLoop();
 			}
 			laser = obj.GetComponentInChildren<MiningLaser>();
 		}
@@ -86,63 +86,63 @@ namespace Nebula.Unity
 		private void StarLaserInit()
 		{
 			var obj = Instantiate(Singleton<NRes>.Get.prefabs.Get("Effects/MiningLaser2")) as GameObject;
-			BulletHeal2 componentInChildren = obj.GetComponentInChildren<BulletHeal2>();
-			if (componentInChildren != null)
+			BulletHeal2 pulseBeam = obj.GetComponentInChildren<BulletHeal2>();
+			if (pulseBeam != null)
 			{
-				componentInChildren.transform.SetParent(base.gameObject.transform);
-				componentInChildren.transform.localPosition = Vector3.zero;
-				componentInChildren.transform.localRotation = Quaternion.identity;
-				componentInChildren.Init(mPlanetItem.View, base.gameObject, 0f, 2f, 1f);
-				componentInChildren.SetLoop();
-				componentInChildren.SetStartFromEnd();
+				pulseBeam.transform.SetParent(base.gameObject.transform);
+				pulseBeam.transform.localPosition = Vector3.zero;
+				pulseBeam.transform.localRotation = Quaternion.identity;
+				pulseBeam.Init(mPlanetItem.View, base.gameObject, 0f, 2f, 1f);
+				pulseBeam.SetLoop();
+				pulseBeam.SetStartFromEnd();
 			}
-			BulletHeal componentInChildren2 = obj.GetComponentInChildren<BulletHeal>();
-			if (componentInChildren2 != null)
+			BulletHeal segmentBeam = obj.GetComponentInChildren<BulletHeal>();
+			if (segmentBeam != null)
 			{
-				componentInChildren2.transform.SetParent(base.gameObject.transform);
-				componentInChildren2.transform.localPosition = Vector3.zero;
-				componentInChildren2.transform.localRotation = Quaternion.identity;
-				componentInChildren2.Init(mPlanetItem.View, base.gameObject, 5f, 15f);
-				componentInChildren2.SetLoop();
+				segmentBeam.transform.SetParent(base.gameObject.transform);
+				segmentBeam.transform.localPosition = Vector3.zero;
+				segmentBeam.transform.localRotation = Quaternion.identity;
+				segmentBeam.Init(mPlanetItem.View, base.gameObject, 5f, 15f);
+				segmentBeam.SetLoop();
 			}
 		}
 
 		private void CometLaserInit()
 		{
 			var obj = Instantiate(Singleton<NRes>.Get.prefabs.Get("Effects/MiningLaser4")) as GameObject;
-			BulletHeal2 componentInChildren = obj.GetComponentInChildren<BulletHeal2>();
-			if (componentInChildren != null)
+			BulletHeal2 pulseBeam = obj.GetComponentInChildren<BulletHeal2>();
+			if (pulseBeam != null)
 			{
-				componentInChildren.transform.SetParent(base.gameObject.transform);
-				componentInChildren.transform.localPosition = Vector3.zero;
-				componentInChildren.transform.localRotation = Quaternion.identity;
-				componentInChildren.Init(mPlanetItem.View, base.gameObject, 0f, 2f, 1f);
-				componentInChildren.SetLoop();
-				componentInChildren.SetStartFromEnd();
+				pulseBeam.transform.SetParent(base.gameObject.transform);
+				pulseBeam.transform.localPosition = Vector3.zero;
+				pulseBeam.transform.localRotation = Quaternion.identity;
+				pulseBeam.Init(mPlanetItem.View, base.gameObject, 0f, 2f, 1f);
+				pulseBeam.SetLoop();
+				pulseBeam.SetStartFromEnd();
 			}
-			BulletHeal componentInChildren2 = obj.GetComponentInChildren<BulletHeal>();
-			if (componentInChildren2 != null)
+			BulletHeal segmentBeam = obj.GetComponentInChildren<BulletHeal>();
+			if (segmentBeam != null)
 			{
-				componentInChildren2.transform.SetParent(base.gameObject.transform);
-				componentInChildren2.transform.localPosition = Vector3.zero;
-				componentInChildren2.transform.localRotation = Quaternion.identity;
-				componentInChildren2.Init(mPlanetItem.View, base.gameObject, 5f, 15f);
-				componentInChildren2.SetLoop();
+				segmentBeam.transform.SetParent(base.gameObject.transform);
+				segmentBeam.transform.localPosition = Vector3.zero;
+				segmentBeam.transform.localRotation = Quaternion.identity;
+				segmentBeam.Init(mPlanetItem.View, base.gameObject, 5f, 15f);
+				segmentBeam.SetLoop();
 			}
 		}
 
 		private void AsteroidLaserInit()
 		{
 			var obj = Instantiate(Singleton<NRes>.Get.prefabs.Get("Effects/MiningLaser5")) as GameObject;
-			BulletHeal2 componentInChildren = obj.GetComponentInChildren<BulletHeal2>();
-			if (componentInChildren != null)
+			BulletHeal2 pulseBeam = obj.GetComponentInChildren<BulletHeal2>();
+			if (pulseBeam != null)
 			{
-				componentInChildren.transform.SetParent(base.gameObject.transform);
-				componentInChildren.transform.localPosition = Vector3.zero;
-				componentInChildren.transform.localRotation = Quaternion.identity;
-				componentInChildren.Init(mPlanetItem.View, base.gameObject, 0f, 0f, 0.25f);
-				componentInChildren.SetLoop();
-				componentInChildren.SetStartFromEnd();
+				pulseBeam.transform.SetParent(base.gameObject.transform);
+				pulseBeam.transform.localPosition = Vector3.zero;
+				pulseBeam.transform.localRotation = Quaternion.identity;
+				pulseBeam.Init(mPlanetItem.View, base.gameObject, 0f, 0f, 0.25f);
+				pulseBeam.SetLoop();
+				pulseBeam.SetStartFromEnd();
 			}
 			laser = obj.GetComponentInChildren<MiningLaser>();
 		}
