@@ -62,15 +62,15 @@ namespace Nebula.Effects
             {
                 float dis = Vector3.Distance(mTarget.transform.position, mSource.transform.position);
                 // Segments change only when the gap moves by more than one spacing, so smaller
-                // drifts build up in mLen. Distance 10, mLen 0 and mVel 1 give num 10: segments
+                // drifts build up in mLen. Distance 10, mLen 0 and mVel 1 give segmentCount 10: segments
                 // are added at z 0 to 9.
                 if (dis > mLen)
                 {
-                    float count = dis - mLen;
-                    float num = count / mVel;
-                    if (num > 1)
+                    float distanceChange = dis - mLen;
+                    float segmentCount = distanceChange / mVel;
+                    if (segmentCount > 1)
                     {
-                        for (int i = 0; i < num; i++)
+                        for (int i = 0; i < segmentCount; i++)
                         {
 							GameObject go = Instantiate(mEffect, gameObject.transform.position, gameObject.transform.rotation) as GameObject;
 							go.SetActive(true);
@@ -88,11 +88,11 @@ namespace Nebula.Effects
                 }
                 else if (dis < mLen)
                 {
-                    float count = mLen - dis;
-                    float num = count / mVel;
-                    if (num > 1)
+                    float distanceChange = mLen - dis;
+                    float segmentCount = distanceChange / mVel;
+                    if (segmentCount > 1)
                     {
-                        for (int i = 0; i < num; i++)
+                        for (int i = 0; i < segmentCount; i++)
                         {
                             // Segments are taken from the end of the list, which is the end
                             // nearest the target.
