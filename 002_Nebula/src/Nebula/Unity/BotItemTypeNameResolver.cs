@@ -69,8 +69,8 @@ namespace Nebula.Unity
 
         public string Resolve(Item item)
         {
-            // Only items whose Type is 1 get a name; everything else yields an empty string.
-            if (item.Type != 1)
+            // Only items whose Type is ItemType.bot get a name; everything else yields an empty string.
+            if (item.Type != (byte)ItemType.bot)
             {
                 return string.Empty;
             }
