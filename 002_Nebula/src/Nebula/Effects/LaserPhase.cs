@@ -223,9 +223,8 @@ namespace Nebula.Effects
             Vector3 offs = (mLineStartPos.transform.position - targPos).normalized * ret;
             if (mLine != null)
             {
-                LineRenderer line = mLine;
-                line.SetPosition(0, mLineStartPos.transform.position);
-                line.SetPosition(1, targPos + offs);
+                mLine.SetPosition(0, mLineStartPos.transform.position);
+                mLine.SetPosition(1, targPos + offs);
             }
 
         }
