@@ -78,11 +78,11 @@ namespace Nebula.Effects
         {
 
             mTarget = targ;
-            BaseSpaceObject obj = targ.GetComponent<BaseSpaceObject>();
-            object s1 = obj.GetSkillFromList("SmallShield");
-            object s2 = obj.GetSkillFromList("Shield");
+            BaseSpaceObject baseObject = targ.GetComponent<BaseSpaceObject>();
+            object smallShieldEffect = baseObject.GetSkillFromList("SmallShield");
+            object shieldEffect = baseObject.GetSkillFromList("Shield");
             if (mIsMiss || !mHitIsAllow) return;
-            if (s1 != null && s2 != null)
+            if (smallShieldEffect != null && shieldEffect != null)
             {
                 mTargetBuf = new ShieldEffect[2];
 
@@ -93,15 +93,15 @@ namespace Nebula.Effects
 
             }
             int i = 0;
-            if (s2 != null)
+            if (shieldEffect != null)
             {
-                mTargetBuf[i] = s2 as ShieldEffect;
+                mTargetBuf[i] = shieldEffect as ShieldEffect;
                 i++;
 
             }
-            if (s1 != null)
+            if (smallShieldEffect != null)
             {
-                mTargetBuf[i] = s1 as ShieldEffect;
+                mTargetBuf[i] = smallShieldEffect as ShieldEffect;
 
             }
           
