@@ -207,20 +207,20 @@ namespace Nebula.Effects
         void SetLookToTarget()
         {
             if (mTarget == null || mLineStartPos == null) return;
-            float ret = 5f;
+            float radius = 5f;
             if (mHitIsAllow && mTargetBuf != null && mTargetBuf.Length > 0)
             {
-                float s = 0f;
+                float shieldRadius = 0f;
                 for (int i = 0; i < mTargetBuf.Length; i++)
                 {
-                    if (mTargetBuf[i] != null && mTargetBuf[i].GetRadius() > s)
-                        s = mTargetBuf[i].GetRadius();
+                    if (mTargetBuf[i] != null && mTargetBuf[i].GetRadius() > shieldRadius)
+                        shieldRadius = mTargetBuf[i].GetRadius();
                 }
-                ret = s;
+                radius = shieldRadius;
             }
 
             Vector3 targPos = mTarget.transform.position + mTargetOffset;
-            Vector3 offs = (mLineStartPos.transform.position - targPos).normalized * ret;
+            Vector3 offs = (mLineStartPos.transform.position - targPos).normalized * radius;
             if (mLine != null)
             {
                 mLine.SetPosition(0, mLineStartPos.transform.position);
@@ -299,20 +299,20 @@ namespace Nebula.Effects
         {
             if (mTarget == null || mLineStartPos == null)
                 return new Vector3(0f, 0f, 0f);
-            float ret = 5f;
+            float radius = 5f;
             if (mHitIsAllow && mTargetBuf != null && mTargetBuf.Length > 0)
             {
-                float s = 0f;
+                float shieldRadius = 0f;
                 for (int i = 0; i < mTargetBuf.Length; i++)
                 {
-                    if (mTargetBuf[i] && mTargetBuf[i].GetRadius() > s)
-                        s = mTargetBuf[i].GetRadius();
+                    if (mTargetBuf[i] && mTargetBuf[i].GetRadius() > shieldRadius)
+                        shieldRadius = mTargetBuf[i].GetRadius();
                 }
-                ret = s;
+                radius = shieldRadius;
             }
 
             Vector3 targPos = mTarget.transform.position;
-            Vector3 offs = (mLineStartPos.transform.position - targPos).normalized * ret;
+            Vector3 offs = (mLineStartPos.transform.position - targPos).normalized * radius;
             return offs;
         }
 
