@@ -126,7 +126,7 @@ namespace Nebula.Effects
 		/// A dmg of -1 keeps the damage from fire. If the target is already set, its shields are
 		/// read again with the flags from fire.
 		/// </summary>
-		public void InitDmg(FireShotEventInfo fire, float dmg = -1, BulletType _type = 0)
+		public void InitDmg(FireShotEventInfo fire, float dmg = -1, BulletType _type = BulletType.explosion)
 		{
 			mIsDamage = true;
 			mFire = fire;
