@@ -264,11 +264,11 @@ namespace Nebula.Effects
 				int count = transform.childCount;
 				if(count > 1)
 				{
-					Vector3 a = transform.GetChild(1).transform.localPosition;
-					float b = Vector3.Distance(mTarget.transform.position, mSource.transform.position);
-					if(Mathf.Abs(a.z) >= b)
+					Vector3 firstPulsePosition = transform.GetChild(1).transform.localPosition;
+					float sourceTargetDistance = Vector3.Distance(mTarget.transform.position, mSource.transform.position);
+					if(Mathf.Abs(firstPulsePosition.z) >= sourceTargetDistance)
 						return null;
-					offset = a.z;
+					offset = firstPulsePosition.z;
 				}
 			}
 			Vector3 source;
@@ -305,8 +305,8 @@ namespace Nebula.Effects
             {
 				// Starting from the end places the pulse at the target distance; it then moves
 				// back with negative speed.
-				var fromCenterToSourse = Vector3.Distance(mTarget.transform.position, transform.position);
-				go.transform.localPosition = new Vector3(rand.x, rand.y, fromCenterToSourse);
+				var targetDistance = Vector3.Distance(mTarget.transform.position, transform.position);
+				go.transform.localPosition = new Vector3(rand.x, rand.y, targetDistance);
             }
 
 			BulletHeal2_1 heal = go.GetComponent<BulletHeal2_1>();
