@@ -261,8 +261,7 @@ namespace Nebula.Effects
 			if(mStackParts){
 				// Stacked pulses start from child 1. No new pulse spawns once that child is as far
 				// out as the source-target distance.
-				int count = transform.childCount;
-				if(count > 1)
+				if(transform.childCount > 1)
 				{
 					Vector3 firstPulsePosition = transform.GetChild(1).transform.localPosition;
 					float sourceTargetDistance = Vector3.Distance(mTarget.transform.position, mSource.transform.position);
