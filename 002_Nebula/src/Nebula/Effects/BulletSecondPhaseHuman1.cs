@@ -39,7 +39,7 @@ public class BulletSecondPhaseHuman1 : BulletSecondPhase
 				var linePos = SpaceExtensions.GetChildrenWithName(debri, "LinePos");
 				Destroy(linePos);
 			}
-			var second = debri.GetComponentInChildren<BulletSecondPhase>() as BulletSecondPhase;
+			var second = debri.GetComponentInChildren<BulletSecondPhase>();
 
 			// Damage is split evenly: 100 over 4 parts gives 25 each.
 			second.Init(mFire, mDamage / numParts, true);
@@ -55,7 +55,7 @@ public class BulletSecondPhaseHuman1 : BulletSecondPhase
 				Debug.LogError("second phase null");
 			
 			
-			var first = debri.GetComponentInChildren<BulletFirstPhaseHuman1>() as BulletFirstPhaseHuman1;
+			var first = debri.GetComponentInChildren<BulletFirstPhaseHuman1>();
 
 			if(mSplashSecond != null)
 			{
