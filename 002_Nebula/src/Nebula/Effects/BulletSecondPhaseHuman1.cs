@@ -29,21 +29,21 @@ public class BulletSecondPhaseHuman1 : BulletSecondPhase
 
 		for (int i = 0; i < numParts; i++)
 		{
-			var debri = Instantiate(NRes.Get.prefabsEffects.Get(mType), transform.position, transform.rotation) as GameObject;
+			var subShot = Instantiate(NRes.Get.prefabsEffects.Get(mType), transform.position, transform.rotation) as GameObject;
 			if(lastLine != null)
 			{
 				// Each sub-shot gets a copy of the first line under its "Bullet" child, and its
 				// own "LinePos" is removed.
 				var line = Instantiate(lastLine, transform.position, transform.rotation) as GameObject;
-				line.transform.SetParent(SpaceExtensions.GetChildrenWithName(debri, "Bullet").transform);
-				var linePos = SpaceExtensions.GetChildrenWithName(debri, "LinePos");
+				line.transform.SetParent(SpaceExtensions.GetChildrenWithName(subShot, "Bullet").transform);
+				var linePos = SpaceExtensions.GetChildrenWithName(subShot, "LinePos");
 				Destroy(linePos);
 			}
-			var second = debri.GetComponentInChildren<BulletSecondPhase>();
+			var second = subShot.GetComponentInChildren<BulletSecondPhase>();
 
 			// Damage is split evenly: 100 over 4 parts gives 25 each.
 			second.Init(mFire, mDamage / numParts, true);
-			second.SetEffect(SpaceExtensions.GetChildrenWithName(debri, "GameObject 1"));
+			second.SetEffect(SpaceExtensions.GetChildrenWithName(subShot, "GameObject 1"));
 
 			// Speed is from 0.5 to 2.0.
 			second.SetSpeed(0.5f + Random.Range(0, 1.5f));
@@ -55,7 +55,7 @@ public class BulletSecondPhaseHuman1 : BulletSecondPhase
 				Debug.LogError("second phase null");
 			
 			
-			var first = debri.GetComponentInChildren<BulletFirstPhaseHuman1>();
+			var first = subShot.GetComponentInChildren<BulletFirstPhaseHuman1>();
 
 			if(mSplashSecond != null)
 			{
@@ -64,7 +64,7 @@ public class BulletSecondPhaseHuman1 : BulletSecondPhase
 			first.SetBulletType(mBulletTypeSecond);
 			first.StartPhase(0.25f, second, 0.5f, mTarget);
 			first.SetDelayToLook(0.25f / 2, true);
-			first.SetEffect(SpaceExtensions.GetChildrenWithName(debri, "GameObject"), true);
+			first.SetEffect(SpaceExtensions.GetChildrenWithName(subShot, "GameObject"), true);
 			
 			// The first half is turned around Y and the rest around X, by -55 to 54 degrees. With
 			// 5 parts, i 0 to 2 turn around Y.
