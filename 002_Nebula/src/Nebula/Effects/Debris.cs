@@ -36,17 +36,17 @@ public class Debris : MonoBehaviour {
         // because index 0 and the last index are read every frame.
         if (debrisInstances[0].transform.position.z < -30)
         {
-            GameObject deadBall = debrisInstances[0];
+            GameObject frontPiece = debrisInstances[0];
             debrisInstances.RemoveAt(0);
-            Destroy(deadBall);
-            deadBall = null;
+            Destroy(frontPiece);
+            frontPiece = null;
         }
 
-        GameObject lastBall = debrisInstances[debrisInstances.Count-1];
+        GameObject lastPiece = debrisInstances[debrisInstances.Count-1];
 
-        if (lastBall.transform.position.z < 80)
+        if (lastPiece.transform.position.z < 80)
         {
-            debrisInstances.Add(Instantiate(debrisPrefab, new Vector3(0, 0, lastBall.transform.position.z + 20), Quaternion.identity) as GameObject);
+            debrisInstances.Add(Instantiate(debrisPrefab, new Vector3(0, 0, lastPiece.transform.position.z + 20), Quaternion.identity) as GameObject);
             debrisInstances[debrisInstances.Count - 1].transform.SetParent(transform, true);
         }
 	}
