@@ -17,7 +17,7 @@ namespace Nebula.Resources
 
         public void Parse(string resourcePath)
         {
-            TextAsset asset = (TextAsset)UnityEngine.Resources.Load<TextAsset>(resourcePath);
+            TextAsset asset = UnityEngine.Resources.Load<TextAsset>(resourcePath);
             // A missing resource makes Load return null and this line throw
             // NullReferenceException.
             xDocument = XDocument.Parse(asset.text);
