@@ -27,13 +27,13 @@ namespace Nebula.Resources
             {
 		        return cachedObjects[key]; 	
 	        }
-            T texture = mCache.GetObject(globalCacheObjectPath);
-	        if (texture != null)
+            T loadedObject = mCache.GetObject(globalCacheObjectPath);
+	        if (loadedObject != null)
             {
 		        // Null is never stored, so a failed key is retried next call.
-		        cachedObjects.Add(key, texture);
+		        cachedObjects.Add(key, loadedObject);
 	        }
-	        return texture;
+	        return loadedObject;
         }
 
         /// <summary>
