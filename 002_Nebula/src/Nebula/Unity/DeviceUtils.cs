@@ -21,7 +21,7 @@ namespace Nebula.Unity
 
 
 
-		static NaturalOrientation GetNaturalAndroidOrientaion()
+		static NaturalOrientation GetNaturalAndroidOrientation()
 		{
 			#region 6.0+的规则
 			var size = GetAndroidDeviceSizeInInches();
@@ -80,7 +80,7 @@ namespace Nebula.Unity
 		/// </summary>
 		public static NaturalOrientation GetNaturalOrientation()
 		{
-			return GetNaturalAndroidOrientaion();
+			return GetNaturalAndroidOrientation();
 		}
 	}
 
