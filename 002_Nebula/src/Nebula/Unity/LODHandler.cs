@@ -30,13 +30,13 @@ namespace Nebula.Unity {
 		}
 
 		private void SetLodFromSettings() {
-			var s = Nebula.Unity.UserSettings.instance;
-			if (s != null && mLodGroup) {			
+			var settings = Nebula.Unity.UserSettings.instance;
+			if (settings != null && mLodGroup) {			
 				var lods = mLodGroup.GetLODs();
 				if (lods != null && lods.Length > 0) {
 					// Only the first LOD level's transition height follows the setting; other
 					// levels keep their authored values.
-					lods[0].screenRelativeTransitionHeight = s.lodScreenHeight;
+					lods[0].screenRelativeTransitionHeight = settings.lodScreenHeight;
 					// GetLODs returns a copy, so the edited array must be written back with
 					// SetLODs.
 					mLodGroup.SetLODs(lods);
