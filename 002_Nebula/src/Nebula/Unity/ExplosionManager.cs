@@ -33,7 +33,7 @@ namespace Nebula.Unity
 			switch ((Common.ItemType)item.Type)
 			{
 				case Common.ItemType.asteroid:
-					var obj = (GameObject)GameObject.Instantiate(this.mExplosions[5], item.View.transform.position, item.View.transform.rotation);
+					var obj = GameObject.Instantiate(this.mExplosions[5], item.View.transform.position, item.View.transform.rotation);
 					break;
 				case Common.ItemType.bot:
 					var botComp = item.GetMmoComponent(Common.ComponentID.BOT) as Nebula.Mmo.Items.Components.MmoBotComponent;
