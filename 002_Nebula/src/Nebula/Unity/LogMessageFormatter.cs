@@ -144,35 +144,35 @@ namespace Nebula.Unity
         public string FormatTarget(Mmo.Items.Item source, FireShotEventInfo shot)
         {
             LoadResources();
-            string text = string.Empty;
+            string attackerName = string.Empty;
             // A null character is skipped, but source itself is never checked for null.
             if (source.character != null)
             {
-                text = source.character.characterName;
+                attackerName = source.character.characterName;
             }
-            if (string.IsNullOrEmpty(text))
+            if (string.IsNullOrEmpty(attackerName))
             {
-                text = source.Name;
+                attackerName = source.Name;
             }
-            if (string.IsNullOrEmpty(text))
+            if (string.IsNullOrEmpty(attackerName))
             {
-                text = source.Type.toItemType().ToString();
+                attackerName = source.Type.toItemType().ToString();
             }
             if (!shot.isHitAllowed)
             {
-                return text.Color("magenta") + ": " + mStrTargHitNotAllow.Color("brown");
+                return attackerName.Color("magenta") + ": " + mStrTargHitNotAllow.Color("brown");
             }
             if (!shot.isHitted)
             {
-                return text.Color("magenta") + ": " + mStrResShotMissed.Color("orange");
+                return attackerName.Color("magenta") + ": " + mStrResShotMissed.Color("orange");
             }
             if (shot.isCritical)
             {
                 // The damage_to_you template is used for critical hits and targ_dmg for normal
                 // ones.
-                return string.Format(mStrDamageToYou, text, shot.damage);
+                return string.Format(mStrDamageToYou, attackerName, shot.damage);
             }
-            return string.Format(mStrNormDamageToYou, text, shot.damage);
+            return string.Format(mStrNormDamageToYou, attackerName, shot.damage);
         }
 
         public string FormatCredits(int credits)
