@@ -28,10 +28,10 @@ namespace Nebula.Unity {
 
 				if (!string.IsNullOrEmpty(this.stringID)) {
 					// Only the first Text found under this object, itself included, is localized.
-					var t = this.GetComponentInChildren<Text>();
+					var label = this.GetComponentInChildren<Text>();
 
-					if (t) {
-						t.text = Nebula.UI.HudUtils.instance.GetUIString(this.stringID);
+					if (label) {
+						label.text = Nebula.UI.HudUtils.instance.GetUIString(this.stringID);
 					}
 				}
 			}
