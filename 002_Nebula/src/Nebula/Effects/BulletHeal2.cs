@@ -126,7 +126,7 @@ namespace Nebula.Effects
 		/// A dmg of -1 keeps the damage from fire. If the target is already set, its shields are
 		/// read again with the flags from fire.
 		/// </summary>
-		public void InitDmg(FireShotEventInfo fire, float dmg = -1, BulletType _type = 0)
+		public void InitDmg(FireShotEventInfo fire, float dmg = -1, BulletType _type = BulletType.explosion)
 		{
 			mIsDamage = true;
 			mFire = fire;
@@ -261,14 +261,13 @@ namespace Nebula.Effects
 			if(mStackParts){
 				// Stacked pulses start from child 1. No new pulse spawns once that child is as far
 				// out as the source-target distance.
-				int count = transform.childCount;
-				if(count > 1)
+				if(transform.childCount > 1)
 				{
-					Vector3 a = transform.GetChild(1).transform.localPosition;
-					float b = Vector3.Distance(mTarget.transform.position, mSource.transform.position);
-					if(Mathf.Abs(a.z) >= b)
+					Vector3 firstPulsePosition = transform.GetChild(1).transform.localPosition;
+					float sourceTargetDistance = Vector3.Distance(mTarget.transform.position, mSource.transform.position);
+					if(Mathf.Abs(firstPulsePosition.z) >= sourceTargetDistance)
 						return null;
-					offset = a.z;
+					offset = firstPulsePosition.z;
 				}
 			}
 			Vector3 source;
@@ -305,8 +304,8 @@ namespace Nebula.Effects
             {
 				// Starting from the end places the pulse at the target distance; it then moves
 				// back with negative speed.
-				var fromCenterToSourse = Vector3.Distance(mTarget.transform.position, transform.position);
-				go.transform.localPosition = new Vector3(rand.x, rand.y, fromCenterToSourse);
+				var targetDistance = Vector3.Distance(mTarget.transform.position, transform.position);
+				go.transform.localPosition = new Vector3(rand.x, rand.y, targetDistance);
             }
 
 			BulletHeal2_1 heal = go.GetComponent<BulletHeal2_1>();

@@ -78,11 +78,11 @@ namespace Nebula.Effects
         {
 
             mTarget = targ;
-            BaseSpaceObject obj = targ.GetComponent<BaseSpaceObject>();
-            object s1 = obj.GetSkillFromList("SmallShield");
-            object s2 = obj.GetSkillFromList("Shield");
+            BaseSpaceObject baseObject = targ.GetComponent<BaseSpaceObject>();
+            object smallShieldEffect = baseObject.GetSkillFromList("SmallShield");
+            object shieldEffect = baseObject.GetSkillFromList("Shield");
             if (mIsMiss || !mHitIsAllow) return;
-            if (s1 != null && s2 != null)
+            if (smallShieldEffect != null && shieldEffect != null)
             {
                 mTargetBuf = new ShieldEffect[2];
 
@@ -93,15 +93,15 @@ namespace Nebula.Effects
 
             }
             int i = 0;
-            if (s2 != null)
+            if (shieldEffect != null)
             {
-                mTargetBuf[i] = s2 as ShieldEffect;
+                mTargetBuf[i] = shieldEffect as ShieldEffect;
                 i++;
 
             }
-            if (s1 != null)
+            if (smallShieldEffect != null)
             {
-                mTargetBuf[i] = s1 as ShieldEffect;
+                mTargetBuf[i] = smallShieldEffect as ShieldEffect;
 
             }
           
@@ -207,25 +207,24 @@ namespace Nebula.Effects
         void SetLookToTarget()
         {
             if (mTarget == null || mLineStartPos == null) return;
-            float ret = 5f;
+            float radius = 5f;
             if (mHitIsAllow && mTargetBuf != null && mTargetBuf.Length > 0)
             {
-                float s = 0f;
+                float shieldRadius = 0f;
                 for (int i = 0; i < mTargetBuf.Length; i++)
                 {
-                    if (mTargetBuf[i] != null && mTargetBuf[i].GetRadius() > s)
-                        s = mTargetBuf[i].GetRadius();
+                    if (mTargetBuf[i] != null && mTargetBuf[i].GetRadius() > shieldRadius)
+                        shieldRadius = mTargetBuf[i].GetRadius();
                 }
-                ret = s;
+                radius = shieldRadius;
             }
 
             Vector3 targPos = mTarget.transform.position + mTargetOffset;
-            Vector3 offs = (mLineStartPos.transform.position - targPos).normalized * ret;
+            Vector3 offs = (mLineStartPos.transform.position - targPos).normalized * radius;
             if (mLine != null)
             {
-                LineRenderer line = mLine;
-                line.SetPosition(0, mLineStartPos.transform.position);
-                line.SetPosition(1, targPos + offs);
+                mLine.SetPosition(0, mLineStartPos.transform.position);
+                mLine.SetPosition(1, targPos + offs);
             }
 
         }
@@ -300,20 +299,20 @@ namespace Nebula.Effects
         {
             if (mTarget == null || mLineStartPos == null)
                 return new Vector3(0f, 0f, 0f);
-            float ret = 5f;
+            float radius = 5f;
             if (mHitIsAllow && mTargetBuf != null && mTargetBuf.Length > 0)
             {
-                float s = 0f;
+                float shieldRadius = 0f;
                 for (int i = 0; i < mTargetBuf.Length; i++)
                 {
-                    if (mTargetBuf[i] && mTargetBuf[i].GetRadius() > s)
-                        s = mTargetBuf[i].GetRadius();
+                    if (mTargetBuf[i] && mTargetBuf[i].GetRadius() > shieldRadius)
+                        shieldRadius = mTargetBuf[i].GetRadius();
                 }
-                ret = s;
+                radius = shieldRadius;
             }
 
             Vector3 targPos = mTarget.transform.position;
-            Vector3 offs = (mLineStartPos.transform.position - targPos).normalized * ret;
+            Vector3 offs = (mLineStartPos.transform.position - targPos).normalized * radius;
             return offs;
         }
 
