@@ -1,5 +1,5 @@
 // Stand-in for the Photon client library: connection status codes passed to IPhotonPeerListener.OnStatusChanged.
-// Connect is 1024 because the game compares the raw value (Launcher.OnStatusChanged); the rest are this stand-in's own choice.
+// Connect is 1024, the value the game's status handling (Launcher.OnStatusChanged) was written against; the rest are this stand-in's own choice.
 namespace ExitGames.Client.Photon
 {
     public enum StatusCode
