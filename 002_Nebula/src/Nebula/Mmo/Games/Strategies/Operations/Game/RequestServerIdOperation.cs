@@ -18,7 +18,7 @@ namespace Nebula.Mmo.Games.Strategies.Operations.Game
 			if (response.ReturnCode != 0)
 				return;
 
-			var serverId = (string)response.Parameters[(byte)Common.ParameterCode.PersistentEntityId];
+			var serverId = (string)response.Parameters[(byte)95];
 
 			((game as NetworkGame)).SetServerId(serverId);
 			// The id is stored on the game first, then announced.
