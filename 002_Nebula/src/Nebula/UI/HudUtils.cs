@@ -211,14 +211,14 @@ namespace Nebula.UI
                 // The selection may have been cleared while the dialog was open; in that case
                 // nothing is destroyed.
                 var selected = source.selected;
-                if (source.selected != null)
+                if (selected != null)
                 {
 
                     // Stacks of three or fewer lose one item per confirmation; larger stacks open
                     // a splitter to choose 1..Count, e.g. a stack of 10 allows any amount from 1
                     // to 10.
-                    if (source.selected.Count <= 3)
-                        NRPC.DestroyInventoryItem(source.currentType, source.selected.Object.Type, source.selected.Object.Id, 1);
+                    if (selected.Count <= 3)
+                        NRPC.DestroyInventoryItem(source.currentType, selected.Object.Type, selected.Object.Id, 1);
                     else
                         SplitterView.Create(1, selected.Count, cnt =>
                             NRPC.DestroyInventoryItem(source.currentType, selected.Object.Type, selected.Object.Id, cnt)
